@@ -1,0 +1,6 @@
+namespace CustomerMobile.Core.Models.WebResponses.Dashboard.Products.Mobile
+{
+    public class AddonSpeedBoost : AddonDataPack
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using Newtonsoft.Json;
+
+namespace CustomerMobile.Core.Models.WebResponses.SmoothPay
+{
+    public class SmoothPaySubmitWebResponse
+    {
+        [JsonProperty("userBankAccountId")]
+        public int UserBankAccountId { get; set; }
+        [JsonProperty("message")]
+        public string Message { get; set; }
+        [JsonProperty("success")]
+        public bool Success { get; set; }
+        [JsonProperty("updated")]
+        public bool Updated { get; set; }
+        [JsonProperty("unauthorized")]
+        public bool Unauthorized { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using CustomerMobile.Core.Services.Interfaces;
+using MvvmCross.Navigation;
+
+namespace CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan
+{
+    public class MobilePlanAddonsHotspotOptionItemViewModel : BaseMobilePlanAddonsExpandableOptionItemViewModel
+    {
+        public MobilePlanAddonsHotspotOptionItemViewModel(ILocalizableStringsService localizableStringsService, IExternalBrowserService externalBrowserService, IMvxNavigationService navigationService) : base(localizableStringsService, externalBrowserService, navigationService) { }
+    }
+}

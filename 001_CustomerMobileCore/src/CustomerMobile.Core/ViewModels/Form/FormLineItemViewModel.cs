@@ -1,0 +1,36 @@
+namespace CustomerMobile.Core.ViewModels.Form
+{
+    public class FormLineItemViewModel : FormSectionItemViewModel
+    {
+        private string _titleText;
+        private string _valueText;
+
+        public string TitleText
+        {
+            get
+            {
+                return _titleText;
+            }
+            set
+            {
+                _titleText = value;
+
+                RaisePropertyChanged(() => TitleText);
+            }
+        }
+
+        public string ValueText
+        {
+            get
+            {
+                return _valueText;
+            }
+            set
+            {
+                _valueText = value;
+
+                RaisePropertyChanged(() => ValueText);
+            }
+        }
+    }
+}

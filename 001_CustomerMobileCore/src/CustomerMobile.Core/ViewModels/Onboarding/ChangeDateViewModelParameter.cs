@@ -1,0 +1,11 @@
+using CustomerMobile.Core.Models;
+
+namespace CustomerMobile.Core.ViewModels.Onboarding
+{
+    public class ChangeDateViewModelParameter
+    {
+        public string EndPoint { get; set; }
+
+        public FlowEntryPoint EntryPoint { get; set; }
+    }
+}

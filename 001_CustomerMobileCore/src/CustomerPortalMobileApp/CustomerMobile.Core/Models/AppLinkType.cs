@@ -1,0 +1,7 @@
+namespace CustomerMobile.Core.Models
+{
+    public enum AppLinkType
+    {
+        Settings
+    }
+}

@@ -1,0 +1,11 @@
+namespace CustomerMobile.Core.Models
+{
+    public enum BankAccountViewType
+    {
+        OneOffPaymentNewAccount,
+        OneOffPaymentSavedAccount,
+        AddAccount,
+        ReplaceAccount,
+        DirectDebitSetup
+    }
+}

@@ -1,0 +1,8 @@
+namespace CustomerMobile.Core.Models
+{
+    public enum ButtonType
+    {
+        Primary,
+        Secondary
+    }
+}

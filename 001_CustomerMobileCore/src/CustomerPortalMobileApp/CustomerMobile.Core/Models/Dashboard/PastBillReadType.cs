@@ -1,0 +1,8 @@
+namespace CustomerMobile.Core.Models.Dashboard
+{
+    public enum PastBillReadType
+    {
+        Actual,
+        Estimate
+    }
+}

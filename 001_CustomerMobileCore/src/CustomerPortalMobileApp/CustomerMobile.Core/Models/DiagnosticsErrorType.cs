@@ -1,0 +1,9 @@
+namespace CustomerMobile.Core.Models
+{
+    public enum DiagnosticsErrorType
+    {
+        Exception,
+        WebView,
+        API
+    }
+}

@@ -1,0 +1,5 @@
+namespace CustomerMobile.Core.Models {
+    public interface IPickerItem {
+        string Name { get; }
+    }
+}

@@ -1,0 +1,5 @@
+namespace CustomerMobile.Core.Models.Interfaces {
+    public interface IActionItem {
+        void PerformAction();
+    }
+}

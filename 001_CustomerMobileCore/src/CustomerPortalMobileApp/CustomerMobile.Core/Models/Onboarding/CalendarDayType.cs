@@ -1,0 +1,10 @@
+namespace CustomerMobile.Core.Models.Onboarding
+{
+    public enum CalendarDayType
+    {
+        AmPmAvailable,
+        AmAvailable,
+        PmAvailable,
+        Unavailable
+    }
+}

@@ -1,0 +1,9 @@
+namespace CustomerMobile.Core.Models.Onboarding
+{
+    public enum MeterReadCardType
+    {
+        Initial,
+        Uploading,
+        Completed
+    }
+}

@@ -1,0 +1,8 @@
+namespace CustomerMobile.Core.Models.Onboarding
+{
+    public enum MeterReadScreenType
+    {
+        Initial,
+        Completed
+    }
+}

@@ -1,0 +1,12 @@
+namespace CustomerMobile.Core.Models
+{
+    public enum SuccessMessageType
+    {
+        General,
+        OrderTracking,
+        WirelessBroadbandAndroid,
+        Addon,
+        DirectDebit,
+        CreditCard
+    }
+}

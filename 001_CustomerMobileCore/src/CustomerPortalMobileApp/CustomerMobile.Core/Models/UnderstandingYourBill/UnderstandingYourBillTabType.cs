@@ -1,0 +1,8 @@
+namespace CustomerMobile.Core.Models.UnderstandingYourBill
+{
+    public enum UnderstandingYourBillTabType
+    {
+        FirstPage,
+        SecondPage
+    }
+}

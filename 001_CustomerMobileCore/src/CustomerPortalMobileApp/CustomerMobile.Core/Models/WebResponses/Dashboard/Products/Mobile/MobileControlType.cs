@@ -1,0 +1,9 @@
+namespace CustomerMobile.Core.Models.WebResponses.Dashboard.Products.Mobile
+{
+    public enum MobileControlType
+    {
+        DATA,
+        MINUTES,
+        TEXT
+    }
+}

@@ -1,0 +1,8 @@
+namespace CustomerMobile.Core.Models.WebResponses.NotificationToken
+{
+    public enum NotificationTokenPlatfrom
+    {
+        IOS,
+        Android
+    }
+}

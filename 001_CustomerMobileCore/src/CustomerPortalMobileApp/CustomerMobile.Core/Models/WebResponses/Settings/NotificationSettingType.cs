@@ -1,0 +1,3 @@
+namespace CustomerMobile.Core.Models.WebResponses.Settings {
+    public enum NotificationSettingType { Unknown, Reminder, Outages }
+}

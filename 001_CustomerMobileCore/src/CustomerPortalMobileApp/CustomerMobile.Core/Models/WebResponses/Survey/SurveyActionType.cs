@@ -1,0 +1,9 @@
+namespace CustomerMobile.Core.Models.WebResponses.Survey
+{
+    public enum SurveyActionType
+    {
+        submit,
+        nothanks,
+        later
+    }
+}

@@ -1,0 +1,8 @@
+namespace CustomerMobile.Core.Navigation {
+    public enum NavigationType {
+        Push,
+        Modal,
+        Custom,
+        Root
+    }
+}

@@ -1,0 +1,7 @@
+using System.Threading.Tasks;
+
+namespace CustomerMobile.Core.Services.Interfaces {
+    public interface IDashboardService {
+        Task<PrepareDataResponse> PrepareData();
+    }
+}

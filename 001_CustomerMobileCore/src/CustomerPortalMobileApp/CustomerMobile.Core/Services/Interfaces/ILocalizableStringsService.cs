@@ -1,0 +1,5 @@
+namespace CustomerMobile.Core.Services.Interfaces {
+    public interface ILocalizableStringsService {
+        string GetStringForKey(string key);
+    }
+}

@@ -1,0 +1,5 @@
+namespace CustomerMobile.Core.Services.Interfaces
+{
+    public delegate void UploadProgressHandler(int progress);
+    public delegate void UploadCompleteHandler(bool hasError);
+}

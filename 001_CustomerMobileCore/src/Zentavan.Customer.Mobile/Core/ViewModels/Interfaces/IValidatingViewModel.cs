@@ -1,0 +1,7 @@
+namespace CustomerMobile.Core.ViewModels.Interfaces
+{
+    public interface IValidatingViewModel
+    {
+        void ValidateFields();
+    }
+}

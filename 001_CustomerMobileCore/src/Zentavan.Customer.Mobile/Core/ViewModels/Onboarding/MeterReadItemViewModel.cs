@@ -1,0 +1,7 @@
+namespace CustomerMobile.Core.ViewModels.Onboarding
+{
+    public interface MeterReadItemViewModelCallBack
+    {
+        void DidUploadImage();
+    }
+}

@@ -1,0 +1,9 @@
+namespace CustomerMobile.Core.ViewModels.Payment
+{
+    public enum PaymentWebViewType
+    {
+        Pay,
+        Authorisation,
+        DirectDebitSetup
+    }
+}

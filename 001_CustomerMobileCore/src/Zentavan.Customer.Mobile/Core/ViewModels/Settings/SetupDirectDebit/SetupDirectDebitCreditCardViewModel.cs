@@ -1,0 +1,8 @@
+namespace CustomerMobile.Core.ViewModels.Settings.SetupDirectDebit
+{
+    public enum DirectDebitPaymentOptionsType
+    {
+        BankAccount,
+        CreditCard
+    }
+}

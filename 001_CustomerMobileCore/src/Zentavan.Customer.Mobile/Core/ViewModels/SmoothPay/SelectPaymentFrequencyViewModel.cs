@@ -1,0 +1,9 @@
+using CustomerMobile.Core.Models.WebResponses.SmoothPay;
+
+namespace CustomerMobile.Core.ViewModels.SmoothPay
+{
+    public interface ISelectPaymentFrequencyViewModelCallback
+    {
+        void DidSelectFrequency(PaymentOption option);
+    }
+}

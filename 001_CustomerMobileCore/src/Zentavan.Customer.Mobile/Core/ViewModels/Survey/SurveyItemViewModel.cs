@@ -1,0 +1,7 @@
+namespace CustomerMobile.Core.ViewModels.Survey
+{
+    public interface SurveyItemViewModelCallback
+    {
+        void DidSelectRating(string value);
+    }
+}

@@ -1,0 +1,9 @@
+namespace CustomerMobile.Droid.Animations
+{
+    public enum BarType
+    {
+        Solid,
+        Striped,
+        Empty,
+    }
+}

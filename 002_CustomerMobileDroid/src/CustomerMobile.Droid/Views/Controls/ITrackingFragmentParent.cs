@@ -1,0 +1,7 @@
+namespace CustomerMobile.Droid.Views.Controls
+{
+    public interface ITrackingFragmentParent
+    {
+        int LayoutId { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using Android.App;
+using Android.OS;
+using CustomerMobile.Droid.Views.Base;
+
+namespace CustomerMobile.Droid.Views.DirectDebit
+{
+    [Activity(Theme = "@style/ActionBarActivityTheme", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
+    public class DirectDebitAddNewTCView : BaseModalActionBarActivity
+    {
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetUpGenericFormViews();
+            SetUpActionBar();
+            SetUpBackButton(false, false);
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using Android.App;
+using Android.Graphics;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using CustomerMobile.Core.ViewModels.Settings;
+using CustomerMobile.Droid.Views.Base;
+using MvvmCross.Binding.BindingContext;
+using CustomerMobile.Core.Constants;
+using CustomerMobile.Droid.Converters;
+using CustomerMobile.Droid.Helpers;
+
+namespace CustomerMobile.Droid.Views.Settings
+{
+	[Activity(Theme = "@style/ActionBarActivityTheme",
+		ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
+	public class HelpAndSupportView : BaseModalActionBarActivity
+	{
+		protected override void OnCreate(Bundle savedInstanceState)
+		{
+			base.OnCreate(savedInstanceState);
+			SetContentView(Resource.Layout.HelpAndSupport);
+
+			SetUpActionBar();
+			SetUpBackButton(false, false);
+
+			var bottomLayout = FindViewById<LinearLayout>(Resource.Id.BottomLayout);
+			var contactUsContainerLayout = FindViewById<LinearLayout>(Resource.Id.QuickRegisterPromotionalHeroContainerLayout);
+			var contactUsIcon = contactUsContainerLayout.FindViewById<ImageView>(Resource.Id.LoyaltyLevelDetailContainerImageView);
+			var contactUsText = contactUsContainerLayout.FindViewById<TextView>(Resource.Id.LoyaltyLevelDetailContainerTextView);
+
+			var chatToUsContainerLayout = FindViewById<LinearLayout>(Resource.Id.ChatToUsContainerLayout);
+			var chatToUsIcon = chatToUsContainerLayout.FindViewById<ImageView>(Resource.Id.LoyaltyLevelDetailContainerImageView);
+			var chatToUsText = chatToUsContainerLayout.FindViewById<TextView>(Resource.Id.LoyaltyLevelDetailContainerTextView);
+
+			var chatToEnquiryContainerLayout = FindViewById<LinearLayout>(Resource.Id.EnquiryContainerLayout);
+			var enquiryIcon = chatToEnquiryContainerLayout.FindViewById<ImageView>(Resource.Id.LoyaltyLevelDetailContainerImageView);
+			var enquiryText = chatToEnquiryContainerLayout.FindViewById<TextView>(Resource.Id.LoyaltyLevelDetailContainerTextView);
+
+			var callUsContainerLayout = FindViewById<LinearLayout>(Resource.Id.CallUsContainerLayout);
+			var callUsIcon = callUsContainerLayout.FindViewById<ImageView>(Resource.Id.LoyaltyLevelDetailContainerImageView);
+			var callUsText = callUsContainerLayout.FindViewById<TextView>(Resource.Id.LoyaltyLevelDetailContainerTextView);
+
+			contactUsText.Typeface = Typeface.CreateFromAsset(Assets, FontHelper.LightFontFile);
+			contactUsText.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
+
+			chatToUsText.Typeface = Typeface.CreateFromAsset(Assets, FontHelper.LightFontFile);
+			chatToUsText.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
+
+			enquiryText.Typeface = Typeface.CreateFromAsset(Assets, FontHelper.LightFontFile);
+			enquiryText.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
+
+			callUsText.Typeface = Typeface.CreateFromAsset(Assets, FontHelper.LightFontFile);
+			callUsText.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
+
+			contactUsIcon.SetImageResource(Resource.Drawable.ic_question);
+			chatToUsIcon.SetImageResource(Resource.Drawable.ic_chat_sms);
+			enquiryIcon.SetImageResource(Resource.Drawable.ic_person_inquiry_black);
+			callUsIcon.SetImageResource(Resource.Drawable.ic_dial);
+
+			var bindingSet = this.CreateBindingSet<HelpAndSupportView, HelpAndSupportViewModel>();
+
+			bindingSet.Bind(bottomLayout).For(v => v.Visibility).To(vm => vm.IsContentVisible).WithConversion(new VisibleOrGoneBooleanValueConverter(), null);
+
+			bindingSet.Bind(contactUsContainerLayout).For("Click").To(vm => vm.FaqsTappedCommand);
+			bindingSet.Bind(contactUsText).To(vm => vm.FaqsTitle);
+
+			bindingSet.Bind(chatToUsContainerLayout).For("Click").To(vm => vm.ChatToUsTappedCommandAndroid);
+			bindingSet.Bind(chatToUsText).To(vm => vm.ChatToUsTitle);
+
+			bindingSet.Bind(chatToEnquiryContainerLayout).For("Click").To(vm => vm.EnquiryTappedCommand);
+			bindingSet.Bind(enquiryText).To(vm => vm.EnquiryTitle);
+
+			bindingSet.Bind(callUsContainerLayout).For("Click").To(vm => vm.CallUsTappedCommand);
+			bindingSet.Bind(callUsText).To(vm => vm.CallUsTitle);
+			bindingSet.Apply();
+		}
+
+		protected override void OnResume()
+		{
+			base.OnResume();
+			(ViewModel as HelpAndSupportViewModel).ViewDidBecomeVisible();
+		}
+    }
+}

@@ -1,0 +1,24 @@
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using CustomerMobile.Core.ViewModels.CreditCard;
+using CustomerMobile.Droid.Views.Base;
+using MvvmCross.Platforms.Android.Views;
+using MvvmCross.Plugin.Messenger;
+using MvvmCross.ViewModels;
+using Xamarin.Essentials;
+
+namespace CustomerMobile.Droid.Views.CreditCards
+{
+    [Activity(ScreenOrientation = ScreenOrientation.Portrait, Theme = "@style/ActionBarActivityTheme")]
+    public class ManageCreditCardListView : BaseModalActionBarActivity
+    {
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            SetUpGenericRecyclerView();
+            SetUpActionBar();
+            SetUpBackButton(false, false);
+        }
+    }
+}
