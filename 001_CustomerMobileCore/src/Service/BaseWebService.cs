@@ -138,7 +138,7 @@ namespace CustomerMobile.Core.Services
         /// <param name="response"> The <see cref="HttpResponseMessage"/> from a request</param>
         /// <param name="displayAlert">Whether to show an alert if the app is down for maintenance</param>
         /// <returns>Whether the app is not down for maintenance</returns>
-        protected async Task<bool> CheckNotDownForMaintenance(HttpResponseMessage response, bool displayAlert, bool forLogin = false)
+        protected async Task<bool> CheckNotDownForMaintenance(HttpResponseMessage response, bool displayAlert = false, bool forLogin = false)
         {
             _maintenanceModeService.IsDownForMaintenance = response.StatusCode == HttpStatusCode.ServiceUnavailable;
 
@@ -168,11 +168,11 @@ namespace CustomerMobile.Core.Services
                             _alertService.DisplayAlertWithNeutralButton(
                                 responseObject.Title, 
                                 responseObject.Message, 
-                                neutralButtontitle: _localizableStringsService.GetStringForKey("AlertOkText"),
-                                okButtonTitle: _localizableStringsService.GetStringForKey("UpdateToStoreButtonTitle"),
+                                neutralButtonTitle: _localizableStringsService.GetStringForKey("AlertOkText"),
+                                confirmButtonTitle: _localizableStringsService.GetStringForKey("UpdateToStoreButtonTitle"),
                                 cancelButtonTitle: null,
-                                okButtonAction: new MvxCommand(() => { }),
-                                neutralButtonAction: new MvxCommand(() => _externalBrowserService.OpenUrl(_deviceService.GetPlatform() == "ios" ? responseObject.iOSAppStorelURL : responseObject.AndroidPlayStorelURL)));
+                                completion: new MvxCommand(() => { }),
+                                neutralButtonCommand: new MvxCommand(() => _externalBrowserService.OpenUrl(_deviceService.GetPlatform() == "ios" ? responseObject.iOSAppStorelURL : responseObject.AndroidPlayStorelURL)));
                         }
                         else
                         {

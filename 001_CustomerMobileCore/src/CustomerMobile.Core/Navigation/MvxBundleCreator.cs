@@ -5,7 +5,7 @@ namespace CustomerMobile.Core.Navigation
 {
     public static class MvxBundleCreator
     {
-        public static MvxBundle GetNavigationBundle(NavigationType navType, bool isAnimated)
+        public static MvxBundle GetNavigationBundle(this NavigationType navType, bool isAnimated = true, bool addToBackStack = false)
         {
             return new MvxBundle(new Dictionary<string, string>
             {
@@ -14,8 +14,16 @@ namespace CustomerMobile.Core.Navigation
                 },
                 {
                   "NavigationAnimated", isAnimated.ToString()
+                },
+                {
+                  "NavigationAddToBackStack", addToBackStack.ToString()
                 }
             });
+        }
+
+        public static MvxBundle GetNavigationBundle()
+        {
+            return GetNavigationBundle(NavigationType.Push);
         }
 
         private static string GetStringForNavigationType(NavigationType navType)
@@ -24,6 +32,7 @@ namespace CustomerMobile.Core.Navigation
             switch (navType)
             {
                 case NavigationType.Modal:
+                case NavigationType.ModalPresentationStyleFullScreen:
                     type = "NavigationModal";
                     break;
                 case NavigationType.Root:

@@ -135,7 +135,7 @@ namespace CustomerMobile.Core.Services
                 SurchargePercentage = surchargePercentage,
                 PaymentMethod = paymentMethod,
                 IsAuth = isAuthorization,
-                EmailAddress = Settings.GetValue("Storage.CustomerName"),
+                EmailAddress = bfl.GetValue("Storage.CustomerName"),
                 Discounts = discounts,
                 SavedCreditCardId = savedCreditCardId,
             };

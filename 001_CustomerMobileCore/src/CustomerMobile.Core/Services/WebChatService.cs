@@ -15,7 +15,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                if (string.IsNullOrWhiteSpace(ConfigurationService.GetValue("Storage.AuthenticationToken")))
+                if (string.IsNullOrWhiteSpace(bfl.GetValue("Storage.AuthenticationToken")))
 					return false;
 
                 CreateAuthenticatedHttpClient();

@@ -61,7 +61,7 @@ namespace CustomerMobile.Core.Utilities
             return (JObject.Parse(decodedToken)[key] ?? string.Empty).Value<string>();
         }
 
-        public static string Base64Encode(string plainText)
+        public static string Base64Encode(this string plainText)
         {
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(plainText));
         }

@@ -4,7 +4,6 @@ using System.Net;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
-using CustomerMobile.Core.ConfigService;
 using CustomerMobile.Core.Constants;
 using CustomerMobile.Core.Messages;
 using CustomerMobile.Core.Models.WebResponses.Account;
@@ -15,15 +14,12 @@ using CustomerMobile.Core.Models.WebResponses.Dashboard.Tracking;
 using CustomerMobile.Core.Models.WebResponses.LpgTopUp;
 using CustomerMobile.Core.Models.WebResponses.TopUp;
 using CustomerMobile.Core.Services.Interfaces;
-using CustomerMobile.Core.ViewModels.Shared;
-using CustomerMobile.Core.ViewModels.Shared.UnderstandMyBill;
 using MvvmCross;
 using Newtonsoft.Json;
 using MvvmCross.Binding.Extensions;
 using CustomerMobile.Core.Models.WebResponses.ChangePlan;
 using System.Text;
 using CustomerMobile.Core.Models.WebResponses.MessageCentre;
-using CustomerMobile.Core.Models.WebResponses.UnderstandMyBill;
 
 namespace CustomerMobile.Core.Services
 {
@@ -182,7 +178,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                string selectedAccountNumber = StorageHelper.GetValue("Storage.SelectedAccountNumber");
+                string selectedAccountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
 
                 string url = string.Format(StringConstants.Web.GetTopUpPacks, selectedAccountNumber, selectedInternet.InternetNameId);
                 var response = await PerformGetAsync(url);
@@ -206,7 +202,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                StorageHelper.GetValue("Storage.SelectedAccountNumber");
+                bfl.GetValue("Storage.SelectedAccountNumber");
                 string url = string.Format(StringConstants.Web.PostWirelessBroadbandTopUpPack, dataPack.TopUpURL);
 
                 var dataPackRequest = new WirelessBroadbandTopUpRequest();
@@ -240,7 +236,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                StorageHelper.GetValue("Storage.SelectedAccountNumber");
+                bfl.GetValue("Storage.SelectedAccountNumber");
                 string url = string.Format(StringConstants.Web.PostWirelessBroadbandChangePlan, changePlanRequestURL);
 
                 var changePlanRequest = new WirelessBroadbandChangePlanRequest();
@@ -274,7 +270,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                string selectedAccountNumber = StorageHelper.GetValue("Storage.SelectedAccountNumber");
+                string selectedAccountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
 
                 string url = string.Format(StringConstants.Web.PostTopUpPack, selectedAccountNumber);
 
@@ -340,7 +336,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                string selectedAccountNumber = StorageHelper.GetValue("Storage.SelectedAccountNumber");
+                string selectedAccountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
 
                 string customerNumber = Mvx.IoCProvider.Resolve<IAccountInfoService>().CurrentCustomerNumber;
 
@@ -391,7 +387,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                string selectedAccountNumber = StorageHelper.GetValue("Storage.SelectedAccountNumber");
+                string selectedAccountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
                 string url = string.Format(StringConstants.Web.GetAvailablePlans, selectedAccountNumber, selectedInternet.Consumer.Value);
 
                 var response = await PerformGetAsync(url);
@@ -416,7 +412,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                string selectedAccountNumber = StorageHelper.GetValue("Storage.SelectedAccountNumber");
+                string selectedAccountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
 
                 string url = string.Format(StringConstants.Web.InternetChangePlan, selectedAccountNumber, consumerNumber, newPlanId);
 

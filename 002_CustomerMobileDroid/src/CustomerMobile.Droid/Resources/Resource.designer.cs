@@ -5,7 +5,7 @@ namespace CustomerMobile.Droid {
     
     public partial class Resource {
         
-        public class String {
+        public partial class String {
             
             // aapt resource value: 0x7f0e01aa
             public const int abc_action_bar_home_description = 2131624362;

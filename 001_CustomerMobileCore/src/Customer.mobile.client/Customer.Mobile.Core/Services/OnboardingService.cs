@@ -1,5 +1,4 @@
 using CustomerMobile.Core.Constants;
-using CustomerMobile.Core.Extensions;
 using CustomerMobile.Core.Messages;
 using CustomerMobile.Core.Models.WebResponses.Onboarding;
 using CustomerMobile.Core.Services.Interfaces;

@@ -36,7 +36,7 @@ namespace CustomerMobile.Core.Services
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
         {
             var authorizationHeader = request.Headers.Authorization;
-            authorizationHeader = new AuthenticationHeaderValue("Bearer", Mvx.IoCProvider.Resolve<ITokenManagerService>().GetValue(StringConstants.Storage.AuthenticationTokenKey));
+            authorizationHeader = new AuthenticationHeaderValue("Bearer", _secureStorageService.GetValue(StringConstants.Storage.AuthenticationTokenKey));
             HttpResponseMessage response;
             try
             {
@@ -46,12 +46,12 @@ namespace CustomerMobile.Core.Services
                 if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
                 {
                     var refreshTokenHeader = request.Headers.Authorization;
-                    refreshTokenHeader = new AuthenticationHeaderValue("Basic", Mvx.IoCProvider.Resolve<ITokenManagerService>().GetValue(StringConstants.Storage.RefreshTokenKey));
-                    request.Headers.Add("Cookie", Mvx.IoCProvider.Resolve<ITokenManagerService>().GetValue(StringConstants.Storage.AuthenticationTokenKey));
-                    await RefreshToken(Mvx.IoCProvider.Resolve<ITokenManagerService>().GetValue(StringConstants.Storage.RefreshTokenKey));
+                    refreshTokenHeader = new AuthenticationHeaderValue("Basic", _secureStorageService.GetValue(StringConstants.Storage.RefreshTokenKey));
+                    request.Headers.Add("Cookie", _secureStorageService.GetValue(StringConstants.Storage.AuthenticationTokenKey));
+                    await RefreshToken(_secureStorageService.GetValue(StringConstants.Storage.RefreshTokenKey));
 
                     // Retry the same request but with new Authentication header
-                    request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", Mvx.IoCProvider.Resolve<ITokenManagerService>().GetValue(StringConstants.Storage.AuthenticationTokenKey));
+                    request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", _secureStorageService.GetValue(StringConstants.Storage.AuthenticationTokenKey));
                     response = await base.SendAsync(request, cancellationToken);
                 }
                 return response;

@@ -208,7 +208,7 @@ namespace CustomerMobile.Core.ViewModels.SmoothPay
                     }
                     else
                     {
-                        _alertService.DisplayAlertWithCompletionBlock(null, _localizableStringsService.GetStringForKey("GeneralAPIErrorMessage"), _localizableStringsService.GetStringForKey("Ok"), IsPresentedModally ? (Action) DismissModalViews : CloseSelf);
+                        _alertService.DisplayAlertWithCompletionBlock(null, _localizableStringsService.GetStringForKey("GeneralAPIErrorMessage"), _localizableStringsService.GetStringForKey("Ok"), IsPresentedModally ? DismissModalViews : CloseSelf);
                     }
                 }
                 else

@@ -9,13 +9,10 @@ using System.Linq;
 using CustomerMobile.Core.Constants;
 using CustomerMobile.Core.Models.Menu;
 using MvvmCross.ViewModels;
-using CustomerMobile.Core.ViewModels.OutageServiceStatus;
 using CustomerMobile.Core.Messages;
 using CustomerMobile.Core.Navigation;
 using CustomerMobile.Core.ViewModels.Settings;
 using CustomerMobile.Core.ViewModels.Settings.Feedback;
-using CustomerMobile.Core.ViewModels.AccountInfo;
-using CustomerMobile.Core.ViewModels.Inbox;
 using CustomerMobile.Core.ViewModels.MaintenanceAndFaults;
 using CustomerMobile.Core.ViewModels.General;
 

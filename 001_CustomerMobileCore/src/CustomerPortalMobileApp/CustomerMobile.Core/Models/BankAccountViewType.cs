@@ -6,6 +6,8 @@ namespace CustomerMobile.Core.Models
         OneOffPaymentSavedAccount,
         AddAccount,
         ReplaceAccount,
-        DirectDebitSetup
+        DirectDebitSetup,
+        New = OneOffPaymentNewAccount,
+        Edit = OneOffPaymentSavedAccount
     }
 }

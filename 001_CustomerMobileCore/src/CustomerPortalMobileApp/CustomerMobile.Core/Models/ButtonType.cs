@@ -3,6 +3,8 @@ namespace CustomerMobile.Core.Models
     public enum ButtonType
     {
         Primary,
-        Secondary
+        Secondary,
+        Outline,
+        isPrimary = Primary
     }
 }

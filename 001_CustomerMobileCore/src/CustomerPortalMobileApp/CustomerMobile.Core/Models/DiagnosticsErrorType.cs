@@ -4,6 +4,9 @@ namespace CustomerMobile.Core.Models
     {
         Exception,
         WebView,
-        API
+        API,
+        HandledException = Exception,
+        APIError = API,
+        WebViewError = WebView
     }
 }

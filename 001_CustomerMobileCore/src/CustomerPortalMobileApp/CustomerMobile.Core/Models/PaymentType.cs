@@ -3,6 +3,7 @@ namespace CustomerMobile.Core.Models
     public enum PaymentType
     {
         CreditCard,
-        BankTransfer
+        BankTransfer,
+        Bill
     }
 }

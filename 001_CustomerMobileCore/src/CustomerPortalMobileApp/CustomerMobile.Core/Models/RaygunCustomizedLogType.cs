@@ -2,6 +2,7 @@ namespace CustomerMobile.Core.Models
 {
     public enum RaygunCustomizedLogType
     {
-        GeneralLog
+        GeneralLog,
+        Default = GeneralLog
     }
 }

@@ -7,6 +7,10 @@ namespace CustomerMobile.Core.Models
         WirelessBroadbandAndroid,
         Addon,
         DirectDebit,
-        CreditCard
+        CreditCard,
+        TextOnly,
+        Modal,
+        Push,
+        TopUpStandard = WirelessBroadbandAndroid
     }
 }

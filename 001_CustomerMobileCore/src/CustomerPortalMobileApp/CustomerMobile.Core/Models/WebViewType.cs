@@ -4,6 +4,9 @@ namespace CustomerMobile.Core.Models
     {
         PDF,
         Website,
-        UnauthenticatedWebSite
+        UnauthenticatedWebSite,
+        WebView,
+        PDFViewerJS,
+        PDFViewerGoogle
     }
 }

@@ -3,6 +3,9 @@ namespace CustomerMobile.Core.Navigation {
         Push,
         Modal,
         Custom,
-        Root
+        Root,
+        ModalPresentationStyleFullScreen,
+        None,
+        NewTask
     }
 }

@@ -357,7 +357,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding.TrackYourOrder
             {
                 return new MvxCommand(() =>
                 {
-                    ParentViewModel.ExpandNewItem(this, isAnimationEnabled: true);
+                    ParentViewModel.ExpandNewItem(this, isDelay: true);
                 });
             }
         }
@@ -368,7 +368,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding.TrackYourOrder
             {
                 return new MvxCommand(() =>
                 {
-                    ParentViewModel.ExpandNewItem(this, isAnimationEnabled: false);
+                    ParentViewModel.ExpandNewItem(this, isDelay: false);
                 });
             }
         }
@@ -429,7 +429,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding.TrackYourOrder
             {
                 if (trackYourOrderItem.Collapsed == false && !isIgnoringCollapsedField)
                 {
-                    ParentViewModel.ExpandNewItem(this, isAnimationEnabled: true);
+                    ParentViewModel.ExpandNewItem(this, isDelay: true);
                 }
             }
 

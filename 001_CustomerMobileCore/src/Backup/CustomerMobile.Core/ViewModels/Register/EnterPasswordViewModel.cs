@@ -2,7 +2,6 @@ using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using CustomerMobile.Core.Constants;
-using CustomerMobile.Core.Entities;
 using CustomerMobile.Core.Models;
 using CustomerMobile.Core.Navigation;
 using CustomerMobile.Core.Services.Interfaces;

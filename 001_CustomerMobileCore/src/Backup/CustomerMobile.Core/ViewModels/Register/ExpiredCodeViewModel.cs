@@ -177,7 +177,7 @@ namespace CustomerMobile.Core.ViewModels.Register
                     {
                         _analyticsService.TrackEvent("resend_code");
 
-                        var result = await _registrationService.ResendEmail(emailAddress: EmailAddress, isRegistrationResend: true);
+                        var result = await _registrationService.ResendEmail(email: EmailAddress, isRegisterViaCode: true);
                         IsLoading = false;
                         if (result != null && (result == HttpStatusCode.Accepted || result == HttpStatusCode.OK))
                         {

@@ -179,7 +179,7 @@ namespace CustomerMobile.Core.ViewModels.Register
                     {
                         _analyticsService.TrackEvent("resend_email");
 
-                        var result = await _registrationService.ResendEmail(emailAddress: EmailAddress);
+                        var result = await _registrationService.ResendEmail(email: EmailAddress);
                         IsLoading = false;
                         if (result != null && (result == HttpStatusCode.Accepted || result == HttpStatusCode.OK))
                         {

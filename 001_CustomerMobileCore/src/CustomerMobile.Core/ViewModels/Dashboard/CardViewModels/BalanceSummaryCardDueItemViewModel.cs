@@ -1,8 +1,6 @@
 using CustomerMobile.Core.Models.WebResponses.Dashboard;
 using CustomerMobile.Core.Services.Interfaces;
 using CustomerMobile.Core.Utilities;
-using CustomerMobile.Core.ViewModels.Dashboard.General;
-using CustomerMobile.Core.ViewModels.Usage;
 using MvvmCross.ViewModels;
 
 namespace CustomerMobile.Core.ViewModels.Dashboard.CardViewModels

@@ -11,7 +11,6 @@ using CustomerMobile.Core.Models.WebResponses.Dashboard.Balances;
 using CustomerMobile.Core.Navigation;
 using CustomerMobile.Core.Services.Interfaces;
 using CustomerMobile.Core.Utilities;
-using CustomerMobile.Core.ViewModels.Dashboard.General;
 using CustomerMobile.Core.ViewModels.General;
 using CustomerMobile.Core.ViewModels.Payment;
 using MvvmCross.ViewModels;

@@ -4,7 +4,6 @@ using System.Linq;
 using CustomerMobile.Core.Models.WebResponses.Dashboard;
 using CustomerMobile.Core.Navigation;
 using CustomerMobile.Core.Services.Interfaces;
-using CustomerMobile.Core.ViewModels.Dashboard.General;
 using CustomerMobile.Core.ViewModels.UnderstandingYourBill;
 using MvvmCross;
 using MvvmCross.ViewModels;

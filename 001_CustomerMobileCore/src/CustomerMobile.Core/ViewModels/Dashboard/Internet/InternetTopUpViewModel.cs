@@ -12,7 +12,6 @@ using CustomerMobile.Core.Models.WebResponses.TopUp;
 using CustomerMobile.Core.Navigation;
 using CustomerMobile.Core.Services.Interfaces;
 using CustomerMobile.Core.Utilities;
-using CustomerMobile.Core.ViewModels.Dashboard.General;
 using CustomerMobile.Core.ViewModels.Form;
 using CustomerMobile.Core.ViewModels.General;
 

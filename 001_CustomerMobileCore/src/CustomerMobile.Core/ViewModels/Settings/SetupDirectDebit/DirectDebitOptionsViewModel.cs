@@ -157,7 +157,7 @@ namespace CustomerMobile.Core.ViewModels.Settings.SetupDirectDebit
                             if (_directDebitWebResponse.ShowExistingOption)
                                 _alertService.DisplayConfirmationWithCompletionBlock(null, _directDebitWebResponse.CreditCardPopupTitle, _directDebitWebResponse.AddNewButtonText, _directDebitWebResponse.ChooseExistingButtonText, AddNewCreditCard, ChooseExitingCreditCard);
                             else
-                                _navigationService.Navigate<DirectDebitAddNewTCViewModel, DirectDebitCreditNewCardContent>(_directDebitWebResponse.NewContent, navigationBundle: MvxBundleCreator.GetNavigationBundle(NavigationType.Push));
+                                _navigationService.Navigate<DirectDebitAddNewTCViewModel, DirectDebitCreditNewCardContent>(_directDebitWebResponse.NewContent, presentationBundle: MvxBundleCreator.GetNavigationBundle(NavigationType.Push));
                             break;
                     }
                 });
@@ -176,7 +176,7 @@ namespace CustomerMobile.Core.ViewModels.Settings.SetupDirectDebit
                         IsPresentedModally = false,
                         BankAccountPrepopulated = false
                     };
-                    _navigationService.Navigate<BankAccountDetailsViewModel, BankAccountDetailsViewModelParameter>(bankInfo, navigationBundle: MvxBundleCreator.GetNavigationBundle(NavigationType.Push));
+                    _navigationService.Navigate<BankAccountDetailsViewModel, BankAccountDetailsViewModelParameter>(bankInfo, presentationBundle: MvxBundleCreator.GetNavigationBundle(NavigationType.Push));
                 });
             }
         }
@@ -193,7 +193,7 @@ namespace CustomerMobile.Core.ViewModels.Settings.SetupDirectDebit
                         IsPresentedModally = false,
                         BankAccountPrepopulated = true
                     };
-                    _navigationService.Navigate<BankAccountDetailsViewModel, BankAccountDetailsViewModelParameter>(bankInfo, navigationBundle: MvxBundleCreator.GetNavigationBundle(NavigationType.Push));
+                    _navigationService.Navigate<BankAccountDetailsViewModel, BankAccountDetailsViewModelParameter>(bankInfo, presentationBundle: MvxBundleCreator.GetNavigationBundle(NavigationType.Push));
                 });
             }
         }
@@ -204,7 +204,7 @@ namespace CustomerMobile.Core.ViewModels.Settings.SetupDirectDebit
             {
                 return new MvxCommand(() =>
                 {
-                    _navigationService.Navigate<DirectDebitAddNewTCViewModel, DirectDebitCreditNewCardContent>(_directDebitWebResponse.NewContent, navigationBundle: MvxBundleCreator.GetNavigationBundle(NavigationType.Push));
+                    _navigationService.Navigate<DirectDebitAddNewTCViewModel, DirectDebitCreditNewCardContent>(_directDebitWebResponse.NewContent, presentationBundle: MvxBundleCreator.GetNavigationBundle(NavigationType.Push));
                 });
             }
         }
@@ -215,7 +215,7 @@ namespace CustomerMobile.Core.ViewModels.Settings.SetupDirectDebit
             {
                 return new MvxCommand(() =>
                 {
-                    _navigationService.Navigate<DirectDebitChooseExistingTCViewModel, DirectDebitCreditExistingCardContent>(_directDebitWebResponse.ExistingContent, navigationBundle: MvxBundleCreator.GetNavigationBundle(NavigationType.Push));
+                    _navigationService.Navigate<DirectDebitChooseExistingTCViewModel, DirectDebitCreditExistingCardContent>(_directDebitWebResponse.ExistingContent, presentationBundle: MvxBundleCreator.GetNavigationBundle(NavigationType.Push));
                 });
             }
         }

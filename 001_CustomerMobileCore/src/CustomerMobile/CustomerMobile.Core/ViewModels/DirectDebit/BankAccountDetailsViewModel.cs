@@ -16,7 +16,6 @@ using CustomerMobile.Core.ViewModels.Payment;
 using MvvmCross.Binding.Extensions;
 using System.Globalization;
 using CustomerMobile.Core.Models.WebResponses.DirectDebit;
-using CustomerMobile.Core.Helpers;
 
 namespace CustomerMobile.Core.ViewModels.DirectDebit
 {

@@ -229,7 +229,7 @@ namespace CustomerMobile.Core.ViewModels.Notifications
 
                 _messenger.Publish(new RefreshDashboardFromCacheMessage(this)); // must after _productService.MessageSummary = 0
 
-                await _messageCentreService.MessagesReceived(newestID: NotificationModels.Max(x => x.Id));
+                await _messageCentreService.MessagesReceived(messageId: NotificationModels.Max(x => x.Id));
             }
         }
 

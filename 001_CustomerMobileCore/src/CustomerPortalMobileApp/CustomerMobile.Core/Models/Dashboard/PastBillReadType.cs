@@ -3,6 +3,8 @@ namespace CustomerMobile.Core.Models.Dashboard
     public enum PastBillReadType
     {
         Actual,
-        Estimate
+        Estimate,
+        Estimated = Estimate,
+        ActualMeterRead = Actual
     }
 }

@@ -4,6 +4,7 @@ namespace CustomerMobile.Core.Models.MaintenanceAndFaults {
     public enum MaintenanceAndFaultsTabType
     {
         PlannedMaintenance,
-        CurrentFaultsMap
+        CurrentFaultsMap,
+        Maintenance = PlannedMaintenance
     }
 }

@@ -5,6 +5,15 @@ namespace CustomerMobile.Core.Models.Onboarding
         AmPmAvailable,
         AmAvailable,
         PmAvailable,
-        Unavailable
+        Unavailable,
+        Overflow,
+        AvailableFromCalendarMonth,
+        Full = AmPmAvailable,
+        AM = AmAvailable,
+        PM = PmAvailable,
+        None = Unavailable,
+        FullyAvailable = AmPmAvailable,
+        PartiallyAvailableStart = AmAvailable,
+        PartiallyAvailableEnd = PmAvailable
     }
 }

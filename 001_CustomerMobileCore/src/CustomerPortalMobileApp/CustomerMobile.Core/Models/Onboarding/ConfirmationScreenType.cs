@@ -3,6 +3,7 @@ namespace CustomerMobile.Core.Models.Onboarding
     public enum ConfirmationScreenType
     {
         Preloaded,
-        RequestRequired
+        RequestRequired,
+        View = Preloaded
     }
 }

@@ -4,6 +4,8 @@ namespace CustomerMobile.Core.Models.Onboarding
     {
         Initial,
         Uploading,
-        Completed
+        Completed,
+        Upload = Uploading,
+        Selected = Completed
     }
 }

@@ -3,6 +3,9 @@ namespace CustomerMobile.Core.Models.Onboarding
     public enum MeterReadScreenType
     {
         Initial,
-        Completed
+        Completed,
+        Refreshing,
+        Success = Completed,
+        Form = Initial
     }
 }

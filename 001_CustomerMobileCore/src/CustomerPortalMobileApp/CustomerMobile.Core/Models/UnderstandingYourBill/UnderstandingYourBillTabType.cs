@@ -3,6 +3,7 @@ namespace CustomerMobile.Core.Models.UnderstandingYourBill
     public enum UnderstandingYourBillTabType
     {
         FirstPage,
-        SecondPage
+        SecondPage,
+        FirstBill = FirstPage
     }
 }

@@ -1,7 +1,6 @@
 using System.Linq;
 using CustomerMobile.Core.Models.WebResponses.Dashboard.Tracking;
 using CustomerMobile.Core.Services.Interfaces;
-using CustomerMobile.Core.ViewModels.Common;
 using MvvmCross;
 using MvvmCross.ViewModels;
 

@@ -1,4 +1,5 @@
 using System;
+using CustomerMobile.Core.Models;
 using CustomerMobile.Core.Models.WebResponses.Dashboard.Products.Mobile;
 using CustomerMobile.Core.Services.Interfaces;
 using CustomerMobile.Core.ViewModels.Form;

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan
 {
-    public class MobileManagePlanViewModel : BaseModalFormViewModel, IMobileManagePlanViewModel
+    public class MobileManagePlanViewModel : BaseModalFormViewModel, IMobileManagePlanViewModel, MvvmCross.ViewModels.IMvxViewModel<MobileManagePlanViewModelParameter>
     {
         ILoadingAnimationService _loadingAnimationService;
         ILocalizableStringsService _localizableStringsService;

@@ -5,6 +5,7 @@ namespace CustomerMobile.Droid {
 	
 	public partial class Resource {
 		
+#if false // Resource.Id and its two constructors are in CustomerMobile.Droid/Resource.designer.cs
 		public partial class Id {
 			
 			static Id() {
@@ -14,6 +15,7 @@ namespace CustomerMobile.Droid {
 			private Id() {
 			}
 		}
+#endif
 		
 		public partial class Integer {
 			

@@ -4,6 +4,8 @@ namespace CustomerMobile.Core.Models.WebResponses.Dashboard.Products.Mobile
     {
         DATA,
         MINUTES,
-        TEXT
+        TEXT,
+        Data = DATA,
+        Voice = MINUTES
     }
 }

@@ -1,4 +1,3 @@
-using CustomerMobile.Core.Models.General;
 using CustomerMobile.Core.Messages;
 using CustomerMobile.Core.Models;
 using System.Threading.Tasks;

@@ -1,0 +1,6 @@
+namespace CustomerMobile.Core.ViewModels.Dashboard.CardViewModels
+{
+    public interface IRaisableScrollViewItem
+    {
+    }
+}
