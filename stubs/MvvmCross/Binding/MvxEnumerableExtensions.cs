@@ -13,6 +13,13 @@ namespace MvvmCross.Binding.Extensions
             return count;
         }
 
+        public static object ElementAt(this IEnumerable items, int position)
+        {
+            foreach (var item in items)
+                if (position-- == 0) return item;
+            return null;
+        }
+
         public static int GetPosition(this IEnumerable items, object item)
         {
             var position = 0;

@@ -1,0 +1,69 @@
+// Stand-in for android.app.ActivityThread, Android's internal class that starts activities, shows dialogs and toasts
+// for an app. Here it is the plumbing between the Android stand-in and whoever plays the system (the console runner in
+// stubs/Device, or a test): they assign the handlers and read the recorded state. Not a public Android API.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Android.Content;
+using Android.OS;
+
+namespace Android.App
+{
+    public static class ActivityThread
+    {
+        static string _dataDirectory;
+
+        /// <summary>Every Context.StartActivity / StartActivityForResult goes here; with no handler the request is recorded in StartedIntents.</summary>
+        public static Action<Context, Intent, Bundle> StartActivity { get; set; }
+
+        /// <summary>Called by Activity.Finish (after IsFinishing is set).</summary>
+        public static Action<Activity> FinishActivity { get; set; }
+
+        /// <summary>Called by every Dialog / AlertDialog / DialogFragment Show.</summary>
+        public static Action<Dialog> ShowDialog { get; set; }
+
+        /// <summary>Called by every Dialog / AlertDialog / DialogFragment Dismiss.</summary>
+        public static Action<Dialog> DismissDialog { get; set; }
+
+        /// <summary>Called by Toast.Show with the toast's text.</summary>
+        public static Action<string> ShowToast { get; set; }
+
+        /// <summary>The intents started while no StartActivity handler was set.</summary>
+        public static List<Intent> StartedIntents { get; } = new List<Intent>();
+
+        /// <summary>The app's assembly: its Resource class and embedded res/ files answer resource look-ups.</summary>
+        public static Assembly AppAssembly { get; set; }
+
+        /// <summary>Where files and shared preferences persist: CUSTOMERMOBILE_DATA, else ~/.customermobile.</summary>
+        public static string DataDirectory
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty(_dataDirectory)) return _dataDirectory;
+                var folder = System.Environment.GetEnvironmentVariable("CUSTOMERMOBILE_DATA");
+                if (string.IsNullOrEmpty(folder))
+                    folder = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), ".customermobile");
+                return folder;
+            }
+            set => _dataDirectory = value;
+        }
+
+        /// <summary>What ConnectivityManager / NetworkInfo report; the device is online by default.</summary>
+        public static bool NetworkConnected { get; set; } = true;
+
+        internal static void OnStartActivity(Context context, Intent intent, Bundle options)
+        {
+            var handler = StartActivity;
+            if (handler != null) handler(context, intent, options);
+            else lock (StartedIntents) StartedIntents.Add(intent);
+        }
+
+        internal static string DataPath(string folder)
+        {
+            var path = Path.Combine(DataDirectory, folder);
+            Directory.CreateDirectory(path);
+            return path;
+        }
+    }
+}

@@ -1,0 +1,97 @@
+// Stand-in for the provider's customer web API (which cannot be had here): an ASP.NET Core minimal API on 127.0.0.1.
+// Its data is seeded from data.json beside it, copied into memory at start so that every run begins from the same state;
+// the calls change that copy. Login checks the Basic credentials and issues tokens; every other call checks the Bearer
+// token (401 when bad) and answers for its customer. While data.json's "maintenance.offline" is true, every call gets
+// 503 with the maintenance body.
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace CustomerApi
+{
+    public class ApiServer
+    {
+        public WebApplication App { get; private set; }
+        public Store Store { get; private set; }
+        public Tokens Tokens { get; } = new Tokens();
+
+        public static async Task<ApiServer> StartAsync(string[] args, string dataFile = null)
+        {
+            var builder = WebApplication.CreateBuilder(args);
+            builder.Logging.ClearProviders();
+            var server = new ApiServer
+            {
+                App = builder.Build(),
+                Store = Store.Load(dataFile ?? Path.Combine(AppContext.BaseDirectory, "data.json"))
+            };
+            server.Map();
+            await server.App.StartAsync();
+            return server;
+        }
+
+        public Task StopAsync() => App.StopAsync();
+
+        readonly SemaphoreSlim _oneAtATime = new SemaphoreSlim(1, 1);
+
+        void Map()
+        {
+            // One call at a time: the calls read and change one shared copy of the data.
+            App.Use(async (context, next) =>
+            {
+                await _oneAtATime.WaitAsync();
+                try { await next(); }
+                finally { _oneAtATime.Release(); }
+            });
+
+            App.Use(async (context, next) =>
+            {
+                var maintenance = Store.Data["maintenance"];
+                if (maintenance?["offline"]?.GetValue<bool>() == true)
+                {
+                    context.Response.StatusCode = 503;
+                    await context.Response.WriteAsync(maintenance.ToJsonString());
+                    return;
+                }
+                await next();
+            });
+
+            var open = App.MapGroup("");
+            var authorised = App.MapGroup("").AddEndpointFilter(async (context, next) =>
+            {
+                var customer = Tokens.CustomerFor(context.HttpContext.Request.Headers.Authorization, "Bearer", TokenKind.Access);
+                var found = customer == null ? null : Store.Customer(customer);
+                if (found == null) return Results.Unauthorized();
+                context.HttpContext.Items["customer"] = found;
+                return await next(context);
+            });
+
+            AuthenticationEndpoints.Map(this, open, authorised);
+        }
+    }
+
+    public class Store
+    {
+        public JsonObject Data { get; private set; }
+
+        public static Store Load(string path) => new Store { Data = JsonNode.Parse(File.ReadAllText(path)).AsObject() };
+
+        public JsonArray Customers => Data["customers"].AsArray();
+
+        public JsonObject Customer(string email) =>
+            Customers.Select(c => c.AsObject()).FirstOrDefault(c => string.Equals((string)c["email"], email, StringComparison.OrdinalIgnoreCase));
+    }
+
+    public static class HttpContextExtensions
+    {
+        public static JsonObject Customer(this HttpContext context) => (JsonObject)context.Items["customer"];
+
+        public static async Task<JsonNode> ReadJson(this HttpRequest request)
+        {
+            using var reader = new StreamReader(request.Body);
+            var text = await reader.ReadToEndAsync();
+            return string.IsNullOrWhiteSpace(text) ? null : JsonNode.Parse(text);
+        }
+
+        public static IResult Json(JsonNode node, int status = 200) =>
+            Results.Content(node?.ToJsonString() ?? "null", "application/json", null, status);
+    }
+}
