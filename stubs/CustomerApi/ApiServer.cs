@@ -65,6 +65,13 @@ namespace CustomerApi
             });
 
             AuthenticationEndpoints.Map(this, open, authorised);
+            DashboardEndpoints.Map(this, open, authorised);
+            PaymentEndpoints.Map(this, open, authorised);
+            MobileEndpoints.Map(this, open, authorised);
+            ProductEndpoints.Map(this, open, authorised);
+            OnboardingEndpoints.Map(this, open, authorised);
+            MessagesEndpoints.Map(this, open, authorised);
+            SettingsEndpoints.Map(this, open, authorised);
         }
     }
 

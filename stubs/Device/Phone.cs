@@ -52,6 +52,9 @@ namespace Device
 
         public IReadOnlyList<Activity> Activities { get { lock (_stack) return _stack.ToList(); } }
         public Activity Top { get { lock (_stack) return _stack.LastOrDefault(); } }
+
+        /// <summary>The activity on screen: the top one, once it is resumed.</summary>
+        public Activity Showing => Top is Activity top && StateOf(top) == State.Resumed ? top : null;
         public IReadOnlyList<Dialog> Dialogs { get { lock (_dialogs) return _dialogs.ToList(); } }
 
         public void Launch()
@@ -152,8 +155,8 @@ namespace Device
             _instrumentation.CallActivityOnCreate(created, null);
             _instrumentation.CallActivityOnStart(created);
             _instrumentation.CallActivityOnResume(created);
-            _states[created] = State.Resumed;
             Print($"screen: {type.Name}{ViewModelOf(created)}");
+            SetState(created, State.Resumed);
 
             if (previous != null && Activities.Contains(previous))
             {
@@ -174,36 +177,46 @@ namespace Device
 
         void Pause(Activity activity)
         {
-            if (_states.GetValueOrDefault(activity) != State.Resumed) return;
+            if (StateOf(activity) != State.Resumed) return;
             _instrumentation.CallActivityOnPause(activity);
-            _states[activity] = State.Paused;
+            SetState(activity, State.Paused);
         }
 
         void Stop(Activity activity)
         {
             Pause(activity);
-            if (_states.GetValueOrDefault(activity) == State.Stopped) return;
+            if (StateOf(activity) == State.Stopped) return;
             _instrumentation.CallActivityOnStop(activity);
-            _states[activity] = State.Stopped;
+            SetState(activity, State.Stopped);
         }
 
         void Resume(Activity activity)
         {
-            var state = _states.GetValueOrDefault(activity);
+            var state = StateOf(activity);
             if (state == State.Resumed) return;
             if (state == State.Stopped) _instrumentation.CallActivityOnRestart(activity);
             _instrumentation.CallActivityOnResume(activity);
-            _states[activity] = State.Resumed;
             Print($"screen: {activity.GetType().Name}{ViewModelOf(activity)} (back)");
+            SetState(activity, State.Resumed);
         }
 
         void Destroy(Activity activity)
         {
-            if (!_states.ContainsKey(activity)) return;
+            if (StateOf(activity) == null) return;
             Stop(activity);
             lock (_stack) _stack.Remove(activity);
-            _states.Remove(activity);
+            lock (_states) _states.Remove(activity);
             _instrumentation.CallActivityOnDestroy(activity);
+        }
+
+        void SetState(Activity activity, State state)
+        {
+            lock (_states) _states[activity] = state;
+        }
+
+        State? StateOf(Activity activity)
+        {
+            lock (_states) return _states.TryGetValue(activity, out var state) ? state : null;
         }
 
         static string ViewModelOf(Activity activity)

@@ -24,7 +24,6 @@ using Firebase.Messaging;
 using Xamarin.Essentials;
 using MvvmCross.Plugin.Messenger;
 using AndroidX.Core.Graphics.Drawable;
-using CustomerMobile.Core.Events;
 using CustomerMobile.Droid.Helpers;
 using Microsoft.AppCenter.Crashes;
 

@@ -19,16 +19,16 @@ namespace CustomerMobile.Droid.Animations
         private float _xOrigin;
         private float _yOrigin;
 
-        public BillMarkerTranslationAnimation(ImageView view, ImageView parentView, View parentLayout, float xValue, float yValue, bool isZooming, float xOrigin, float yOrigin)
+        public BillMarkerTranslationAnimation(ImageView markerImageView, ImageView mainImageView, View markersLayout, float fromX, float fromY, bool translatingFromMarkerToSelected, float toX, float toY)
         {
-            _markerView = view;
-            _parentView = parentView;
-            _parentLayout = parentLayout;
-            _xValue = xValue;
-            _yValue = yValue;
-            _xOrigin = xOrigin;
-            _yOrigin = yOrigin;
-            _isZooming = isZooming;
+            _markerView = markerImageView;
+            _parentView = mainImageView;
+            _parentLayout = markersLayout;
+            _xValue = fromX;
+            _yValue = fromY;
+            _xOrigin = toX;
+            _yOrigin = toY;
+            _isZooming = translatingFromMarkerToSelected;
         }
 
         protected override void ApplyTransformation(float interpolatedTime, Transformation transformation)

@@ -3,7 +3,6 @@ using Android.OS;
 using AndroidX.ViewPager.Widget;
 
 using CustomerMobile.Core.Constants;
-using CustomerMobile.Droid.Activities;
 using CustomerMobile.Droid.Views.UnderstandingYourBill;
 
 using MvvmCross.Platforms.Android.Views.Fragments;

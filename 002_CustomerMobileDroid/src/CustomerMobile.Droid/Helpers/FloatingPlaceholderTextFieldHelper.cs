@@ -7,7 +7,7 @@ using Google.Android.Material.TextField;
 
 namespace CustomerMobile.Droid.Helpers
 {
-    public class FloatingPlaceholderTextFieldHelper
+    public static class FloatingPlaceholderTextFieldHelper
     {
         public static void AdjustTextInputEditTextPositionManually(Object sender, View.FocusChangeEventArgs e = null)
         {
@@ -28,7 +28,7 @@ namespace CustomerMobile.Droid.Helpers
             }
         }
 
-        public static void AdjustTextInputEditTextPositionManually(TextInputEditText editText)
+        public static void AdjustTextInputEditTextPositionManually(this TextInputEditText editText)
         {
             if (editText.IsFocused || !string.IsNullOrEmpty(editText.Text))
             {

@@ -19,7 +19,7 @@ namespace CustomerMobile.Droid.Helpers
 {
     public static class HtmlTextViewHelper
     {
-        public static void SetHtmlString(TextView textView, string htmlBody, IMvxCommand linkAction, Color htmlTextColor)
+        public static void SetHtmlString(this TextView textView, string htmlBody, IMvxCommand linkAction, Color htmlTextColor)
         {
             textView.SetLinkTextColor(htmlTextColor);
 
@@ -52,9 +52,9 @@ namespace CustomerMobile.Droid.Helpers
             textView.MovementMethod = new LinkMovementMethod();
         }
 
-        public static void SetHtmlString(TextView textView, string htmlBody, IMvxCommand linkAction)
+        public static void SetHtmlString(this TextView textView, string htmlBody, IMvxCommand linkAction = null, Color? textColor = null, Color? defaultTextColor = null)
         {
-            SetHtmlString(textView, htmlBody, linkAction, CoreColorConverter.GetColor(ColorConstants.DefaultHighlightColor));
+            SetHtmlString(textView, htmlBody, linkAction, textColor ?? defaultTextColor ?? CoreColorConverter.GetColor(ColorConstants.DefaultHighlightColor));
         }
     }
 }

@@ -2,12 +2,10 @@ using System;
 using System.Linq;
 using Android.Content;
 using AndroidX.Fragment.App;
-using CustomerMobile.Droid.Views.Dashboard.Mobile.Account;
 using CustomerMobile.Core.Utilities;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Views.ViewPager;
 using MvvmCross.ViewModels;
-using CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan.FilterUsage;
 using CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan;
 
 

@@ -2,13 +2,11 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Views;
-using CustomerMobile.Droid.Extensions;
 using CustomerMobile.Droid.Services;
 using CustomerMobile.Core.ViewModels;
 using CustomerMobile.Core.ViewModels.Dashboard;
 using MvvmCross;
 using MvvmCross.Plugin.Messenger;
-using CustomerMobile.Droid.Views.Account;
 
 namespace CustomerMobile.Droid.Messages
 {

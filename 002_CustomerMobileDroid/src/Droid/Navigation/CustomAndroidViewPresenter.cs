@@ -1,18 +1,10 @@
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using CustomerMobile.Droid.Extensions;
 using CustomerMobile.Droid.Views;
-using CustomerMobile.Droid.Views.Account.EasyConnect;
-using CustomerMobile.Droid.Views.Account.LinkAccount;
-using CustomerMobile.Droid.Views.Account.SelfService;
 using CustomerMobile.Droid.Views.Dashboard;
 using CustomerMobile.Droid.Views.Dashboard.Mobile;
 using CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan;
-using CustomerMobile.Droid.Views.PaymentMethods;
-using CustomerMobile.Droid.Views.Promotions.Arc;
-using CustomerMobile.Droid.Views.Shops;
-using CustomerMobile.Core.Models.Authorisation;
 using CustomerMobile.Core.Navigation;
 using CustomerMobile.Core.Utilities;
 using MvvmCross;
@@ -25,16 +17,12 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading.Tasks;
-using CustomerMobile.Droid.Helper;
 using MvvmCross.Navigation.EventArguments;
 using CustomerMobile.Core;
-using CustomerMobile.Droid.Views.Account.SelfServiceWeb;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using CustomerMobile.Core.ViewModels.Dashboard;
 using CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan;
-using CustomerMobile.Core.ViewModels.Promotions.Arc;
-using CustomerMobile.Core.Models.Electricity;
 using CustomerMobile.Core.Models;
 
 namespace CustomerMobile.Droid.Navigation

@@ -26,7 +26,6 @@ namespace CustomerMobile.Droid.Views.Dashboard
 	using CustomerMobile.Core.ViewModels.Dashboard;
 	using CustomerMobile.Core.ViewModels.Dashboard.CardViewModels;
 	using CustomerMobile.Droid.Converters;
-	using CustomerMobile.Droid.Enums;
 	using CustomerMobile.Droid.Helpers;
 	using CustomerMobile.Droid.Services;
 	using Java.Lang;

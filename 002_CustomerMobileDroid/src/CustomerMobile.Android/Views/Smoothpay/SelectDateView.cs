@@ -9,7 +9,6 @@ using CustomerMobile.Core.ViewModels;
 using CustomerMobile.Core.ViewModels.Controls;
 using CustomerMobile.Core.ViewModels.SmoothPay;
 using CustomerMobile.Droid.Views.Controls;
-using CustomerMobile.Droid.Views.Utilities;
 using CustomerMobile.Core.Utilities;
 using Java.Lang;
 using MvvmCross;

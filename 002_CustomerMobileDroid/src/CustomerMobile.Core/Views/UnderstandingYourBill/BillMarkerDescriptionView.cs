@@ -6,7 +6,6 @@ using CustomerMobile.Core.Constants;
 using CustomerMobile.Core.ViewModels.UnderstandingYourBill;
 using CustomerMobile.Droid.Converters;
 using CustomerMobile.Droid.Helpers;
-using CustomerMobile.Resources;
 using MvvmCross.Base;
 using MvvmCross.Binding;
 using MvvmCross.Binding.BindingContext;

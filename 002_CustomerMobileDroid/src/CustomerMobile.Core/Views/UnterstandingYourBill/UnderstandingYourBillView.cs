@@ -15,7 +15,6 @@ using CustomerMobile.Droid.Converters;
 using CustomerMobile.Droid.Helpers;
 using CustomerMobile.Droid.Views.Base;
 using CustomerMobile.Droid.Views.Controls;
-using CustomerMobile.Resources;
 using Java.Lang;
 using MvvmCross.Binding;
 using MvvmCross.Binding.BindingContext;

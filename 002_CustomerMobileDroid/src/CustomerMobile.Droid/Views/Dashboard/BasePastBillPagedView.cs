@@ -23,7 +23,6 @@ using MvvmCross.Logging;
 using CustomerMobile.Droid.Views.Base;
 using CustomerMobile.Droid.Converters;
 using CustomerMobile.Core.ViewModels;
-using CustomerMobile.Droid.Views.Fragments;
 using CustomerMobile.Droid.Animations;
 using CustomerMobile.Droid.Views.Controls;
 using System.Diagnostics;

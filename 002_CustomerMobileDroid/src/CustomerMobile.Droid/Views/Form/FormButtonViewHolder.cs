@@ -8,7 +8,6 @@ using CustomerMobile.Droid.Converters;
 using CustomerMobile.Droid.Helpers;
 using MvvmCross.DroidX.RecyclerView;
 using CustomerMobile.Core.Constants;
-using CustomerMobile.Core.ViewModels.Contact;
 using CustomerMobile.Core.ViewModels.Form;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;

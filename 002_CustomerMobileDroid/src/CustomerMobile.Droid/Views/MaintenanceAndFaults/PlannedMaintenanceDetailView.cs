@@ -11,6 +11,7 @@ using MvvmCross.Binding.BindingContext;
 
 namespace CustomerMobile.Droid.Views.MaintenanceAndFaults
 {
+    using Constants = CustomerMobile.Core.Constants;
     [Activity(Theme = "@style/ActionBarActivityTheme", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
     public class PlannedMaintenanceDetailView : BaseModalActionBarActivity
     {

@@ -13,6 +13,7 @@ using MvvmCross.Platforms.Android.Views.Fragments;
 
 namespace CustomerMobile.Droid.Views.MaintenanceAndFaults
 {
+    using Constants = CustomerMobile.Core.Constants;
     [Register(nameof(PlannedMaintenanceView))]
     public class PlannedMaintenanceView : MvxFragment
     {

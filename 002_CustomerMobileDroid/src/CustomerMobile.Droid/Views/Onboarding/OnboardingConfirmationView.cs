@@ -6,7 +6,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using CustomerMobile.Core.Constants;
-using CustomerMobile.Core.Utils;
 using CustomerMobile.Core.ViewModels.Onboarding;
 using CustomerMobile.Droid.Converters;
 using CustomerMobile.Droid.Helpers;
@@ -55,12 +54,12 @@ namespace CustomerMobile.Droid.Views.Onboarding
                     _submitButton.Visibility = ViewStates.Visible;
                     _footerTextView.Visibility = ViewStates.Visible;
 
-                    SetUpBackButton(isBackButton: false, askBeforeLeaving: false);
+                    SetUpBackButton(false, false);
                     _backButtonIconImageView.SetImageResource(Resource.Drawable.ic_back_arrow);
                 }
                 else
                 {
-                    SetUpBackButton(isBackButton: true, askBeforeLeaving: false);
+                    SetUpBackButton(true, false);
                     _backButtonIconImageView.SetImageResource(Resource.Drawable.round_close);
                 }
             }
@@ -87,7 +86,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
                 {
                     _confirmationDescriptionTextView.SetHtmlString(HtmlDescription, new MvxCommand<string>(linkText =>
                     {
-                        ViewModel.PerformAction(linkText);
+                        (ViewModel as OnboardingConfirmationViewModel).PerformAction(linkText);
                     }));
                 }
             }
@@ -104,7 +103,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
                 {
                     _footerTextView.SetHtmlString(HtmlFooter, new MvxCommand<string>(linkText =>
                     {
-                        ViewModel.PerformAction(linkText);
+                        (ViewModel as OnboardingConfirmationViewModel).PerformAction(linkText);
                     }));
                 }
             }

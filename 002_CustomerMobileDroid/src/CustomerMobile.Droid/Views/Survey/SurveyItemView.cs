@@ -16,8 +16,6 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Views.Fragments;
 using CustomerMobile.Core.Navigation;
-using CustomerMobile.Core.ViewModels.AdsListing;
-using CustomerMobile.Core.ViewModels.ListViewModels.Filters;
 using CustomerMobile.Core.ViewModels.Base;
 using AndroidX.ViewPager.Widget;
 using Android.Util;

@@ -8,7 +8,6 @@ using CustomerMobile.Core.ViewModels.WhatsNew;
 using CustomerMobile.Droid.Converters;
 using CustomerMobile.Droid.Helpers;
 using CustomerMobile.Droid.Views.Controls;
-using CustomerMobile.Droid.Views.Navigation;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android;
 using MvvmCross.Platforms.Android.Views;

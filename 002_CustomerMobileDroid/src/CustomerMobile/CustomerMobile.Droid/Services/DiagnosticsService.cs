@@ -4,6 +4,7 @@ using Android.App;
 using CustomerMobile.Core.Models;
 using CustomerMobile.Core.Services.Interfaces;
 using selvavan.ci;
+using DataComConfiguration = selvavan.ci.SelvaVanConfiguration;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Crashes;
 using Mindscape.Raygun4Net;

@@ -15,7 +15,6 @@ using CustomerMobile.Core.ViewModels;
 using CustomerMobile.Droid.Helpers;
 using CustomerMobile.Droid.Services;
 using CustomerMobile.Droid.Views.Dashboard;
-using CustomerMobile.Droid.Views.MyAccount.Messages;
 using Firebase.Analytics;
 using Google.Android.Material.TextField;
 using MvvmCross.Binding.BindingContext;

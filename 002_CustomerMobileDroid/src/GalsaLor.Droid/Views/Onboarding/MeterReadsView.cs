@@ -6,7 +6,6 @@ using Android.Provider;
 using Android.Views;
 using AndroidX.Fragment.App;
 using CustomerMobile.Core.Models.Onboarding;
-using CustomerMobile.Core.Resources;
 using CustomerMobile.Core.ViewModels.Onboarding;
 using CustomerMobile.Droid.Helpers;
 using CustomerMobile.Droid.Services;

@@ -5,7 +5,6 @@ using Android.Widget;
 using Android.Runtime;
 using CustomerMobile.Core.ViewModels.Dashboard.CardViewModels;
 using CustomerMobile.Droid.Helpers;
-using CustomerMobile.Droid.Controls;
 using CustomerMobile.Droid.Views.Controls;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Views.Fragments;

@@ -4,8 +4,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using CustomerMobile.Core.Constants;
-using CustomerMobile.Core.DataModels;
-using CustomerMobile.Core.Interfaces;
 using CustomerMobile.Core.Services;
 using CustomerMobile.Core.Utilities;
 using CustomerMobile.Core.ViewModels;

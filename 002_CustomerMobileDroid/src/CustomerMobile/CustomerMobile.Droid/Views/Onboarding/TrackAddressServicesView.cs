@@ -10,6 +10,7 @@ using CustomerMobile.Droid.Helpers;
 using CustomerMobile.Droid.Views.Base;
 using Google.Android.Material.Tabs;
 using MvvmCross.Platforms.Android.Binding.Views;
+using MvvmCross.Binding.BindingContext;
 using System.Linq;
 using System.Collections.Generic;
 using Android.Animation;

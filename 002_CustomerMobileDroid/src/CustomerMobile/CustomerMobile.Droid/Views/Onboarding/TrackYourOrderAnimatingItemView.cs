@@ -2,6 +2,7 @@ using Android.Content;
 using MvvmCross.DroidX.RecyclerView;
 using Android.Views;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
+using MvvmCross.Binding.BindingContext;
 using CustomerMobile.Droid.Animations;
 using Android.Widget;
 

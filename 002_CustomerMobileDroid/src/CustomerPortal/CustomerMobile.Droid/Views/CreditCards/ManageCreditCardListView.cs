@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
-using CustomerMobile.Core.ViewModels.CreditCard;
 using CustomerMobile.Droid.Views.Base;
 using MvvmCross.Platforms.Android.Views;
 using MvvmCross.Plugin.Messenger;

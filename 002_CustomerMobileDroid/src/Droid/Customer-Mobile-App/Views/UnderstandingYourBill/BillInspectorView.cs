@@ -350,14 +350,14 @@ namespace CustomerMobile.Droid.Views.UnderstandingYourBill
                 if (animatePager)
                 {
                     var animationSet = new AnimationSet(shareInterpolator: true);
-                    var zoomInAnimation = new BillLayoutZoomAnimation(billLayout: _billLayout, xFrom: 1, xTo: ZoomedInScale)
+                    var zoomInAnimation = new BillLayoutZoomAnimation(_billLayout, 1, ZoomedInScale)
                     {
                         Duration = 500
                     };
                     _billLayout.Animation = zoomInAnimation;
                     animationSet.AddAnimation(zoomInAnimation);
 
-                    var translateAnimation = new BillLayoutTranslationAnimation(markersLayout: _billMarkersLayout, translatingOut: false, translatingDown: true, x: SelectedMarker.SelectedX, y: SelectedMarker.SelectedY, bottomOffset: _pagerLayout.Height)
+                    var translateAnimation = new BillLayoutTranslationAnimation(_billMarkersLayout, false, true, SelectedMarker.SelectedX, SelectedMarker.SelectedY, _pagerLayout.Height)
                     {
                         Duration = 500
                     };
@@ -407,7 +407,7 @@ namespace CustomerMobile.Droid.Views.UnderstandingYourBill
                 {
                     if (SelectedMarker != null)
                     {
-                        var translateAnimation = new BillLayoutTranslationAnimation(markersLayout: _billMarkersLayout, translatingOut: false, translatingDown: false, x: SelectedMarker.SelectedX, y: SelectedMarker.SelectedY, bottomOffset: _pagerLayout.Height)
+                        var translateAnimation = new BillLayoutTranslationAnimation(_billMarkersLayout, false, false, SelectedMarker.SelectedX, SelectedMarker.SelectedY, _pagerLayout.Height)
                         {
                             Duration = 500
                         };
@@ -442,7 +442,7 @@ namespace CustomerMobile.Droid.Views.UnderstandingYourBill
                 if (animatePager)
                 {
                     var animationSet = new AnimationSet(shareInterpolator: true);
-                    var scaleDownAnimation = new BillLayoutZoomAnimation(billLayout: _billLayout, xFrom: ZoomedInScale, xTo: 1)
+                    var scaleDownAnimation = new BillLayoutZoomAnimation(_billLayout, ZoomedInScale, 1)
                     {
                         Duration = 500
                     };
@@ -450,7 +450,7 @@ namespace CustomerMobile.Droid.Views.UnderstandingYourBill
                     _billLayout.Animation = scaleDownAnimation;
                     animationSet.AddAnimation(scaleDownAnimation);
 
-                    var translateAnimation = new BillLayoutTranslationAnimation(markersLayout: _billMarkersLayout, translatingOut: true, translatingDown: true, x: 0, y: 0, bottomOffset: _pagerLayout.Height)
+                    var translateAnimation = new BillLayoutTranslationAnimation(_billMarkersLayout, true, true, 0, 0, _pagerLayout.Height)
                     {
                         Duration = 500
                     };

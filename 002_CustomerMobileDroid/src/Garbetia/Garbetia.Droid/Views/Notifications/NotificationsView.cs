@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using CustomerMobile.Core.Constants;
-using CustomerMobile.Core.Resources;
 using CustomerMobile.Core.ViewModels.Notifications;
 using CustomerMobile.Droid.Adapters;
 using CustomerMobile.Droid.Converters;
@@ -36,7 +35,7 @@ namespace CustomerMobile.Droid.Views.Notifications
             SetContentView(Resource.Layout.NotificationsView);
 
             SetUpActionBar();
-            SetUpBackButton(showLogo: false);
+            SetUpBackButton(false);
 
             _recyclerView = FindViewById<MvxRecyclerView>(Resource.Id.RecyclerView);
             _noNotificationsMessageTextView = FindViewById<TextView>(Resource.Id.NoNotificationsMessageTextView);

@@ -2,7 +2,6 @@ using Android.App;
 using Android.OS;
 using Android.Widget;
 using CustomerMobile.Core.ViewModels.Register;
-using CustomerMobile.Core.Resources;
 using MvvmCross.Binding.BindingContext;
 using CustomerMobile.Droid.Views.Base;
 using CustomerMobile.Droid.Helpers;

@@ -3,7 +3,6 @@ using Android.Runtime;
 using Android.Views;
 using MvvmCross.Binding.BindingContext;
 using CustomerMobile.Core.ViewModels.Dashboard;
-using CustomerMobile.Droid.DroidX.Views;
 using CustomerMobile.Droid.Helpers;
 using CustomerMobile.Droid.Converters;
 

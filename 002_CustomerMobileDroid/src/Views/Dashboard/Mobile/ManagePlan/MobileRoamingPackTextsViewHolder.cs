@@ -5,7 +5,6 @@ using MvvmCross.Binding.BindingContext;
 using AndroidX.ConstraintLayout.Widget;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using CustomerMobile.Core.Models.WebResponses.Dashboard.Products.Mobile;
-using CustomerMobile.Core.ViewModels.CommonViewComps;
 using CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan;
 using MvvmCross.Binding.Bindings;
 using Color = Android.Graphics.Color;

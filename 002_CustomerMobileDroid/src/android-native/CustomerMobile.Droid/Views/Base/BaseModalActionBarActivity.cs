@@ -23,7 +23,6 @@ using Newtonsoft.Json.Linq;
 using LinearLayout = Android.Widget.LinearLayout;
 using GravityFlags = Android.Views.GravityFlags;
 using CustomerMobile.Core.ViewModels.Base;
-using CustomerMobile.Core.Helpers.Base;
 using ImageView = Android.Widget.ImageView;
 using CustomerMobile.Droid.Messages;
 using MvvmCross.Plugin.Messenger;
@@ -78,7 +77,7 @@ namespace CustomerMobile.Droid.Views.Base
             bindingSet.Apply();
         }
 
-        protected void SetUpBackButton(bool closeAllModals, bool hasAlertCondition = false)
+        protected void SetUpBackButton(bool closeAllModals = false, bool hasAlertCondition = false)
         {
             var  bt = FindViewById<ImageView>(Resource.Id.toolbar_back_button);
             if (!hasAlertCondition)

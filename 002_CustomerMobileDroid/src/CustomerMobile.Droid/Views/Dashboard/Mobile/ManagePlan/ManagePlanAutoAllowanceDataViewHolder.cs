@@ -10,7 +10,6 @@ using CustomerMobile.Core.Constants;
 using CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan;
 using CustomerMobile.Droid.Converters;
 using CustomerMobile.Droid.Helpers;
-using CustomerMobile.Droid.ValueConverters;
 using CustomerMobile.Droid.Views.Base;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
@@ -173,14 +172,14 @@ namespace CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan
         {
             _dropdownIcon.SetImageResource(Resource.Drawable.dropdown_closed);
             _allowanceDropdownDivider.Visibility = ViewStates.Invisible;
-            _expandableCell.CollapseView();
+            LayoutAnimations.CollapseView(_expandableCell);
         }
 
         void ExpandCell()
         {
             _dropdownIcon.SetImageResource(Resource.Drawable.dropdown_open);
             _allowanceDropdownDivider.Visibility = ViewStates.Visible;
-            _expandableCell.ExpandView();
+            LayoutAnimations.ExpandView(_expandableCell);
         }
 
         void UpdateSwitchRow(bool isSwitchActive)

@@ -1,5 +1,4 @@
 using CustomerMobile.Core.Constants;
-using CustomerMobile.Core.Interfaces;
 using CustomerMobile.Core.Models;
 using CustomerMobile.Core.ViewModels.Dashboard.Wireless;
 using CustomerMobile.Droid.Animations;

@@ -13,11 +13,7 @@ using MvvmCross.Platforms.Android.Views.Fragments;
 
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using Android.Content;
-using CustomerMobile.Core.ViewModels.Bills.Understanding;
 using CustomerMobile.Core.ViewModels;
-using CustomerMobile.Core.Models.Bills;
-using CustomerMobile.ViewModels;
-using CustomerMobile.Core.ViewModels.Common.NonSwipableCardViewModels;
 using MvvmCross.Binding.BindingContext;
 using Android.Graphics;
 using Android.Widget;

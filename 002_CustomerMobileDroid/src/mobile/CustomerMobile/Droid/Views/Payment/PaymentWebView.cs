@@ -122,7 +122,7 @@ namespace CustomerMobile.Droid.Views.Payment
     {
       if (!url.Contains("https"))
       {
-        _= (_activity.ViewModel as PaymentWebViewModel).OpenExternalBrowser(url);
+        (_activity.ViewModel as PaymentWebViewModel).OpenExternalBrowser(url);
         return true;
       }
       else if (url.Contains(_redirectSuccessUrl) || url.Contains(_redirectFailureUrl))

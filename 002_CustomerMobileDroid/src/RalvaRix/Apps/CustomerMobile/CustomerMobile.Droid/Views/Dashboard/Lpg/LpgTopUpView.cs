@@ -1,6 +1,5 @@
 using Android.App;
 using CustomerMobile.Core.ViewModels.Dashboard.Lpg;
-using CustomerMobile.Droid.Presenters.Attributes;
 using CustomerMobile.Droid.Views.Base;
 
 namespace CustomerMobile.Droid.Views.Dashboard.Lpg

@@ -1,6 +1,5 @@
 using Android.App;
 using Android.Content.PM;
-using CustomerMobile.Core.Localisation;
 using CustomerMobile.Core.ViewModels.Dashboard;
 using CustomerMobile.Droid.Views.Base;
 using MvvmCross.Binding.BindingContext;
@@ -19,7 +18,7 @@ namespace CustomerMobile.Droid.Views.Dashboard.Internet
 
             SetUpGenericFormViews();
             SetUpActionBar();
-            SetUpBackButton(isIcon: false);
+            SetUpBackButton(false);
         }
 
         #endregion

@@ -19,7 +19,7 @@ namespace CustomerMobile.Droid.Views.Dashboard.Mobile
 
             SetUpGenericRecyclerView();
             SetUpActionBar();
-            SetUpBackButton(isIcon: false);
+            SetUpBackButton(false);
         }
 
         #endregion

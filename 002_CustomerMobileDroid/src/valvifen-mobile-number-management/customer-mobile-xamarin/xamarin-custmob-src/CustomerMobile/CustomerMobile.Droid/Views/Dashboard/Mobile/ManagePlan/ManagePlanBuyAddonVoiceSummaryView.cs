@@ -2,10 +2,8 @@ using Android.App;
 using Android.Content.PM;
 using Android.OS;
 using CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan;
-using CustomerMobile.Core.ViewModels.Dashboard.Mobile.Tabbar;
 using CustomerMobile.Core.ViewModels.Onboarding;
 using CustomerMobile.Droid.Views.Base;
-using CustomerMobile.Droid.Views.Dashboard.Mobile.Tabbar;
 using MvvmCross;
 
 namespace CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan

@@ -11,7 +11,6 @@ using CustomerMobile.Core.Constants;
 using CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan;
 using CustomerMobile.Droid.Converters;
 using CustomerMobile.Droid.Helpers;
-using CustomerMobile.Droid.Views.Dashboard.Mobile.Tabbar;
 using MvvmCross;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;

@@ -1,0 +1,6 @@
+namespace CustomerMobile.Droid.Views.Controls
+{
+    public interface ITrackingFragment
+    {
+    }
+}

@@ -1,0 +1,10 @@
+// Part of the customer web API stand-in: the mobile plan.
+namespace CustomerApi
+{
+    public static class MobileEndpoints
+    {
+        public static void Map(ApiServer server, RouteGroupBuilder open, RouteGroupBuilder authorised)
+        {
+        }
+    }
+}
