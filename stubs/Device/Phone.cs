@@ -107,7 +107,7 @@ namespace Device
                 var value = probe();
                 if (value != null && !Equals(value, false)) return value;
                 if (Errors.Count > 0) throw new AggregateException("The app failed on the phone", Errors);
-                if (DateTime.UtcNow > until) throw new TimeoutException("The phone did not get there in time");
+                if (DateTime.UtcNow > until) throw new TimeoutException("The phone did not get there in time. It showed:\n" + Transcript);
                 Thread.Sleep(20);
             }
         }
@@ -250,9 +250,15 @@ namespace Device
             public override SynchronizationContext CreateCopy() => this;
         }
 
+        readonly System.Text.StringBuilder _transcript = new System.Text.StringBuilder();
+
+        /// <summary>All that the phone has printed.</summary>
+        public string Transcript { get { lock (_transcript) return _transcript.ToString(); } }
+
         void Print(string line)
         {
             _lastEvent = DateTime.UtcNow;
+            lock (_transcript) _transcript.AppendLine(line);
             lock (_out) _out.WriteLine(line);
         }
     }

@@ -68,6 +68,31 @@ namespace CustomerMobile.Tests
 
         public static object ViewModelOf(Activity activity) => activity?.GetType().GetProperty("ViewModel")?.GetValue(activity);
 
+        /// <summary>Logs in on the Login screen as the user would (typing, then the button) and waits for the Dashboard;
+        /// on a first login the tutorial opens over it, and the user skips it.</summary>
+        public CustomerMobile.Core.ViewModels.Dashboard.DashboardViewModel LogIn(string email = Jane, string password = JanePassword)
+        {
+            var login = Shows<CustomerMobile.Core.ViewModels.LoginViewModel>();
+            OnPhone(() =>
+            {
+                login.UsernameTextField.Text = email;
+                login.PasswordTextField.Text = password;
+                login.LogIn.Execute();
+            });
+            var tutorial = Shows<CustomerMobile.Core.ViewModels.TutorialViewModel>();
+            OnPhone(() => tutorial.SkipTutorialButtonCommand.Execute());
+            return Shows<CustomerMobile.Core.ViewModels.Dashboard.DashboardViewModel>();
+        }
+
+        /// <summary>Runs what a view does on the phone's main thread (a tap, typing) and waits until it has run.</summary>
+        public void OnPhone(Action action)
+        {
+            var done = new TaskCompletionSource();
+            Phone.Post(() => { try { action(); done.SetResult(); } catch (Exception e) { done.SetException(e); } });
+            done.Task.Wait(TimeSpan.FromSeconds(20));
+            if (done.Task.IsFaulted) throw done.Task.Exception.InnerException;
+        }
+
         /// <summary>Waits until an alert is open and gives the newest.</summary>
         public AlertDialog Alert() => Phone.WaitFor(() => Phone.Dialogs.OfType<AlertDialog>().LastOrDefault());
 
