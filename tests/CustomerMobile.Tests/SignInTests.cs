@@ -1,12 +1,63 @@
-// J02 log in, J03 log out, J04 the Welcome screen, J05-J10 registration and passwords, J50 maintenance mode.
+// J01 session restore, J02 log in, J03 log out, J04 the Welcome screen, J05-J10 registration, codes, passwords and
+// their web pages, J50 maintenance mode; then the rules they rest on.
+using System.Text.Json.Nodes;
 using CustomerMobile.Core.ViewModels;
 using CustomerMobile.Core.ViewModels.Dashboard;
+using CustomerMobile.Core.ViewModels.General;
+using CustomerMobile.Core.ViewModels.Register;
+using CustomerMobile.Droid.Views.Dashboard;
+using CustomerMobile.Droid.Views.Menu;
 using Xunit;
 
 namespace CustomerMobile.Tests
 {
     public class SignInTests
     {
+        const string NewCustomer = "new.customer@example.com";
+
+        static JsonObject Customer(TestApp app, string email) => app.Api.Store.Customer(email);
+
+        [Fact]
+        public async Task StoredLoginOpensDashboardOnNextStart()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.LogIn();
+
+            app.Restart();
+
+            app.Shows<DashboardViewModel>();
+            Assert.DoesNotContain("LoginView", app.Phone.Transcript);
+        }
+
+        [Fact]
+        public async Task ExpiredSessionOpensLoginAfterTheLoggedOutAlert()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.LogIn();
+            app.Api.Tokens.RevokeAll();
+
+            app.Restart();
+
+            var alert = app.Alert();
+            Assert.Equal(("Logged out", "Your session has ended. Please log in again."), (alert.Title, alert.Message));
+            app.Tap("OK");
+            app.Shows<LoginViewModel>();
+        }
+
+        [Fact]
+        public async Task RevokedAccessTokenIsRefreshedAndTheCallRetried()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.LogIn();
+            var stored = app.Api.Tokens;
+            app.Api.Tokens.Revoke(Secure(app, "Storage.AuthenticationToken"));
+
+            app.Restart();
+
+            app.Shows<DashboardViewModel>();
+            Assert.NotNull(stored.CustomerFor("Bearer " + Secure(app, "Storage.AuthenticationToken"), "Bearer", CustomerApi.TokenKind.Access));
+        }
+
         [Fact]
         public async Task LogInOpensDashboard()
         {
@@ -15,23 +66,27 @@ namespace CustomerMobile.Tests
             var dashboard = app.LogIn();
 
             Assert.NotNull(dashboard);
-            Assert.Contains("screen: DashboardView (DashboardViewModel)", app.Screen.ToString());
+            Assert.Equal(TestApp.Jane, Secure(app, "LastLoggedInUser"));
+            Assert.Equal("true", Secure(app, "Storage.IsUserLoggedInKey"));
         }
 
-        [Fact]
-        public async Task WrongPasswordShowsAlertAndStaysOnLogin()
+        [Theory]
+        [InlineData(TestApp.Jane, "not-the-password", "Your email or password is incorrect.")]
+        [InlineData("noauthority@example.com", "Password1", "You do not have authority to use this account in the app. Please contact us.")]
+        [InlineData("locked@example.com", "Password1", "Your account has been locked after too many unsuccessful attempts. Please try again later or contact us.")]
+        public async Task RefusedLogInShowsWhyAndStaysOnLogin(string email, string password, string message)
         {
             await using var app = await TestApp.StartAsync(registered: true);
             var login = app.Shows<LoginViewModel>();
 
             app.OnPhone(() =>
             {
-                login.UsernameTextField.Text = TestApp.Jane;
-                login.PasswordTextField.Text = "not-the-password";
+                login.UsernameTextField.Text = email;
+                login.PasswordTextField.Text = password;
                 login.LogIn.Execute();
             });
 
-            Assert.Equal("Your email or password is incorrect.", app.Alert().Message);
+            Assert.Equal(message, app.Alert().Message);
             Assert.Same(login, app.Shows<LoginViewModel>());
         }
 
@@ -47,5 +102,215 @@ namespace CustomerMobile.Tests
             app.OnPhone(() => login.PasswordTextField.Text = "x");
             Assert.True(login.IsLoginEnabled);
         }
+
+        [Fact]
+        public async Task LogOutFromTheMenuAsksThenDeletesTheTokensAndOpensLogin()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.LogIn();
+            var dashboardView = (DashboardView)app.Phone.Showing;
+            var menu = ((MenuView)dashboardView.SupportFragmentManager.FindFragmentById(CustomerMobile.Droid.Resource.Id.navigation_menu_fragment)).ViewModel;
+            app.OnPhone(() => menu.LogOut.Execute());
+
+            Assert.Equal("Are you sure you want to log out?", app.Alert().Message);
+            app.Tap("Log out");
+
+            app.Shows<LoginViewModel>();
+            Assert.Null(Secure(app, "Storage.AuthenticationToken"));
+            Assert.Null(Secure(app, "Storage.IsUserLoggedInKey"));
+        }
+
+        [Fact]
+        public async Task WelcomeOffersSignInCodeAndRegistration()
+        {
+            await using var app = await TestApp.StartAsync();
+            var welcome = app.Shows<WelcomeViewModel>();
+
+            app.OnPhone(() => welcome.SignInCommand.Execute());
+            Assert.True(app.Shows<LoginViewModel>().AllowBack);
+            app.Phone.Back();
+            app.OnPhone(() => welcome.EnterCodeCommand.Execute());
+            app.Shows<EnterCodeViewModel>();
+            app.Phone.Back();
+            app.OnPhone(() => welcome.RegisterCommand.Execute());
+            app.Shows<RegistrationViewModel>();
+        }
+
+        [Fact]
+        public async Task RegisteringAKnownEmailSendsTheLinkAndThanks()
+        {
+            await using var app = await TestApp.StartAsync();
+            var registration = Register(app, NewCustomer);
+
+            var thanks = app.Shows<ThanksForRegisteringViewModel>();
+            Assert.NotNull(thanks);
+            Assert.Contains(app.Api.Store.Data["registrationTokens"].AsArray(), t => (string)t["email"] == NewCustomer && !(bool)t["expired"]);
+        }
+
+        [Fact]
+        public async Task RegisteringAnUnknownEmailShowsUnrecognisedEmailAndItsContactUsPage()
+        {
+            await using var app = await TestApp.StartAsync();
+            Register(app, "nobody@example.com");
+
+            var unrecognised = app.Shows<UnrecognisedEmailViewModel>();
+            app.OnPhone(() => unrecognised.ContactUsLinkCommand.Execute());
+
+            Assert.EndsWith("contact-us", app.Shows<AuthenticatedWebViewModel>().UrlString);
+        }
+
+        [Fact]
+        public async Task AnUnmatchedEmailAsksForTheAccountDetailsThenRegisters()
+        {
+            await using var app = await TestApp.StartAsync();
+            var registration = Register(app, "sam.unlinked@example.com");
+            app.Phone.WaitFor(() => registration.HasUnmatchedEmail);
+            Assert.False(registration.IsVerifyEnabled);
+
+            app.OnPhone(() =>
+            {
+                registration.FirstNameTextField.Text = "Nia";
+                registration.LastNameTextField.Text = "Newman";
+                registration.AccountNumberTextField.Text = "1000002";
+            });
+            Assert.True(registration.IsVerifyEnabled);
+            app.OnPhone(() => registration.RegistrationCommand.Execute());
+
+            app.Shows<ThanksForRegisteringViewModel>();
+            Assert.Equal("sam.unlinked@example.com", (string)app.Api.Store.Customers.Single(c => (long)c["customerNumber"] == 500002)["email"]);
+        }
+
+        [Fact]
+        public async Task VerifyIsEnabledOnlyForAnEmailAddress()
+        {
+            await using var app = await TestApp.StartAsync();
+            var welcome = app.Shows<WelcomeViewModel>();
+            app.OnPhone(() => welcome.RegisterCommand.Execute());
+            var registration = app.Shows<RegistrationViewModel>();
+
+            foreach (var (text, valid) in new[] { ("jane@example", false), ("jane doe@example.com", false), ("jane@example.co.nz", true), ("", false) })
+            {
+                app.OnPhone(() => registration.EmailTextField.Text = text);
+                Assert.Equal(valid, registration.IsVerifyEnabled);
+            }
+        }
+
+        [Fact]
+        public async Task AnActiveCodeOpensEnterPasswordAndSettingItLogsInToTheDashboard()
+        {
+            await using var app = await TestApp.StartAsync();
+            EnterCode(app, "NEW123");
+
+            var password = app.Shows<EnterPasswordViewModel>();
+            app.OnPhone(() =>
+            {
+                password.PasswordTextField.Text = "NewPassword7";
+                password.ResetPasswordCommand.Execute();
+            });
+
+            app.Phone.WaitFor(() => app.Phone.Activities.OfType<DashboardView>().Any());
+            Assert.Equal("NewPassword7", (string)Customer(app, NewCustomer)["password"]);
+        }
+
+        [Fact]
+        public async Task AnExpiredCodeOpensExpiredCodeWhereANewCodeCanBeSent()
+        {
+            await using var app = await TestApp.StartAsync();
+            EnterCode(app, "OLD999");
+
+            var expired = app.Shows<ExpiredCodeViewModel>();
+            app.OnPhone(() => expired.ResendCodeCommand.Execute());
+
+            app.Shows<ThanksForRegisteringViewModel>();
+            Assert.Equal(3, app.Api.Store.Data["registrationCodes"].AsArray().Count(c => (string)c["email"] == NewCustomer));
+        }
+
+        [Fact]
+        public async Task SubmitNeedsSixCharactersAndAnUnknownCodeIsTreatedAsExpired()
+        {
+            await using var app = await TestApp.StartAsync();
+            var welcome = app.Shows<WelcomeViewModel>();
+            app.OnPhone(() => welcome.EnterCodeCommand.Execute());
+            var code = app.Shows<EnterCodeViewModel>();
+
+            app.OnPhone(() => code.EnterCodeTextFieldText = "ABC12");
+            Assert.False(code.IsSubmitButtonEnabled);
+            app.OnPhone(() => code.EnterCodeTextFieldText = "ABC123");
+            Assert.True(code.IsSubmitButtonEnabled);
+            Assert.False(EnterCodeViewModel.IsEnteredCodeValid("AB-123"));
+
+            app.OnPhone(() => code.SubmitButtonCommand.Execute());
+            Assert.Equal(string.Empty, app.Shows<ExpiredCodeViewModel>().EmailAddress);
+        }
+
+        [Fact]
+        public async Task ThanksForRegisteringResendsTheEmail()
+        {
+            await using var app = await TestApp.StartAsync();
+            Register(app, NewCustomer);
+            var thanks = app.Shows<ThanksForRegisteringViewModel>();
+
+            app.OnPhone(() => thanks.ResendEmailLinkCommand.Execute());
+
+            Assert.Equal("We have sent you another email.", app.Alert().Message);
+            Assert.Equal(2, app.Api.Store.Data["registrationTokens"].AsArray().Count(t => (string)t["email"] == NewCustomer && !(bool)t["expired"]));
+        }
+
+        [Fact]
+        public async Task ForgotPasswordOpensItsWebPage()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            var login = app.Shows<LoginViewModel>();
+
+            app.OnPhone(() => login.OpenForgotPasswordLink.Execute());
+
+            Assert.EndsWith("forgot-password", app.Shows<AuthenticatedWebViewModel>().UrlString);
+        }
+
+        [Fact]
+        public async Task MaintenanceAtLogInShowsTheServersTitleAndMessage()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.Api.Store.Data["maintenance"]["offline"] = true;
+            var login = app.Shows<LoginViewModel>();
+
+            app.OnPhone(() =>
+            {
+                login.UsernameTextField.Text = TestApp.Jane;
+                login.PasswordTextField.Text = TestApp.JanePassword;
+                login.LogIn.Execute();
+            });
+
+            var alert = app.Alert();
+            Assert.Equal(("We'll be back soon", "Our systems are down for planned maintenance. Please try again later."), (alert.Title, alert.Message));
+        }
+
+        static RegistrationViewModel Register(TestApp app, string email)
+        {
+            var welcome = app.Shows<WelcomeViewModel>();
+            app.OnPhone(() => welcome.RegisterCommand.Execute());
+            var registration = app.Shows<RegistrationViewModel>();
+            app.OnPhone(() =>
+            {
+                registration.EmailTextField.Text = email;
+                registration.RegistrationCommand.Execute();
+            });
+            return registration;
+        }
+
+        static void EnterCode(TestApp app, string code)
+        {
+            var welcome = app.Shows<WelcomeViewModel>();
+            app.OnPhone(() => welcome.EnterCodeCommand.Execute());
+            var enterCode = app.Shows<EnterCodeViewModel>();
+            app.OnPhone(() =>
+            {
+                enterCode.EnterCodeTextFieldText = code;
+                enterCode.SubmitButtonCommand.Execute();
+            });
+        }
+
+        static string Secure(TestApp app, string key) =>
+            Android.App.Application.Context.GetSharedPreferences("CustomerMobile.SecureStorage", Android.Content.FileCreationMode.Private).GetString(key, null);
     }
 }

@@ -131,6 +131,8 @@ namespace AndroidX.Fragment.App
 
         public Fragment FindFragmentByTag(string tag) => tag == null ? null : _fragments.LastOrDefault(f => f.Tag == tag);
 
+        public Fragment FindFragmentById(int id) => _fragments.LastOrDefault(f => f.ContainerId == id);
+
 
         internal void Add(int containerViewId, Fragment fragment, string tag)
         {
