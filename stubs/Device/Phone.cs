@@ -95,6 +95,36 @@ namespace Device
             lock (_stack) _stack.Clear();
         }
 
+        /// <summary>A touch on the screen on display, as Program reads it: set, do, tap or back (see Program.cs).</summary>
+        public void Touch(string line)
+        {
+            var parts = line.Trim().Split(' ', 3);
+            var viewModel = Showing?.GetType().GetProperty("ViewModel")?.GetValue(Showing);
+            switch (parts[0])
+            {
+                case "set":
+                    var path = parts[1].Split('.');
+                    var owner = path.SkipLast(1).Aggregate(viewModel, (o, name) => o.GetType().GetProperty(name).GetValue(o));
+                    var property = owner.GetType().GetProperty(path[^1]);
+                    property.SetValue(owner, Convert.ChangeType(parts.Length > 2 ? parts[2] : "", property.PropertyType));
+                    break;
+                case "do":
+                    ((System.Windows.Input.ICommand)viewModel.GetType().GetProperty(parts[1]).GetValue(viewModel)).Execute(null);
+                    break;
+                case "tap":
+                    var text = line.Trim().Substring(4);
+                    var alert = Dialogs.OfType<AlertDialog>().Last(d => new[] { -1, -2, -3 }.Any(b => d.GetButtonText(b) == text));
+                    alert.GetButton(new[] { -1, -2, -3 }.First(b => alert.GetButtonText(b) == text)).PerformClick();
+                    break;
+                case "back":
+                    Top?.OnBackPressed();
+                    break;
+                default:
+                    Print("unknown touch: " + line);
+                    break;
+            }
+        }
+
         /// <summary>The system back button.</summary>
         public void Back() => Post(() => Top?.OnBackPressed());
 
