@@ -1,5 +1,4 @@
-// Stand-in for AndroidX.AppCompat (Xamarin.AndroidX.AppCompat): AppCompatActivity, the AppCompat AlertDialog (same
-// behaviour as Android.App.AlertDialog) and the AppCompat widgets the Droid names.
+// Stand-in for AndroidX.AppCompat (Xamarin.AndroidX.AppCompat): AppCompatActivity and the AppCompat widgets the Droid names.
 using System;
 using Android.App;
 using Android.Content;
@@ -23,68 +22,6 @@ namespace AndroidX.AppCompat.App
         public AppCompatActivity() { }
 
         public void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar) { }
-    }
-
-    public class AppCompatDialog : Dialog
-    {
-        public AppCompatDialog(Context context) : base(context) { }
-    }
-
-    public class AlertDialog : AppCompatDialog
-    {
-        readonly AlertController _alert;
-
-        protected AlertDialog(Context context) : base(context) { _alert = new AlertController(this); }
-
-        /// <summary>Not in Android (it has setters only): the title, for the runner and tests.</summary>
-        public string Title => _alert.Title;
-
-        /// <summary>Not in Android (it has setters only): the message, for the runner and tests.</summary>
-        public string Message => _alert.Message;
-
-        /// <summary>Not in Android: the custom view given to the builder, if any.</summary>
-        public View View => _alert.View;
-
-        /// <summary>Not in Android: the texts of the list items given to the builder (SetItems), if any.</summary>
-        public string[] Items => _alert.Items;
-
-        /// <summary>The list of the items (SetItems); ListView.PerformItemClick picks one and dismisses, as a tap does.</summary>
-        public ListView ListView => _alert.ListView;
-
-        /// <summary>Not in Android: the text of a button (DialogButtonType value), or null if the dialog has none.</summary>
-        public string GetButtonText(int whichButton) => _alert.ButtonText(whichButton);
-
-        public override void SetTitle(string title) => _alert.Title = title;
-        public void SetMessage(string message) => _alert.Message = message;
-        public void SetView(View view) => _alert.View = view;
-        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => _alert.SetButton(whichButton, text, handler);
-        internal void SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) => _alert.SetItems(items, handler);
-
-        public Button GetButton(int whichButton) => _alert.GetButton(whichButton);
-
-        public class Builder : Java.Lang.Object
-        {
-            readonly AlertDialog _dialog;
-
-            public Builder(Context context) { _dialog = new AlertDialog(context); }
-
-            public Builder SetTitle(string title) { _dialog.SetTitle(title); return this; }
-            public Builder SetMessage(string message) { _dialog.SetMessage(message); return this; }
-            public Builder SetView(View view) { _dialog.SetView(view); return this; }
-            public Builder SetCancelable(bool cancelable) { _dialog.SetCancelable(cancelable); return this; }
-            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { _dialog.SetItems(items, handler); return this; }
-            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { _dialog.SetButton((int)DialogButtonType.Positive, text, handler); return this; }
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { _dialog.SetButton((int)DialogButtonType.Negative, text, handler); return this; }
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { _dialog.SetButton((int)DialogButtonType.Neutral, text, handler); return this; }
-
-            public AlertDialog Create() => _dialog;
-
-            public AlertDialog Show()
-            {
-                _dialog.Show();
-                return _dialog;
-            }
-        }
     }
 }
 

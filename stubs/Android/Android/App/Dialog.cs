@@ -57,7 +57,7 @@ namespace Android.App
 
     }
 
-    // Android's internal AlertController: what both AlertDialog classes show.
+    // Android's internal AlertController: what an AlertDialog shows.
     internal sealed class AlertController
     {
         readonly Dictionary<int, (string Text, EventHandler<DialogClickEventArgs> Handler)> _buttons = new Dictionary<int, (string, EventHandler<DialogClickEventArgs>)>();
