@@ -32,7 +32,7 @@ namespace CustomerApi
 
             authorised.MapPost("api/auth/logout", (HttpRequest request) =>
             {
-                tokens.Revoke(request.Headers.Authorization.ToString().Substring("Bearer ".Length).Trim());
+                tokens.EndSession(request.Headers.Authorization.ToString().Substring("Bearer ".Length).Trim());
                 return Results.Ok();
             });
 
@@ -108,13 +108,7 @@ namespace CustomerApi
                     : customer["accounts"].AsArray().FirstOrDefault(a => a["accountNumber"].ToString() == accountNumber);
                 if (owner?["dashboard"] == null) return Results.NotFound();
                 var dashboard = owner["dashboard"].DeepClone();
-                var messages = customer["messages"]?.AsArray() ?? new JsonArray();
-                dashboard["messageSummary"] = new JsonObject
-                {
-                    ["messagesUnread"] = messages.Count(m => m["read"]?.GetValue<bool>() != true),
-                    ["unreceivedHighPriorityMessages"] = messages.Count(m => m["received"]?.GetValue<bool>() != true && (string)m["priority"] == "High"),
-                    ["unreceivedLowPriorityMessages"] = messages.Count(m => m["received"]?.GetValue<bool>() != true && (string)m["priority"] != "High")
-                };
+                dashboard["messageSummary"] = MessagesEndpoints.Summary(customer);
                 return Json(dashboard);
             });
 

@@ -18,7 +18,7 @@ namespace CustomerApi
 
     public class Tokens
     {
-        readonly ConcurrentDictionary<string, (string Email, TokenKind Kind)> _issued = new ConcurrentDictionary<string, (string, TokenKind)>();
+        readonly ConcurrentDictionary<string, (string Email, TokenKind Kind, string Session)> _issued = new ConcurrentDictionary<string, (string, TokenKind, string)>();
 
         public JsonObject Issue(JsonObject customer)
         {
@@ -38,8 +38,9 @@ namespace CustomerApi
                 ["acc"] = accounts.ToJsonString(),
                 ["exp"] = DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeSeconds()
             };
+            var session = Random();
             var access = $"{Base64Url("{\"alg\":\"HS256\",\"typ\":\"JWT\"}")}.{Base64Url(payload.ToJsonString())}.{Random()}";
-            _issued[access] = (email, TokenKind.Access);
+            _issued[access] = (email, TokenKind.Access, session);
             var response = new JsonObject
             {
                 ["authorised"] = true,
@@ -50,7 +51,7 @@ namespace CustomerApi
             foreach (var (kind, name) in new[] { (TokenKind.Refresh, "refreshToken"), (TokenKind.Web, "webToken"), (TokenKind.Chat, "chatToken") })
             {
                 var token = Random();
-                _issued[token] = (email, kind);
+                _issued[token] = (email, kind, session);
                 response[name] = token;
             }
             return response;
@@ -65,6 +66,15 @@ namespace CustomerApi
         }
 
         public void Revoke(string token) => _issued.TryRemove(token, out _);
+
+        /// <summary>Log out: the refresh, web and chat tokens issued with this access token end; the access token itself,
+        /// like a JWT, cannot be taken back.</summary>
+        public void EndSession(string accessToken)
+        {
+            if (!_issued.TryGetValue(accessToken, out var access)) return;
+            foreach (var issued in _issued.Where(t => t.Value.Session == access.Session && t.Value.Kind != TokenKind.Access))
+                Revoke(issued.Key);
+        }
 
         public void RevokeAll() => _issued.Clear();
 

@@ -37,20 +37,22 @@ namespace AndroidX.Core.App
 
         public class Builder : Java.Lang.Object
         {
+            readonly Notification _notification = new Notification();
+
             public Builder(Context context, string channelId) { }
 
             public Builder SetSmallIcon(int icon) => this;
             public Builder SetLargeIcon(Bitmap icon) => this;
-            public Builder SetContentTitle(string title) => this;
-            public Builder SetContentText(string text) => this;
+            public Builder SetContentTitle(string title) { _notification.Extras.PutString(Notification.ExtraTitle, title); return this; }
+            public Builder SetContentText(string text) { _notification.Extras.PutString(Notification.ExtraText, text); return this; }
             public Builder SetAutoCancel(bool autoCancel) => this;
             public Builder SetStyle(Style style) => this;
-            public Builder SetContentIntent(PendingIntent intent) => this;
+            public Builder SetContentIntent(PendingIntent intent) { _notification.ContentIntent = intent; return this; }
             public Builder SetDefaults(int defaults) => this;
             public Builder SetPriority(int pri) => this;
             public Builder SetColor(int argb) => this;
             public Builder AddAction(Action action) => this;
-            public Notification Build() => new Notification();
+            public Notification Build() => _notification;
         }
     }
 
@@ -70,8 +72,15 @@ namespace AndroidX.Core.Content
 {
     public class FileProvider : Java.Lang.Object
     {
+        // The files it has given URIs for, so that the content resolver opens the file behind such a URI (as the provider does).
+        internal static readonly System.Collections.Concurrent.ConcurrentDictionary<string, string> Files = new System.Collections.Concurrent.ConcurrentDictionary<string, string>();
+
         public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file)
-            => Android.Net.Uri.Parse("content://" + authority + "/files/" + file.Name);
+        {
+            var uri = Android.Net.Uri.Parse("content://" + authority + "/files/" + file.Name);
+            Files[uri.ToString()] = file.AbsolutePath;
+            return uri;
+        }
     }
 }
 

@@ -1,8 +1,11 @@
 // Stand-in for the Android-only service libraries the Droid calls: Firebase (Xamarin.Firebase.Analytics / Messaging),
 // Mindscape.Raygun4Net, Microsoft.AppCenter (+ Crashes), Xamarin.Facebook, Xamarin.Essentials.Platform, Lottie
 // (Com.Airbnb.Lottie) and ViewPagerIndicator (Com.ViewPagerIndicator). Nothing leaves the machine: events are dropped.
+// Firebase Messaging gives the device a token and hands the app's messaging service what Firebase would send it
+// (FirebaseMessaging.IssueNewToken / Deliver).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -41,10 +44,36 @@ namespace Firebase.Messaging
 {
     public class FirebaseMessaging : Java.Lang.Object
     {
+        public const string DefaultToken = "stand-in-firebase-token";
+
+        static string _token = DefaultToken;
+
         public static FirebaseMessaging Instance { get; } = new FirebaseMessaging();
 
-        /// <summary>A fixed device token (there is no Firebase here); its ToString is the token.</summary>
-        public Android.Gms.Tasks.Task GetToken() => new Android.Gms.Tasks.CompletedTask(new Java.Lang.StringCharSequence("stand-in-firebase-token"));
+        /// <summary>This device's token (there is no Firebase here); its ToString is the token.</summary>
+        public Android.Gms.Tasks.Task GetToken() => new Android.Gms.Tasks.CompletedTask(new Java.Lang.StringCharSequence(_token));
+
+        /// <summary>Not in Firebase: what Firebase does when it gives this device a new token. GetToken gives it from
+        /// now on, and the app's messaging service is told (OnNewToken).</summary>
+        public static void IssueNewToken(string token)
+        {
+            _token = token;
+            AppService().OnNewToken(token);
+        }
+
+        /// <summary>Not in Firebase: what Firebase does when a message for this device arrives. The app's messaging
+        /// service (the Service with the intent filter com.google.firebase.MESSAGING_EVENT) gets it in OnMessageReceived.</summary>
+        public static void Deliver(IDictionary<string, string> data) => AppService().OnMessageReceived(new RemoteMessage(data));
+
+        static FirebaseMessagingService AppService()
+        {
+            var type = Android.App.ActivityThread.AppAssembly.GetTypes().Single(t => typeof(FirebaseMessagingService).IsAssignableFrom(t)
+                && t.GetCustomAttributes(typeof(IntentFilterAttribute), false).Cast<IntentFilterAttribute>()
+                    .Any(f => f.Actions.Contains("com.google.firebase.MESSAGING_EVENT")));
+            var service = (FirebaseMessagingService)Activator.CreateInstance(type);
+            service.Attach(Android.App.Application.Context);
+            return service;
+        }
     }
 
     public class RemoteMessage : Java.Lang.Object

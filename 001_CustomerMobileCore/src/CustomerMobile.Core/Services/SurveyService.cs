@@ -49,7 +49,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                url = string.Format("{0}/{1}", StringConstants.Web.BaseApiUrl, url);
+                url = string.Format("{0}/{1}", StringConstants.Web.BaseApiUrl.TrimEnd('/'), url);
 
                 HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, url);
 

@@ -13,7 +13,7 @@ namespace CustomerMobile.Droid.Helpers
 {
     public static class AppState
     {
-        static IMvxMessenger _messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>();
+        static IMvxMessenger _messenger => Mvx.IoCProvider.Resolve<IMvxMessenger>();
         
         static Activity _currentActivity;
 

@@ -52,6 +52,9 @@ namespace Android.App
         /// <summary>What ConnectivityManager / NetworkInfo report; the device is online by default.</summary>
         public static bool NetworkConnected { get; set; } = true;
 
+        /// <summary>What NotificationManager.AreNotificationsEnabled reports: the user's choice in the phone's settings for the app (on by default).</summary>
+        public static bool NotificationsEnabled { get; set; } = true;
+
         internal static void OnStartActivity(Context context, Intent intent, Bundle options)
         {
             var handler = StartActivity;

@@ -1,8 +1,10 @@
 // Stand-in for Android.App notifications (Mono.Android): NotificationChannel, NotificationManager (keeps channels and
-// posted notifications), Notification, PendingIntent and their enums.
+// posted notifications, which the phone shows), Notification, PendingIntent (Send starts its activity) and their enums.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
+using Android.OS;
 
 namespace Android.App
 {
@@ -39,25 +41,53 @@ namespace Android.App
 
     public class Notification : Java.Lang.Object
     {
+        public const string ExtraTitle = "android.title";
+        public const string ExtraText = "android.text";
+
+        public PendingIntent ContentIntent { get; set; }
+        public Bundle Extras { get; set; } = new Bundle();
     }
 
     public class NotificationManager : Java.Lang.Object
     {
         readonly Dictionary<string, NotificationChannel> _channels = new Dictionary<string, NotificationChannel>();
-        readonly Dictionary<int, Notification> _posted = new Dictionary<int, Notification>();
+        // The notification shade is the phone's, one for every context of the app.
+        static readonly Dictionary<int, Notification> _posted = new Dictionary<int, Notification>();
 
         public static NotificationManager FromContext(Context context)
             => (NotificationManager)context.GetSystemService(Context.NotificationService);
 
         public void CreateNotificationChannel(NotificationChannel channel) { lock (_channels) _channels[channel.Id] = channel; }
         public void Notify(int id, Notification notification) { lock (_posted) _posted[id] = notification; }
-        public bool AreNotificationsEnabled() => true;
+        public bool AreNotificationsEnabled() => ActivityThread.NotificationsEnabled;
+
+        public Android.Service.Notification.StatusBarNotification[] GetActiveNotifications()
+        {
+            lock (_posted) return _posted.Select(p => new Android.Service.Notification.StatusBarNotification(p.Key, p.Value)).ToArray();
+        }
     }
 
     public sealed class PendingIntent : Java.Lang.Object
     {
+        Context _context;
+        Intent _intent;
+
         PendingIntent() { }
 
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent();
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
+            => new PendingIntent { _context = context, _intent = intent };
+
+        /// <summary>Does what it stands for: here, starts its activity (as when the user taps the notification).</summary>
+        public void Send() => _context.StartActivity(_intent);
+    }
+}
+
+namespace Android.Service.Notification
+{
+    public class StatusBarNotification : Java.Lang.Object
+    {
+        public StatusBarNotification(int id, Android.App.Notification notification) { Id = id; Notification = notification; }
+        public int Id { get; }
+        public Android.App.Notification Notification { get; }
     }
 }

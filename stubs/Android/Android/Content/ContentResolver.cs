@@ -22,6 +22,7 @@ namespace Android.Content
         {
             if (uri == null) return null;
             if (uri.Scheme == "file") return uri.Path;
+            if (AndroidX.Core.Content.FileProvider.Files.TryGetValue(uri.ToString(), out var file)) return file;
             return Path.Combine(ActivityThread.DataPath("content"), (uri.Authority + uri.Path).Replace('/', '_'));
         }
 

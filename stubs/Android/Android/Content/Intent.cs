@@ -63,6 +63,7 @@ namespace Android.Content
         public Intent PutExtra(string name, Android.OS.IParcelable value) { ExtrasForWrite.PutParcelable(name, value); return this; }
 
         public string GetStringExtra(string name) => Extras?.GetString(name);
+        public Java.Lang.Object GetParcelableExtra(string name) => Extras?.GetParcelable(name);
         public int GetIntExtra(string name, int defaultValue) => Extras != null ? Extras.GetInt(name, defaultValue) : defaultValue;
 
         public ComponentName ResolveActivity(PackageManager pm) => Component ?? (Action != null ? new ComponentName("android", Action) : null);

@@ -21,5 +21,6 @@ namespace Android.OS
         public void PutInt(string key, int value) => _values[key] = value;
         public int GetInt(string key, int defaultValue) => Get(key, defaultValue);
         public void PutParcelable(string key, IParcelable value) => _values[key] = value;
+        public Java.Lang.Object GetParcelable(string key) => Get<Java.Lang.Object>(key, null);
     }
 }

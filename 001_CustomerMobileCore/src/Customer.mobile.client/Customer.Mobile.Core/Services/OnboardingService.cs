@@ -29,7 +29,7 @@ namespace CustomerMobile.Core.Services
             {
                 cancellationToken.ThrowIfCancellationRequested();
 
-                var getAvailableDatesUrl = $"{StringConstants.Web.BaseApiUrl}/{orderId}";
+                var getAvailableDatesUrl = $"{StringConstants.Web.BaseApiUrl}{orderId}";
                 var response = await PerformGetAsync(getAvailableDatesUrl);
                 var strF = await response.Content.ReadAsStringAsync();
 

@@ -189,8 +189,9 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
             }
         }
 
-        public MeterReadItemViewModel(ILocalizableStringsService localizableStringService, IOnboardingService onboardingService, ICameraService cameraService, IUploadFileService uploadFileService)
+        public MeterReadItemViewModel(ILocalizableStringsService localizableStringService, IOnboardingService onboardingService, ICameraService cameraService, IUploadFileService uploadFileService, IAlertService alertService)
         {
+            _alertService = alertService;
             _localizableStringsService = localizableStringService;
             _onboardingService = onboardingService;
             _cameraService = cameraService;

@@ -8,8 +8,8 @@ using MvvmCross.Platforms.Android;
 namespace CustomerMobile.Droid.Services
 {
     /// <summary>
-    /// Shows the chat (ChatView, a dialog fragment with a ChatViewModel) over the current activity when chat is available.
-    /// Chat is not available in this build (see ChatService), so Show shows nothing.
+    /// Shows the chat (ChatView, a dialog fragment with a ChatViewModel) over the current activity. The ChatViewModel
+    /// opens the session; when chat is not available (see ChatService) it offers "leave us a message" instead.
     /// </summary>
     public class ChatNavigatorService : IChatNavigatorService
     {
@@ -24,13 +24,8 @@ namespace CustomerMobile.Droid.Services
             _chatService = chatService;
         }
 
-        public async void Show()
+        public void Show()
         {
-            if (!await _chatService.isChatAvailable())
-            {
-                return;
-            }
-
             var activity = GetTopActivity();
             if (activity == null || GetChatView(activity) != null)
             {

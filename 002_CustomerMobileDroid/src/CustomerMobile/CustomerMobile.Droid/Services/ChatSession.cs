@@ -1,10 +1,10 @@
+using ChatSdk;
 using CustomerMobile.Core.Services.Interfaces;
 
 namespace CustomerMobile.Droid.Services
 {
     /// <summary>
-    /// A chat session of ChatService. The chat vendor's SDK is not in this build, so the session it opens is not valid and
-    /// chat is not available.
+    /// A chat session of ChatService: the chat vendor's conversation (none when chat was not available), seen as it goes.
     /// </summary>
     public class ChatSession : IChatSession
     {
@@ -12,14 +12,16 @@ namespace CustomerMobile.Droid.Services
         public const int REQUEST_SELECT_FILE = 1001;
         public const int REQUEST_CAMERA = 1002;
 
-        public bool isAvailable { get; private set; }
-        public bool isValid { get; private set; }
-        public bool isConnected { get; private set; }
-        public bool isChatBot { get; private set; }
+        private readonly ChatConversation _conversation;
 
-        public ChatSession(bool isValid, bool isAvailable)
+        public bool isAvailable { get; private set; }
+        public bool isValid => _conversation?.IsActive == true;
+        public bool isConnected => _conversation?.IsConnected == true;
+        public bool isChatBot => _conversation?.IsBot == true;
+
+        public ChatSession(ChatConversation conversation, bool isAvailable)
         {
-            this.isValid = isValid;
+            _conversation = conversation;
             this.isAvailable = isAvailable;
         }
     }

@@ -1,0 +1,236 @@
+// J41 planned maintenance and current faults, J42 message centre, J43 push notifications.
+// Jane has planned maintenance at her Home account and five messages (high and low priority, each with an action);
+// the faults are in Wellington (power), Auckland (phone and internet), Christchurch (gas) and Raglan (LPG).
+using System.Text.Json.Nodes;
+using Android.App;
+using CustomerMobile.Core.Models.MaintenanceAndFaults;
+using CustomerMobile.Core.Models.WebResponses.MaintenanceAndFaults;
+using CustomerMobile.Core.ViewModels;
+using CustomerMobile.Core.ViewModels.Dashboard;
+using CustomerMobile.Core.ViewModels.Form;
+using CustomerMobile.Core.ViewModels.Form.MaintenanceAndFaults;
+using CustomerMobile.Core.ViewModels.General;
+using CustomerMobile.Core.ViewModels.MaintenanceAndFaults;
+using CustomerMobile.Core.ViewModels.Notifications;
+using CustomerMobile.Core.ViewModels.Onboarding;
+using CustomerMobile.Core.ViewModels.Payment;
+using Firebase.Messaging;
+using Xunit;
+
+namespace CustomerMobile.Tests
+{
+    public class MessagesTests
+    {
+        [Fact]
+        public async Task MaintenanceAndFaultsShowPlannedWorkAndFaultsOnTheMap()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.LogIn();
+            var faults = OpenMaintenanceAndFaults(app);
+
+            Assert.Equal(MaintenanceAndFaultsTabType.PlannedMaintenance, faults.SelectedTabType);
+            var items = faults.PlannedMaintenanceViewModel.Sections[0].Items;
+            var address = Assert.IsType<PlannedMaintenanceItemViewModel>(items[0]);
+            Assert.Equal("12 Rata Street, Wellington", address.Address);
+            Assert.Equal(new[] { "Power True", "Internet False" }, address.Services.Select(s => $"{s.ServiceType} {s.IsMaintenancePlanned}"));
+            var power = address.Services[0].ServiceItems[0];
+            Assert.Equal(("16/07/25", "08:00 AM", "02:00 PM", "23/07/25"), (power.PlannedMaintenanceValue, power.EstimatedStartValue, power.EstimatedFinishValue, power.AlternativeDateValue));
+            app.OnPhone(() => power.MoreInfoCommand.Execute());
+            Assert.StartsWith("Lines upgrade on Rata Street", app.Shows<PlannedMaintenanceDetailViewModel>().DetailsValue);
+            app.Phone.Back();
+
+            app.Shows<MaintenanceAndFaultsViewModel>();
+            app.OnPhone(() => ((FormButtonViewModel)items.Last()).Action.Execute());
+            Assert.EndsWith("faq/maintenance-and-faults", app.Shows<AuthenticatedWebViewModel>().UrlString);
+            app.Phone.Back();
+
+            app.Shows<MaintenanceAndFaultsViewModel>();
+            app.OnPhone(() => faults.CurrentFaultsTabTappedCommand.Execute());
+            var map = faults.CurrentFaultsMapViewModel;
+            var pin = Assert.Single(map.CurrentFaultsDisplayList);
+            Assert.Equal((-41.2865, 174.7762), (pin.MapDetails.Latitude, pin.MapDetails.Longitute));
+            app.OnPhone(() => map.FaultPinSelected(pin));
+            var details = app.Shows<FaultDetailsListViewModel>();
+            var fault = (FaultDetailViewModel)app.Phone.WaitFor(() => details.Sections?[0].Items[0]);
+            Assert.Equal(("OUT-WLG-201", "Crew on site", "Thorndon", "02/07/2025 05:00 PM"), (fault.OutageIdValue, fault.StatusValue, fault.AreasValue, fault.ExpectedRestoreValue));
+        }
+
+        [Fact]
+        public async Task FaultFiltersPickTheFaultsOfTheirServices()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.LogIn("pending@example.com");
+            var faults = OpenMaintenanceAndFaults(app);
+
+            // A pending customer has no services to maintain yet: only the faults are shown.
+            Assert.False(faults.PlannedMaintenanceViewModel.HasPlannedMaintenance);
+            Assert.Equal(MaintenanceAndFaultsTabType.CurrentFaultsMap, faults.SelectedTabType);
+            var map = faults.CurrentFaultsMapViewModel;
+            foreach (var (filter, shown) in new[] { (map.FilterAllSelectedCommand, "WLG-201 AKL-202 CHC-203 RAG-204"), (map.FilterPowerSelectedCommand, "WLG-201"),
+                                                    (map.FilterPhoneAndInternetSelectedCommand, "AKL-202"), (map.FilterGasSelectedCommand, "CHC-203 RAG-204") })
+            {
+                app.OnPhone(() => filter.Execute());
+                Assert.Equal(shown, string.Join(" ", map.CurrentFaultsDisplayList.Select(f => f.LocationReference)));
+            }
+
+            // A fault cleared since the map was loaded has no details any more.
+            app.OnPhone(() => map.FaultPinSelected(new CurrentFaultsResponse { LocationReference = "CLEARED-1" }));
+            Assert.Equal("Something went wrong. Please try again later.", app.Alert().Message);
+            app.Tap("OK");
+            app.Shows<DashboardViewModel>();
+        }
+
+        [Fact]
+        public async Task MessageCentreListsReadsAndDeletesMessagesAndClearsTheBadge()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            var dashboard = app.LogIn();
+            var messages = app.Api.Store.Customer(TestApp.Jane)["messages"].AsArray();
+            Assert.Equal("3", dashboard.UnreadMessageCount);
+
+            var list = OpenMessages(app, dashboard);
+            Assert.Equal(new long[] { 103, 102, 104, 101, 105 }, list.NotificationModels.Select(m => m.Id));
+            Assert.Equal(new[] { false, true, false, true, false }, list.NotificationModels.Select(m => m.IsImportant));
+            Assert.Equal(new[] { true, true, false, true, true }, list.NotificationModels.Select(m => m.IsUnread));
+            app.Phone.WaitFor(() => messages.All(m => (bool)m["received"]));
+            Assert.Equal("", dashboard.UnreadMessageCount);
+
+            var bach = list.NotificationModels[1];
+            app.OnPhone(() => list.NotificationSelectedCommand.Execute(bach));
+            var detail = app.Shows<NotificationDetailViewModel>();
+            Assert.Equal(("Your Bach bill is ready", "Pay now", "05 July 2025"), (detail.HeadingText, detail.LinkText, detail.DateText));
+            app.Phone.WaitFor(() => (bool)messages.Single(m => (long)m["id"] == 102)["read"]);
+            app.Phone.Back();
+
+            app.Shows<NotificationsViewModel>();
+            app.OnPhone(() => list.DeleteNotificationCommand.Execute(105L));
+            app.Phone.WaitFor(() => list.NotificationModels.Length == 4);
+            Assert.DoesNotContain(messages, m => (long)m["id"] == 105);
+
+            // A message that has gone meanwhile cannot be deleted.
+            messages.Remove(messages.Single(m => (long)m["id"] == 101));
+            app.OnPhone(() => list.DeleteNotificationCommand.Execute(101L));
+            Assert.Equal("Something went wrong. Please try again later.", app.Alert().Message);
+            Assert.Equal(4, list.NotificationModels.Length);
+        }
+
+        [Fact]
+        public async Task MessageActionsDoWhatTheDashboardDoesSwitchingAccountFirst()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            var dashboard = app.LogIn();
+            var list = OpenMessages(app, dashboard);
+            NotificationLineItemViewModel Message(long id) => list.NotificationModels.Single(m => m.Id == id);
+
+            app.OnPhone(() => Message(103).LinkTapped.Execute());
+            app.Shows<MaintenanceAndFaultsViewModel>();
+            app.Phone.Back();
+
+            app.Shows<NotificationsViewModel>();
+            app.OnPhone(() => Message(105).LinkTapped.Execute());
+            Assert.Equal("https://www.pelbedor.example/news", app.Phone.WaitFor(() => app.Phone.OtherAppIntents.LastOrDefault())?.Data?.ToString());
+
+            app.OnPhone(() => Message(101).LinkTapped.Execute());
+            var ppd = app.Shows<PaymentSummaryViewModel>();
+            Assert.Equal("$58.50", app.Phone.WaitFor(() => ppd.Sections?.SelectMany(s => s.Items).OfType<FormAmountEntryViewModel>().SingleOrDefault()).EntryValue);
+            app.Phone.Back();
+
+            app.Shows<NotificationsViewModel>();
+            app.OnPhone(() => Message(102).LinkTapped.Execute());
+            app.Shows<PaymentSummaryViewModel>();
+            Assert.Equal("Bach", dashboard.Title);
+            app.Phone.Back();
+
+            app.Shows<NotificationsViewModel>();
+            app.OnPhone(() => Message(104).LinkTapped.Execute());
+            var track = app.Shows<TrackAddressServicesViewModel>();
+            Assert.Equal("ORD-7001", app.Phone.WaitFor(() => track.OrderViewModels.SingleOrDefault()).OrderId);
+        }
+
+        [Fact]
+        public async Task PushTokenIsPostedAtLoginAndDeletedAtLogOutAndANotificationOpensItsScreen()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            var dashboard = app.LogIn();
+            var tokens = app.Api.Store.Customer(TestApp.Jane)["notificationTokens"].AsArray();
+            var token = app.Phone.WaitFor(() => tokens.SingleOrDefault());
+            Assert.Equal((FirebaseMessaging.DefaultToken, 1), ((string)token["token"], (int)token["platform"]));
+
+            // A message comes, and Firebase brings its notification: the badge counts it.
+            app.Api.Store.Customer(TestApp.Jane)["messages"].AsArray().Add(new JsonObject { ["id"] = 106, ["subject"] = "Bill ready", ["priority"] = "High", ["read"] = false, ["actions"] = new JsonArray() });
+            var notification = Push(app, "PushNotificationNavigationMessageCentre", "5000101");
+            app.Phone.WaitFor(() => dashboard.UnreadMessageCount == "4");
+
+            app.OnPhone(() => DashboardTests.Menu(app).LogOut.Execute());
+            app.Tap("Log out");
+            app.Shows<LoginViewModel>();
+            app.Phone.WaitFor(() => tokens.Count == 0);
+
+            // Tapped later, the notification asks for the login, then opens the message centre on the account it is about.
+            app.OnPhone(() => notification.ContentIntent.Send());
+            LogInAgain(app);
+            app.Shows<NotificationsViewModel>();
+            app.Phone.Back();
+            Assert.Equal("Bach", app.Shows<DashboardViewModel>().Title);
+            app.Phone.WaitFor(() => tokens.SingleOrDefault());
+        }
+
+        [Fact]
+        public async Task TheTokenIsPostedAgainOnlyWhenFirebaseChangedIt()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.LogIn();
+            var tokens = app.Api.Store.Customer(TestApp.Jane)["notificationTokens"].AsArray();
+            var posted = app.Phone.WaitFor(() => tokens.SingleOrDefault());
+            try
+            {
+                app.OnPhone(() => Push(app, "PushNotificationNavigationDashboard", null).ContentIntent.Send());
+                LogInAgain(app);
+                app.Shows<DashboardViewModel>();
+                Assert.Same(posted, tokens.Single());
+
+                FirebaseMessaging.IssueNewToken("renewed-firebase-token");
+                app.OnPhone(() => Push(app, "PushNotificationNavigationDashboard", null).ContentIntent.Send());
+                LogInAgain(app);
+                Assert.Equal("renewed-firebase-token", (string)app.Phone.WaitFor(() => tokens.SingleOrDefault(t => t != posted))["token"]);
+            }
+            finally { FirebaseMessaging.IssueNewToken(FirebaseMessaging.DefaultToken); }
+        }
+
+        static MaintenanceAndFaultsViewModel OpenMaintenanceAndFaults(TestApp app)
+        {
+            var menu = DashboardTests.Menu(app);
+            app.OnPhone(() => menu.MenuItems.Single(i => i.Title == "Maintenance and faults").Action.Execute());
+            var faults = app.Shows<MaintenanceAndFaultsViewModel>();
+            app.Phone.WaitFor(() => faults.CurrentFaultsMapViewModel);
+            return faults;
+        }
+
+        static NotificationsViewModel OpenMessages(TestApp app, DashboardViewModel dashboard)
+        {
+            app.OnPhone(() => dashboard.NotificationsButtonPressed.Execute());
+            var list = app.Shows<NotificationsViewModel>();
+            app.Phone.WaitFor(() => list.NotificationModels);
+            return list;
+        }
+
+        // Firebase hands the app a message, as its server would; the app posts a notification for it.
+        static Notification Push(TestApp app, string screenName, string accountNumber)
+        {
+            FirebaseMessaging.Deliver(new Dictionary<string, string> { ["title"] = "Pelbedor", ["message"] = "You have a new message", ["screenName"] = screenName, ["accountNo"] = accountNumber });
+            var notification = NotificationManager.FromContext(Application.Context).GetActiveNotifications().Single().Notification;
+            Assert.Equal("You have a new message", notification.Extras.GetString(Notification.ExtraText));
+            return notification;
+        }
+
+        static void LogInAgain(TestApp app)
+        {
+            var login = app.Shows<LoginViewModel>();
+            app.OnPhone(() =>
+            {
+                login.PasswordTextField.Text = TestApp.JanePassword;
+                login.LogIn.Execute();
+            });
+        }
+    }
+}

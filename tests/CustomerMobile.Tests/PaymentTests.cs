@@ -1,0 +1,497 @@
+// J13-J15, J17, J21-J24: paying a bill (new card, saved card, one-off bank transfer), saving the card, managing cards
+// and bank accounts, direct debit and Smooth Pay. Paula Card (510001, account 1100001) has a Visa and an expired
+// Mastercard saved and no bank account; Bruce Bank (510002, account 1100002) has a saved bank account and cards.
+using System.Text.Json.Nodes;
+using Android.App;
+using Android.Content;
+using AndroidX.AppCompat.App;
+using CustomerMobile.Core.ViewModels.Dashboard.CardViewModels;
+using CustomerMobile.Core.ViewModels.DirectDebit;
+using CustomerMobile.Core.ViewModels.Form;
+using CustomerMobile.Core.ViewModels.General;
+using CustomerMobile.Core.ViewModels.Payment;
+using CustomerMobile.Core.ViewModels.Settings;
+using CustomerMobile.Core.ViewModels.Settings.ManageBankDetails;
+using CustomerMobile.Core.ViewModels.Settings.ManageCreditCards;
+using CustomerMobile.Core.ViewModels.Settings.SetupDirectDebit;
+using CustomerMobile.Core.ViewModels.Settings.SmoothPay;
+using CustomerMobile.Core.ViewModels.SmoothPay;
+using CustomerMobile.Droid.Views.Menu;
+using Xunit;
+
+namespace CustomerMobile.Tests
+{
+    public class PaymentTests
+    {
+        const string Paula = "paula.card@example.com", Bruce = "bruce.bank@example.com";
+
+        [Fact]
+        public async Task PayBillByNewCard() // J13
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            var summary = OpenPaymentSummary(app, Paula);
+
+            PayByCard(app, summary, "100", "Enter a new card");
+            var success = await PayOnCardPage(app, "4111 1111 1111 1111");
+
+            Assert.Equal("Thank you", success.HeadingText);
+            Assert.True(success.DisplaySaveCreditCard);
+            var payment = LastPayment(app, Paula);
+            Assert.Equal(("NonSavedCreditcard", "Completed", 101.50m), ((string)payment["paymentMethod"], (string)payment["status"], (decimal)payment["total"]));
+            Assert.Equal(150m, (decimal)BillSummary(app, Paula)["currentBalance"]);
+            Assert.Equal(150m, (decimal)BillSummary(app, Paula)["balances"][0]["amount"]);
+        }
+
+        [Fact]
+        public async Task PayBillWithSavedCard() // J14
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            var summary = OpenPaymentSummary(app, Paula);
+
+            PayByCard(app, summary, "80", "Visa XXXX-XXXX-XXXX-4242");
+
+            var success = app.Shows<PaymentSuccessViewModel>();
+            Assert.Equal("Thank you", success.HeadingText);
+            Assert.False(success.DisplaySaveCreditCard);
+            var payment = LastPayment(app, Paula);
+            Assert.Equal(("SavedCreditcard", 5101, 81.20m), ((string)payment["paymentMethod"], (int)payment["savedCreditCardId"], (decimal)payment["total"]));
+            Assert.Equal(170m, (decimal)BillSummary(app, Paula)["currentBalance"]);
+        }
+
+        [Fact]
+        public async Task OneOffBankTransferWhileAPaymentIsPending() // J15
+        {
+            await using var app = await TestApp.StartAsync(s => s.Customer(Bruce)["paymentSettings"]["futurePaymentsPending"] = true, registered: true);
+            var summary = OpenPaymentSummary(app, Bruce);
+            EnterAmount(app, summary, "180");
+            TapItem(app, summary, "One-off bank transfer");
+
+            var form = app.Shows<BankAccountDetailsViewModel>();
+            Assert.Equal("12-3456-1234567-001", Item<FormBankAccountEntryViewModel>(app, form).BankAccountNumber);
+            app.OnPhone(() => form.Submit.Execute());
+            Assert.Equal("You already have a payment pending. Do you want to make another payment?", app.Alert().Message);
+            app.Tap("OK");
+
+            Assert.Equal("Thank you. Your bank transfer has been set up.", app.Shows<PaymentSuccessViewModel>().HeadingText);
+            var payment = LastPayment(app, Bruce);
+            Assert.Equal(("BankTransfer", "Pending", "12-3456-1234567-001"), ((string)payment["paymentMethod"], (string)payment["status"], (string)payment["bankAccount"]["bankAccountNumber"]));
+            Assert.Equal(0m, (decimal)BillSummary(app, Bruce)["currentBalance"]);
+        }
+
+        [Fact]
+        public async Task SaveCardAfterPayment() // J17
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            PayByCard(app, OpenPaymentSummary(app, Paula), "20", "Enter a new card");
+            var success = await PayOnCardPage(app, "5555 5555 5555 4444");
+
+            app.OnPhone(() => success.SaveCreditCardCommand.Execute());
+
+            var alert = app.Alert();
+            Assert.Equal(("Your card has been saved.", "Settings"), (alert.Message, alert.GetButtonText((int)DialogButtonType.Neutral)));
+            Assert.False(success.IsSavedCreditCardButtonEnabled);
+            Assert.Contains(Cards(app, Paula), c => (string)c["cardNumber"] == "XXXX-XXXX-XXXX-4444" && (string)c["cardName"] == "Mastercard" && (string)c["dateExpiry"] == "08/35");
+        }
+
+        [Fact]
+        public async Task ManageSavedCards() // J21
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            TapItem(app, OpenSettings(app, Paula), "Manage cards");
+            var list = app.Shows<ManageCreditCardListViewModel>();
+            Assert.Equal(new[] { ("Visa XXXX-XXXX-XXXX-4242", ""), ("Mastercard XXXX-XXXX-XXXX-5100", "Expired") },
+                Items<ManageCreditCardItemViewModel>(app, list).Select(c => (c.TitleText, c.ExpiredText)));
+
+            TapItem(app, list, "Add another card");
+            app.Tap("Confirm");
+            await PayOnCardPage(app, "5555 5555 5555 4444", successScreen: false);
+            Assert.Equal("Your card has been added.", app.Alert().Message);
+            app.Tap("OK");
+            list = app.Shows<ManageCreditCardListViewModel>();
+            app.Phone.WaitFor(() => Items<ManageCreditCardItemViewModel>(app, list).Length == 3);
+
+            TapItem(app, list, "Mastercard XXXX-XXXX-XXXX-5100");
+            TapItem(app, app.Shows<ManageCreditCardDetailsViewModel>(), "Delete card");
+            app.Tap("Confirm");
+            Assert.Equal("Your card has been deleted.", app.Alert().Message);
+            Assert.Equal(new[] { "XXXX-XXXX-XXXX-4242", "XXXX-XXXX-XXXX-4444" }, Cards(app, Paula).Select(c => (string)c["cardNumber"]));
+        }
+
+        [Fact]
+        public async Task ReplaceThenDeleteBankAccount() // J22
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            var settings = OpenSettings(app, Bruce);
+            TapItem(app, settings, "Manage bank accounts");
+            var manage = app.Shows<ManageBankDetailsViewModel>();
+            Assert.Equal(new[] { "12-3456-1234567-001", "ASB", "Bruce Bank" }, Items<FormTextSubTextLineItemViewModel>(app, manage).Select(i => i.ValueText));
+
+            TapItem(app, manage, "Replace bank account");
+            Assert.Equal("Replacing this bank account will remove the current one. Do you want to continue?", app.Alert().Message);
+            app.Tap("Continue");
+            var form = app.Shows<BankAccountDetailsViewModel>();
+            FillBankAccount(app, form, "0201000123456001", "BNZ", "Bruce Bank");
+            app.OnPhone(() => form.Submit.Execute());
+            var done = app.Shows<SuccessMessageViewModel>();
+            Assert.Equal("Your bank account has been replaced.", done.SuccessMessage.Message);
+            Assert.Equal("02-0100-0123456-001", (string)PaymentSettings(app, Bruce)["bankAccountNumber"]);
+
+            app.OnPhone(() => done.DismissModalViews.Execute());
+            TapItem(app, app.Shows<SettingsViewModel>(), "Manage bank accounts");
+            manage = app.Shows<ManageBankDetailsViewModel>();
+            app.Phone.WaitFor(() => Items<FormTextSubTextLineItemViewModel>(app, manage)[0].ValueText == "02-0100-0123456-001");
+            TapItem(app, manage, "Delete bank account");
+            app.Tap("Confirm");
+            Assert.Equal("Your bank account has been deleted.", app.Alert().Message);
+            Assert.Equal("", (string)PaymentSettings(app, Bruce)["bankAccountNumber"]);
+        }
+
+        [Fact]
+        public async Task SetUpDirectDebitFromSavedBankAccount() // J23
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            var options = OpenDirectDebitOptions(app, Bruce);
+
+            app.OnPhone(() => { options.BankAccountCommand.Execute(); options.ContinueCommand.Execute(); });
+            Assert.Equal("Use your saved bank account or add a new one?", app.Alert().Message);
+            app.Tap("Use saved");
+            var form = app.Shows<BankAccountDetailsViewModel>();
+            Check(app, form, true);
+            Assert.True(form.IsSubmitButtonEnabled);
+            app.OnPhone(() => form.Submit.Execute());
+
+            Assert.Equal("Your direct debit has been set up.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
+            var directDebit = app.Api.Store.Customer(Bruce)["directDebit"];
+            Assert.Equal(("BankAccount", "12-3456-1234567-001"), ((string)directDebit["method"], (string)directDebit["bankAccountNumber"]));
+        }
+
+        [Fact]
+        public async Task SetUpSmoothPay() // J24
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            TapItem(app, OpenSettings(app, Bruce), "Set up SmoothPay");
+            Assert.Equal("SmoothPay spreads your costs into regular, even payments. Do you want to set it up?", app.Alert().Message);
+            app.Tap("Continue");
+            var smoothPay = app.Shows<SmoothPayViewModel>();
+            var frequency = app.Phone.WaitFor(() => smoothPay.SelectPaymentFrequencyViewModel);
+            Assert.Equal(new[] { "$50.00", "$100.00", "$216.67" }, frequency.SelectableViewModels.Select(o => o.Amount));
+
+            app.OnPhone(() => frequency.SelectableViewModels[0].OnClick.Execute());
+            Assert.False(smoothPay.IsSubmitButtonEnabled);
+            var calendar = smoothPay.SelectDateViewModel.CalendarViewModel;
+            var day = calendar.CalendarItems.First(d => d.IsAvailable);
+            app.OnPhone(() => calendar.CalendarDaySelectedCommand.Execute(day));
+            Assert.True(smoothPay.IsSubmitButtonEnabled);
+            app.OnPhone(() => smoothPay.SubmitCommand.Execute());
+            app.Tap("Saved account");
+
+            var form = app.Shows<SmoothPayBankPaymentViewModel>();
+            Check(app, form, true);
+            app.OnPhone(() => form.Submit.Execute());
+            var start = calendar.SelectedDate;
+            Assert.Equal($"Your SmoothPay of $50.00 weekly starts on {start:dd/MM/yyyy}.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
+            var saved = app.Api.Store.Customer(Bruce)["smoothPay"];
+            // The app sends the bank name as the branch code.
+            Assert.Equal(("Weekly", $"{start:yyyy-MM-dd}", "12-3456-1234567-001", "ASB"),
+                ((string)saved["paymentFrequency"], (string)saved["startDate"], (string)saved["bankAccountNumber"], (string)saved["branchCode"]));
+        }
+
+        [Fact]
+        public async Task AmountMustBeAboveZeroAndBelowAMillion()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            var summary = OpenPaymentSummary(app, Paula);
+
+            foreach (var amount in new[] { "0", "1000000" })
+            {
+                EnterAmount(app, summary, amount);
+                TapItem(app, summary, "Pay with credit card");
+                Assert.Equal("Please enter a valid amount.", app.Alert().Message);
+                app.Tap("OK");
+            }
+            PayByCard(app, summary, "999999.99", "Enter a new card");
+            app.Shows<PaymentWebViewModel>();
+            Assert.Equal(999999.99m + 15000.00m, (decimal)LastPayment(app, Paula)["total"]);
+        }
+
+        [Fact]
+        public async Task PromptPaymentDiscountIsGivenBackFromTheReinstateAmount()
+        {
+            await using var app = await TestApp.StartAsync(s => BillSummary(s, Paula)["balances"] = JsonNode.Parse(
+                "[{\"dueDate\":\"2030-06-20T00:00:00Z\",\"amount\":250.0,\"isOverdue\":false,\"isLatestBill\":false,\"minimumPaymentForPPDReinstate\":100.0,\"discounts\":[{\"id\":7,\"recoverableAmount\":20.0}]}]"), registered: true);
+            var dashboard = app.LogIn(Paula, "Password1");
+            var card = app.Phone.WaitFor(() => dashboard.RaisableScrollViewItems?.OfType<BalanceSummaryCardViewModel>().FirstOrDefault());
+            app.OnPhone(() => card.PayNowCommand.Execute());
+            Assert.Equal("Pay $100.00 now and we will give back your prompt payment discount of $20.00, so you only pay $80.00.", app.Alert().Message);
+            app.Tap("Pay now");
+            var summary = app.Shows<PaymentSummaryViewModel>();
+
+            EnterAmount(app, summary, "79.99");
+            TapItem(app, summary, "Pay with credit card");
+            Assert.Equal("If you pay less than the amount shown, your prompt payment discount will not be given back. Do you want to continue?", app.Alert().Message);
+            app.Tap("Cancel");
+            PayByCard(app, summary, "80", "Visa XXXX-XXXX-XXXX-4242");
+
+            app.Shows<PaymentSuccessViewModel>();
+            Assert.Equal(20m, (decimal)LastPayment(app, Paula)["discountGivenBack"]);
+            Assert.Equal(150m, (decimal)BillSummary(app, Paula)["currentBalance"]);
+        }
+
+        [Fact]
+        public async Task BankAccountNeedsItsFieldLengthsAndTermsThenAValidNumber()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            var summary = OpenPaymentSummary(app, Paula);
+            EnterAmount(app, summary, "50");
+            TapItem(app, summary, "One-off bank transfer");
+            Assert.Equal("You have a direct debit set up, so your bill will be paid automatically. Do you still want to make a payment now?", app.Alert().Message);
+            app.Tap("Confirm");
+            var form = app.Shows<BankAccountDetailsViewModel>();
+            var number = Item<FormBankAccountEntryViewModel>(app, form);
+            var text = Items<FormFloatingPlaceholderTextFieldViewModel>(app, form);
+            app.OnPhone(() => { text[0].Text = "Kiwibank"; text[1].Text = "Paula Card"; });
+            Check(app, form, true);
+
+            Type(app, v => number.BankValueText = v, "99");
+            Type(app, v => number.BranchValueText = v, "0001");
+            Type(app, v => number.AccountValueText = v, "000001");
+            Type(app, v => number.SuffixValueText = v, "0");
+            Assert.False(form.IsSubmitButtonEnabled);
+            Type(app, v => number.AccountValueText = v, "0000001");
+            Assert.False(form.IsSubmitButtonEnabled);
+            Type(app, v => number.SuffixValueText = v, "00");
+            Assert.True(form.IsSubmitButtonEnabled);
+            Check(app, form, false);
+            Assert.False(form.IsSubmitButtonEnabled);
+            Check(app, form, true);
+
+            app.OnPhone(() => form.Submit.Execute());
+            Assert.Equal("Please enter a valid bank account number.", app.Alert().Message);
+            app.Tap("OK");
+            Type(app, v => number.BankValueText = v, "38");
+            app.OnPhone(() => form.Submit.Execute());
+
+            Assert.Equal("Thank you. Your bank transfer has been set up and your bank account has been saved.", app.Shows<PaymentSuccessViewModel>().HeadingText);
+            Assert.Equal(("38-0001-0000001-000", "Kiwibank", true), ((string)PaymentSettings(app, Paula)["bankAccountNumber"], (string)PaymentSettings(app, Paula)["bankName"], (bool)PaymentSettings(app, Paula)["futurePaymentsPending"]));
+        }
+
+        [Fact]
+        public async Task DeclinedCardShowsTheGeneralError()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            PayByCard(app, OpenPaymentSummary(app, Paula), "100", "Enter a new card");
+
+            await PayOnCardPage(app, "4111 1111 1111 1112", successScreen: false);
+
+            Assert.Equal("Something went wrong. Please try again later.", app.Alert().Message);
+            Assert.Equal("Failed", (string)LastPayment(app, Paula)["status"]);
+            Assert.Equal(250m, (decimal)BillSummary(app, Paula)["currentBalance"]);
+        }
+
+        [Fact]
+        public async Task SavingACardAlreadySavedShowsTheServerMessage() // 406
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            PayByCard(app, OpenPaymentSummary(app, Paula), "20", "Enter a new card");
+            var success = await PayOnCardPage(app, "4242 4242 4242 4242", "12/39");
+
+            app.OnPhone(() => success.SaveCreditCardCommand.Execute());
+
+            Assert.Equal("This card is already saved.", app.Alert().Message);
+            Assert.Equal(2, Cards(app, Paula).Count);
+        }
+
+        [Fact]
+        public async Task PendingPaymentKeepsTheBankAccount()
+        {
+            await using var app = await TestApp.StartAsync(s => s.Customer(Bruce)["paymentSettings"]["futurePaymentsPending"] = true, registered: true);
+            TapItem(app, OpenSettings(app, Bruce), "Manage bank accounts");
+            var manage = app.Shows<ManageBankDetailsViewModel>();
+
+            // While a payment is pending the account cannot be replaced, and the API refuses to delete it.
+            Assert.Equal(new[] { "Delete bank account" }, Items<FormButtonLineItemViewModel>(app, manage).Select(i => i.TitleText));
+            TapItem(app, manage, "Delete bank account");
+            app.Tap("Confirm");
+            Assert.Equal("We could not delete your bank account. Please try again later.", app.Alert().Message);
+        }
+
+        [Fact]
+        public async Task AddBankAccount()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            TapItem(app, OpenSettings(app, Paula), "Manage bank accounts");
+            TapItem(app, app.Shows<ManageBankDetailsViewModel>(), "Add a bank account");
+            Assert.Equal("This bank account is used for your direct debit. Changing it will change where your direct debit is taken from. Do you want to continue?", app.Alert().Message);
+            app.Tap("Confirm");
+
+            var form = app.Shows<BankAccountDetailsViewModel>();
+            FillBankAccount(app, form, "0301000765432100", "Westpac", "Paula Card");
+            app.OnPhone(() => form.Submit.Execute());
+
+            Assert.Equal("Your bank account has been added.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
+            Assert.Equal("03-0100-0765432-100", (string)PaymentSettings(app, Paula)["bankAccountNumber"]);
+        }
+
+        [Fact]
+        public async Task DirectDebitByExistingCardSkipsExpiredCards()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            var options = OpenDirectDebitOptions(app, Paula);
+            app.OnPhone(() => { options.CreditCardCommand.Execute(); options.ContinueCommand.Execute(); });
+            app.Tap("Use saved");
+            var choose = app.Shows<DirectDebitChooseExistingTCViewModel>();
+            var cards = Items<ChooseCreditCardRadioViewModel>(app, choose);
+            Check(app, choose, true);
+            app.OnPhone(() => choose.ItemSelectedCommand.Execute(cards[1]));
+
+            Assert.Equal(("Expired", false, false), (cards[1].ExpiredText, cards[1].IsSelected, choose.IsSubmitButtonEnabled));
+            app.OnPhone(() => choose.ItemSelectedCommand.Execute(cards[0]));
+            app.OnPhone(() => choose.Submit.Execute());
+
+            Assert.Equal("Your bills will be charged to Visa XXXX-XXXX-XXXX-4242 by direct debit.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
+            Assert.Equal(5101, (int)app.Api.Store.Customer(Paula)["directDebit"]["userCreditCardId"]);
+        }
+
+        [Fact]
+        public async Task DirectDebitByNewCard()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            var options = OpenDirectDebitOptions(app, Paula);
+            app.OnPhone(() => { options.CreditCardCommand.Execute(); options.ContinueCommand.Execute(); });
+            app.Tap("Add new");
+            var terms = app.Shows<DirectDebitAddNewTCViewModel>();
+            Check(app, terms, true);
+            app.OnPhone(() => terms.Submit.Execute());
+            app.Tap("Confirm");
+
+            await PayOnCardPage(app, "5555 5555 5555 4444", successScreen: false);
+
+            Assert.Equal("Your bills will be charged to Mastercard XXXX-XXXX-XXXX-4444 by direct debit.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
+            Assert.Contains(Cards(app, Paula), c => (string)c["cardNumber"] == "XXXX-XXXX-XXXX-4444");
+        }
+
+        [Fact]
+        public async Task DirectDebitStillBeingProcessedShowsTheServerMessage() // 502
+        {
+            await using var app = await TestApp.StartAsync(s => s.Customer(Bruce)["directDebit"] = new JsonObject { ["method"] = "BankAccount", ["status"] = "Pending" }, registered: true);
+            TapItem(app, OpenSettings(app, Bruce), "Set up direct debit");
+            app.Tap("Continue");
+
+            Assert.Equal("Your last direct debit request is still being processed. Please try again in a few days.", app.Alert().Message);
+        }
+
+        // Logs in and opens Pay now on the dashboard's balance card.
+        static PaymentSummaryViewModel OpenPaymentSummary(TestApp app, string email)
+        {
+            var dashboard = app.LogIn(email, "Password1");
+            var card = app.Phone.WaitFor(() => dashboard.RaisableScrollViewItems?.OfType<BalanceSummaryCardViewModel>().FirstOrDefault());
+            app.OnPhone(() => card.PayNowCommand.Execute());
+            return app.Shows<PaymentSummaryViewModel>();
+        }
+
+        // Logs in and opens Settings from the dashboard's menu drawer.
+        static SettingsViewModel OpenSettings(TestApp app, string email)
+        {
+            app.LogIn(email, "Password1");
+            var menu = (MenuView)((AppCompatActivity)app.Phone.Showing).SupportFragmentManager.FindFragmentById(CustomerMobile.Droid.Resource.Id.navigation_menu_fragment);
+            app.OnPhone(() => menu.ViewModel.MenuItems.First(i => i.Title == "Settings").Action.Execute());
+            return app.Shows<SettingsViewModel>();
+        }
+
+        static DirectDebitOptionsViewModel OpenDirectDebitOptions(TestApp app, string email)
+        {
+            TapItem(app, OpenSettings(app, email), "Set up direct debit");
+            Assert.Equal("You already have a direct debit set up. Setting up a new one will replace it. Do you want to continue?", app.Alert().Message);
+            app.Tap("Continue");
+            var options = app.Shows<DirectDebitOptionsViewModel>();
+            app.Phone.WaitFor(() => options.Title == "Set up direct debit");
+            return options;
+        }
+
+        static void EnterAmount(TestApp app, PaymentSummaryViewModel summary, string amount)
+        {
+            var entry = Item<FormAmountEntryViewModel>(app, summary);
+            app.OnPhone(() => entry.EntryValue = amount);
+        }
+
+        // Pay with credit card: the picker lists the unexpired saved cards and a new card; then the surcharge is confirmed.
+        static void PayByCard(TestApp app, PaymentSummaryViewModel summary, string amount, string choice)
+        {
+            EnterAmount(app, summary, amount);
+            TapItem(app, summary, "Pay with credit card");
+            var picker = app.Phone.WaitFor(() => app.Phone.Dialogs.OfType<AlertDialog>().LastOrDefault(d => d.Items != null));
+            Assert.Equal(new[] { "Visa XXXX-XXXX-XXXX-4242", "Enter a new card" }, picker.Items);
+            app.OnPhone(() => picker.ListView.PerformItemClick(null, Array.IndexOf(picker.Items, choice), 0));
+            var surcharge = (decimal.Parse(amount, System.Globalization.CultureInfo.InvariantCulture) * 0.015m).ToString("$0.00", System.Globalization.CultureInfo.InvariantCulture);
+            Assert.Equal($"A credit card surcharge of {surcharge} (1.5%) will be added to this payment. Do you want to continue?", app.Alert().Message);
+            app.Tap("Continue");
+        }
+
+        // The provider's page in the PaymentWebView: the user submits a card, the page redirects to the success or failure
+        // address, and the view's PaymentWebViewClient hands that to the view model (PaymentWebView.HideWebView, then
+        // Redirected once the page has loaded), as here. Gives the Payment success screen if one is expected.
+        static async Task<PaymentSuccessViewModel> PayOnCardPage(TestApp app, string cardNumber, string expiry = "08/35", bool successScreen = true)
+        {
+            var web = app.Shows<PaymentWebViewModel>();
+            using var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+            var card = new Dictionary<string, string> { ["cardNumber"] = cardNumber, ["expiry"] = expiry, ["cardHolderName"] = "Card Holder" };
+            var redirect = (await http.PostAsync(web.UrlString, new FormUrlEncodedContent(card))).Headers.Location.ToString();
+            Assert.True(redirect.Contains(web.SuccessUrl) || redirect.Contains(web.FailureUrl));
+            (await http.GetAsync(redirect)).EnsureSuccessStatusCode();
+            app.OnPhone(() => { web.ShowProcessingAnimation(); web.Redirected(); });
+            return successScreen ? app.Shows<PaymentSuccessViewModel>() : null;
+        }
+
+        // Types into a field a character at a time, as the keyboard does.
+        static void Type(TestApp app, Action<string> field, string text)
+        {
+            for (var i = 0; i <= text.Length; i++)
+            {
+                var typed = text.Substring(0, i);
+                app.OnPhone(() => field(typed));
+            }
+        }
+
+        // Pastes the account number into the form's bank field, fills the names and accepts the terms.
+        static void FillBankAccount(TestApp app, BankAccountDetailsViewModel form, string digits, string bank, string holder)
+        {
+            var number = Item<FormBankAccountEntryViewModel>(app, form);
+            var text = Items<FormFloatingPlaceholderTextFieldViewModel>(app, form);
+            app.OnPhone(() => { number.BankValueText = digits; text[0].Text = bank; text[1].Text = holder; });
+            Check(app, form, true);
+            Assert.True(form.IsSubmitButtonEnabled);
+        }
+
+        // The terms and conditions checkbox of a form.
+        static void Check(TestApp app, BaseModalFormViewModel form, bool isChecked)
+        {
+            var terms = Item<FormCheckboxLabelViewModel>(app, form);
+            app.OnPhone(() => terms.IsChecked = isChecked);
+        }
+
+        // A row of a form screen is tapped (the form view hands it to ItemSelectedCommand).
+        static void TapItem(TestApp app, BaseModalFormViewModel form, string title)
+        {
+            var item = app.Phone.WaitFor(() => Items<FormButtonLineItemViewModel>(app, form, wait: false)?.FirstOrDefault(i => i.TitleText == title));
+            app.OnPhone(() => form.ItemSelectedCommand.Execute(item));
+        }
+
+        static T Item<T>(TestApp app, BaseModalFormViewModel form) where T : FormSectionItemViewModel => Items<T>(app, form)[0];
+
+        static T[] Items<T>(TestApp app, BaseModalFormViewModel form, bool wait = true) where T : FormSectionItemViewModel
+        {
+            T[] Find() { var items = form.Sections?.SelectMany(s => s.Items).OfType<T>().ToArray(); return items?.Length > 0 ? items : null; }
+            return wait ? app.Phone.WaitFor(Find) : Find();
+        }
+
+        static JsonNode BillSummary(CustomerApi.Store store, string email) => store.Customer(email)["accounts"][0]["dashboard"]["billSummary"];
+
+        static JsonNode BillSummary(TestApp app, string email) => BillSummary(app.Api.Store, email);
+
+        static JsonNode LastPayment(TestApp app, string email) => app.Api.Store.Customer(email)["payments"].AsArray().Last();
+
+        static JsonArray Cards(TestApp app, string email) => app.Api.Store.Customer(email)["creditCards"].AsArray();
+
+        static JsonNode PaymentSettings(TestApp app, string email) => app.Api.Store.Customer(email)["paymentSettings"];
+    }
+}
