@@ -91,6 +91,8 @@ namespace CustomerApi
     {
         public static JsonObject Customer(this HttpContext context) => (JsonObject)context.Items["customer"];
 
+        public static IEnumerable<JsonNode> Accounts(this HttpContext context) => context.Customer()["accounts"].AsArray();
+
         public static async Task<JsonNode> ReadJson(this HttpRequest request)
         {
             using var reader = new StreamReader(request.Body);
@@ -100,5 +102,8 @@ namespace CustomerApi
 
         public static IResult Json(JsonNode node, int status = 200) =>
             Results.Content(node?.ToJsonString() ?? "null", "application/json", null, status);
+
+        /// <summary>A refusal with the {"message": ...} body the app shows (409 ConflictApiResponse, 502...).</summary>
+        public static IResult Message(string message, int status) => Json(new JsonObject { ["message"] = message }, status);
     }
 }

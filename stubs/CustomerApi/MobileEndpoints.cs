@@ -46,7 +46,7 @@ namespace CustomerApi
                 if (service == null) return Results.NotFound();
                 var id = (string)body["Id"];
                 var kind = AddonKinds.FirstOrDefault(k => Packs(service["addons"][k]).Any(p => (string)p["packCode"] == id));
-                if (kind == null) return Conflict("This add-on is no longer available for your plan.");
+                if (kind == null) return Message("This add-on is no longer available for your plan.", 409);
                 var pack = Packs(service["addons"][kind]).First(p => (string)p["packCode"] == id);
                 var addOn = service["managePlan"]["addOn"].AsObject();
                 if (kind == "hotspot")
@@ -90,9 +90,9 @@ namespace CustomerApi
                 if (autoAllowance == null) return Results.NotFound();
                 var allowance = new[] { autoAllowance["data"], autoAllowance["roaming"] }
                     .FirstOrDefault(a => a != null && (string)a["packCode"] == (string)body["Id"]);
-                if (allowance == null) return Conflict("This auto allowance is not available for your plan.");
+                if (allowance == null) return Message("This auto allowance is not available for your plan.", 409);
                 if (!enabled && allowance["isAutoAllowanceInUse"]?.GetValue<bool>() == true)
-                    return Conflict("Your auto allowance is in use this month, so it can only be turned off after your plan renews.");
+                    return Message("Your auto allowance is in use this month, so it can only be turned off after your plan renews.", 409);
                 allowance["isActive"] = enabled;
                 return Results.Ok();
             });
@@ -105,7 +105,7 @@ namespace CustomerApi
                 if (service == null) return Results.NotFound();
                 var hotspot = service["managePlan"]["addOn"]?["hotspot"];
                 if (hotspot == null || (string)hotspot["packCode"] != (string)body["Id"] || hotspot["isAutoRenewOn"]?.GetValue<bool>() != true)
-                    return Conflict("Your hotspot is not set to renew.");
+                    return Message("Your hotspot is not set to renew.", 409);
                 hotspot["isAutoRenewOn"] = false;
                 hotspot["autoRenewText"] = "Ends when your plan renews";
                 return Results.Ok();
@@ -124,8 +124,8 @@ namespace CustomerApi
                 if (service == null) return Results.NotFound();
                 var options = service["changePlan"]["options"].AsArray();
                 var option = options.FirstOrDefault(o => (string)o["planCode"] == planCode);
-                if (option == null) return Conflict("This plan is no longer available.");
-                if (option["isCurrentPlan"].GetValue<bool>()) return Conflict("This is already your plan.");
+                if (option == null) return Message("This plan is no longer available.", 409);
+                if (option["isCurrentPlan"].GetValue<bool>()) return Message("This is already your plan.", 409);
                 foreach (var o in options) o["isCurrentPlan"] = o == option;
                 var planDetail = service["managePlan"]["planDetail"];
                 planDetail["planName"] = (string)option["planName"];
@@ -137,15 +137,11 @@ namespace CustomerApi
             });
         }
 
-        static IResult Conflict(string message) => Json(new JsonObject { ["message"] = message }, 409);
-
-        static IEnumerable<JsonNode> Accounts(HttpContext context) => context.Customer()["accounts"].AsArray();
-
         static IEnumerable<JsonNode> Services(HttpContext context) =>
-            Accounts(context).SelectMany(a => a["mobileServices"]?.AsArray() ?? new JsonArray());
+            context.Accounts().SelectMany(a => a["mobileServices"]?.AsArray() ?? new JsonArray());
 
         static IEnumerable<JsonNode> DashboardMobiles(HttpContext context) =>
-            Accounts(context).SelectMany(a => a["dashboard"]?["products"]?["mobile"]?.AsArray() ?? new JsonArray());
+            context.Accounts().SelectMany(a => a["dashboard"]?["products"]?["mobile"]?.AsArray() ?? new JsonArray());
 
         static JsonNode Service(HttpContext context, string serviceId, string consumer) =>
             Services(context).FirstOrDefault(s =>

@@ -31,7 +31,7 @@ namespace CustomerApi
                 var order = Order(context.Customer(), orderId);
                 var installation = order?["installation"];
                 if (installation == null) return Results.NotFound();
-                if (installation["changeLockedMessage"] != null) return Json(new JsonObject { ["message"] = (string)installation["changeLockedMessage"] }, 502);
+                if (installation["changeLockedMessage"] != null) return Message((string)installation["changeLockedMessage"], 502);
 
                 var free = order["availability"].AsArray().ToDictionary(d => (string)d["date"]);
                 var months = free.Keys.Select(d => d.Substring(0, 7)).Distinct().OrderBy(m => m).ToArray();
@@ -86,7 +86,7 @@ namespace CustomerApi
                 var day = order["availability"].AsArray().FirstOrDefault(d => ((string)d["date"]).Replace("-", "") == dateId);
                 if (slot == null) return Results.BadRequest();
                 if (day?[slot]?.GetValue<bool>() != true)
-                    return Json(new JsonObject { ["message"] = "Sorry, that time has just been booked. Please choose another time." }, 502);
+                    return Message("Sorry, that time has just been booked. Please choose another time.", 502);
 
                 // The old slot is free again; the new one is taken.
                 var old = order["availability"].AsArray().FirstOrDefault(d => (string)d["date"] == (string)installation["date"]);
@@ -153,7 +153,7 @@ namespace CustomerApi
                 var order = Order(context.Customer(), orderId);
                 if (order?["meters"] == null) return Results.NotFound();
                 if (order["meterReads"] != null)
-                    return Json(new JsonObject { ["message"] = "We already have your meter reads for this order. Thanks!" }, 502);
+                    return Message("We already have your meter reads for this order. Thanks!", 502);
                 var request = context.Request;
                 return Json(new JsonObject
                 {

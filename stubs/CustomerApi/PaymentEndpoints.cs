@@ -193,7 +193,7 @@ namespace CustomerApi
             {
                 var customer = context.Customer();
                 if ((string)customer["directDebit"]?["status"] == "Pending")
-                    return Json(new JsonObject { ["message"] = "Your last direct debit request is still being processed. Please try again in a few days." }, 502);
+                    return Message("Your last direct debit request is still being processed. Please try again in a few days.", 502);
                 var agreement = new JsonArray("I authorise Pelbedor to charge my card for each bill on its due date.");
                 var cards = Cards(customer).Select(Card).ToArray();
                 return Json(new JsonObject

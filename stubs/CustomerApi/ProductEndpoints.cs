@@ -67,7 +67,7 @@ namespace CustomerApi
                 if (pack == null) return Results.NotFound();
                 var remaining = broadband["remainingTopUps"].GetValue<int>();
                 if (remaining <= 0 || broadband["isTopUpAvailable"]?.GetValue<bool>() != true)
-                    return Json(new JsonObject { ["message"] = (string)broadband["nextAvailableTopUpDateDisplayMessage"] }, 409);
+                    return Message((string)broadband["nextAvailableTopUpDateDisplayMessage"], 409);
                 remaining--;
                 broadband["remainingTopUps"] = remaining;
                 broadband["isTopUpAvailable"] = remaining > 0;
@@ -103,7 +103,7 @@ namespace CustomerApi
                 var productId = (string)body?["productId"];
                 var plan = plans?["plans"].AsArray().FirstOrDefault(p => (string)p["id"] == productId);
                 if (plan == null) return Results.NotFound();
-                if ((string)plans["current"] == productId) return Json(new JsonObject { ["message"] = "This is already your plan." }, 409);
+                if ((string)plans["current"] == productId) return Message("This is already your plan.", 409);
                 var url = (string)broadband["otherAvailableServicePlans"][0]["changePlanRequestUrl"];
                 plans["current"] = productId;
                 broadband["description"] = (string)plan["description"];
@@ -121,7 +121,7 @@ namespace CustomerApi
 
             authorised.MapGet("api/lpg/{consumer}/topuppacks", (HttpContext context, string consumer) =>
             {
-                var options = Accounts(context).SelectMany(a => a["lpgOptions"]?.AsArray() ?? new JsonArray())
+                var options = context.Accounts().SelectMany(a => a["lpgOptions"]?.AsArray() ?? new JsonArray())
                     .FirstOrDefault(o => o["consumer"].ToString() == consumer);
                 return options == null ? Results.NotFound() : Json(options["options"]);
             });
@@ -145,10 +145,8 @@ namespace CustomerApi
             });
         }
 
-        static IEnumerable<JsonNode> Accounts(HttpContext context) => context.Customer()["accounts"].AsArray();
-
         static JsonNode Account(HttpContext context, string accountNumber) =>
-            Accounts(context).FirstOrDefault(a => a["accountNumber"].ToString() == accountNumber);
+            context.Accounts().FirstOrDefault(a => a["accountNumber"].ToString() == accountNumber);
 
         static IEnumerable<JsonNode> Products(JsonNode account, string kind) =>
             account["dashboard"]["products"][kind]?.AsArray() ?? new JsonArray();

@@ -37,9 +37,9 @@ namespace CustomerApi
                     if (current == null) return Results.BadRequest();
                     var changed = new[] { "notify", "sendSMS", "sendPushNotification" }.Any(k => Flag(setting, k) != Flag(current, k));
                     if (changed && !Flag(current, "canSetNotification"))
-                        return Json(new JsonObject { ["message"] = "These notifications can't be changed for your accounts." }, 409);
+                        return Message("These notifications can't be changed for your accounts.", 409);
                     if (Flag(setting, "sendSMS") && !Flag(current, "sendSMS") && string.IsNullOrEmpty((string)customer["mobileNumber"]))
-                        return Json(new JsonObject { ["message"] = "We need your mobile number to send you text messages. Add it in My settings." }, 409);
+                        return Message("We need your mobile number to send you text messages. Add it in My settings.", 409);
                     changes.Add((current, setting));
                 }
                 foreach (var (current, setting) in changes)
