@@ -128,18 +128,32 @@ namespace Device
         /// <summary>The system back button.</summary>
         public void Back() => Post(() => Top?.OnBackPressed());
 
-        /// <summary>Waits until probe gives a value other than null/false, or throws TimeoutException.</summary>
+        /// <summary>Waits until probe gives a value other than null/false and the main thread has finished what it was
+        /// doing (so that what the test reads next is not half-changed), or throws TimeoutException.</summary>
         public T WaitFor<T>(Func<T> probe, TimeSpan? timeout = null)
         {
             var until = DateTime.UtcNow + (timeout ?? TimeSpan.FromSeconds(20));
             while (true)
             {
                 var value = probe();
-                if (value != null && !Equals(value, false)) return value;
+                if (value != null && !Equals(value, false))
+                {
+                    Drain();
+                    return value;
+                }
                 if (Errors.Count > 0) throw new AggregateException("The app failed on the phone", Errors);
                 if (DateTime.UtcNow > until) throw new TimeoutException("The phone did not get there in time. It showed:\n" + Transcript);
                 Thread.Sleep(20);
             }
+        }
+
+        /// <summary>Waits until the main thread has finished what it was doing and what was queued before.</summary>
+        public void Drain()
+        {
+            if (Thread.CurrentThread.Name == "main" || _mainThread.IsAddingCompleted) return;
+            using var done = new ManualResetEventSlim();
+            Post(() => done.Set());
+            done.Wait(TimeSpan.FromSeconds(20));
         }
 
         /// <summary>Waits until nothing has happened on the phone for quiet, or max has passed.</summary>
