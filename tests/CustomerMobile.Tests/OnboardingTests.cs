@@ -104,6 +104,8 @@ namespace CustomerMobile.Tests
 
             Assert.Equal(new[] { "Power meter", "Hot water meter" }, meters.Select(m => m.Title));
             TakePhoto(app, meters[0], Photo4x3);
+            // The app uploads one photo at a time (a new upload cancels the one under way): the user waits for the first.
+            app.Phone.WaitFor(() => meters[0].CardType == CustomerMobile.Core.Models.Onboarding.MeterReadCardType.Completed);
             PickPhoto(app, meters[1], Photo3x4);
             app.Phone.WaitFor(() => meterReads.IsSubmitButtonEnabled);
             app.OnPhone(() => meterReads.SubmitCommand.Execute(null));
