@@ -60,6 +60,7 @@ namespace Device
         public void Launch()
         {
             ActivityThread.AppAssembly = App;
+            ActivityThread.PostToMainThread = Post;
             ActivityThread.StartActivity = (context, intent, options) => Post(() => Start(intent));
             ActivityThread.FinishActivity = activity => Post(() => Finish(activity));
             ActivityThread.ShowDialog = dialog => { lock (_dialogs) _dialogs.Add(dialog); Print("dialog: " + Describe(dialog)); };

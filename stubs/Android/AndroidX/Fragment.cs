@@ -1,6 +1,7 @@
 // Stand-in for AndroidX.Fragment.App (Xamarin.AndroidX.Fragment): FragmentActivity, Fragment, DialogFragment,
-// FragmentManager (keeps the fragments added by tag; transactions apply at once; FragmentFactory creates a fragment
-// class by name). No fragment lifecycle is run here.
+// FragmentManager (keeps the fragments added by tag; FragmentFactory creates a fragment class by name). Fragments get
+// the lifecycle Android gives them: created with their view placed in its container, started and resumed with their
+// host, and the reverse when they go.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,8 +29,26 @@ namespace AndroidX.Fragment.App
 
         public FragmentActivity() { }
 
-        public FragmentManager SupportFragmentManager => _supportFragmentManager ??= new FragmentManager(this);
+        public FragmentManager SupportFragmentManager => _supportFragmentManager ??= new FragmentManager(this, null);
+
+        /// <summary>How far the fragments may go: the activity's own state, told to them as Android's FragmentActivity does.</summary>
+        internal FragmentState FragmentHostState { get; private set; }
+
+        void Dispatch(FragmentState state)
+        {
+            FragmentHostState = state;
+            _supportFragmentManager?.Sync();
+        }
+
+        protected override void OnCreate(Bundle savedInstanceState) { base.OnCreate(savedInstanceState); Dispatch(FragmentState.Created); }
+        protected override void OnStart() { base.OnStart(); Dispatch(FragmentState.Started); }
+        protected override void OnPostResume() { base.OnPostResume(); Dispatch(FragmentState.Resumed); }
+        protected override void OnPause() { Dispatch(FragmentState.Started); base.OnPause(); }
+        protected override void OnStop() { Dispatch(FragmentState.Created); base.OnStop(); }
+        protected override void OnDestroy() { Dispatch(FragmentState.Initial); base.OnDestroy(); }
     }
+
+    internal enum FragmentState { Initial, Created, Started, Resumed }
 
     public class Fragment : Java.Lang.Object
     {
@@ -44,15 +63,86 @@ namespace AndroidX.Fragment.App
         public View View { get; internal set; }
         public string Tag { get; internal set; }
         internal int ContainerId { get; set; }
+        internal FragmentState State { get; set; }
         public bool IsHidden { get; internal set; }
+        public bool IsAdded => ParentFragmentManager != null;
         public FragmentManager ParentFragmentManager { get; internal set; }
-        public FragmentManager ChildFragmentManager => _childFragmentManager ??= new FragmentManager(Activity);
+        public FragmentManager ChildFragmentManager => _childFragmentManager ??= new FragmentManager(null, this);
 
+        public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
         public virtual void OnViewCreated(View view, Bundle savedInstanceState) { }
+        public virtual void OnStart() { }
+        public virtual void OnResume() { }
+        public virtual void OnPause() { }
+        public virtual void OnStop() { }
+        public virtual void OnDestroyView() { }
         public virtual void OnDestroy() { }
         public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults) { }
+
+        // Moves the fragment one state at a time to the target, as Android's FragmentManager does; its children follow.
+        internal void MoveTo(FragmentState target)
+        {
+            while (State < target)
+            {
+                switch (State)
+                {
+                    case FragmentState.Initial:
+                        State = FragmentState.Created;
+                        OnCreate(null);
+                        CreateView();
+                        break;
+                    case FragmentState.Created:
+                        State = FragmentState.Started;
+                        OnStart();
+                        break;
+                    case FragmentState.Started:
+                        State = FragmentState.Resumed;
+                        OnResume();
+                        break;
+                }
+                _childFragmentManager?.Sync();
+            }
+            while (State > target)
+            {
+                switch (State)
+                {
+                    case FragmentState.Resumed:
+                        State = FragmentState.Started;
+                        OnPause();
+                        break;
+                    case FragmentState.Started:
+                        State = FragmentState.Created;
+                        OnStop();
+                        break;
+                    case FragmentState.Created:
+                        State = FragmentState.Initial;
+                        _childFragmentManager?.Sync();
+                        DestroyView();
+                        OnDestroy();
+                        break;
+                }
+                _childFragmentManager?.Sync();
+            }
+        }
+
+        internal virtual void CreateView()
+        {
+            var container = ParentFragmentManager.ContainerFor(ContainerId);
+            View = OnCreateView(LayoutInflater.From(Context), container, null);
+            if (View == null) return;
+            if (IsHidden) View.Visibility = ViewStates.Gone;
+            container?.AddView(View);
+            OnViewCreated(View, null);
+        }
+
+        internal virtual void DestroyView()
+        {
+            OnDestroyView();
+            (View?.Parent as ViewGroup)?.RemoveView(View);
+            View = null;
+        }
 
         public class SavedState : Java.Lang.Object
         {
@@ -78,19 +168,38 @@ namespace AndroidX.Fragment.App
         public int Show(FragmentTransaction transaction, string tag)
         {
             transaction.Add(this, tag);
-            transaction.Commit();
-            Dialog ??= OnCreateDialog(null);
-            Dialog.SetCancelable(Cancelable);
-            Dialog.Show();
-            return 0;
+            return transaction.Commit();
         }
 
-        public virtual void Dismiss()
+        // The view goes into the dialog, which shows while the fragment is started; closing the dialog removes the fragment.
+        internal override void CreateView()
         {
-            Dialog?.Dismiss();
-            ParentFragmentManager?.BeginTransaction().Remove(this).Commit();
+            Dialog = OnCreateDialog(null);
+            Dialog.SetCancelable(Cancelable);
+            Dialog.Dismissed += OnDialogDismissed;
+            View = OnCreateView(LayoutInflater.From(Context), null, null);
+            if (View == null) return;
+            Dialog.SetContentView(View);
+            OnViewCreated(View, null);
         }
 
+        public override void OnStart()
+        {
+            base.OnStart();
+            Dialog?.Show();
+        }
+
+        internal override void DestroyView()
+        {
+            base.DestroyView();
+            if (Dialog == null) return;
+            Dialog.Dismissed -= OnDialogDismissed;
+            Dialog.Dismiss();
+        }
+
+        void OnDialogDismissed(object sender, EventArgs e) => Dismiss();
+
+        public virtual void Dismiss() => ParentFragmentManager?.BeginTransaction().Remove(this).Commit();
     }
 
     public class FragmentFactory : Java.Lang.Object
@@ -117,15 +226,31 @@ namespace AndroidX.Fragment.App
         }
     }
 
+    // Keeps the fragments added (by container and tag). A commit applies to the list at once; the fragments then move to
+    // the state of their host (the activity, or the parent fragment) on the main thread, as a committed transaction does,
+    // and follow the host's lifecycle from then on. A removed fragment goes down to destroyed and leaves its container.
     public class FragmentManager : Java.Lang.Object
     {
         readonly List<Fragment> _fragments = new List<Fragment>();
+        readonly List<Fragment> _removed = new List<Fragment>();
+        readonly FragmentActivity _host;
+        readonly Fragment _parent;
+        bool _syncPosted;
 
-        internal FragmentManager(FragmentActivity host) { Host = host; }
+        internal FragmentManager(FragmentActivity host, Fragment parent)
+        {
+            _host = host;
+            _parent = parent;
+        }
 
-        internal FragmentActivity Host { get; }
+        internal FragmentActivity Host => _host ?? _parent?.Activity;
+
+        FragmentState HostState => _parent?.State ?? _host?.FragmentHostState ?? FragmentState.Initial;
 
         public FragmentFactory FragmentFactory { get; set; } = new FragmentFactory();
+
+        /// <summary>Not in AndroidX: the fragments added, in order.</summary>
+        public IReadOnlyList<Fragment> Fragments => _fragments.ToList();
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
@@ -133,9 +258,12 @@ namespace AndroidX.Fragment.App
 
         public Fragment FindFragmentById(int id) => _fragments.LastOrDefault(f => f.ContainerId == id);
 
+        internal ViewGroup ContainerFor(int containerId)
+            => containerId == 0 ? null : _parent != null ? _parent.View?.FindViewById<ViewGroup>(containerId) : Host?.FindViewById<ViewGroup>(containerId);
 
         internal void Add(int containerViewId, Fragment fragment, string tag)
         {
+            _removed.Remove(fragment);
             if (!_fragments.Contains(fragment)) _fragments.Add(fragment);
             fragment.ParentFragmentManager = this;
             fragment.ContainerId = containerViewId;
@@ -150,7 +278,35 @@ namespace AndroidX.Fragment.App
 
         internal void Remove(Fragment fragment)
         {
-            if (fragment != null && _fragments.Remove(fragment)) fragment.ParentFragmentManager = null;
+            if (fragment != null && _fragments.Remove(fragment)) _removed.Add(fragment);
+        }
+
+        internal void SetHidden(Fragment fragment, bool hidden)
+        {
+            fragment.IsHidden = hidden;
+            if (fragment.View != null) fragment.View.Visibility = hidden ? ViewStates.Gone : ViewStates.Visible;
+        }
+
+        internal void PostSync()
+        {
+            if (_syncPosted) return;
+            _syncPosted = true;
+            ActivityThread.Post(Sync);
+        }
+
+        /// <summary>Brings the fragments to their host's state and the removed ones down to destroyed.</summary>
+        internal void Sync()
+        {
+            _syncPosted = false;
+            foreach (var removed in _removed.ToList())
+            {
+                _removed.Remove(removed);
+                removed.MoveTo(FragmentState.Initial);
+                removed.ParentFragmentManager = null;
+            }
+            var state = HostState;
+            foreach (var fragment in _fragments.ToList())
+                if (_fragments.Contains(fragment)) fragment.MoveTo(state);
         }
     }
 
@@ -170,13 +326,14 @@ namespace AndroidX.Fragment.App
         public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Do(() => _manager.Replace(containerViewId, fragment));
 
         public FragmentTransaction Remove(Fragment fragment) => Do(() => _manager.Remove(fragment));
-        public FragmentTransaction Show(Fragment fragment) => Do(() => fragment.IsHidden = false);
-        public FragmentTransaction Hide(Fragment fragment) => Do(() => fragment.IsHidden = true);
+        public FragmentTransaction Show(Fragment fragment) => Do(() => _manager.SetHidden(fragment, false));
+        public FragmentTransaction Hide(Fragment fragment) => Do(() => _manager.SetHidden(fragment, true));
 
         public int Commit()
         {
             foreach (var operation in _operations) operation();
             _operations.Clear();
+            _manager.PostSync();
             return 0;
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for MvvmCross.Platforms.Android.Core.MvxAndroidSetup (MvvmCross 6.x/7.x): the MvxSetup start sequence
-// with the Android view presenter and the current-top-activity service.
+// with the Android view presenter, the current-top-activity service and the Android target bindings.
 using System.Collections.Generic;
 using System.Reflection;
 using MvvmCross.Core;
@@ -19,6 +19,7 @@ namespace MvvmCross.Platforms.Android.Core
         {
             base.InitializePrimary();
             MvxActivity.ForgetLiveActivities();
+            MvvmCross.Platforms.Android.Binding.MvxAndroidBindingBuilder.Register();
             Mvx.IoCProvider.RegisterSingleton<IMvxAndroidCurrentTopActivity>(new MvxAndroidCurrentTopActivity());
         }
 

@@ -1,8 +1,10 @@
-// Stand-in for MvvmCross.DroidX.RecyclerView (MvvmCross 7.x): MvxRecyclerView, MvxRecyclerAdapter (keeps its items
-// and commands; a view holder gets its item as DataContext when bound) and MvxRecyclerViewHolder (a binding-context
-// owner whose delayed binds run once its DataContext is set).
+// Stand-in for MvvmCross.DroidX.RecyclerView (MvvmCross 7.x): MvxRecyclerView, MvxRecyclerAdapter (keeps its items,
+// following an observable collection, and its commands; a view holder gets its item as DataContext when bound, and a
+// click on its item view runs ItemClick with the item) and MvxRecyclerViewHolder (a binding-context owner whose delayed
+// binds run once its DataContext is set; its bindings go when the list drops it).
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.Linq;
 using System.Windows.Input;
 using Android.Content;
@@ -71,9 +73,13 @@ namespace MvvmCross.DroidX.RecyclerView
 
         protected virtual void SetItemsSource(IEnumerable value)
         {
+            if (_itemsSource is INotifyCollectionChanged old) old.CollectionChanged -= OnItemsSourceCollectionChanged;
             _itemsSource = value;
+            if (_itemsSource is INotifyCollectionChanged changing) changing.CollectionChanged += OnItemsSourceCollectionChanged;
             NotifyDataSetChanged();
         }
+
+        void OnItemsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => NotifyDataSetChanged();
 
         public override int ItemCount => _itemsSource?.Cast<object>().Count() ?? 0;
 
@@ -84,7 +90,25 @@ namespace MvvmCross.DroidX.RecyclerView
 
         public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
         {
-            if (holder is MvxRecyclerViewHolder mvxHolder) mvxHolder.DataContext = GetItem(position);
+            if (holder is not MvxRecyclerViewHolder mvxHolder) return;
+            mvxHolder.DataContext = GetItem(position);
+            mvxHolder.Click -= OnItemViewClick;
+            mvxHolder.Click += OnItemViewClick;
+        }
+
+        void OnItemViewClick(object sender, EventArgs e)
+        {
+            var item = ((MvxRecyclerViewHolder)sender).DataContext;
+            if (ItemClick?.CanExecute(item) == true) ItemClick.Execute(item);
+        }
+
+        public override void OnViewRecycled(Java.Lang.Object holder)
+        {
+            if (holder is MvxRecyclerViewHolder mvxHolder)
+            {
+                mvxHolder.Click -= OnItemViewClick;
+                mvxHolder.BindingContext.ClearAllBindings();
+            }
         }
     }
 
@@ -93,7 +117,11 @@ namespace MvvmCross.DroidX.RecyclerView
         public MvxRecyclerViewHolder(View itemView, IMvxAndroidBindingContext context) : base(itemView)
         {
             BindingContext = context ?? new MvxAndroidBindingContext(itemView.Context, null);
+            itemView.Click += (sender, e) => Click?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>Raised when the item view is clicked.</summary>
+        public event EventHandler Click;
 
         public IMvxBindingContext BindingContext { get; set; }
 

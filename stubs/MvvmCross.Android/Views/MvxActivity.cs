@@ -122,6 +122,7 @@ namespace MvvmCross.Platforms.Android.Views
         protected override void OnDestroy()
         {
             ViewModel?.ViewDestroy(IsFinishing);
+            BindingContext.ClearAllBindings();
             lock (Live)
             {
                 Live.Remove(this);

@@ -46,7 +46,7 @@ namespace Android.App
         internal void PerformCreate(Bundle icicle) => OnCreate(icicle);
         internal void PerformStart() => OnStart();
         internal void PerformRestart() { OnRestart(); OnStart(); }
-        internal void PerformResume() => OnResume();
+        internal void PerformResume() { OnResume(); OnPostResume(); }
         internal void PerformPause() => OnPause();
         internal void PerformStop() => OnStop();
         internal void PerformDestroy() => OnDestroy();
@@ -56,6 +56,7 @@ namespace Android.App
         protected virtual void OnStart() { }
         protected virtual void OnRestart() { }
         protected virtual void OnResume() { }
+        protected virtual void OnPostResume() { }
         protected virtual void OnPause() { }
         protected virtual void OnStop() { }
         protected virtual void OnDestroy() { }

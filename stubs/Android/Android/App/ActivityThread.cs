@@ -29,6 +29,15 @@ namespace Android.App
         /// <summary>Called by Toast.Show with the toast's text.</summary>
         public static Action<string> ShowToast { get; set; }
 
+        /// <summary>Runs work on the main thread after what it is doing (Android's Looper); with no handler set it runs at once.</summary>
+        public static Action<Action> PostToMainThread { get; set; }
+
+        internal static void Post(Action work)
+        {
+            if (PostToMainThread != null) PostToMainThread(work);
+            else work();
+        }
+
         /// <summary>The intents started while no StartActivity handler was set.</summary>
         public static List<Intent> StartedIntents { get; } = new List<Intent>();
 

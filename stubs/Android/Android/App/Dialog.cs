@@ -38,7 +38,13 @@ namespace Android.App
         public bool IsShowing { get; private set; }
         public bool Cancelable { get; private set; } = true;
 
+        /// <summary>Not in Android: the view given to SetContentView, for the runner.</summary>
+        public View ContentView { get; private set; }
+
+        internal event EventHandler Dismissed;
+
         public virtual void SetTitle(string title) { }
+        public void SetContentView(View view) => ContentView = view;
         public void SetCancelable(bool flag) => Cancelable = flag;
 
         public virtual void Show()
@@ -53,6 +59,7 @@ namespace Android.App
             if (!IsShowing) return;
             IsShowing = false;
             ActivityThread.DismissDialog?.Invoke(this);
+            Dismissed?.Invoke(this, EventArgs.Empty);
         }
 
     }

@@ -277,12 +277,20 @@ namespace Android.Views
         public MotionEventActions Action { get; private set; }
     }
 
-    // Stand-in for android.view.ViewTreeObserver: keeps the global-layout listeners; with no layout pass here they are not called.
+    // Stand-in for android.view.ViewTreeObserver: keeps the global-layout listeners. A listener added is called by the
+    // layout pass that follows, on the main thread after what it is doing (one pass per listener added).
     public sealed class ViewTreeObserver : Java.Lang.Object
     {
         readonly List<IOnGlobalLayoutListener> _globalLayout = new List<IOnGlobalLayoutListener>();
 
-        public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener) => _globalLayout.Add(listener);
+        public void AddOnGlobalLayoutListener(IOnGlobalLayoutListener listener)
+        {
+            _globalLayout.Add(listener);
+            Android.App.ActivityThread.Post(() =>
+            {
+                if (_globalLayout.Contains(listener)) listener.OnGlobalLayout();
+            });
+        }
         public void RemoveOnGlobalLayoutListener(IOnGlobalLayoutListener victim) => _globalLayout.Remove(victim);
         public void AddOnScrollChangedListener(IOnScrollChangedListener listener) { }
 

@@ -43,6 +43,12 @@ namespace MvvmCross.Platforms.Android.Views.Fragments
     {
         public MvxFragment() { BindingContext = new MvxAndroidBindingContext(null, null); }
 
+        public override void OnDestroyView()
+        {
+            base.OnDestroyView();
+            BindingContext.ClearAllBindings();
+        }
+
         public IMvxBindingContext BindingContext { get; set; }
 
         public object DataContext
@@ -73,6 +79,12 @@ namespace MvvmCross.Platforms.Android.Views.Fragments
     {
         public MvxDialogFragment() { BindingContext = new MvxAndroidBindingContext(null, null); }
 
+        public override void OnDestroyView()
+        {
+            base.OnDestroyView();
+            BindingContext.ClearAllBindings();
+        }
+
         public IMvxBindingContext BindingContext { get; set; }
 
         public object DataContext
@@ -91,10 +103,31 @@ namespace MvvmCross.Platforms.Android.Views.Fragments
 
 namespace MvvmCross.Platforms.Android.Views.ViewPager
 {
+    // Each page is the fragment GetItem gives, added to the pager's fragment manager in the pager (tag
+    // "android:switcher:<pager id>:<position>") and kept while the pager holds it.
     public abstract class MvxCachingFragmentPagerAdapter : AndroidX.ViewPager.Widget.PagerAdapter
     {
-        protected MvxCachingFragmentPagerAdapter(FragmentManager fragmentManager) { }
+        readonly FragmentManager _fragmentManager;
+        FragmentTransaction _transaction;
+
+        protected MvxCachingFragmentPagerAdapter(FragmentManager fragmentManager) { _fragmentManager = fragmentManager; }
 
         public abstract Fragment GetItem(int position, Fragment.SavedState fragmentSavedState = null);
+
+        public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
+        {
+            var fragment = GetItem(position);
+            (_transaction ??= _fragmentManager.BeginTransaction()).Add(container.Id, fragment, $"android:switcher:{container.Id}:{position}");
+            return fragment;
+        }
+
+        public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
+            => (_transaction ??= _fragmentManager.BeginTransaction()).Remove((Fragment)@object);
+
+        public override void FinishUpdate(ViewGroup container)
+        {
+            _transaction?.CommitAllowingStateLoss();
+            _transaction = null;
+        }
     }
 }

@@ -1,8 +1,11 @@
 // Stand-in for MvvmCross.Binding.BindingContext (MvvmCross 6.x), the platform-independent part: binding-context owners
-// and contexts (they keep the DataContext and run delayed binds once it is set), and MvvmCross.Binding's
-// MvxBindingMode / MvvmCross.Binding.Bindings.IMvxBinding.
+// and contexts (they keep the DataContext, hand it to their bindings when it changes and run delayed binds once it is
+// set), and MvvmCross.Binding's MvxBindingMode.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using MvvmCross.Binding.Bindings;
 
 namespace MvvmCross.Binding
 {
@@ -13,13 +16,6 @@ namespace MvvmCross.Binding
         OneWay,
         OneTime,
         OneWayToSource,
-    }
-}
-
-namespace MvvmCross.Binding.Bindings
-{
-    public interface IMvxBinding : IDisposable
-    {
     }
 }
 
@@ -34,11 +30,15 @@ namespace MvvmCross.Binding.BindingContext
     {
         object DataContext { get; set; }
         void DelayBind(Action action);
+        void RegisterBinding(object target, IMvxUpdateableBinding binding);
+        void ClearAllBindings();
     }
 
     public class MvxBindingContext : IMvxBindingContext
     {
+        static readonly ConditionalWeakTable<object, List<MvxFullBinding>> ByTarget = new ConditionalWeakTable<object, List<MvxFullBinding>>();
         readonly List<Action> _delayedActions = new List<Action>();
+        readonly List<(object Target, IMvxUpdateableBinding Binding)> _bindings = new List<(object, IMvxUpdateableBinding)>();
         object _dataContext;
 
         public MvxBindingContext() { }
@@ -51,6 +51,7 @@ namespace MvvmCross.Binding.BindingContext
             {
                 if (ReferenceEquals(_dataContext, value)) return;
                 _dataContext = value;
+                foreach (var (_, binding) in _bindings.ToArray()) binding.DataContext = value;
                 RunDelayedActions();
             }
         }
@@ -60,6 +61,28 @@ namespace MvvmCross.Binding.BindingContext
         {
             _delayedActions.Add(action);
             if (_dataContext != null) RunDelayedActions();
+        }
+
+        public void RegisterBinding(object target, IMvxUpdateableBinding binding)
+        {
+            _bindings.Add((target, binding));
+            if (binding is MvxFullBinding full) lock (ByTarget) ByTarget.GetOrCreateValue(target).Add(full);
+        }
+
+        public void ClearAllBindings()
+        {
+            foreach (var (target, binding) in _bindings.ToArray())
+            {
+                binding.Dispose();
+                if (binding is MvxFullBinding full) lock (ByTarget) if (ByTarget.TryGetValue(target, out var list)) list.Remove(full);
+            }
+            _bindings.Clear();
+        }
+
+        /// <summary>Not in MvvmCross: the live bindings whose target is this object, for the phone runner.</summary>
+        public static IReadOnlyList<MvxFullBinding> BindingsOn(object target)
+        {
+            lock (ByTarget) return ByTarget.TryGetValue(target, out var list) ? list.ToList() : new List<MvxFullBinding>();
         }
 
         void RunDelayedActions()
