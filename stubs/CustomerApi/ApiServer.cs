@@ -2,7 +2,7 @@
 // Its data is seeded from data.json beside it, copied into memory at start so that every run begins from the same state;
 // the calls change that copy. Login checks the Basic credentials and issues tokens; every other call checks the Bearer
 // token (401 when bad) and answers for its customer. While data.json's "maintenance.offline" is true, every call gets
-// 503 with the maintenance body.
+// 503 with the maintenance body. The e-mails it "sends" are printed on its console, one line each.
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -72,6 +72,7 @@ namespace CustomerApi
             OnboardingEndpoints.Map(this, open, authorised);
             MessagesEndpoints.Map(this, open, authorised);
             SettingsEndpoints.Map(this, open, authorised);
+            WebPageEndpoints.Map(this, open);
         }
     }
 
@@ -85,6 +86,13 @@ namespace CustomerApi
 
         public JsonObject Customer(string email) =>
             Customers.Select(c => c.AsObject()).FirstOrDefault(c => string.Equals((string)c["email"], email, StringComparison.OrdinalIgnoreCase));
+
+        /// <summary>The link of an e-mail that opens the app (its LinkingActivity): uid and token, or a code.</summary>
+        public static string AppLink(string email, string name, string value) =>
+            $"https://www.pelbedor.example/signup?uid={Uri.EscapeDataString(email)}&{name}={Uri.EscapeDataString(value)}";
+
+        /// <summary>"Sends" an e-mail: prints it on the console, one line, with the link or code the user would use.</summary>
+        public static void SendEmail(string to, string subject, string linkOrCode) => Console.WriteLine($"email to {to}: {subject}: {linkOrCode}");
     }
 
     public static class HttpContextExtensions

@@ -1,5 +1,5 @@
 // Part of the customer web API stand-in: log in and out, tokens, registration, the products (dashboard) of an account,
-// what's new and the push-notification token.
+// what's new and the push-notification token. Registration, resend and password reset "send" their e-mail (Store.SendEmail).
 using System.Text;
 using System.Text.Json.Nodes;
 using static CustomerApi.HttpContextExtensions;
@@ -176,14 +176,22 @@ namespace CustomerApi
         static void SendRegistration(Store store, string email, bool viaCode)
         {
             if (viaCode)
+            {
+                var code = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
                 store.Data["registrationCodes"].AsArray().Add(new JsonObject
                 {
-                    ["code"] = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant(),
+                    ["code"] = code,
                     ["email"] = email,
                     ["state"] = "Active"
                 });
+                Store.SendEmail(email, "Your registration code " + code, Store.AppLink(email, "code", code));
+            }
             else
-                NewRegistrationToken(store, email);
+                Store.SendEmail(email, "Complete your registration", Store.AppLink(email, "token", NewRegistrationToken(store, email)));
         }
+
+        // A password reset is a registration token too: its link opens the app, which validates it and asks for a password.
+        public static void SendPasswordReset(Store store, string email) =>
+            Store.SendEmail(email, "Reset your password", Store.AppLink(email, "token", NewRegistrationToken(store, email)));
     }
 }

@@ -7,9 +7,10 @@
 //
 // The card payment page belongs to the payment provider and is only a stand-in here: POST api/payments answers with a
 // page address under this server (payment-page/{paymentId}) and the success/failure addresses the PaymentWebView watches
-// for. Submitting a card on that page (POST payment-page/{paymentId}, form fields cardNumber, expiry "MM/YY",
-// cardHolderName) completes the payment (a Luhn-valid, unexpired card) or declines it, and redirects to the success or
-// failure address; GET api/payments/{id}/status then reports success "1" or "0".
+// for (https://<this host>/payment-page/{paymentId}/success or /failure). Submitting a card on that page (POST
+// payment-page/{paymentId}, form fields cardNumber, expiry "MM/YY", cardHolderName) completes the payment (a Luhn-valid,
+// unexpired card) or declines it, and redirects to the success or failure address; GET api/payments/{id}/status then
+// reports success "1" or "0".
 using System.Globalization;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -72,8 +73,8 @@ namespace CustomerApi
                 {
                     ["paymentId"] = payment["paymentId"].DeepClone(),
                     ["paymentUrl"] = page,
-                    ["successUrl"] = page + "/success",
-                    ["failureUrl"] = page + "/failure"
+                    ["successUrl"] = ReturnAddress(context.Request, (int)payment["paymentId"], true),
+                    ["failureUrl"] = ReturnAddress(context.Request, (int)payment["paymentId"], false)
                 });
             });
 
@@ -146,7 +147,7 @@ namespace CustomerApi
                 }
                 else
                     payment["status"] = "Failed";
-                return Results.Redirect($"{request.Scheme}://{request.Host}/payment-page/{paymentId}/{(accepted ? "success" : "failure")}");
+                return Results.Redirect(ReturnAddress(request, paymentId, accepted));
             });
 
             open.MapGet("payment-page/{paymentId:int}/success", () => Results.Content("<html><body>Thank you.</body></html>", "text/html"));
@@ -329,6 +330,11 @@ namespace CustomerApi
             if (!DateTime.TryParseExact(expiry, "MM/yy", CultureInfo.InvariantCulture, DateTimeStyles.None, out var month)) return true;
             return month.AddMonths(1) <= DateTime.Today;
         }
+
+        // The success and failure addresses: https, as a real provider's are (the PaymentWebViewClient sends an address
+        // without "https" to the external browser and watches for these); this server's host, so no address is fixed.
+        static string ReturnAddress(HttpRequest request, int paymentId, bool success) =>
+            $"https://{request.Host}/payment-page/{paymentId}/{(success ? "success" : "failure")}";
 
         static bool IsLuhnValid(string number)
         {

@@ -1,10 +1,14 @@
 // J01 session restore, J02 log in, J03 log out, J04 the Welcome screen, J05-J10 registration, codes, passwords and
 // their web pages, J50 maintenance mode; then the rules they rest on.
 using System.Text.Json.Nodes;
+using Android.App;
+using Android.Content;
+using CustomerMobile.Core.Constants;
 using CustomerMobile.Core.ViewModels;
 using CustomerMobile.Core.ViewModels.Dashboard;
 using CustomerMobile.Core.ViewModels.General;
 using CustomerMobile.Core.ViewModels.Register;
+using CustomerMobile.Droid.Views;
 using CustomerMobile.Droid.Views.Dashboard;
 using CustomerMobile.Droid.Views.Menu;
 using Xunit;
@@ -265,6 +269,39 @@ namespace CustomerMobile.Tests
             app.OnPhone(() => login.OpenForgotPasswordLink.Execute());
 
             Assert.EndsWith("forgot-password", app.Shows<AuthenticatedWebViewModel>().UrlString);
+        }
+
+        [Fact]
+        public async Task ForgotPasswordPageEmailsAKnownAddressALinkThatOpensEnterPassword()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.Shows<LoginViewModel>();
+            var console = Console.Out;
+            var outbox = new StringWriter();
+            Console.SetOut(outbox);
+            try
+            {
+                using var http = new HttpClient();
+                foreach (var email in new[] { "nobody@example.com", TestApp.Jane })
+                {
+                    var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["email"] = email });
+                    Assert.Contains("we have sent it an e-mail", await (await http.PostAsync(StringConstants.Web.ForgotPasswordUrl, form)).Content.ReadAsStringAsync());
+                }
+            }
+            finally { Console.SetOut(console); }
+            var sent = Assert.Single(outbox.ToString().Split('\n'), l => l.StartsWith("email to "));
+            Assert.StartsWith($"email to {TestApp.Jane}: Reset your password: https://www.pelbedor.example/signup?uid=", sent);
+
+            var link = Android.Net.Uri.Parse(sent.Substring(sent.LastIndexOf(": ") + 2).Trim());
+            app.OnPhone(() => app.Phone.Application.StartActivity(new Intent(app.Phone.Application, typeof(LinkingActivity)) { Data = link }));
+            var password = app.Shows<EnterPasswordViewModel>();
+            app.OnPhone(() =>
+            {
+                password.PasswordTextField.Text = "NewPassword7";
+                password.ResetPasswordCommand.Execute();
+            });
+            app.Phone.WaitFor(() => app.Phone.Activities.OfType<DashboardView>().Any());
+            Assert.Equal("NewPassword7", (string)Customer(app, TestApp.Jane)["password"]);
         }
 
         [Fact]
