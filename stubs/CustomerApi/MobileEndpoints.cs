@@ -20,7 +20,7 @@ namespace CustomerApi
                 return service == null ? Results.NotFound() : Json(service["managePlan"]);
             });
 
-            authorised.MapPut("api/mobile/{consumer}/nickname", (HttpContext context, string consumer, string nickname) =>
+            authorised.MapPut("api/mobile/{consumer}/nickname/{nickname}", (HttpContext context, string consumer, string nickname) =>
             {
                 var service = Services(context).FirstOrDefault(s => s["managePlan"]["consumerNumber"].ToString() == consumer);
                 if (service == null) return Results.NotFound();

@@ -104,12 +104,12 @@ namespace CustomerMobile.Tests
             var plan = OpenManagePlan(app);
             var header = Item<ManagePlanHeaderViewModel>(plan);
 
-            EditNickname(app, header, "Work phone");
-            app.Phone.WaitFor(() => header.Nickname == "Work phone");
-            Assert.Equal("Work phone", (string)Service(app.Api.Store)["managePlan"]["nickName"]);
+            EditNickname(app, header, "Mum & Dad");
+            app.Phone.WaitFor(() => header.Nickname == "Mum & Dad");
+            Assert.Equal("Mum & Dad", (string)Service(app.Api.Store)["managePlan"]["nickName"]);
 
             app.OnPhone(() => plan.CloseSelf.Execute());
-            app.Phone.WaitFor(() => MobilePage(app.Shows<DashboardViewModel>()).MobileNickName == "Work phone");
+            app.Phone.WaitFor(() => MobilePage(app.Shows<DashboardViewModel>()).MobileNickName == "Mum & Dad");
         }
 
         [Fact]

@@ -305,6 +305,30 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
+        public async Task MaintenanceWithAStoreLinkOffersUpdateWhichOpensTheStore()
+        {
+            const string store = "https://play.google.com/store/apps/details?id=com.pelbedor.mobile";
+            await using var app = await TestApp.StartAsync(api =>
+            {
+                api.Data["maintenance"]["offline"] = true;
+                api.Data["maintenance"]["storeLink"] = true;
+                api.Data["maintenance"]["androidPlayStorelURL"] = store;
+            }, registered: true);
+            var login = app.Shows<LoginViewModel>();
+
+            app.OnPhone(() =>
+            {
+                login.UsernameTextField.Text = TestApp.Jane;
+                login.PasswordTextField.Text = TestApp.JanePassword;
+                login.LogIn.Execute();
+            });
+
+            Assert.Equal("OK", app.Alert().GetButtonText((int)DialogButtonType.Positive));
+            app.Tap("Update");
+            Assert.Equal(store, app.Phone.WaitFor(() => app.Phone.OtherAppIntents.LastOrDefault())?.Data?.ToString());
+        }
+
+        [Fact]
         public async Task MaintenanceAtLogInShowsTheServersTitleAndMessage()
         {
             await using var app = await TestApp.StartAsync(registered: true);

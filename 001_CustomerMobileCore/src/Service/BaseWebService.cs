@@ -168,8 +168,8 @@ namespace CustomerMobile.Core.Services
                             _alertService.DisplayAlertWithNeutralButton(
                                 responseObject.Title, 
                                 responseObject.Message, 
-                                neutralButtonTitle: _localizableStringsService.GetStringForKey("AlertOkText"),
-                                confirmButtonTitle: _localizableStringsService.GetStringForKey("UpdateToStoreButtonTitle"),
+                                neutralButtonTitle: _localizableStringsService.GetStringForKey("UpdateToStoreButtonTitle"),
+                                confirmButtonTitle: _localizableStringsService.GetStringForKey("AlertOkText"),
                                 cancelButtonTitle: null,
                                 completion: new MvxCommand(() => { }),
                                 neutralButtonCommand: new MvxCommand(() => _externalBrowserService.OpenUrl(_deviceService.GetPlatform() == "ios" ? responseObject.iOSAppStorelURL : responseObject.AndroidPlayStorelURL)));

@@ -66,7 +66,7 @@ namespace CustomerMobile.Core.Constants
 
             // Mobile: {0} consumer / service id, {1} sort order / consumer id / nickname
             public static string MobileServiceURL => BaseApiUrl + "api/mobile/{0}/{1}";
-            public static string EditNickNameURL => BaseApiUrl + "api/mobile/{0}/nickname?nickname={1}";
+            public static string EditNickNameURL => BaseApiUrl + "api/mobile/{0}/nickname/{1}";
             public static string MobileAddonsURL => BaseApiUrl + "api/mobile/{0}/{1}/addons";
             public static string BuyAddonData => BaseApiUrl + "api/mobile/addons";
             public static string EnableDataAutoAllowance => BaseApiUrl + "api/mobile/autoallowance?enabled={0}";
