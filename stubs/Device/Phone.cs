@@ -7,6 +7,7 @@ using System.Collections.Concurrent;
 using System.Reflection;
 using Android.App;
 using Android.Content;
+using Android.Widget;
 
 namespace Device
 {
@@ -96,38 +97,150 @@ namespace Device
             lock (_stack) _stack.Clear();
         }
 
-        /// <summary>A touch on the screen on display, as Program reads it: set, do, tap or back (see Program.cs).</summary>
-        public void Touch(string line)
+        /// <summary>A touch on the screen on display, as Program reads it (see Program.cs). It acts on the views shown, through
+        /// what is bound to them. Gives null when done, else what stopped it, which is also printed.</summary>
+        public string Touch(string line)
         {
-            var parts = line.Trim().Split(' ', 3);
-            var viewModel = Showing?.GetType().GetProperty("ViewModel")?.GetValue(Showing);
-            switch (parts[0])
+            var parts = line.Trim().Split(' ', 2);
+            var rest = parts.Length > 1 ? parts[1] : "";
+            var screen = new Screen(Showing, Dialogs.LastOrDefault(d => d.IsShowing));
+            var problem = parts[0] switch
             {
-                case "set":
-                    var path = parts[1].Split('.');
-                    var owner = path.SkipLast(1).Aggregate(viewModel, (o, name) => o.GetType().GetProperty(name).GetValue(o));
-                    var property = owner.GetType().GetProperty(path[^1]);
-                    property.SetValue(owner, Convert.ChangeType(parts.Length > 2 ? parts[2] : "", property.PropertyType));
-                    break;
-                case "do":
-                    ((System.Windows.Input.ICommand)viewModel.GetType().GetProperty(parts[1]).GetValue(viewModel)).Execute(null);
-                    break;
-                case "tap":
-                    var text = line.Trim().Substring(4);
-                    var alert = Dialogs.OfType<AlertDialog>().Last(d => new[] { -1, -2, -3 }.Any(b => d.GetButtonText(b) == text));
-                    alert.GetButton(new[] { -1, -2, -3 }.First(b => alert.GetButtonText(b) == text)).PerformClick();
-                    break;
-                case "back":
-                    Top?.OnBackPressed();
-                    break;
-                default:
-                    Print("unknown touch: " + line);
-                    break;
+                "do" => Do(screen, rest),
+                "set" => Set(screen, rest),
+                "flip" => Flip(screen, rest),
+                "swipe" => Swipe(screen, rest),
+                "type" => Type(screen, rest),
+                "tap" => Tap(screen, rest),
+                "back" => Back(screen),
+                _ => "unknown touch: " + line,
+            };
+            if (problem != null) Print(problem);
+            return problem;
+        }
+
+        // do <command> [<which>]: taps the view (or list item) whose click runs that command.
+        static string Do(Screen screen, string rest)
+        {
+            var parts = rest.Split(' ', 2);
+            var found = Find(screen, screen.Tappable(parts[0]), parts[0], parts.Length > 1 ? parts[1].Trim('"') : null, out var problem);
+            if (found == null) return problem;
+            if (!found.Enabled) return parts[0] + " is disabled";
+            found.PerformClick();
+            return null;
+        }
+
+        // set <property> [#<n> | "<which>"] <text>: types the text into the text field bound to the property.
+        static string Set(Screen screen, string rest)
+        {
+            var parts = rest.Split(' ', 2);
+            var (which, text) = Which(parts.Length > 1 ? parts[1] : "");
+            if (Find(screen, screen.Editable<EditText>(parts[0], "Text"), parts[0], which, out var problem) is not EditText field) return problem;
+            if (!field.Enabled) return parts[0] + " is disabled";
+            Focused?.ClearFocus();
+            field.RequestFocus();
+            Focused = field;
+            field.Text = text;
+            return null;
+        }
+
+        // flip <property> [<which>]: flips the switch or check box bound to the property.
+        static string Flip(Screen screen, string rest)
+        {
+            var parts = rest.Split(' ', 2);
+            var found = Find(screen, screen.Editable<CompoundButton>(parts[0], "Checked"), parts[0], parts.Length > 1 ? parts[1].Trim('"') : null, out var problem);
+            if (found == null) return problem;
+            if (!found.Enabled) return parts[0] + " is disabled";
+            found.PerformClick();
+            return null;
+        }
+
+        // swipe <page>: swipes the pager on display to a page, by position or by a text the page shows.
+        static string Swipe(Screen screen, string which)
+        {
+            var pager = screen.Views.Select(v => v.View).OfType<AndroidX.ViewPager.Widget.ViewPager>().FirstOrDefault();
+            if (pager?.Adapter == null) return "there is no pager on the screen";
+            var page = int.TryParse(which.TrimStart('#'), out var position) ? position - 1 : -1;
+            if (page < 0)
+                page = Enumerable.Range(0, pager.Adapter.Count).FirstOrDefault(p => PageTexts(pager, p).Any(t => t.Contains(which, StringComparison.OrdinalIgnoreCase)), -1);
+            if (page < 0 || page >= pager.Adapter.Count) return $"the pager has no page \"{which}\" (it has {pager.Adapter.Count})";
+            pager.SetCurrentItem(page, true);
+            return null;
+        }
+
+        static IEnumerable<string> PageTexts(AndroidX.ViewPager.Widget.ViewPager pager, int page)
+            => pager.PageViewAt(page) is Android.Views.View view ? Screen.TextsIn(view) : Enumerable.Empty<string>();
+
+        // type <text>: types into the open dialog's text field.
+        static string Type(Screen screen, string text)
+        {
+            if ((screen.Dialog as AlertDialog)?.View is not EditText field) return "no open dialog has a text field";
+            field.Text = text;
+            return null;
+        }
+
+        // tap <text>: taps the open dialog's button or list item that shows the text; with no dialog open, the view on
+        // the screen that shows the text or has that id name (a view whose click the code handles, such as an icon).
+        static string Tap(Screen screen, string text)
+        {
+            if (screen.Dialog is AlertDialog alert)
+            {
+                var button = new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }
+                    .Select(b => (int)b).Where(b => alert.GetButtonText(b) == text).Select(b => (int?)b).FirstOrDefault();
+                if (button != null) alert.GetButton(button.Value).PerformClick();
+                else if (Array.IndexOf(alert.Items ?? new string[0], text) is var item && item >= 0) alert.ListView.PerformItemClick(null, item, item);
+                else return $"the dialog has no \"{text}\"";
+                return null;
             }
+            var view = screen.Views.Select(v => v.View).LastOrDefault(v => (v as TextView)?.Text == text || (v.Id > 0 && IdName(v) == text));
+            if (view == null) return $"nothing on the screen shows \"{text}\"";
+            if (!view.Enabled) return text + " is disabled";
+            view.PerformClick();
+            return null;
+        }
+
+        static string IdName(Android.Views.View view)
+        {
+            try { return view.Resources.GetResourceEntryName(view.Id); }
+            catch (Android.Content.Res.Resources.NotFoundException) { return null; }
+        }
+
+        // back: closes the open dialog if it can be closed, else the activity's back.
+        string Back(Screen screen)
+        {
+            if (screen.Dialog != null)
+            {
+                if (!screen.Dialog.Cancelable) return "the dialog does not close with back";
+                screen.Dialog.Dismiss();
+            }
+            else Top?.OnBackPressed();
+            return null;
+        }
+
+        static Android.Views.View Focused;
+
+        static (string Which, string Text) Which(string rest)
+        {
+            if (rest.StartsWith("\"") && rest.IndexOf('"', 1) is var end && end > 0) return (rest.Substring(1, end - 1), rest.Substring(end + 1).TrimStart());
+            if (rest.StartsWith("#") && rest.Split(' ', 2) is var numbered && int.TryParse(numbered[0].Substring(1), out _)) return (numbered[0], numbered.Length > 1 ? numbered[1] : "");
+            return (null, rest);
+        }
+
+        static Android.Views.View Find(Screen screen, List<(Android.Views.View View, string[] Texts)> candidates, string name, string which, out string problem)
+        {
+            problem = null;
+            if (candidates.Count == 0)
+            {
+                problem = $"nothing on the screen is bound to {name}; it has: {string.Join(", ", screen.Names())}";
+                return null;
+            }
+            var picked = Screen.Pick(candidates, which, out problem);
+            if (picked == null) problem = name + ": " + problem;
+            return picked?.View;
         }
 
         /// <summary>The system back button.</summary>
-        public void Back() => Post(() => Top?.OnBackPressed());
+        public void Back() => Post(() => Touch("back"));
 
         /// <summary>Waits until probe gives a value other than null/false and the main thread has finished what it was
         /// doing (so that what the test reads next is not half-changed), or throws TimeoutException.</summary>

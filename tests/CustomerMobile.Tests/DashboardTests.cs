@@ -193,7 +193,7 @@ namespace CustomerMobile.Tests
             app.OnPhone(() => page1.MarkerSelectedCommand.Execute(page1.BillMarkers[2]));
             Assert.Equal("Total due", page1.SelectedMarker.Title);
             app.OnPhone(() => { page1.AnimationFinishedCommand.Execute(); page1.MoveToNextPageCommand.Execute(); });
-            Assert.Equal("Welcome to Pelbedor", page1.SelectedMarker.Title);
+            Assert.Equal("How to pay", page1.SelectedMarker.Title);
 
             app.OnPhone(() => bill.RegularBillTabTappedCommand.Execute());
             Assert.Equal(("FirstBillSecondPdf", "Prompt payment discount"), (bill.SecondTabBillInspectorViewModel.SelectedBillImage, bill.SecondTabBillInspectorViewModel.BillMarkers[2].Title));

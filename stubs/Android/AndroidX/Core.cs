@@ -144,6 +144,10 @@ namespace AndroidX.DrawerLayout.Widget
         public void AddDrawerListener(IDrawerListener listener) => _listeners.Add(listener);
         public bool IsDrawerOpen(int drawerGravity) => _open;
 
+        // The drawer (the child that the layout gives a start or end gravity) is off the screen while closed.
+        internal override bool HidesChild(System.Xml.Linq.XElement element)
+            => !_open && ((string)element.Attribute(System.Xml.Linq.XName.Get("layout_gravity", "http://schemas.android.com/apk/res/android")))?.Contains("start") == true;
+
         /// <summary>Opens the drawer at once and tells the listeners.</summary>
         public void OpenDrawer(int gravity)
         {

@@ -177,6 +177,12 @@ namespace AndroidX.ViewPager.Widget
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
         protected ViewPager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
+        /// <summary>Not in AndroidX: the view of the page on display (a fragment page's view), for the runner.</summary>
+        public View CurrentPageView => PageViewAt(_currentItem);
+
+        /// <summary>Not in AndroidX: the view of a page, if it is instantiated.</summary>
+        public View PageViewAt(int position) => _pages.TryGetValue(position, out var page) ? (page as AndroidX.Fragment.App.Fragment)?.View ?? page as View : null;
+
         public PagerAdapter Adapter
         {
             get => _adapter;

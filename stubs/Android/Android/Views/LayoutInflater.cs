@@ -2,7 +2,7 @@
 // id is named through the app's Resource.Layout class and its XML read from the app assembly (res/layout/<name>.xml);
 // the root tag gives the view type (bare names are Android.Widget/Android.Views types, dotted names .NET type names),
 // else a FrameLayout. Children are created on demand by FindViewById, typed by the layout where it names them, with the
-// layout parameters of the layout that the XML nests them in.
+// layout parameters of the layout that the XML nests them in and the visibility it gives them.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
@@ -39,6 +39,7 @@ namespace Android.Views
             if (type.IsAbstract) type = typeof(FrameLayout);
             var view = Create(type, Context);
             view.LayoutElement ??= element;
+            ApplyVisibility(view, element);
             if (root == null) return view;
             view.LayoutParameters = root.GenerateLayoutParamsFor();
             if (!attachToRoot) return view;
@@ -57,9 +58,18 @@ namespace Android.Views
             view.Id = id;
             view.Parent = container as IViewParent;
             view.LayoutElement ??= element;
+            ApplyVisibility(view, element);
             var parentType = element?.Parent != null && element.Parent != container.LayoutElement ? TypeForTag(element.Parent.Name.LocalName) : null;
             if (parentType != null) view.LayoutParameters = LayoutParamsFor(parentType);
             return view;
+        }
+
+        // The visibility that the layout gives the view (android:visibility="gone" or "invisible").
+        static void ApplyVisibility(View view, XElement element)
+        {
+            var visibility = (string)element?.Attribute(AndroidNs + "visibility");
+            if (visibility == "gone") view.Visibility = ViewStates.Gone;
+            else if (visibility == "invisible") view.Visibility = ViewStates.Invisible;
         }
 
         // The layout parameters a view gets from the kind of layout the XML nests it in.

@@ -190,6 +190,29 @@ namespace Android.Views
             return null;
         }
 
+        /// <summary>Whether the view is on display: it is visible, and so are the views around it, those that its layout
+        /// nests it in included (a view found by id hangs on the view it was found in).</summary>
+        public bool IsShown => Visibility == ViewStates.Visible && (Parent as View)?.IsShown != false && !HiddenByLayout();
+
+        bool HiddenByLayout()
+        {
+            if (LayoutElement == null || Parent is not View container) return false;
+            var below = LayoutElement;
+            for (var element = LayoutElement.Parent; element != null && element != container.LayoutElement; below = element, element = element.Parent)
+            {
+                var name = ((string)element.Attribute(System.Xml.Linq.XName.Get("id", "http://schemas.android.com/apk/res/android")))?.Split('/').Last();
+                var ancestor = name == null ? null : container.FindExisting(ResourceTable.IdOf("id", name));
+                if (ancestor != null && ancestor != this && (ancestor.Visibility != ViewStates.Visible || ancestor.HidesChild(below))) return true;
+            }
+            return false;
+        }
+
+        /// <summary>Whether this view keeps the child that its layout nests in it (element) off the screen.</summary>
+        internal virtual bool HidesChild(System.Xml.Linq.XElement element) => false;
+
+        /// <summary>Not in Android: the views inside this one (its children and the views found in it by id), for the runner.</summary>
+        public IEnumerable<View> ViewsInside => (this is ViewGroup group ? group.Children : Enumerable.Empty<View>()).Concat(_found.Values).Distinct().ToList();
+
         /// <summary>The layout this view was inflated from (its root element), used to type the children found by id.</summary>
         internal System.Xml.Linq.XElement LayoutElement { get; set; }
 

@@ -23,6 +23,9 @@ namespace Android.Content.Res
         public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics();
         public Configuration Configuration { get; } = new Configuration();
 
+        public string GetResourceEntryName(int resid)
+            => ResourceTable.NameOf("Id", resid) ?? throw new NotFoundException("Unable to find resource ID #0x" + resid.ToString("x"));
+
         public string GetString(int id)
         {
             var name = ResourceTable.NameOf("String", id);
