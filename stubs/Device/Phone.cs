@@ -98,7 +98,7 @@ namespace Device
         }
 
         /// <summary>A touch on the screen on display, as Program reads it (see Program.cs). It acts on the views shown, through
-        /// what is bound to them. Gives null when done, else what stopped it, which is also printed.</summary>
+        /// what is bound to them. Gives null when done, else why nothing was touched.</summary>
         public string Touch(string line)
         {
             var parts = line.Trim().Split(' ', 2);
@@ -115,7 +115,6 @@ namespace Device
                 "back" => Back(screen),
                 _ => "unknown touch: " + line,
             };
-            if (problem != null) Print(problem);
             return problem;
         }
 

@@ -12,7 +12,11 @@ if (Console.IsInputRedirected)
     {
         if (string.IsNullOrWhiteSpace(line)) continue;
         Console.WriteLine("> " + line);
-        phone.Post(() => phone.Touch(line));
+        phone.Post(() =>
+        {
+            var problem = phone.Touch(line);
+            if (problem != null) Console.WriteLine(problem);
+        });
         phone.WaitUntilQuiet(TimeSpan.FromSeconds(3), TimeSpan.FromSeconds(60));
     }
 }

@@ -83,12 +83,7 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true);
             var login = app.Shows<LoginViewModel>();
 
-            app.OnPhone(() =>
-            {
-                login.UsernameTextField.Text = email;
-                login.PasswordTextField.Text = password;
-                login.LogIn.Execute();
-            });
+            app.Touch($"set UsernameTextField.Text {email}", $"set PasswordTextField.Text {password}", "do LogIn");
 
             Assert.Equal(message, app.Alert().Message);
             Assert.Same(login, app.Shows<LoginViewModel>());
@@ -98,13 +93,13 @@ namespace CustomerMobile.Tests
         public async Task LogInStaysDisabledUntilBothFieldsAreFilled()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var login = app.Shows<LoginViewModel>();
+            app.Shows<LoginViewModel>();
 
-            app.OnPhone(() => login.UsernameTextField.Text = TestApp.Jane);
-            Assert.False(login.IsLoginEnabled);
+            app.Touch("set UsernameTextField.Text " + TestApp.Jane);
+            Assert.Equal("LogIn is disabled", app.TouchOnce("do LogIn"));
 
-            app.OnPhone(() => login.PasswordTextField.Text = "x");
-            Assert.True(login.IsLoginEnabled);
+            app.Touch("set PasswordTextField.Text x", "do LogIn");
+            Assert.Equal("Your email or password is incorrect.", app.Alert().Message);
         }
 
         [Fact]
@@ -112,9 +107,7 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(registered: true);
             app.LogIn();
-            var dashboardView = (DashboardView)app.Phone.Showing;
-            var menu = ((MenuView)dashboardView.SupportFragmentManager.FindFragmentById(CustomerMobile.Droid.Resource.Id.navigation_menu_fragment)).ViewModel;
-            app.OnPhone(() => menu.LogOut.Execute());
+            app.Touch("tap hamburger_menu_icon", "do LogOut");
 
             Assert.Equal("Are you sure you want to log out?", app.Alert().Message);
             app.Tap("Log out");
@@ -128,15 +121,17 @@ namespace CustomerMobile.Tests
         public async Task WelcomeOffersSignInCodeAndRegistration()
         {
             await using var app = await TestApp.StartAsync();
-            var welcome = app.Shows<WelcomeViewModel>();
+            app.Shows<WelcomeViewModel>();
 
-            app.OnPhone(() => welcome.SignInCommand.Execute());
+            app.Touch("do SignInCommand");
             Assert.True(app.Shows<LoginViewModel>().AllowBack);
             app.Phone.Back();
-            app.OnPhone(() => welcome.EnterCodeCommand.Execute());
+            app.Shows<WelcomeViewModel>();
+            app.Touch("do EnterCodeCommand");
             app.Shows<EnterCodeViewModel>();
             app.Phone.Back();
-            app.OnPhone(() => welcome.RegisterCommand.Execute());
+            app.Shows<WelcomeViewModel>();
+            app.Touch("do RegisterCommand");
             app.Shows<RegistrationViewModel>();
         }
 
@@ -157,8 +152,8 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync();
             Register(app, "nobody@example.com");
 
-            var unrecognised = app.Shows<UnrecognisedEmailViewModel>();
-            app.OnPhone(() => unrecognised.ContactUsLinkCommand.Execute());
+            app.Shows<UnrecognisedEmailViewModel>();
+            app.Touch("do ContactUsLinkCommand");
 
             Assert.EndsWith("contact-us", app.Shows<AuthenticatedWebViewModel>().UrlString);
         }
@@ -169,16 +164,9 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync();
             var registration = Register(app, "sam.unlinked@example.com");
             app.Phone.WaitFor(() => registration.HasUnmatchedEmail);
-            Assert.False(registration.IsVerifyEnabled);
+            Assert.Equal("RegistrationCommand is disabled", app.TouchOnce("do RegistrationCommand"));
 
-            app.OnPhone(() =>
-            {
-                registration.FirstNameTextField.Text = "Nia";
-                registration.LastNameTextField.Text = "Newman";
-                registration.AccountNumberTextField.Text = "1000002";
-            });
-            Assert.True(registration.IsVerifyEnabled);
-            app.OnPhone(() => registration.RegistrationCommand.Execute());
+            app.Touch("set FirstNameTextField.Text Nia", "set LastNameTextField.Text Newman", "set AccountNumberTextField.Text 1000002", "do RegistrationCommand");
 
             app.Shows<ThanksForRegisteringViewModel>();
             Assert.Equal("sam.unlinked@example.com", (string)app.Api.Store.Customers.Single(c => (long)c["customerNumber"] == 500002)["email"]);
@@ -188,14 +176,14 @@ namespace CustomerMobile.Tests
         public async Task VerifyIsEnabledOnlyForAnEmailAddress()
         {
             await using var app = await TestApp.StartAsync();
-            var welcome = app.Shows<WelcomeViewModel>();
-            app.OnPhone(() => welcome.RegisterCommand.Execute());
-            var registration = app.Shows<RegistrationViewModel>();
+            app.Shows<WelcomeViewModel>();
+            app.Touch("do RegisterCommand");
+            app.Shows<RegistrationViewModel>();
 
             foreach (var (text, valid) in new[] { ("jane@example", false), ("jane doe@example.com", false), ("jane@example.co.nz", true), ("", false) })
             {
-                app.OnPhone(() => registration.EmailTextField.Text = text);
-                Assert.Equal(valid, registration.IsVerifyEnabled);
+                app.Touch("set EmailTextField.Text " + text);
+                Assert.Equal(valid, app.Phone.Showing.FindViewById<Android.Widget.Button>(CustomerMobile.Droid.Resource.Id.registerButton).Enabled);
             }
         }
 
@@ -205,12 +193,8 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync();
             EnterCode(app, "NEW123");
 
-            var password = app.Shows<EnterPasswordViewModel>();
-            app.OnPhone(() =>
-            {
-                password.PasswordTextField.Text = "NewPassword7";
-                password.ResetPasswordCommand.Execute();
-            });
+            app.Shows<EnterPasswordViewModel>();
+            app.Touch("set PasswordTextField.Text NewPassword7", "do ResetPasswordCommand");
 
             app.Phone.WaitFor(() => app.Phone.Activities.OfType<DashboardView>().Any());
             Assert.Equal("NewPassword7", (string)Customer(app, NewCustomer)["password"]);
@@ -222,8 +206,8 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync();
             EnterCode(app, "OLD999");
 
-            var expired = app.Shows<ExpiredCodeViewModel>();
-            app.OnPhone(() => expired.ResendCodeCommand.Execute());
+            app.Shows<ExpiredCodeViewModel>();
+            app.Touch("do ResendCodeCommand");
 
             app.Shows<ThanksForRegisteringViewModel>();
             Assert.Equal(3, app.Api.Store.Data["registrationCodes"].AsArray().Count(c => (string)c["email"] == NewCustomer));
@@ -233,17 +217,15 @@ namespace CustomerMobile.Tests
         public async Task SubmitNeedsSixCharactersAndAnUnknownCodeIsTreatedAsExpired()
         {
             await using var app = await TestApp.StartAsync();
-            var welcome = app.Shows<WelcomeViewModel>();
-            app.OnPhone(() => welcome.EnterCodeCommand.Execute());
-            var code = app.Shows<EnterCodeViewModel>();
+            app.Shows<WelcomeViewModel>();
+            app.Touch("do EnterCodeCommand");
+            app.Shows<EnterCodeViewModel>();
 
-            app.OnPhone(() => code.EnterCodeTextFieldText = "ABC12");
-            Assert.False(code.IsSubmitButtonEnabled);
-            app.OnPhone(() => code.EnterCodeTextFieldText = "ABC123");
-            Assert.True(code.IsSubmitButtonEnabled);
+            app.Touch("set EnterCodeTextFieldText ABC12");
+            Assert.Equal("SubmitButtonCommand is disabled", app.TouchOnce("do SubmitButtonCommand"));
             Assert.False(EnterCodeViewModel.IsEnteredCodeValid("AB-123"));
 
-            app.OnPhone(() => code.SubmitButtonCommand.Execute());
+            app.Touch("set EnterCodeTextFieldText ABC123", "do SubmitButtonCommand");
             Assert.Equal(string.Empty, app.Shows<ExpiredCodeViewModel>().EmailAddress);
         }
 
@@ -252,9 +234,9 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync();
             Register(app, NewCustomer);
-            var thanks = app.Shows<ThanksForRegisteringViewModel>();
+            app.Shows<ThanksForRegisteringViewModel>();
 
-            app.OnPhone(() => thanks.ResendEmailLinkCommand.Execute());
+            app.Touch("do ResendEmailLinkCommand");
 
             Assert.Equal("We have sent you another email.", app.Alert().Message);
             Assert.Equal(2, app.Api.Store.Data["registrationTokens"].AsArray().Count(t => (string)t["email"] == NewCustomer && !(bool)t["expired"]));
@@ -264,9 +246,9 @@ namespace CustomerMobile.Tests
         public async Task ForgotPasswordOpensItsWebPage()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var login = app.Shows<LoginViewModel>();
+            app.Shows<LoginViewModel>();
 
-            app.OnPhone(() => login.OpenForgotPasswordLink.Execute());
+            app.Touch("do OpenForgotPasswordLink");
 
             Assert.EndsWith("forgot-password", app.Shows<AuthenticatedWebViewModel>().UrlString);
         }
@@ -294,12 +276,8 @@ namespace CustomerMobile.Tests
 
             var link = Android.Net.Uri.Parse(sent.Substring(sent.LastIndexOf(": ") + 2).Trim());
             app.OnPhone(() => app.Phone.Application.StartActivity(new Intent(app.Phone.Application, typeof(LinkingActivity)) { Data = link }));
-            var password = app.Shows<EnterPasswordViewModel>();
-            app.OnPhone(() =>
-            {
-                password.PasswordTextField.Text = "NewPassword7";
-                password.ResetPasswordCommand.Execute();
-            });
+            app.Shows<EnterPasswordViewModel>();
+            app.Touch("set PasswordTextField.Text NewPassword7", "do ResetPasswordCommand");
             app.Phone.WaitFor(() => app.Phone.Activities.OfType<DashboardView>().Any());
             Assert.Equal("NewPassword7", (string)Customer(app, TestApp.Jane)["password"]);
         }
@@ -314,14 +292,9 @@ namespace CustomerMobile.Tests
                 api.Data["maintenance"]["storeLink"] = true;
                 api.Data["maintenance"]["androidPlayStorelURL"] = store;
             }, registered: true);
-            var login = app.Shows<LoginViewModel>();
+            app.Shows<LoginViewModel>();
 
-            app.OnPhone(() =>
-            {
-                login.UsernameTextField.Text = TestApp.Jane;
-                login.PasswordTextField.Text = TestApp.JanePassword;
-                login.LogIn.Execute();
-            });
+            app.Touch("set UsernameTextField.Text " + TestApp.Jane, "set PasswordTextField.Text " + TestApp.JanePassword, "do LogIn");
 
             Assert.Equal("OK", app.Alert().GetButtonText((int)DialogButtonType.Positive));
             app.Tap("Update");
@@ -333,14 +306,9 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(registered: true);
             app.Api.Store.Data["maintenance"]["offline"] = true;
-            var login = app.Shows<LoginViewModel>();
+            app.Shows<LoginViewModel>();
 
-            app.OnPhone(() =>
-            {
-                login.UsernameTextField.Text = TestApp.Jane;
-                login.PasswordTextField.Text = TestApp.JanePassword;
-                login.LogIn.Execute();
-            });
+            app.Touch("set UsernameTextField.Text " + TestApp.Jane, "set PasswordTextField.Text " + TestApp.JanePassword, "do LogIn");
 
             var alert = app.Alert();
             Assert.Equal(("We'll be back soon", "Our systems are down for planned maintenance. Please try again later."), (alert.Title, alert.Message));
@@ -348,27 +316,19 @@ namespace CustomerMobile.Tests
 
         static RegistrationViewModel Register(TestApp app, string email)
         {
-            var welcome = app.Shows<WelcomeViewModel>();
-            app.OnPhone(() => welcome.RegisterCommand.Execute());
+            app.Shows<WelcomeViewModel>();
+            app.Touch("do RegisterCommand");
             var registration = app.Shows<RegistrationViewModel>();
-            app.OnPhone(() =>
-            {
-                registration.EmailTextField.Text = email;
-                registration.RegistrationCommand.Execute();
-            });
+            app.Touch("set EmailTextField.Text " + email, "do RegistrationCommand");
             return registration;
         }
 
         static void EnterCode(TestApp app, string code)
         {
-            var welcome = app.Shows<WelcomeViewModel>();
-            app.OnPhone(() => welcome.EnterCodeCommand.Execute());
-            var enterCode = app.Shows<EnterCodeViewModel>();
-            app.OnPhone(() =>
-            {
-                enterCode.EnterCodeTextFieldText = code;
-                enterCode.SubmitButtonCommand.Execute();
-            });
+            app.Shows<WelcomeViewModel>();
+            app.Touch("do EnterCodeCommand");
+            app.Shows<EnterCodeViewModel>();
+            app.Touch("set EnterCodeTextFieldText " + code, "do SubmitButtonCommand");
         }
 
         static string Secure(TestApp app, string key) =>

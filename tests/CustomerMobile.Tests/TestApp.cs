@@ -72,16 +72,35 @@ namespace CustomerMobile.Tests
         /// on a first login the tutorial opens over it, and the user skips it.</summary>
         public CustomerMobile.Core.ViewModels.Dashboard.DashboardViewModel LogIn(string email = Jane, string password = JanePassword)
         {
-            var login = Shows<CustomerMobile.Core.ViewModels.LoginViewModel>();
-            OnPhone(() =>
-            {
-                login.UsernameTextField.Text = email;
-                login.PasswordTextField.Text = password;
-                login.LogIn.Execute();
-            });
-            var tutorial = Shows<CustomerMobile.Core.ViewModels.TutorialViewModel>();
-            OnPhone(() => tutorial.SkipTutorialButtonCommand.Execute());
+            Shows<CustomerMobile.Core.ViewModels.LoginViewModel>();
+            Touch($"set UsernameTextField.Text {email}", $"set PasswordTextField.Text {password}", "do LogIn");
+            Shows<CustomerMobile.Core.ViewModels.TutorialViewModel>();
+            Touch("do SkipTutorialButtonCommand");
             return Shows<CustomerMobile.Core.ViewModels.Dashboard.DashboardViewModel>();
+        }
+
+        /// <summary>Touches the screen as a runner line does (see Phone.Touch), each once what it names is on the screen.</summary>
+        public void Touch(params string[] lines)
+        {
+            foreach (var line in lines)
+            {
+                var until = DateTime.UtcNow.AddSeconds(20);
+                string problem;
+                while ((problem = TouchOnce(line)) != null)
+                {
+                    if (DateTime.UtcNow > until) throw new InvalidOperationException($"{line}: {problem}\nThe phone showed:\n{Phone.Transcript}");
+                    Thread.Sleep(50);
+                }
+                Phone.Drain();
+            }
+        }
+
+        /// <summary>Touches the screen once, now, and gives why nothing was touched (null if it was).</summary>
+        public string TouchOnce(string line)
+        {
+            string problem = null;
+            OnPhone(() => problem = Phone.Touch(line));
+            return problem;
         }
 
         /// <summary>Runs what a view does on the phone's main thread (a tap, typing) and waits until it has run.</summary>
@@ -96,17 +115,12 @@ namespace CustomerMobile.Tests
         /// <summary>Waits until an alert is open and gives the newest.</summary>
         public AlertDialog Alert() => Phone.WaitFor(() => Phone.Dialogs.OfType<AlertDialog>().LastOrDefault());
 
-        /// <summary>Taps the button with this text on the newest open alert, as the user would.</summary>
-        public void Tap(string buttonText)
+        /// <summary>Taps the button (or list item) with this text on the open dialog, as the user would.</summary>
+        public void Tap(string text)
         {
-            var alert = Phone.WaitFor(() => Phone.Dialogs.OfType<AlertDialog>().LastOrDefault(d => ButtonWith(d, buttonText) != null));
-            Phone.Post(() => alert.GetButton(ButtonWith(alert, buttonText).Value).PerformClick());
-            Phone.WaitFor(() => !alert.IsShowing);
+            Phone.WaitFor(() => Phone.Dialogs.Any(d => d.IsShowing));
+            Touch("tap " + text);
         }
-
-        static int? ButtonWith(AlertDialog alert, string text) =>
-            new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }
-                .Select(b => (int?)b).FirstOrDefault(b => alert.GetButtonText(b.Value) == text);
 
         public async ValueTask DisposeAsync()
         {
