@@ -179,7 +179,8 @@ namespace Device
         }
 
         // tap <text>: taps the open dialog's button or list item that shows the text; with no dialog open, the view on
-        // the screen that shows the text or has that id name (a view whose click the code handles, such as an icon).
+        // the screen that shows the text, has that id name or shows that drawable (a view whose click the code handles,
+        // such as an icon), the last one, or the nth of them with "tap <text> #<n>".
         static string Tap(Screen screen, string text)
         {
             if (screen.Dialog is AlertDialog alert)
@@ -191,7 +192,11 @@ namespace Device
                 else return $"the dialog has no \"{text}\"";
                 return null;
             }
-            var view = screen.Views.Select(v => v.View).LastOrDefault(v => (v as TextView)?.Text == text || (v.Id > 0 && IdName(v) == text));
+            var position = text.LastIndexOf(" #") is var hash && hash > 0 && int.TryParse(text.Substring(hash + 2), out var n) ? n : 0;
+            if (position > 0) text = text.Substring(0, hash);
+            var views = screen.Views.Select(v => v.View).Where(v => (v as TextView)?.Text == text || (v.Id > 0 && IdName(v) == text)
+                || (v is ImageView image && image.ImageResourceId != 0 && image.ImageResourceId == image.Resources.GetIdentifier(text, "drawable", null))).ToList();
+            var view = position > 0 ? views.ElementAtOrDefault(position - 1) : views.LastOrDefault();
             if (view == null) return $"nothing on the screen shows \"{text}\"";
             if (!view.Enabled) return text + " is disabled";
             view.PerformClick();
