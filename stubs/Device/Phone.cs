@@ -155,8 +155,20 @@ namespace Device
         }
 
         // swipe <page>: swipes the pager on display to a page, by position or by a text the page shows.
+        // swipe left|right [<which>]: swipes an item of a list that takes swipes (an ItemTouchHelper's) sideways.
         static string Swipe(Screen screen, string which)
         {
+            if (which.Split(' ', 2) is var sideways && sideways[0] is "left" or "right")
+            {
+                var items = screen.Views.Select(v => v.View).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Where(l => l.TouchHelper != null)
+                    .SelectMany(l => l.ViewHolders.Where(h => h.ItemView.Visibility == Android.Views.ViewStates.Visible).Select(h => (List: l, Holder: h))).ToList();
+                if (items.Count == 0) return "no list on the screen takes swipes";
+                var picked = Screen.Pick(items.Select(i => (i.Holder.ItemView, Screen.TextsIn(i.Holder.ItemView))).ToList(), sideways.Length > 1 ? sideways[1].Trim('"') : null, out var problem);
+                if (picked == null) return "swipe: " + problem;
+                var (list, holder) = items.First(i => i.Holder.ItemView == picked.Value.View);
+                var direction = sideways[0] == "left" ? AndroidX.RecyclerView.Widget.ItemTouchHelper.Left : AndroidX.RecyclerView.Widget.ItemTouchHelper.Right;
+                return list.TouchHelper.Swipe(list, holder, direction) ? null : $"the item does not swipe {sideways[0]}";
+            }
             var pager = screen.Views.Select(v => v.View).OfType<AndroidX.ViewPager.Widget.ViewPager>().FirstOrDefault();
             if (pager?.Adapter == null) return "there is no pager on the screen";
             var page = int.TryParse(which.TrimStart('#'), out var position) ? position - 1 : -1;

@@ -24,6 +24,9 @@ namespace AndroidX.RecyclerView.Widget
 
         public bool HasFixedSize { get; set; }
 
+        /// <summary>Not in AndroidX: the ItemTouchHelper attached to this list, if any, for the runner.</summary>
+        public ItemTouchHelper TouchHelper { get; internal set; }
+
         /// <summary>Not in AndroidX: the view holders laid out, one per item, in order.</summary>
         public IReadOnlyList<ViewHolder> ViewHolders => _holders.ToList();
 
@@ -128,9 +131,20 @@ namespace AndroidX.RecyclerView.Widget
         public const int Left = 4;
         public const int Right = 8;
 
-        public ItemTouchHelper(Callback callback) { }
+        readonly Callback _callback;
 
-        public void AttachToRecyclerView(RecyclerView recyclerView) { }
+        public ItemTouchHelper(Callback callback) { _callback = callback; }
+
+        public void AttachToRecyclerView(RecyclerView recyclerView) { if (recyclerView != null) recyclerView.TouchHelper = this; }
+
+        /// <summary>Not in AndroidX: a finger swipes the item sideways (Left or Right), for the runner; the callback is told
+        /// if its swipe directions allow it. Gives whether it did.</summary>
+        public bool Swipe(RecyclerView list, RecyclerView.ViewHolder holder, int direction)
+        {
+            if (((_callback.GetMovementFlags(list, holder) >> 8) & direction) == 0) return false;
+            _callback.OnSwiped(holder, direction);
+            return true;
+        }
 
         public abstract class Callback : Java.Lang.Object
         {
