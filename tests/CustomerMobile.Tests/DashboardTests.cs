@@ -106,13 +106,13 @@ namespace CustomerMobile.Tests
             var dashboard = app.LogIn();
             var pages = dashboard.PagedViewModels;
 
-            app.OnPhone(() => dashboard.AccountSwitcherSelectedCommand.Execute());
+            app.Touch("do AccountSwitcherSelectedCommand");
             Assert.True(dashboard.DisplayAccountSwitcher);
-            app.OnPhone(() => dashboard.ChangeAccountCommand.Execute(dashboard.AccountSwitcherItems[0]));
+            app.Touch("do ChangeAccountCommand Home");
             Assert.False(dashboard.DisplayAccountSwitcher);
             Assert.Same(pages, dashboard.PagedViewModels);
 
-            app.OnPhone(() => dashboard.ChangeAccountCommand.Execute(dashboard.AccountSwitcherItems[1]));
+            app.Touch("do AccountSwitcherSelectedCommand", "do ChangeAccountCommand Bach");
             app.Phone.WaitFor(() => !dashboard.IsRefreshing);
             Assert.Equal("Home", dashboard.Title);
             Assert.Same(pages, dashboard.PagedViewModels);
@@ -126,7 +126,7 @@ namespace CustomerMobile.Tests
             var card = Card<PromptPaymentDiscountCardViewModel>(dashboard);
             Assert.Equal(("$65.00", "Pay now and save $6.50"), (card.OverdueAmount, card.PayNowAndSaveTitle));
 
-            app.OnPhone(() => card.PayNowAndSaveCommand.Execute());
+            app.Touch("do PayNowAndSaveCommand");
             Assert.Equal("Pay $65.00 now and we will give back your prompt payment discount of $6.50, so you only pay $58.50.", app.Alert().Message);
             app.Tap("Pay now");
 
@@ -137,9 +137,9 @@ namespace CustomerMobile.Tests
         public async Task PayNowAsksAboutTheDiscountFirstAndOffersTheBalanceLessTheDiscount()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var dashboard = app.LogIn();
+            app.LogIn();
 
-            app.OnPhone(() => Card<BalanceSummaryCardViewModel>(dashboard).PayNowCommand.Execute());
+            app.Touch("do PayNowCommand");
             app.Tap("Pay now");
 
             Assert.Equal("$238.80", AmountToPay(app));
@@ -151,7 +151,7 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true);
             var dashboard = app.LogIn();
 
-            app.OnPhone(() => Card<BalanceSummaryCardViewModel>(dashboard).ViewTransactionHistoryButtonCommand.Execute());
+            app.Touch("do ViewTransactionHistoryButtonCommand");
             var history = app.Shows<AuthenticatedWebViewModel>();
             Assert.Equal("https://www.pelbedor.example/my-account/transactions", history.UrlString);
             Assert.Equal(TestApp.Jane, app.Api.Tokens.CustomerFor("Web " + history.HeadersForWebRequest["AuthToken"], "Web", TokenKind.Web));
@@ -163,7 +163,7 @@ namespace CustomerMobile.Tests
             Assert.True(bills[1].ShowPdfBillNotReadyMessage);
             Assert.Equal("Your bill is not ready to view yet. Please check again later.", bills[1].PdfBillNotReadyMessage);
             Assert.False(bills[0].ShowPdfBillNotReadyMessage);
-            app.OnPhone(() => bills[0].ViewBillButtonCommand.Execute());
+            app.Touch("do ViewBillButtonCommand");
             var pdf = app.Shows<AuthenticatedWebViewModel>();
             Assert.Equal((WebViewType.PDF, StringConstants.Web.BaseApiUrl + "api/bills/5f0c2a4e-8d1b-4c7e-9a55-1a2b3c4d5e6f/pdf"), (pdf.WebViewType, pdf.UrlString));
 
@@ -179,23 +179,24 @@ namespace CustomerMobile.Tests
         public async Task UnderstandingYourBillShowsTheMarkersOfEachPage()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var dashboard = app.LogIn();
+            app.LogIn();
 
-            app.OnPhone(() => Card<BillBreakdownsCardViewModel>(dashboard).UnderstandingYourBillButtonCommand.Execute());
-            var selector = app.Shows<UnderstandingYourBillSelectorViewModel>();
-            app.OnPhone(() => selector.ExploreFirstBillCommand.Execute());
+            app.Touch("do UnderstandingYourBillButtonCommand");
+            app.Shows<UnderstandingYourBillSelectorViewModel>();
+            app.Touch("do ExploreFirstBillCommand");
             var bill = app.Shows<UnderstandingYourBillViewModel>();
 
             var page1 = bill.FirstTabBillInspectorViewModel;
             Assert.Equal("FirstBillFirstPdf", page1.SelectedBillImage);
             Assert.Equal(4, page1.BillMarkers.Length);
             Assert.Equal((1000f / 1240, 160f / 1754), (page1.BillMarkers[0].X, page1.BillMarkers[0].Y));
-            app.OnPhone(() => page1.MarkerSelectedCommand.Execute(page1.BillMarkers[2]));
+            // The markers are pins on the bill's image; the one tapped opens the pager of their descriptions on it.
+            app.Touch("tap marker_small #3");
             Assert.Equal("Total due", page1.SelectedMarker.Title);
-            app.OnPhone(() => { page1.AnimationFinishedCommand.Execute(); page1.MoveToNextPageCommand.Execute(); });
+            app.Touch("do MoveToNextPageCommand");
             Assert.Equal("How to pay", page1.SelectedMarker.Title);
 
-            app.OnPhone(() => bill.RegularBillTabTappedCommand.Execute());
+            app.Touch("do RegularBillTabTappedCommand");
             Assert.Equal(("FirstBillSecondPdf", "Prompt payment discount"), (bill.SecondTabBillInspectorViewModel.SelectedBillImage, bill.SecondTabBillInspectorViewModel.BillMarkers[2].Title));
         }
 
@@ -206,7 +207,7 @@ namespace CustomerMobile.Tests
             var dashboard = app.LogIn();
             SwitchTo(app, dashboard, "Bach");
 
-            app.OnPhone(() => dashboard.PagedViewModels.OfType<WirelessBroadbandPagedViewModel>().Single().ViewSummaryButtonCommand.Execute());
+            app.Touch("do ViewSummaryButtonCommand");
             var summary = app.Shows<WirelessBroadbandSummaryViewModel>();
 
             Assert.Equal("Top-up summary", summary.Title);
@@ -222,24 +223,24 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(registered: true);
             var dashboard = app.LogIn();
-            var menu = Menu(app);
+            app.Touch("tap hamburger_menu_icon");
 
             foreach (var (item, url) in new[] { ("Privacy policy", "privacy"), ("Terms and conditions", "terms"), ("Manage accounts", "my-account/accounts") })
             {
-                app.OnPhone(() => menu.MenuItems.Single(i => i.Title == item).Action.Execute());
+                app.Touch($"do Action \"{item}\"");
                 Assert.Equal("https://www.pelbedor.example/" + url, app.Shows<AuthenticatedWebViewModel>().UrlString);
                 app.Phone.Back();
                 app.Shows<DashboardViewModel>();
             }
 
-            app.OnPhone(() => menu.MenuItems.Single(i => i.Title == "My settings").Action.Execute());
+            app.Touch("do Action \"My settings\"");
             var settings = app.Shows<AuthenticatedWebViewModel>();
             Assert.Equal(("My settings", "https://www.pelbedor.example/my-account/settings"), (settings.Title, settings.UrlString));
             Assert.Equal(TestApp.Jane, app.Api.Tokens.CustomerFor("Web " + settings.HeadersForWebRequest["AuthToken"], "Web", TokenKind.Web));
 
-            // What the customer changed there shows on the dashboard when the web view closes.
+            // What the customer changed there shows on the dashboard when the web view closes (its toolbar's back arrow).
             Dashboard(app, 1000001)["billSummary"]["currentBalance"] = 12;
-            app.OnPhone(() => settings.CloseSelf.Execute());
+            app.Touch("do CloseSelf #2");
             app.Phone.WaitFor(() => Card<BalanceSummaryCardViewModel>(dashboard).CurrentBalance == "12.00");
         }
 
@@ -276,8 +277,7 @@ namespace CustomerMobile.Tests
             var menu = Menu(app);
             Assert.All(new[] { "Settings", "My settings", "Manage accounts" }, title =>
                 Assert.False(menu.MenuItems.OfType<Core.Models.MenuItem>().Single(i => i.Title == title).IsEnabled));
-            app.OnPhone(() => menu.MenuItems.Single(i => i.Title == "My settings").Action.Execute());
-            app.OnPhone(() => menu.MenuItems.Single(i => i.Title == "Privacy policy").Action.Execute());
+            app.Touch("tap hamburger_menu_icon", "do Action \"My settings\"", "do Action \"Privacy policy\"");
             Assert.Equal("https://www.pelbedor.example/privacy", app.Shows<AuthenticatedWebViewModel>().UrlString);
             Assert.Single(app.Phone.Activities, a => TestApp.ViewModelOf(a) is AuthenticatedWebViewModel);
         }
@@ -289,10 +289,8 @@ namespace CustomerMobile.Tests
 
         static void SwitchTo(TestApp app, DashboardViewModel dashboard, string nickname)
         {
-            app.OnPhone(() => dashboard.AccountSwitcherSelectedCommand.Execute());
-            app.OnPhone(() => dashboard.ChangeAccountCommand.Execute(dashboard.AccountSwitcherItems.Single(i => i.Title == nickname)));
+            app.Touch("do AccountSwitcherSelectedCommand", "do ChangeAccountCommand " + nickname);
             app.Phone.WaitFor(() => dashboard.Title == nickname && !dashboard.IsRefreshing);
-            app.OnPhone(() => { });
         }
 
         static string AmountToPay(TestApp app)
@@ -314,7 +312,7 @@ namespace CustomerMobile.Tests
         }
 
         // The side menu that the Dashboard's view holds.
-        internal static MenuViewModel Menu(TestApp app)
+        static MenuViewModel Menu(TestApp app)
         {
             var view = app.Phone.WaitFor(() => app.Phone.Showing as DashboardView);
             return (MenuViewModel)((MvxFragment)view.SupportFragmentManager.FindFragmentById(Droid.Resource.Id.navigation_menu_fragment)).ViewModel;

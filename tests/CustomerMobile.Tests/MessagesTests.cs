@@ -35,17 +35,17 @@ namespace CustomerMobile.Tests
             Assert.Equal(new[] { "Power True", "Internet False" }, address.Services.Select(s => $"{s.ServiceType} {s.IsMaintenancePlanned}"));
             var power = address.Services[0].ServiceItems[0];
             Assert.Equal(("16/07/25", "08:00 AM", "02:00 PM", "23/07/25"), (power.PlannedMaintenanceValue, power.EstimatedStartValue, power.EstimatedFinishValue, power.AlternativeDateValue));
-            app.OnPhone(() => power.MoreInfoCommand.Execute());
+            app.Touch("tap More info");
             Assert.StartsWith("Lines upgrade on Rata Street", app.Shows<PlannedMaintenanceDetailViewModel>().DetailsValue);
             app.Phone.Back();
 
             app.Shows<MaintenanceAndFaultsViewModel>();
-            app.OnPhone(() => ((FormButtonViewModel)items.Last()).Action.Execute());
+            app.Touch("do Action \"About planned maintenance\"");
             Assert.EndsWith("faq/maintenance-and-faults", app.Shows<AuthenticatedWebViewModel>().UrlString);
             app.Phone.Back();
 
             app.Shows<MaintenanceAndFaultsViewModel>();
-            app.OnPhone(() => faults.CurrentFaultsTabTappedCommand.Execute());
+            app.Touch("do CurrentFaultsTabTappedCommand");
             var map = faults.CurrentFaultsMapViewModel;
             var pin = Assert.Single(map.CurrentFaultsDisplayList);
             Assert.Equal((-41.2865, 174.7762), (pin.MapDetails.Latitude, pin.MapDetails.Longitute));
@@ -66,10 +66,9 @@ namespace CustomerMobile.Tests
             Assert.False(faults.PlannedMaintenanceViewModel.HasPlannedMaintenance);
             Assert.Equal(MaintenanceAndFaultsTabType.CurrentFaultsMap, faults.SelectedTabType);
             var map = faults.CurrentFaultsMapViewModel;
-            foreach (var (filter, shown) in new[] { (map.FilterAllSelectedCommand, "WLG-201 AKL-202 CHC-203 RAG-204"), (map.FilterPowerSelectedCommand, "WLG-201"),
-                                                    (map.FilterPhoneAndInternetSelectedCommand, "AKL-202"), (map.FilterGasSelectedCommand, "CHC-203 RAG-204") })
+            foreach (var (filter, shown) in new[] { ("All", "WLG-201 AKL-202 CHC-203 RAG-204"), ("Power", "WLG-201"), ("PhoneAndInternet", "AKL-202"), ("Gas", "CHC-203 RAG-204") })
             {
-                app.OnPhone(() => filter.Execute());
+                app.Touch($"do Filter{filter}SelectedCommand");
                 Assert.Equal(shown, string.Join(" ", map.CurrentFaultsDisplayList.Select(f => f.LocationReference)));
             }
 
@@ -88,28 +87,28 @@ namespace CustomerMobile.Tests
             var messages = app.Api.Store.Customer(TestApp.Jane)["messages"].AsArray();
             Assert.Equal("3", dashboard.UnreadMessageCount);
 
-            var list = OpenMessages(app, dashboard);
+            var list = OpenMessages(app);
             Assert.Equal(new long[] { 103, 102, 104, 101, 105 }, list.NotificationModels.Select(m => m.Id));
             Assert.Equal(new[] { false, true, false, true, false }, list.NotificationModels.Select(m => m.IsImportant));
             Assert.Equal(new[] { true, true, false, true, true }, list.NotificationModels.Select(m => m.IsUnread));
             app.Phone.WaitFor(() => messages.All(m => (bool)m["received"]));
             Assert.Equal("", dashboard.UnreadMessageCount);
 
-            var bach = list.NotificationModels[1];
-            app.OnPhone(() => list.NotificationSelectedCommand.Execute(bach));
+            app.Touch("do NotificationSelectedCommand \"Your Bach bill is ready\"");
             var detail = app.Shows<NotificationDetailViewModel>();
             Assert.Equal(("Your Bach bill is ready", "Pay now", "05 July 2025"), (detail.HeadingText, detail.LinkText, detail.DateText));
             app.Phone.WaitFor(() => (bool)messages.Single(m => (long)m["id"] == 102)["read"]);
             app.Phone.Back();
 
             app.Shows<NotificationsViewModel>();
-            app.OnPhone(() => list.DeleteNotificationCommand.Execute(105L));
+            // Swiped left, a message shows its delete button.
+            app.Touch("swipe left \"New ways to save\"", "do DeleteCommand");
             app.Phone.WaitFor(() => list.NotificationModels.Length == 4);
             Assert.DoesNotContain(messages, m => (long)m["id"] == 105);
 
             // A message that has gone meanwhile cannot be deleted.
             messages.Remove(messages.Single(m => (long)m["id"] == 101));
-            app.OnPhone(() => list.DeleteNotificationCommand.Execute(101L));
+            app.Touch("swipe left \"Your bill is overdue\"", "do DeleteCommand");
             Assert.Equal("Something went wrong. Please try again later.", app.Alert().Message);
             Assert.Equal(4, list.NotificationModels.Length);
         }
@@ -119,30 +118,29 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(registered: true);
             var dashboard = app.LogIn();
-            var list = OpenMessages(app, dashboard);
-            NotificationLineItemViewModel Message(long id) => list.NotificationModels.Single(m => m.Id == id);
+            OpenMessages(app);
 
-            app.OnPhone(() => Message(103).LinkTapped.Execute());
+            app.Touch("do LinkTapped \"Maintenance and faults\"");
             app.Shows<MaintenanceAndFaultsViewModel>();
             app.Phone.Back();
 
             app.Shows<NotificationsViewModel>();
-            app.OnPhone(() => Message(105).LinkTapped.Execute());
+            app.Touch("do LinkTapped \"Read more\"");
             Assert.Equal("https://www.pelbedor.example/news", app.Phone.WaitFor(() => app.Phone.OtherAppIntents.LastOrDefault())?.Data?.ToString());
 
-            app.OnPhone(() => Message(101).LinkTapped.Execute());
+            app.Touch("do LinkTapped \"Pay now and save\"");
             var ppd = app.Shows<PaymentSummaryViewModel>();
             Assert.Equal("$58.50", app.Phone.WaitFor(() => ppd.Sections?.SelectMany(s => s.Items).OfType<FormAmountEntryViewModel>().SingleOrDefault()).EntryValue);
             app.Phone.Back();
 
             app.Shows<NotificationsViewModel>();
-            app.OnPhone(() => Message(102).LinkTapped.Execute());
+            app.Touch("do LinkTapped \"Pay now\"");
             app.Shows<PaymentSummaryViewModel>();
             Assert.Equal("Bach", dashboard.Title);
             app.Phone.Back();
 
             app.Shows<NotificationsViewModel>();
-            app.OnPhone(() => Message(104).LinkTapped.Execute());
+            app.Touch("do LinkTapped \"Track your order\"");
             var track = app.Shows<TrackAddressServicesViewModel>();
             Assert.Equal("ORD-7001", app.Phone.WaitFor(() => track.OrderViewModels.SingleOrDefault()).OrderId);
         }
@@ -161,7 +159,7 @@ namespace CustomerMobile.Tests
             var notification = Push(app, "PushNotificationNavigationMessageCentre", "5000101");
             app.Phone.WaitFor(() => dashboard.UnreadMessageCount == "4");
 
-            app.OnPhone(() => DashboardTests.Menu(app).LogOut.Execute());
+            app.Touch("tap hamburger_menu_icon", "do LogOut");
             app.Tap("Log out");
             app.Shows<LoginViewModel>();
             app.Phone.WaitFor(() => tokens.Count == 0);
@@ -199,16 +197,15 @@ namespace CustomerMobile.Tests
 
         static MaintenanceAndFaultsViewModel OpenMaintenanceAndFaults(TestApp app)
         {
-            var menu = DashboardTests.Menu(app);
-            app.OnPhone(() => menu.MenuItems.Single(i => i.Title == "Maintenance and faults").Action.Execute());
+            app.Touch("tap hamburger_menu_icon", "do Action \"Maintenance and faults\"");
             var faults = app.Shows<MaintenanceAndFaultsViewModel>();
             app.Phone.WaitFor(() => faults.CurrentFaultsMapViewModel);
             return faults;
         }
 
-        static NotificationsViewModel OpenMessages(TestApp app, DashboardViewModel dashboard)
+        static NotificationsViewModel OpenMessages(TestApp app)
         {
-            app.OnPhone(() => dashboard.NotificationsButtonPressed.Execute());
+            app.Touch("do NotificationsButtonPressed");
             var list = app.Shows<NotificationsViewModel>();
             app.Phone.WaitFor(() => list.NotificationModels);
             return list;
@@ -225,12 +222,8 @@ namespace CustomerMobile.Tests
 
         static void LogInAgain(TestApp app)
         {
-            var login = app.Shows<LoginViewModel>();
-            app.OnPhone(() =>
-            {
-                login.PasswordTextField.Text = TestApp.JanePassword;
-                login.LogIn.Execute();
-            });
+            app.Shows<LoginViewModel>();
+            app.Touch("set PasswordTextField.Text " + TestApp.JanePassword, "do LogIn");
         }
     }
 }
