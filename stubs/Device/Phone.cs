@@ -155,8 +155,20 @@ namespace Device
         }
 
         // swipe <page>: swipes the pager on display to a page, by position or by a text the page shows.
+        // swipe left|right [<which>]: swipes an item of a list that takes swipes (an ItemTouchHelper's) sideways.
         static string Swipe(Screen screen, string which)
         {
+            if (which.Split(' ', 2) is var sideways && sideways[0] is "left" or "right")
+            {
+                var items = screen.Views.Select(v => v.View).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Where(l => l.TouchHelper != null)
+                    .SelectMany(l => l.ViewHolders.Where(h => h.ItemView.Visibility == Android.Views.ViewStates.Visible).Select(h => (List: l, Holder: h))).ToList();
+                if (items.Count == 0) return "no list on the screen takes swipes";
+                var picked = Screen.Pick(items.Select(i => (i.Holder.ItemView, Screen.TextsIn(i.Holder.ItemView))).ToList(), sideways.Length > 1 ? sideways[1].Trim('"') : null, out var problem);
+                if (picked == null) return "swipe: " + problem;
+                var (list, holder) = items.First(i => i.Holder.ItemView == picked.Value.View);
+                var direction = sideways[0] == "left" ? AndroidX.RecyclerView.Widget.ItemTouchHelper.Left : AndroidX.RecyclerView.Widget.ItemTouchHelper.Right;
+                return list.TouchHelper.Swipe(list, holder, direction) ? null : $"the item does not swipe {sideways[0]}";
+            }
             var pager = screen.Views.Select(v => v.View).OfType<AndroidX.ViewPager.Widget.ViewPager>().FirstOrDefault();
             if (pager?.Adapter == null) return "there is no pager on the screen";
             var page = int.TryParse(which.TrimStart('#'), out var position) ? position - 1 : -1;
@@ -179,7 +191,8 @@ namespace Device
         }
 
         // tap <text>: taps the open dialog's button or list item that shows the text; with no dialog open, the view on
-        // the screen that shows the text or has that id name (a view whose click the code handles, such as an icon).
+        // the screen that shows the text, has that id name or shows that drawable (a view whose click the code handles,
+        // such as an icon), the last one, or the nth of them with "tap <text> #<n>".
         static string Tap(Screen screen, string text)
         {
             if (screen.Dialog is AlertDialog alert)
@@ -191,7 +204,11 @@ namespace Device
                 else return $"the dialog has no \"{text}\"";
                 return null;
             }
-            var view = screen.Views.Select(v => v.View).LastOrDefault(v => (v as TextView)?.Text == text || (v.Id > 0 && IdName(v) == text));
+            var position = text.LastIndexOf(" #") is var hash && hash > 0 && int.TryParse(text.Substring(hash + 2), out var n) ? n : 0;
+            if (position > 0) text = text.Substring(0, hash);
+            var views = screen.Views.Select(v => v.View).Where(v => (v as TextView)?.Text == text || (v.Id > 0 && IdName(v) == text)
+                || (v is ImageView image && image.ImageResourceId != 0 && image.ImageResourceId == image.Resources.GetIdentifier(text, "drawable", null))).ToList();
+            var view = position > 0 ? views.ElementAtOrDefault(position - 1) : views.LastOrDefault();
             if (view == null) return $"nothing on the screen shows \"{text}\"";
             if (!view.Enabled) return text + " is disabled";
             view.PerformClick();
