@@ -74,7 +74,7 @@ namespace Device
                         found.AddRange(list.ViewHolders.Select(h => (h.ItemView, TextsIn(h.ItemView))).Where(i => i.ItemView.Visibility == ViewStates.Visible));
                     else if (binding.Description.TargetName == "Click") found.Add((view, texts));
                 }
-            return found;
+            return found.DistinctBy(f => f.Item1).ToList(); // a view with its click bound twice is one view to tap
         }
 
         /// <summary>The views that show a property and take it back from the user: text fields and switches.</summary>
