@@ -4,8 +4,6 @@
 using System.Text.Json.Nodes;
 using Android.App;
 using Android.Content;
-using AndroidX.AppCompat.App;
-using CustomerMobile.Core.ViewModels.Dashboard.CardViewModels;
 using CustomerMobile.Core.ViewModels.DirectDebit;
 using CustomerMobile.Core.ViewModels.Form;
 using CustomerMobile.Core.ViewModels.General;
@@ -16,7 +14,6 @@ using CustomerMobile.Core.ViewModels.Settings.ManageCreditCards;
 using CustomerMobile.Core.ViewModels.Settings.SetupDirectDebit;
 using CustomerMobile.Core.ViewModels.Settings.SmoothPay;
 using CustomerMobile.Core.ViewModels.SmoothPay;
-using CustomerMobile.Droid.Views.Menu;
 using Xunit;
 
 namespace CustomerMobile.Tests
@@ -29,9 +26,9 @@ namespace CustomerMobile.Tests
         public async Task PayBillByNewCard() // J13
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var summary = OpenPaymentSummary(app, Paula);
+            OpenPaymentSummary(app, Paula);
 
-            PayByCard(app, summary, "100", "Enter a new card");
+            PayByCard(app, "100", "Enter a new card");
             var success = await PayOnCardPage(app, "4111 1111 1111 1111");
 
             Assert.Equal("Thank you", success.HeadingText);
@@ -46,9 +43,9 @@ namespace CustomerMobile.Tests
         public async Task PayBillWithSavedCard() // J14
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var summary = OpenPaymentSummary(app, Paula);
+            OpenPaymentSummary(app, Paula);
 
-            PayByCard(app, summary, "80", "Visa XXXX-XXXX-XXXX-4242");
+            PayByCard(app, "80", "Visa XXXX-XXXX-XXXX-4242");
 
             var success = app.Shows<PaymentSuccessViewModel>();
             Assert.Equal("Thank you", success.HeadingText);
@@ -62,13 +59,12 @@ namespace CustomerMobile.Tests
         public async Task OneOffBankTransferWhileAPaymentIsPending() // J15
         {
             await using var app = await TestApp.StartAsync(s => s.Customer(Bruce)["paymentSettings"]["futurePaymentsPending"] = true, registered: true);
-            var summary = OpenPaymentSummary(app, Bruce);
-            EnterAmount(app, summary, "180");
-            TapItem(app, summary, "One-off bank transfer");
+            OpenPaymentSummary(app, Bruce);
+            app.Touch("set EntryValue 180", "do ItemSelectedCommand One-off bank transfer");
 
             var form = app.Shows<BankAccountDetailsViewModel>();
-            Assert.Equal("12-3456-1234567-001", Item<FormBankAccountEntryViewModel>(app, form).BankAccountNumber);
-            app.OnPhone(() => form.Submit.Execute());
+            Assert.Equal("12-3456-1234567-001", Items<FormBankAccountEntryViewModel>(app, form)[0].BankAccountNumber);
+            app.Touch("do Submit");
             Assert.Equal("You already have a payment pending. Do you want to make another payment?", app.Alert().Message);
             app.Tap("OK");
 
@@ -82,10 +78,11 @@ namespace CustomerMobile.Tests
         public async Task SaveCardAfterPayment() // J17
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            PayByCard(app, OpenPaymentSummary(app, Paula), "20", "Enter a new card");
+            OpenPaymentSummary(app, Paula);
+            PayByCard(app, "20", "Enter a new card");
             var success = await PayOnCardPage(app, "5555 5555 5555 4444");
 
-            app.OnPhone(() => success.SaveCreditCardCommand.Execute());
+            app.Touch("do SaveCreditCardCommand");
 
             var alert = app.Alert();
             Assert.Equal(("Your card has been saved.", "Settings"), (alert.Message, alert.GetButtonText((int)DialogButtonType.Neutral)));
@@ -97,12 +94,13 @@ namespace CustomerMobile.Tests
         public async Task ManageSavedCards() // J21
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            TapItem(app, OpenSettings(app, Paula), "Manage cards");
+            OpenSettings(app, Paula);
+            app.Touch("do ItemSelectedCommand Manage cards");
             var list = app.Shows<ManageCreditCardListViewModel>();
             Assert.Equal(new[] { ("Visa XXXX-XXXX-XXXX-4242", ""), ("Mastercard XXXX-XXXX-XXXX-5100", "Expired") },
                 Items<ManageCreditCardItemViewModel>(app, list).Select(c => (c.TitleText, c.ExpiredText)));
 
-            TapItem(app, list, "Add another card");
+            app.Touch("do ItemSelectedCommand Add another card");
             app.Tap("Confirm");
             await PayOnCardPage(app, "5555 5555 5555 4444", successScreen: false);
             Assert.Equal("Your card has been added.", app.Alert().Message);
@@ -110,8 +108,9 @@ namespace CustomerMobile.Tests
             list = app.Shows<ManageCreditCardListViewModel>();
             app.Phone.WaitFor(() => Items<ManageCreditCardItemViewModel>(app, list).Length == 3);
 
-            TapItem(app, list, "Mastercard XXXX-XXXX-XXXX-5100");
-            TapItem(app, app.Shows<ManageCreditCardDetailsViewModel>(), "Delete card");
+            app.Touch("do ItemSelectedCommand Mastercard XXXX-XXXX-XXXX-5100");
+            app.Shows<ManageCreditCardDetailsViewModel>();
+            app.Touch("do ItemSelectedCommand Delete card");
             app.Tap("Confirm");
             Assert.Equal("Your card has been deleted.", app.Alert().Message);
             Assert.Equal(new[] { "XXXX-XXXX-XXXX-4242", "XXXX-XXXX-XXXX-4444" }, Cards(app, Paula).Select(c => (string)c["cardNumber"]));
@@ -121,26 +120,23 @@ namespace CustomerMobile.Tests
         public async Task ReplaceThenDeleteBankAccount() // J22
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var settings = OpenSettings(app, Bruce);
-            TapItem(app, settings, "Manage bank accounts");
+            OpenSettings(app, Bruce);
+            app.Touch("do ItemSelectedCommand Manage bank accounts");
             var manage = app.Shows<ManageBankDetailsViewModel>();
             Assert.Equal(new[] { "12-3456-1234567-001", "ASB", "Bruce Bank" }, Items<FormTextSubTextLineItemViewModel>(app, manage).Select(i => i.ValueText));
 
-            TapItem(app, manage, "Replace bank account");
+            app.Touch("do ItemSelectedCommand Replace bank account");
             Assert.Equal("Replacing this bank account will remove the current one. Do you want to continue?", app.Alert().Message);
             app.Tap("Continue");
-            var form = app.Shows<BankAccountDetailsViewModel>();
-            FillBankAccount(app, form, "0201000123456001", "BNZ", "Bruce Bank");
-            app.OnPhone(() => form.Submit.Execute());
-            var done = app.Shows<SuccessMessageViewModel>();
-            Assert.Equal("Your bank account has been replaced.", done.SuccessMessage.Message);
+            app.Shows<BankAccountDetailsViewModel>();
+            FillBankAccount(app, "0201000123456001", "BNZ", "Bruce Bank");
+            Assert.Equal("Your bank account has been replaced.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
             Assert.Equal("02-0100-0123456-001", (string)PaymentSettings(app, Bruce)["bankAccountNumber"]);
 
-            app.OnPhone(() => done.DismissModalViews.Execute());
-            TapItem(app, app.Shows<SettingsViewModel>(), "Manage bank accounts");
-            manage = app.Shows<ManageBankDetailsViewModel>();
+            app.Touch("do CloseSelf #1");
+            app.Shows<ManageBankDetailsViewModel>();
             app.Phone.WaitFor(() => Items<FormTextSubTextLineItemViewModel>(app, manage)[0].ValueText == "02-0100-0123456-001");
-            TapItem(app, manage, "Delete bank account");
+            app.Touch("do ItemSelectedCommand Delete bank account");
             app.Tap("Confirm");
             Assert.Equal("Your bank account has been deleted.", app.Alert().Message);
             Assert.Equal("", (string)PaymentSettings(app, Bruce)["bankAccountNumber"]);
@@ -150,15 +146,14 @@ namespace CustomerMobile.Tests
         public async Task SetUpDirectDebitFromSavedBankAccount() // J23
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var options = OpenDirectDebitOptions(app, Bruce);
+            OpenDirectDebitOptions(app, Bruce);
 
-            app.OnPhone(() => { options.BankAccountCommand.Execute(); options.ContinueCommand.Execute(); });
+            app.Touch("do BankAccountCommand", "do ContinueCommand");
             Assert.Equal("Use your saved bank account or add a new one?", app.Alert().Message);
             app.Tap("Use saved");
-            var form = app.Shows<BankAccountDetailsViewModel>();
-            Check(app, form, true);
-            Assert.True(form.IsSubmitButtonEnabled);
-            app.OnPhone(() => form.Submit.Execute());
+            app.Shows<BankAccountDetailsViewModel>();
+            Assert.Equal("Submit is disabled", app.TouchOnce("do Submit"));
+            app.Touch("flip IsChecked", "do Submit");
 
             Assert.Equal("Your direct debit has been set up.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
             var directDebit = app.Api.Store.Customer(Bruce)["directDebit"];
@@ -169,25 +164,23 @@ namespace CustomerMobile.Tests
         public async Task SetUpSmoothPay() // J24
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            TapItem(app, OpenSettings(app, Bruce), "Set up SmoothPay");
+            OpenSettings(app, Bruce);
+            app.Touch("do ItemSelectedCommand Set up SmoothPay");
             Assert.Equal("SmoothPay spreads your costs into regular, even payments. Do you want to set it up?", app.Alert().Message);
             app.Tap("Continue");
             var smoothPay = app.Shows<SmoothPayViewModel>();
             var frequency = app.Phone.WaitFor(() => smoothPay.SelectPaymentFrequencyViewModel);
             Assert.Equal(new[] { "$50.00", "$100.00", "$216.67" }, frequency.SelectableViewModels.Select(o => o.Amount));
 
-            app.OnPhone(() => frequency.SelectableViewModels[0].OnClick.Execute());
-            Assert.False(smoothPay.IsSubmitButtonEnabled);
-            var calendar = smoothPay.SelectDateViewModel.CalendarViewModel;
-            var day = calendar.CalendarItems.First(d => d.IsAvailable);
-            app.OnPhone(() => calendar.CalendarDaySelectedCommand.Execute(day));
-            Assert.True(smoothPay.IsSubmitButtonEnabled);
-            app.OnPhone(() => smoothPay.SubmitCommand.Execute());
+            app.Touch("do OnClick #1"); // the first option, weekly
+            Assert.Equal("SubmitCommand is disabled", app.TouchOnce("do SubmitCommand"));
+            var calendar = app.Phone.WaitFor(() => smoothPay.SelectDateViewModel?.CalendarViewModel);
+            // The last day open (two digits, so no step number shows it too).
+            app.Touch("tap " + calendar.CalendarItems.Last(d => d.IsAvailable).Day, "do SubmitCommand");
             app.Tap("Saved account");
 
-            var form = app.Shows<SmoothPayBankPaymentViewModel>();
-            Check(app, form, true);
-            app.OnPhone(() => form.Submit.Execute());
+            app.Shows<SmoothPayBankPaymentViewModel>();
+            app.Touch("flip IsChecked", "do Submit");
             var start = calendar.SelectedDate;
             Assert.Equal($"Your SmoothPay of $50.00 weekly starts on {start:dd/MM/yyyy}.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
             var saved = app.Api.Store.Customer(Bruce)["smoothPay"];
@@ -200,16 +193,15 @@ namespace CustomerMobile.Tests
         public async Task AmountMustBeAboveZeroAndBelowAMillion()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var summary = OpenPaymentSummary(app, Paula);
+            OpenPaymentSummary(app, Paula);
 
             foreach (var amount in new[] { "0", "1000000" })
             {
-                EnterAmount(app, summary, amount);
-                TapItem(app, summary, "Pay with credit card");
+                app.Touch("set EntryValue " + amount, "do ItemSelectedCommand Pay with credit card");
                 Assert.Equal("Please enter a valid amount.", app.Alert().Message);
                 app.Tap("OK");
             }
-            PayByCard(app, summary, "999999.99", "Enter a new card");
+            PayByCard(app, "999999.99", "Enter a new card");
             app.Shows<PaymentWebViewModel>();
             Assert.Equal(999999.99m + 15000.00m, (decimal)LastPayment(app, Paula)["total"]);
         }
@@ -219,18 +211,16 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(s => BillSummary(s, Paula)["balances"] = JsonNode.Parse(
                 "[{\"dueDate\":\"2030-06-20T00:00:00Z\",\"amount\":250.0,\"isOverdue\":false,\"isLatestBill\":false,\"minimumPaymentForPPDReinstate\":100.0,\"discounts\":[{\"id\":7,\"recoverableAmount\":20.0}]}]"), registered: true);
-            var dashboard = app.LogIn(Paula, "Password1");
-            var card = app.Phone.WaitFor(() => dashboard.RaisableScrollViewItems?.OfType<BalanceSummaryCardViewModel>().FirstOrDefault());
-            app.OnPhone(() => card.PayNowCommand.Execute());
+            app.LogIn(Paula, "Password1");
+            app.Touch("do PayNowCommand");
             Assert.Equal("Pay $100.00 now and we will give back your prompt payment discount of $20.00, so you only pay $80.00.", app.Alert().Message);
             app.Tap("Pay now");
-            var summary = app.Shows<PaymentSummaryViewModel>();
+            app.Shows<PaymentSummaryViewModel>();
 
-            EnterAmount(app, summary, "79.99");
-            TapItem(app, summary, "Pay with credit card");
+            app.Touch("set EntryValue 79.99", "do ItemSelectedCommand Pay with credit card");
             Assert.Equal("If you pay less than the amount shown, your prompt payment discount will not be given back. Do you want to continue?", app.Alert().Message);
             app.Tap("Cancel");
-            PayByCard(app, summary, "80", "Visa XXXX-XXXX-XXXX-4242");
+            PayByCard(app, "80", "Visa XXXX-XXXX-XXXX-4242");
 
             app.Shows<PaymentSuccessViewModel>();
             Assert.Equal(20m, (decimal)LastPayment(app, Paula)["discountGivenBack"]);
@@ -241,35 +231,30 @@ namespace CustomerMobile.Tests
         public async Task BankAccountNeedsItsFieldLengthsAndTermsThenAValidNumber()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var summary = OpenPaymentSummary(app, Paula);
-            EnterAmount(app, summary, "50");
-            TapItem(app, summary, "One-off bank transfer");
+            OpenPaymentSummary(app, Paula);
+            app.Touch("set EntryValue 50", "do ItemSelectedCommand One-off bank transfer");
             Assert.Equal("You have a direct debit set up, so your bill will be paid automatically. Do you still want to make a payment now?", app.Alert().Message);
             app.Tap("Confirm");
             var form = app.Shows<BankAccountDetailsViewModel>();
-            var number = Item<FormBankAccountEntryViewModel>(app, form);
-            var text = Items<FormFloatingPlaceholderTextFieldViewModel>(app, form);
-            app.OnPhone(() => { text[0].Text = "Kiwibank"; text[1].Text = "Paula Card"; });
-            Check(app, form, true);
+            app.Touch("set Text #1 Kiwibank", "set Text #2 Paula Card", "flip IsChecked");
 
-            Type(app, v => number.BankValueText = v, "99");
-            Type(app, v => number.BranchValueText = v, "0001");
-            Type(app, v => number.AccountValueText = v, "000001");
-            Type(app, v => number.SuffixValueText = v, "0");
-            Assert.False(form.IsSubmitButtonEnabled);
-            Type(app, v => number.AccountValueText = v, "0000001");
-            Assert.False(form.IsSubmitButtonEnabled);
-            Type(app, v => number.SuffixValueText = v, "00");
+            Type(app, "BankValueText", "99");
+            Type(app, "BranchValueText", "0001");
+            Type(app, "AccountValueText", "000001");
+            Type(app, "SuffixValueText", "0");
+            Assert.Equal("Submit is disabled", app.TouchOnce("do Submit"));
+            Type(app, "AccountValueText", "0000001");
+            Assert.Equal("Submit is disabled", app.TouchOnce("do Submit"));
+            Type(app, "SuffixValueText", "00");
             Assert.True(form.IsSubmitButtonEnabled);
-            Check(app, form, false);
-            Assert.False(form.IsSubmitButtonEnabled);
-            Check(app, form, true);
+            app.Touch("flip IsChecked");
+            Assert.Equal("Submit is disabled", app.TouchOnce("do Submit"));
 
-            app.OnPhone(() => form.Submit.Execute());
+            app.Touch("flip IsChecked", "do Submit");
             Assert.Equal("Please enter a valid bank account number.", app.Alert().Message);
             app.Tap("OK");
-            Type(app, v => number.BankValueText = v, "38");
-            app.OnPhone(() => form.Submit.Execute());
+            Type(app, "BankValueText", "38");
+            app.Touch("do Submit");
 
             Assert.Equal("Thank you. Your bank transfer has been set up and your bank account has been saved.", app.Shows<PaymentSuccessViewModel>().HeadingText);
             Assert.Equal(("38-0001-0000001-000", "Kiwibank", true), ((string)PaymentSettings(app, Paula)["bankAccountNumber"], (string)PaymentSettings(app, Paula)["bankName"], (bool)PaymentSettings(app, Paula)["futurePaymentsPending"]));
@@ -279,7 +264,8 @@ namespace CustomerMobile.Tests
         public async Task DeclinedCardShowsTheGeneralError()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            PayByCard(app, OpenPaymentSummary(app, Paula), "100", "Enter a new card");
+            OpenPaymentSummary(app, Paula);
+            PayByCard(app, "100", "Enter a new card");
 
             await PayOnCardPage(app, "4111 1111 1111 1112", successScreen: false);
 
@@ -292,10 +278,11 @@ namespace CustomerMobile.Tests
         public async Task SavingACardAlreadySavedShowsTheServerMessage() // 406
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            PayByCard(app, OpenPaymentSummary(app, Paula), "20", "Enter a new card");
-            var success = await PayOnCardPage(app, "4242 4242 4242 4242", "12/39");
+            OpenPaymentSummary(app, Paula);
+            PayByCard(app, "20", "Enter a new card");
+            await PayOnCardPage(app, "4242 4242 4242 4242", "12/39");
 
-            app.OnPhone(() => success.SaveCreditCardCommand.Execute());
+            app.Touch("do SaveCreditCardCommand");
 
             Assert.Equal("This card is already saved.", app.Alert().Message);
             Assert.Equal(2, Cards(app, Paula).Count);
@@ -305,12 +292,13 @@ namespace CustomerMobile.Tests
         public async Task PendingPaymentKeepsTheBankAccount()
         {
             await using var app = await TestApp.StartAsync(s => s.Customer(Bruce)["paymentSettings"]["futurePaymentsPending"] = true, registered: true);
-            TapItem(app, OpenSettings(app, Bruce), "Manage bank accounts");
+            OpenSettings(app, Bruce);
+            app.Touch("do ItemSelectedCommand Manage bank accounts");
             var manage = app.Shows<ManageBankDetailsViewModel>();
 
             // While a payment is pending the account cannot be replaced, and the API refuses to delete it.
             Assert.Equal(new[] { "Delete bank account" }, Items<FormButtonLineItemViewModel>(app, manage).Select(i => i.TitleText));
-            TapItem(app, manage, "Delete bank account");
+            app.Touch("do ItemSelectedCommand Delete bank account");
             app.Tap("Confirm");
             Assert.Equal("We could not delete your bank account. Please try again later.", app.Alert().Message);
         }
@@ -319,14 +307,15 @@ namespace CustomerMobile.Tests
         public async Task AddBankAccount()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            TapItem(app, OpenSettings(app, Paula), "Manage bank accounts");
-            TapItem(app, app.Shows<ManageBankDetailsViewModel>(), "Add a bank account");
+            OpenSettings(app, Paula);
+            app.Touch("do ItemSelectedCommand Manage bank accounts");
+            app.Shows<ManageBankDetailsViewModel>();
+            app.Touch("do ItemSelectedCommand Add a bank account");
             Assert.Equal("This bank account is used for your direct debit. Changing it will change where your direct debit is taken from. Do you want to continue?", app.Alert().Message);
             app.Tap("Confirm");
 
-            var form = app.Shows<BankAccountDetailsViewModel>();
-            FillBankAccount(app, form, "0301000765432100", "Westpac", "Paula Card");
-            app.OnPhone(() => form.Submit.Execute());
+            app.Shows<BankAccountDetailsViewModel>();
+            FillBankAccount(app, "0301000765432100", "Westpac", "Paula Card");
 
             Assert.Equal("Your bank account has been added.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
             Assert.Equal("03-0100-0765432-100", (string)PaymentSettings(app, Paula)["bankAccountNumber"]);
@@ -336,17 +325,15 @@ namespace CustomerMobile.Tests
         public async Task DirectDebitByExistingCardSkipsExpiredCards()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var options = OpenDirectDebitOptions(app, Paula);
-            app.OnPhone(() => { options.CreditCardCommand.Execute(); options.ContinueCommand.Execute(); });
+            OpenDirectDebitOptions(app, Paula);
+            app.Touch("do CreditCardCommand", "do ContinueCommand");
             app.Tap("Use saved");
-            var choose = app.Shows<DirectDebitChooseExistingTCViewModel>();
-            var cards = Items<ChooseCreditCardRadioViewModel>(app, choose);
-            Check(app, choose, true);
-            app.OnPhone(() => choose.ItemSelectedCommand.Execute(cards[1]));
+            var cards = Items<ChooseCreditCardRadioViewModel>(app, app.Shows<DirectDebitChooseExistingTCViewModel>());
+            app.Touch("flip IsChecked", "do ItemSelectedCommand Mastercard XXXX-XXXX-XXXX-5100");
 
-            Assert.Equal(("Expired", false, false), (cards[1].ExpiredText, cards[1].IsSelected, choose.IsSubmitButtonEnabled));
-            app.OnPhone(() => choose.ItemSelectedCommand.Execute(cards[0]));
-            app.OnPhone(() => choose.Submit.Execute());
+            Assert.Equal(("Expired", false), (cards[1].ExpiredText, cards[1].IsSelected));
+            Assert.Equal("Submit is disabled", app.TouchOnce("do Submit"));
+            app.Touch("do ItemSelectedCommand Visa XXXX-XXXX-XXXX-4242", "do Submit");
 
             Assert.Equal("Your bills will be charged to Visa XXXX-XXXX-XXXX-4242 by direct debit.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
             Assert.Equal(5101, (int)app.Api.Store.Customer(Paula)["directDebit"]["userCreditCardId"]);
@@ -356,12 +343,11 @@ namespace CustomerMobile.Tests
         public async Task DirectDebitByNewCard()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var options = OpenDirectDebitOptions(app, Paula);
-            app.OnPhone(() => { options.CreditCardCommand.Execute(); options.ContinueCommand.Execute(); });
+            OpenDirectDebitOptions(app, Paula);
+            app.Touch("do CreditCardCommand", "do ContinueCommand");
             app.Tap("Add new");
-            var terms = app.Shows<DirectDebitAddNewTCViewModel>();
-            Check(app, terms, true);
-            app.OnPhone(() => terms.Submit.Execute());
+            app.Shows<DirectDebitAddNewTCViewModel>();
+            app.Touch("flip IsChecked", "do Submit");
             app.Tap("Confirm");
 
             await PayOnCardPage(app, "5555 5555 5555 4444", successScreen: false);
@@ -374,54 +360,46 @@ namespace CustomerMobile.Tests
         public async Task DirectDebitStillBeingProcessedShowsTheServerMessage() // 502
         {
             await using var app = await TestApp.StartAsync(s => s.Customer(Bruce)["directDebit"] = new JsonObject { ["method"] = "BankAccount", ["status"] = "Pending" }, registered: true);
-            TapItem(app, OpenSettings(app, Bruce), "Set up direct debit");
+            OpenSettings(app, Bruce);
+            app.Touch("do ItemSelectedCommand Set up direct debit");
             app.Tap("Continue");
 
             Assert.Equal("Your last direct debit request is still being processed. Please try again in a few days.", app.Alert().Message);
         }
 
         // Logs in and opens Pay now on the dashboard's balance card.
-        static PaymentSummaryViewModel OpenPaymentSummary(TestApp app, string email)
+        static void OpenPaymentSummary(TestApp app, string email)
         {
-            var dashboard = app.LogIn(email, "Password1");
-            var card = app.Phone.WaitFor(() => dashboard.RaisableScrollViewItems?.OfType<BalanceSummaryCardViewModel>().FirstOrDefault());
-            app.OnPhone(() => card.PayNowCommand.Execute());
-            return app.Shows<PaymentSummaryViewModel>();
+            app.LogIn(email, "Password1");
+            app.Touch("do PayNowCommand");
+            app.Shows<PaymentSummaryViewModel>();
         }
 
         // Logs in and opens Settings from the dashboard's menu drawer.
-        static SettingsViewModel OpenSettings(TestApp app, string email)
+        static void OpenSettings(TestApp app, string email)
         {
             app.LogIn(email, "Password1");
-            var menu = (MenuView)((AppCompatActivity)app.Phone.Showing).SupportFragmentManager.FindFragmentById(CustomerMobile.Droid.Resource.Id.navigation_menu_fragment);
-            app.OnPhone(() => menu.ViewModel.MenuItems.First(i => i.Title == "Settings").Action.Execute());
-            return app.Shows<SettingsViewModel>();
+            app.Touch("tap hamburger_menu_icon", "do Action Settings");
+            app.Shows<SettingsViewModel>();
         }
 
-        static DirectDebitOptionsViewModel OpenDirectDebitOptions(TestApp app, string email)
+        static void OpenDirectDebitOptions(TestApp app, string email)
         {
-            TapItem(app, OpenSettings(app, email), "Set up direct debit");
+            OpenSettings(app, email);
+            app.Touch("do ItemSelectedCommand Set up direct debit");
             Assert.Equal("You already have a direct debit set up. Setting up a new one will replace it. Do you want to continue?", app.Alert().Message);
             app.Tap("Continue");
             var options = app.Shows<DirectDebitOptionsViewModel>();
             app.Phone.WaitFor(() => options.Title == "Set up direct debit");
-            return options;
-        }
-
-        static void EnterAmount(TestApp app, PaymentSummaryViewModel summary, string amount)
-        {
-            var entry = Item<FormAmountEntryViewModel>(app, summary);
-            app.OnPhone(() => entry.EntryValue = amount);
         }
 
         // Pay with credit card: the picker lists the unexpired saved cards and a new card; then the surcharge is confirmed.
-        static void PayByCard(TestApp app, PaymentSummaryViewModel summary, string amount, string choice)
+        static void PayByCard(TestApp app, string amount, string choice)
         {
-            EnterAmount(app, summary, amount);
-            TapItem(app, summary, "Pay with credit card");
+            app.Touch("set EntryValue " + amount, "do ItemSelectedCommand Pay with credit card");
             var picker = app.Phone.WaitFor(() => app.Phone.Dialogs.OfType<AlertDialog>().LastOrDefault(d => d.Items != null));
             Assert.Equal(new[] { "Visa XXXX-XXXX-XXXX-4242", "Enter a new card" }, picker.Items);
-            app.OnPhone(() => picker.ListView.PerformItemClick(null, Array.IndexOf(picker.Items, choice), 0));
+            app.Tap(choice);
             var surcharge = (decimal.Parse(amount, System.Globalization.CultureInfo.InvariantCulture) * 0.015m).ToString("$0.00", System.Globalization.CultureInfo.InvariantCulture);
             Assert.Equal($"A credit card surcharge of {surcharge} (1.5%) will be added to this payment. Do you want to continue?", app.Alert().Message);
             app.Tap("Continue");
@@ -443,46 +421,15 @@ namespace CustomerMobile.Tests
         }
 
         // Types into a field a character at a time, as the keyboard does.
-        static void Type(TestApp app, Action<string> field, string text)
-        {
-            for (var i = 0; i <= text.Length; i++)
-            {
-                var typed = text.Substring(0, i);
-                app.OnPhone(() => field(typed));
-            }
-        }
+        static void Type(TestApp app, string field, string text)
+            => app.Touch(Enumerable.Range(0, text.Length + 1).Select(i => $"set {field} {text.Substring(0, i)}").ToArray());
 
-        // Pastes the account number into the form's bank field, fills the names and accepts the terms.
-        static void FillBankAccount(TestApp app, BankAccountDetailsViewModel form, string digits, string bank, string holder)
-        {
-            var number = Item<FormBankAccountEntryViewModel>(app, form);
-            var text = Items<FormFloatingPlaceholderTextFieldViewModel>(app, form);
-            app.OnPhone(() => { number.BankValueText = digits; text[0].Text = bank; text[1].Text = holder; });
-            Check(app, form, true);
-            Assert.True(form.IsSubmitButtonEnabled);
-        }
+        // Pastes the account number into the form's bank field, fills the names, accepts the terms and submits.
+        static void FillBankAccount(TestApp app, string digits, string bank, string holder)
+            => app.Touch("set BankValueText " + digits, "set Text #1 " + bank, "set Text #2 " + holder, "flip IsChecked", "do Submit");
 
-        // The terms and conditions checkbox of a form.
-        static void Check(TestApp app, BaseModalFormViewModel form, bool isChecked)
-        {
-            var terms = Item<FormCheckboxLabelViewModel>(app, form);
-            app.OnPhone(() => terms.IsChecked = isChecked);
-        }
-
-        // A row of a form screen is tapped (the form view hands it to ItemSelectedCommand).
-        static void TapItem(TestApp app, BaseModalFormViewModel form, string title)
-        {
-            var item = app.Phone.WaitFor(() => Items<FormButtonLineItemViewModel>(app, form, wait: false)?.FirstOrDefault(i => i.TitleText == title));
-            app.OnPhone(() => form.ItemSelectedCommand.Execute(item));
-        }
-
-        static T Item<T>(TestApp app, BaseModalFormViewModel form) where T : FormSectionItemViewModel => Items<T>(app, form)[0];
-
-        static T[] Items<T>(TestApp app, BaseModalFormViewModel form, bool wait = true) where T : FormSectionItemViewModel
-        {
-            T[] Find() { var items = form.Sections?.SelectMany(s => s.Items).OfType<T>().ToArray(); return items?.Length > 0 ? items : null; }
-            return wait ? app.Phone.WaitFor(Find) : Find();
-        }
+        static T[] Items<T>(TestApp app, BaseModalFormViewModel form) where T : FormSectionItemViewModel
+            => app.Phone.WaitFor(() => form.Sections?.SelectMany(s => s.Items).OfType<T>().ToArray() is { Length: > 0 } items ? items : null);
 
         static JsonNode BillSummary(CustomerApi.Store store, string email) => store.Customer(email)["accounts"][0]["dashboard"]["billSummary"];
 
