@@ -2,7 +2,6 @@
 // recurring hotspot and changing plan, as Mo Mobile (customer 520001, account 1200001), whose mobile service is seeded in
 // data.json ("mobileServices" on the account: the plan, the add-ons on offer and the plans to change to).
 using System.Text.Json.Nodes;
-using Android.Widget;
 using CustomerApi;
 using CustomerMobile.Core.ViewModels.Dashboard;
 using CustomerMobile.Core.ViewModels.Dashboard.Mobile;
@@ -24,12 +23,12 @@ namespace CustomerMobile.Tests
             var page = MobilePage(app.LogIn(Mo, "Password1"));
 
             Assert.Equal(("Data used", "3.50", "used of 10GB", 0.35f), (page.UsedTitleText, page.UsedValueText, page.UsedFromText, page.UsedPercentage));
-            app.OnPhone(() => page.MinutesButtonCommand.Execute());
+            app.Touch("do MinutesButtonCommand");
             Assert.Equal(("Minutes used", "120", "used of unlimited", true), (page.UsedTitleText, page.UsedValueText, page.UsedFromText, page.IsUnlimited));
-            app.OnPhone(() => page.TextButtonCommand.Execute());
+            app.Touch("do TextButtonCommand");
             Assert.Equal(("Texts used", "42", 1f), (page.UsedTitleText, page.UsedValueText, page.UsedPercentage));
 
-            app.OnPhone(() => page.ManagePlanButtonCommand.Execute());
+            app.Touch("do ManagePlanButtonCommand");
             var plan = Loaded(app, app.Shows<MobileManagePlanViewModel>());
             Assert.Equal("My mobile", Item<ManagePlanHeaderViewModel>(plan).Nickname); // the nickname is the number: none set
             Assert.Equal("Everyday 10GB", Item<ManagePlanSummaryViewModel>(plan).PlanName);
@@ -50,7 +49,7 @@ namespace CustomerMobile.Tests
             Assert.True(page.IsRoaming);
             Assert.Equal(1f, page.UsedPercentage);
 
-            app.OnPhone(() => page.ManagePlanButtonCommand.Execute());
+            app.Touch("do ManagePlanButtonCommand View usage");
             var plan = Loaded(app, app.Shows<MobileManagePlanViewModel>());
             var header = Item<ManagePlanHeaderViewModel>(plan);
             Assert.True(header.IsRoamingSelected);
@@ -59,7 +58,7 @@ namespace CustomerMobile.Tests
             Assert.Equal("5 of 60 minutes received", Item<MobileRoamingPackMinutesViewModel>(plan).InboundUsedTitle);
             Assert.Empty(Items<ManagePlanSummaryViewModel>(plan));
 
-            app.OnPhone(() => header.NationalSwitcherCommand.Execute());
+            app.Touch("do NationalSwitcherCommand");
             Assert.Equal("Everyday 10GB", Item<ManagePlanSummaryViewModel>(plan).PlanName);
             Assert.Empty(Items<RoamingSummaryViewModel>(plan));
         }
@@ -79,7 +78,7 @@ namespace CustomerMobile.Tests
             Assert.Equal(("45.20", "Total usage", "Plan: Endless", "Full speed until 40GB", true),
                 (page.UsedValueText, page.UsedFromText, page.PlanTypeText, page.UsageStatusText, page.IsEndlessData));
 
-            app.OnPhone(() => page.ManagePlanButtonCommand.Execute());
+            app.Touch("do ManagePlanButtonCommand");
             var plan = Loaded(app, app.Shows<MobileManagePlanViewModel>());
             Assert.Empty(Items<ManagePlanMobileDataViewModel>(plan));
             Assert.Equal(("Data", "3.5GB used of 10GB"), Items<ManagePlanUnlimitedViewModel>(plan).Select(u => (u.Title, u.SubTitle)).First());
@@ -91,7 +90,7 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true, seed: store => Service(store)["sortOrder"] = 9);
             var dashboard = app.LogIn(Mo, "Password1");
 
-            app.OnPhone(() => MobilePage(dashboard).ManagePlanButtonCommand.Execute());
+            app.Touch("do ManagePlanButtonCommand");
             Assert.Equal("Something went wrong. Please try again later.", app.Alert().Message);
             app.Tap("OK");
             Assert.Same(dashboard, app.Shows<DashboardViewModel>());
@@ -101,14 +100,13 @@ namespace CustomerMobile.Tests
         public async Task NicknameIsSavedAndShownOnTheDashboard()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var plan = OpenManagePlan(app);
-            var header = Item<ManagePlanHeaderViewModel>(plan);
+            var header = Item<ManagePlanHeaderViewModel>(OpenManagePlan(app));
 
-            EditNickname(app, header, "Mum & Dad");
+            EditNickname(app, "Mum & Dad");
             app.Phone.WaitFor(() => header.Nickname == "Mum & Dad");
             Assert.Equal("Mum & Dad", (string)Service(app.Api.Store)["managePlan"]["nickName"]);
 
-            app.OnPhone(() => plan.CloseSelf.Execute());
+            app.Touch("tap toolbar_back_button");
             app.Phone.WaitFor(() => MobilePage(app.Shows<DashboardViewModel>()).MobileNickName == "Mum & Dad");
         }
 
@@ -118,7 +116,7 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true);
             var header = Item<ManagePlanHeaderViewModel>(OpenManagePlan(app));
 
-            EditNickname(app, header, "   ");
+            EditNickname(app, "");
             app.Phone.WaitUntilQuiet(TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(5));
 
             Assert.Equal("My mobile", header.Nickname);
@@ -130,34 +128,31 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(registered: true);
             var plan = OpenManagePlan(app);
-            var addons = OpenAddons(app, plan);
+            app.Touch("do BuyAddOnsCommand");
             Assert.Equal(new[] { "Data packs", "Minutes packs", "Roaming packs", "Hotspot", "Speed boost" },
-                Items<MobilePlanAddonsItemViewModel>(addons).Select(a => a.AddonTitle));
+                Items<MobilePlanAddonsItemViewModel>(Loaded(app, app.Shows<ManagePlanBuyAddonViewModel>())).Select(a => a.AddonTitle));
 
-            var packs = OpenAddon<ManagePlanBuyAddonDataSummaryViewModel>(app, addons, "Data packs");
-            Assert.False(packs.IsSubmitButtonEnabled);
-            app.OnPhone(() => packs.ItemSelectedCommand.Execute(Items<MobilePlanAddonsDataOptionItemViewModel>(packs).Single(o => o.PackTitle == "3GB data pack")));
-            app.OnPhone(() => packs.Submit.Execute());
+            app.Touch("do AddOnCardClickedCommand Data packs");
+            app.Shows<ManagePlanBuyAddonDataSummaryViewModel>();
+            Assert.Equal("Submit is disabled", app.TouchOnce("do Submit"));
+            app.Touch("do ItemSelectedCommand 3GB data pack", "do Submit");
             Assert.Equal("Buy the 3GB data pack for $20?", app.Alert().Message);
             app.Tap("Confirm");
 
-            var success = app.Shows<SuccessMessageViewModel>();
-            Assert.Equal("Your add-on has been added to your plan.", success.SuccessMessage.Message);
-            app.OnPhone(() => success.DismissModalViews.Execute());
+            Assert.Equal("Your add-on has been added to your plan.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
+            app.Touch("tap toolbar_back_button");
             Assert.Same(plan, app.Shows<MobileManagePlanViewModel>());
-            app.OnPhone(() => plan.CloseSelf.Execute());
-            var reopened = OpenManagePlan(app, app.Shows<DashboardViewModel>());
-            Assert.Contains("3GB data pack", Items<ManagePlanAddonDataPackViewModel>(reopened).Select(p => p.PackTitle));
+            app.Touch("tap toolbar_back_button");
+            Assert.Contains("3GB data pack", Items<ManagePlanAddonDataPackViewModel>(OpenManagePlan(app, logIn: false)).Select(p => p.PackTitle));
         }
 
         [Fact]
         public async Task AnAddonWithOnePackNeedsNoChoiceAndAsksTheGeneralQuestion()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var packs = OpenAddon<ManagePlanBuyAddonHotspotSummaryViewModel>(app, OpenAddons(app, OpenManagePlan(app)), "Hotspot");
+            OpenAddon<ManagePlanBuyAddonHotspotSummaryViewModel>(app, "Hotspot");
 
-            Assert.True(packs.IsSubmitButtonEnabled);
-            app.OnPhone(() => packs.Submit.Execute());
+            app.Touch("do Submit");
             Assert.Equal("Are you sure you want to buy this add-on? The cost will be added to your next bill.", app.Alert().Message);
             app.Tap("Confirm");
 
@@ -169,11 +164,11 @@ namespace CustomerMobile.Tests
         public async Task AnAddonNoLongerOfferedShowsTheServersMessage()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var packs = OpenAddon<ManagePlanBuyAddonDataSummaryViewModel>(app, OpenAddons(app, OpenManagePlan(app)), "Data packs");
-            app.OnPhone(() => packs.ItemSelectedCommand.Execute(Items<MobilePlanAddonsDataOptionItemViewModel>(packs).First()));
+            var packs = OpenAddon<ManagePlanBuyAddonDataSummaryViewModel>(app, "Data packs");
+            app.Touch("do ItemSelectedCommand 1GB data pack");
             Service(app.Api.Store)["addons"]["data"]["availablePacks"].AsArray().RemoveAt(0); // the offer ends meanwhile
 
-            app.OnPhone(() => packs.Submit.Execute());
+            app.Touch("do Submit");
             app.Tap("Confirm");
 
             app.Phone.WaitFor(() => app.Alert().Message == "This add-on is no longer available for your plan.");
@@ -187,7 +182,7 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true, seed: store => Service(store)["addons"]["hasAddonOptions"] = false);
             var plan = OpenManagePlan(app);
 
-            app.OnPhone(() => Item<ManagePlanFooterViewModel>(plan).BuyAddOnsCommand.Execute());
+            app.Touch("do BuyAddOnsCommand");
             Assert.Equal("There are no add-ons for your plan right now.", app.Alert().Message);
             app.Tap("OK");
             Assert.Same(plan, app.Shows<MobileManagePlanViewModel>());
@@ -200,13 +195,13 @@ namespace CustomerMobile.Tests
             var roaming = Item<ManagePlanAutoAllowanceRoamingViewModel>(OpenManagePlan(app));
             var stored = Service(app.Api.Store)["managePlan"]["autoAllowance"]["roaming"];
 
-            Flip(app, roaming, true);
+            app.Touch("tap roaming_toggle");
             Assert.Equal("Turn on roaming auto allowance? You pay $15 for each day you roam.", app.Alert().Message);
             app.Tap("Confirm");
             app.Phone.WaitFor(() => stored["isActive"].GetValue<bool>());
             Assert.Equal("On", roaming.IsActiveLabel);
 
-            Flip(app, roaming, false);
+            app.Touch("tap roaming_toggle");
             Assert.Equal("Turn off roaming auto allowance?", app.Alert().Message);
             app.Tap("Confirm");
             app.Phone.WaitFor(() => !stored["isActive"].GetValue<bool>());
@@ -219,11 +214,11 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true);
             var data = Item<ManagePlanAutoAllowanceDataViewModel>(OpenManagePlan(app));
 
-            Flip(app, data, false);
+            app.Touch("tap dataToggleButton");
             app.Tap("Cancel");
             Assert.True(data.IsActive);
 
-            Flip(app, data, false); // the seeded allowance is in use this month: the server refuses
+            app.Touch("tap dataToggleButton"); // the seeded allowance is in use this month: the server refuses
             app.Tap("Confirm");
             app.Phone.WaitFor(() => app.Alert().Message == "Your auto allowance is in use this month, so it can only be turned off after your plan renews.");
             app.Phone.WaitFor(() => data.IsActive);
@@ -237,7 +232,7 @@ namespace CustomerMobile.Tests
             var plan = OpenManagePlan(app);
             var hotspot = Item<ManagePlanAddonHotspotPackViewModel>(plan);
 
-            app.OnPhone(() => hotspot.CancelRecurringHotspotCommand.Execute());
+            app.Touch("do CancelRecurringHotspotCommand");
             Assert.Equal("Cancel your recurring hotspot? It stays until your plan renews.", app.Alert().Message);
             app.Tap("Confirm");
 
@@ -252,7 +247,7 @@ namespace CustomerMobile.Tests
             var hotspot = Item<ManagePlanAddonHotspotPackViewModel>(OpenManagePlan(app));
             Service(app.Api.Store)["managePlan"]["addOn"]["hotspot"]["packCode"] = "HOTSPOT-OTHER"; // changed meanwhile
 
-            app.OnPhone(() => hotspot.CancelRecurringHotspotCommand.Execute());
+            app.Touch("do CancelRecurringHotspotCommand");
             Assert.False(hotspot.IsAutoRenewOn);
             app.Tap("Confirm");
 
@@ -266,26 +261,24 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true);
             var plan = OpenManagePlan(app);
 
-            app.OnPhone(() => Item<ManagePlanSummaryViewModel>(plan).ChangePlanButtonCommand.Execute());
-            var change = app.Shows<ChangePlanViewModel>();
-            app.Phone.WaitFor(() => change.Sections != null);
+            app.Touch("do ChangePlanButtonCommand");
+            var change = Loaded(app, app.Shows<ChangePlanViewModel>());
             Assert.Equal("Everyday 10GB", Item<ChangePlanSummaryViewModel>(change).PlanName);
             var options = Items<ChangePlanViewOptionViewModel>(change).ToList();
             Assert.Equal(new[] { "Endless", "Starter 2GB" }, options.Select(o => o.PlanName));
-            app.OnPhone(() => options[0].ExpandCellButtonCommand.Execute(options[0]));
+            app.Touch("do ExpandCellButtonCommand Endless");
             Assert.False(options[0].IsCellClosed);
 
-            app.OnPhone(() => options[0].PurchaseButtonCommand.Execute());
+            app.Touch("do PurchaseButtonCommand Endless");
             Assert.Equal("Change to this plan? It starts today.", app.Alert().Message);
             app.Tap("Confirm");
 
-            var success = app.Shows<SuccessMessageViewModel>();
-            Assert.Equal("Your mobile plan has been changed.", success.SuccessMessage.Message);
+            Assert.Equal("Your mobile plan has been changed.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
             Assert.Equal("Endless", (string)Service(app.Api.Store)["managePlan"]["planDetail"]["planName"]);
-            app.OnPhone(() => success.DismissModalViews.Execute());
+            app.Touch("tap toolbar_back_button");
             Assert.Same(plan, app.Shows<MobileManagePlanViewModel>());
-            app.OnPhone(() => plan.CloseSelf.Execute());
-            Assert.Equal("Endless", Item<ManagePlanSummaryViewModel>(OpenManagePlan(app, app.Shows<DashboardViewModel>())).PlanName);
+            app.Touch("tap toolbar_back_button");
+            Assert.Equal("Endless", Item<ManagePlanSummaryViewModel>(OpenManagePlan(app, logIn: false)).PlanName);
         }
 
         static JsonNode Service(Store store) => store.Customer(Mo)["accounts"][0]["mobileServices"][0];
@@ -294,44 +287,28 @@ namespace CustomerMobile.Tests
 
         static MobilePagedViewModel MobilePage(DashboardViewModel dashboard) => dashboard.PagedViewModels.OfType<MobilePagedViewModel>().Single();
 
-        static MobileManagePlanViewModel OpenManagePlan(TestApp app, DashboardViewModel dashboard = null)
+        static MobileManagePlanViewModel OpenManagePlan(TestApp app, bool logIn = true)
         {
-            var page = MobilePage(dashboard ?? app.LogIn(Mo, "Password1"));
-            app.OnPhone(() => page.ManagePlanButtonCommand.Execute());
+            if (logIn) app.LogIn(Mo, "Password1");
+            app.Touch("do ManagePlanButtonCommand");
             return Loaded(app, app.Shows<MobileManagePlanViewModel>());
         }
 
-        static MobileManagePlanViewModel Loaded(TestApp app, MobileManagePlanViewModel plan) =>
-            app.Phone.WaitFor(() => plan.Sections != null ? plan : null);
+        static T Loaded<T>(TestApp app, T form) where T : BaseModalFormViewModel => app.Phone.WaitFor(() => form.Sections != null ? form : null);
 
-        static ManagePlanBuyAddonViewModel OpenAddons(TestApp app, MobileManagePlanViewModel plan)
+        static T OpenAddon<T>(TestApp app, string title) where T : class
         {
-            app.OnPhone(() => Item<ManagePlanFooterViewModel>(plan).BuyAddOnsCommand.Execute());
-            var addons = app.Shows<ManagePlanBuyAddonViewModel>();
-            return app.Phone.WaitFor(() => addons.Sections != null ? addons : null);
-        }
-
-        static T OpenAddon<T>(TestApp app, ManagePlanBuyAddonViewModel addons, string title) where T : class
-        {
-            app.OnPhone(() => Items<MobilePlanAddonsItemViewModel>(addons).Single(a => a.AddonTitle == title).AddOnCardClickedCommand.Execute());
+            OpenManagePlan(app);
+            app.Touch("do BuyAddOnsCommand", "do AddOnCardClickedCommand " + title);
             return app.Shows<T>();
         }
 
-        static void EditNickname(TestApp app, ManagePlanHeaderViewModel header, string nickname)
+        static void EditNickname(TestApp app, string nickname)
         {
-            app.OnPhone(() => header.EditNickNameButtonCommand.Execute());
-            var alert = app.Alert();
-            Assert.Equal("Give this mobile a nickname", alert.Message);
-            app.OnPhone(() => ((EditText)alert.View).Text = nickname);
-            app.Tap("Save");
+            app.Touch("do EditNickNameButtonCommand");
+            Assert.Equal("Give this mobile a nickname", app.Alert().Message);
+            app.Touch("type " + nickname, "tap Save");
         }
-
-        // As the switch's view holder does: the switch sets IsActive, then runs the command.
-        static void Flip(TestApp app, dynamic allowance, bool on) => app.OnPhone(() =>
-        {
-            allowance.IsActive = on;
-            allowance.ActiveSwitchCommand.Execute();
-        });
 
         static T Item<T>(BaseModalFormViewModel form) => Items<T>(form).First();
 

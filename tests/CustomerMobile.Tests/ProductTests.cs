@@ -25,12 +25,12 @@ namespace CustomerMobile.Tests
             var internet = Page<InternetPagedViewModel>(app.LogIn(Ivy, "Password1"));
             Assert.Equal(("40.00", "used of 100.00GB", true, true), (internet.DataUsedText, internet.DataCapText, internet.IsTopUpAvailable, internet.IsChangePlanAvailable));
 
-            var success = TopUp(app, internet, "10GB top-up");
+            var success = TopUp(app, "10GB top-up");
             Assert.Equal("Buy a 10 top-up for $10.00?", success.Confirmation);
             Assert.Equal("Your top-up has been added.", success.Screen.SuccessMessage.Message);
             Assert.Equal(70, Internet(app.Api.Store)["totalAvailable"].GetValue<decimal>());
 
-            app.OnPhone(() => success.Screen.DismissModalViews.Execute());
+            app.Touch("tap toolbar_back_button");
             app.Phone.WaitFor(() => Page<InternetPagedViewModel>(app.Shows<DashboardViewModel>()).DataCapText == "used of 110.00GB");
         }
 
@@ -39,7 +39,8 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(registered: true);
 
-            var success = TopUp(app, Page<InternetPagedViewModel>(app.LogIn(Ivy, "Password1")), "50GB top-up");
+            app.LogIn(Ivy, "Password1");
+            var success = TopUp(app, "50GB top-up");
 
             Assert.Equal("Your top-up request has been received and will be added shortly.", success.Screen.SuccessMessage.Message);
             Assert.Equal(60, Internet(app.Api.Store)["totalAvailable"].GetValue<decimal>());
@@ -52,7 +53,7 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true, seed: store => InternetOptions(store)["topUpPacks"] = new JsonArray());
             var dashboard = app.LogIn(Ivy, "Password1");
 
-            app.OnPhone(() => Page<InternetPagedViewModel>(dashboard).TopUpButtonCommand.Execute());
+            app.Touch("do TopUpButtonCommand");
             Assert.Equal("Something went wrong. Please try again later.", app.Alert().Message);
             app.Tap("OK");
             Assert.Same(dashboard, app.Shows<DashboardViewModel>());
@@ -64,13 +65,13 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true);
             var internet = Page<InternetPagedViewModel>(app.LogIn(Ivy, "Password1"));
 
-            app.OnPhone(() => internet.ChangePlanButtonCommand.Execute());
+            app.Touch("do ChangePlanButtonCommand");
             var change = Loaded(app, app.Shows<InternetChangePlanViewModel>());
             Assert.Equal(("Fibre 100GB", "$69.00 per month"), (Item<FormCurrentInternetPlanLineItemViewModel>(change).PlanDataText, Item<FormCurrentInternetPlanLineItemViewModel>(change).PlanPricingText));
             var plan = Items<InternetPlanViewModel>(change).Single(); // the current plan is not offered
             Assert.Equal(("Fibre Unlimited", "$89"), (plan.TitleText, plan.ValueText));
 
-            Assert.Equal("Change your plan to Fibre Unlimited for $89 per month?", Confirm(app, change, plan));
+            Assert.Equal("Change your plan to Fibre Unlimited for $89 per month?", Confirm(app, "Fibre Unlimited"));
             Assert.Equal("Your plan has been changed.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
             Assert.Equal(("Fibre Unlimited", 89m), ((string)Internet(app.Api.Store)["description"], Internet(app.Api.Store)["monthlyPrice"].GetValue<decimal>()));
             Assert.Equal(new[] { false, true }, InternetOptions(app.Api.Store)["plans"].AsArray().Select(p => p["selected"].GetValue<bool>()));
@@ -82,7 +83,7 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true, seed: store => InternetOptions(store)["plans"].AsArray().RemoveAt(1));
             var dashboard = app.LogIn(Ivy, "Password1");
 
-            app.OnPhone(() => Page<InternetPagedViewModel>(dashboard).ChangePlanButtonCommand.Execute());
+            app.Touch("do ChangePlanButtonCommand");
             Assert.Equal("We could not get the available plans. Please call us to change your plan.", app.Alert().Message);
             app.Tap("Call us");
 
@@ -97,7 +98,7 @@ namespace CustomerMobile.Tests
             var wireless = Page<WirelessBroadbandPagedViewModel>(app.LogIn(Ivy, "Password1"));
             Assert.Equal(("Add 20GB", "2 top-ups left this month"), (wireless.TopUpButtonText, wireless.NextAvailableTopUpDate));
 
-            app.OnPhone(() => wireless.TopUpButtonCommand.Execute());
+            app.Touch("swipe Wireless Broadband", "do TopUpButtonCommand");
             Assert.Equal("Add 20GB of data for $15?", app.Alert().Message);
             app.Tap("Add data");
 
@@ -115,14 +116,14 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true, seed: store => Wireless(store)["remainingTopUps"] = 1);
             var wireless = Page<WirelessBroadbandPagedViewModel>(app.LogIn(Ivy, "Password1"));
 
-            app.OnPhone(() => wireless.TopUpButtonCommand.Execute());
+            app.Touch("swipe Wireless Broadband", "do TopUpButtonCommand");
             app.Tap("Add data");
             app.Phone.WaitFor(() => !wireless.IsTopUpAvailable); // the last top-up of the month is used
-            var success = app.Shows<SuccessMessageViewModel>();
-            app.OnPhone(() => success.DismissModalViews.Execute());
+            app.Shows<SuccessMessageViewModel>();
+            app.Touch("tap toolbar_back_button");
             app.Shows<DashboardViewModel>();
 
-            app.OnPhone(() => wireless.TopUpButtonCommand.Execute());
+            app.Touch("swipe Wireless Broadband", "do TopUpButtonCommand");
             app.Phone.WaitUntilQuiet(TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(5));
             Assert.Empty(app.Phone.Dialogs);
             Assert.Single(Wireless(app.Api.Store)["activeTopUps"].AsArray());
@@ -135,7 +136,7 @@ namespace CustomerMobile.Tests
             var wireless = Page<WirelessBroadbandPagedViewModel>(app.LogIn(Ivy, "Password1"));
             Assert.Equal("Your next top-up is available on 1 July", wireless.NextAvailableTopUpDate);
 
-            app.OnPhone(() => wireless.TopUpButtonCommand.Execute());
+            app.Touch("swipe Wireless Broadband", "do TopUpButtonCommand");
             app.Tap("Add data");
 
             app.Phone.WaitFor(() => app.Alert().Message == "Something went wrong. Please try again later.");
@@ -146,14 +147,13 @@ namespace CustomerMobile.Tests
         public async Task WirelessBroadbandPlanIsChanged()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var wireless = Page<WirelessBroadbandPagedViewModel>(app.LogIn(Ivy, "Password1"));
+            app.LogIn(Ivy, "Password1");
 
-            app.OnPhone(() => wireless.ChangePlanButtonCommand.Execute());
+            app.Touch("swipe Wireless Broadband", "do ChangePlanButtonCommand");
             var change = app.Shows<WirelessBroadbandChangePlanViewModel>();
-            var plans = Items<WirelessBroadbandPlanViewModel>(change).ToList();
-            Assert.Equal(new[] { "Wireless 120GB", "Wireless Endless" }, plans.Select(p => p.TitleText));
+            Assert.Equal(new[] { "Wireless 120GB", "Wireless Endless" }, Items<WirelessBroadbandPlanViewModel>(change).Select(p => p.TitleText));
 
-            Assert.Equal("Change your plan to Wireless 120GB for $75.00 per month?", Confirm(app, change, plans[0]));
+            Assert.Equal("Change your plan to Wireless 120GB for $75.00 per month?", Confirm(app, "Wireless 120GB"));
             Assert.Equal("Your plan has been changed.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
             var stored = Wireless(app.Api.Store);
             Assert.Equal("Wireless 120GB", (string)stored["description"]);
@@ -164,12 +164,12 @@ namespace CustomerMobile.Tests
         public async Task AFailedWirelessBroadbandPlanChangeShowsTheError()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var wireless = Page<WirelessBroadbandPagedViewModel>(app.LogIn(Ivy, "Password1"));
-            app.OnPhone(() => wireless.ChangePlanButtonCommand.Execute());
-            var change = app.Shows<WirelessBroadbandChangePlanViewModel>();
+            app.LogIn(Ivy, "Password1");
+            app.Touch("swipe Wireless Broadband", "do ChangePlanButtonCommand");
+            app.Shows<WirelessBroadbandChangePlanViewModel>();
             app.Api.Store.Customer(Ivy)["accounts"][0]["wirelessPlans"][0]["plans"].AsArray().RemoveAt(1); // withdrawn meanwhile
 
-            Confirm(app, change, Items<WirelessBroadbandPlanViewModel>(change).First());
+            Confirm(app, "Wireless 120GB");
 
             app.Phone.WaitFor(() => app.Alert().Message == "We could not change your plan. Please try again later.");
             Assert.Equal("Wireless 60GB", (string)Wireless(app.Api.Store)["description"]);
@@ -182,20 +182,19 @@ namespace CustomerMobile.Tests
             var lpg = Page<LpgPagedViewModel>(app.LogIn(Ivy, "Password1"));
             Assert.Equal(("2", "10/03/2025"), (lpg.BottlesOrderedAmount, lpg.LastOrderDate));
 
-            app.OnPhone(() => lpg.TopUpButtonCommand.Execute());
+            app.Touch("swipe Home LPG", "do TopUpButtonCommand");
             var order = Loaded(app, app.Shows<LpgTopUpViewModel>());
             Assert.Equal("A cancellation fee of $25 applies if you cancel after your delivery has been arranged.", order.Sections[0].FooterText);
             var one = Items<LpgTopUpPackViewModel>(order).First();
             Assert.Equal(("1 x 45kg bottle", "$120.00"), (one.TitleText, one.ValueText));
 
-            Assert.Equal("Order 1 LPG bottle at a cost of $120.00?", Confirm(app, order, one));
-            var success = app.Shows<SuccessMessageViewModel>();
-            Assert.Equal("Your LPG order has been placed.", success.SuccessMessage.Message);
+            Assert.Equal("Order 1 LPG bottle at a cost of $120.00?", Confirm(app, "1 x 45kg bottle"));
+            Assert.Equal("Your LPG order has been placed.", app.Shows<SuccessMessageViewModel>().SuccessMessage.Message);
             var account = app.Api.Store.Customer(Ivy)["accounts"][0];
             Assert.Equal((1, "Bottles are by the side gate"), (account["lpgOrders"][0]["quantity"].GetValue<int>(), (string)account["lpgOrders"][0]["specialDeliveryInstructions"]));
             Assert.Equal(1, account["dashboard"]["products"]["bottledGas"][0]["quantity"].GetValue<int>());
 
-            app.OnPhone(() => success.DismissModalViews.Execute());
+            app.Touch("tap toolbar_back_button");
             var today = TimeZoneInfo.ConvertTimeBySystemTimeZoneId(DateTime.UtcNow, "Pacific/Auckland").ToString("dd/MM/yyyy");
             app.Phone.WaitFor(() => Page<LpgPagedViewModel>(app.Shows<DashboardViewModel>()) is { BottlesOrderedAmount: "1" } page && page.LastOrderDate == today);
         }
@@ -204,12 +203,12 @@ namespace CustomerMobile.Tests
         public async Task AFailedLpgOrderShowsTheError()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var lpg = Page<LpgPagedViewModel>(app.LogIn(Ivy, "Password1"));
-            app.OnPhone(() => lpg.TopUpButtonCommand.Execute());
-            var order = Loaded(app, app.Shows<LpgTopUpViewModel>());
+            app.LogIn(Ivy, "Password1");
+            app.Touch("swipe Home LPG", "do TopUpButtonCommand");
+            Loaded(app, app.Shows<LpgTopUpViewModel>());
             app.Api.Store.Customer(Ivy)["accounts"][0]["lpgOptions"][0]["options"].AsArray().RemoveAt(0); // no longer offered
 
-            Confirm(app, order, Items<LpgTopUpPackViewModel>(order).First());
+            Confirm(app, "1 x 45kg bottle");
 
             app.Phone.WaitFor(() => app.Alert().Message == "We could not place your order. Please try again later.");
             Assert.Empty(app.Api.Store.Customer(Ivy)["accounts"][0]["lpgOrders"].AsArray());
@@ -227,20 +226,18 @@ namespace CustomerMobile.Tests
 
         static T Loaded<T>(TestApp app, T form) where T : BaseModalFormViewModel => app.Phone.WaitFor(() => form.Sections != null ? form : null);
 
-        static (string Confirmation, SuccessMessageViewModel Screen) TopUp(TestApp app, InternetPagedViewModel internet, string pack)
+        static (string Confirmation, SuccessMessageViewModel Screen) TopUp(TestApp app, string pack)
         {
-            app.OnPhone(() => internet.TopUpButtonCommand.Execute());
-            var topUp = Loaded(app, app.Shows<InternetTopUpViewModel>());
-            var confirmation = Confirm(app, topUp, Items<InternetTopUpPackViewModel>(topUp).Single(p => p.TitleText == pack));
+            app.Touch("do TopUpButtonCommand");
+            app.Shows<InternetTopUpViewModel>();
+            var confirmation = Confirm(app, pack);
             return (confirmation, app.Shows<SuccessMessageViewModel>());
         }
 
-        // Chooses the item, submits and confirms, as the user does; gives the question that was confirmed.
-        static string Confirm(TestApp app, BaseModalFormViewModel form, FormSectionItemViewModel item)
+        // Chooses the item that shows this text, submits and confirms, as the user does; gives the question that was confirmed.
+        static string Confirm(TestApp app, string item)
         {
-            app.OnPhone(() => form.ItemSelectedCommand.Execute(item));
-            Assert.True(form.IsSubmitButtonEnabled);
-            app.OnPhone(() => form.Submit.Execute());
+            app.Touch("do ItemSelectedCommand " + item, "do Submit");
             var question = app.Alert().Message;
             app.Tap("Confirm");
             return question;
