@@ -178,8 +178,9 @@ namespace Device
             return null;
         }
 
-        // tap <text>: taps the open dialog's button or list item that shows the text; with no dialog open, the view on
-        // the screen that shows the text or has that id name (a view whose click the code handles, such as an icon).
+        // tap <text>: taps the open dialog's button or list item that shows the text; with no dialog open (or a dialog
+        // with a view of its own), the view on the screen that shows the text or has that id name (a view whose click the
+        // code handles, such as an icon), the n-th of several with "tap <text> #<n>".
         static string Tap(Screen screen, string text)
         {
             if (screen.Dialog is AlertDialog alert)
@@ -191,10 +192,16 @@ namespace Device
                 else return $"the dialog has no \"{text}\"";
                 return null;
             }
-            var view = screen.Views.Select(v => v.View).LastOrDefault(v => (v as TextView)?.Text == text || (v.Id > 0 && IdName(v) == text));
+            List<Android.Views.View> Showing(string t) => screen.Views.Select(v => v.View).Where(v => (v as TextView)?.Text == t || (v.Id > 0 && IdName(v) == t)).ToList();
+            var views = Showing(text);
+            // "tap <text> #<n>": the n-th of the views that show it (else the last one).
+            if (views.Count == 0 && text.LastIndexOf(" #") is var at && at > 0 && int.TryParse(text.Substring(at + 2), out var n))
+                views = Showing(text = text.Substring(0, at)).Skip(n - 1).Take(1).ToList();
+            var view = views.LastOrDefault();
             if (view == null) return $"nothing on the screen shows \"{text}\"";
             if (!view.Enabled) return text + " is disabled";
-            view.PerformClick();
+            // As a touch does, a view that takes no click passes it to the view around it.
+            for (var target = view; target != null && !target.PerformClick(); target = target.Parent as Android.Views.View) { }
             return null;
         }
 

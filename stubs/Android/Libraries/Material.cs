@@ -1,5 +1,5 @@
-// Stand-in for Google.Android.Material (Xamarin.Google.Android.Material): TabLayout (keeps its tabs and the selected
-// one, tells the listeners), TextInputEditText / TextInputLayout, FloatingActionButton.
+// Stand-in for Google.Android.Material (Xamarin.Google.Android.Material): TabLayout (keeps its tabs, shown as views
+// that select them when tapped, and the selected one, tells the listeners), TextInputEditText / TextInputLayout, FloatingActionButton.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -26,9 +26,14 @@ namespace Google.Android.Material.Tabs
 
         public Tab NewTab() => new Tab(this);
 
+        // As on Android, each tab is a view in the layout (holding its custom view) that selects the tab when tapped.
         public void AddTab(Tab tab)
         {
             _tabs.Add(tab);
+            var tabView = new LinearLayout(Context);
+            if (tab.CustomView != null) tabView.AddView(tab.CustomView);
+            tabView.Click += (sender, e) => tab.Select();
+            AddView(tabView);
             if (_selected == null) SelectTab(tab);
         }
 
