@@ -27,7 +27,7 @@ namespace CustomerMobile.Tests
             Assert.Equal("Action required", card.ActionRequiredText);
             Assert.Equal(new[] { "Confirm details", "More info" }, card.Actions.Select(a => a.Title));
 
-            var tracking = OpenTracking(app, card);
+            var tracking = OpenTracking(app);
 
             Assert.True(tracking.TabBarVisible);
             Assert.Equal(new[] { "Broadband", "Power" }, tracking.OrderViewModels.Select(o => o.TabTitle));
@@ -48,15 +48,9 @@ namespace CustomerMobile.Tests
             Assert.Equal("Change installation date", changeDate.Title);
             Assert.Equal("Tuesday 9 February 2027, morning", changeDate.ScheduledDateValue);
             Assert.Equal("February 2027", changeDate.CurrentMonthTitle);
-            app.OnPhone(() => changeDate.NextMonthChevronTappedCommand.Execute(null));
+            app.Touch("do NextMonthChevronTappedCommand");
             Assert.Equal("March 2027", changeDate.CurrentMonthTitle);
-            app.OnPhone(() =>
-            {
-                changeDate.CalendarDaySelectedCommand.Execute(Day(changeDate, 3));
-                changeDate.PmOptionSelected.Execute(null);
-                changeDate.IsConfirmationTicked = true;
-                changeDate.SubmitCommand.Execute(null);
-            });
+            app.Touch("tap 3", "do PmOptionSelected", "flip IsConfirmationTicked", "do SubmitCommand");
 
             var done = app.Shows<OnboardingConfirmationViewModel>();
             Assert.Equal("Date changed", done.Title);
@@ -74,19 +68,15 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(registered: true);
             var dashboard = app.LogIn(Olive, "Password1");
-            var tracking = OpenTracking(app, PowerCard(app, dashboard));
-            app.OnPhone(() => Steps(tracking, "ORD530001")[1].ActionItems.Single().ActionButtonCommand.Execute(null));
+            var tracking = OpenTracking(app);
+            app.Touch("tap Confirm details");
             var confirmation = app.Shows<OnboardingConfirmationViewModel>();
             app.Phone.WaitFor(() => confirmation.Items);
 
             Assert.Equal("Confirm your details", confirmation.Title);
             Assert.True(confirmation.IsConfirmationRequired);
             Assert.Equal("12 Kowhai Street, Hamilton 3200", confirmation.Items.Single(i => i.Title == "Address").Value);
-            app.OnPhone(() =>
-            {
-                confirmation.IsConfirmationBoxTicked = true;
-                confirmation.SubmitButtonTappedCommand.Execute(null);
-            });
+            app.Touch("flip IsConfirmationBoxTicked", "do SubmitButtonTappedCommand");
 
             Assert.Equal("Thanks! Your order details are confirmed.", app.Shows<CustomerMobile.Core.ViewModels.General.SuccessMessageViewModel>().SuccessMessage.Message);
             Assert.True((bool)Order(app, "ORD530001")["confirmed"]);
@@ -103,12 +93,11 @@ namespace CustomerMobile.Tests
             var meters = meterReads.MeterReadItems;
 
             Assert.Equal(new[] { "Power meter", "Hot water meter" }, meters.Select(m => m.Title));
-            TakePhoto(app, meters[0], Photo4x3);
+            TakePhoto(app, Photo4x3);
             // The app uploads one photo at a time (a new upload cancels the one under way): the user waits for the first.
             app.Phone.WaitFor(() => meters[0].CardType == CustomerMobile.Core.Models.Onboarding.MeterReadCardType.Completed);
             PickPhoto(app, meters[1], Photo3x4);
-            app.Phone.WaitFor(() => meterReads.IsSubmitButtonEnabled);
-            app.OnPhone(() => meterReads.SubmitCommand.Execute(null));
+            app.Touch("do SubmitCommand");
 
             app.Phone.WaitFor(() => meterReads.MeterReadScreenType == CustomerMobile.Core.Models.Onboarding.MeterReadScreenType.Completed);
             Assert.Equal("Thanks for your photos", meterReads.Title);
@@ -135,22 +124,17 @@ namespace CustomerMobile.Tests
             Assert.False(changeDate.IsPreviousMonthButtonEnabled);
             Assert.True(changeDate.IsNextMonthButtonEnabled);
 
-            app.OnPhone(() =>
-            {
-                changeDate.CalendarDaySelectedCommand.Execute(Day(changeDate, 5));
-                changeDate.NextMonthChevronTappedCommand.Execute(null);
-                changeDate.NextMonthChevronTappedCommand.Execute(null);
-            });
+            app.Touch("tap 5", "do NextMonthChevronTappedCommand", "do NextMonthChevronTappedCommand");
             Assert.Equal(1, changeDate.SelectedStep);
             Assert.Equal("March 2027", changeDate.CurrentMonthTitle);
             Assert.True(changeDate.IsPreviousMonthButtonEnabled);
             Assert.False(changeDate.IsNextMonthButtonEnabled);
 
-            app.OnPhone(() => changeDate.CalendarDaySelectedCommand.Execute(Day(changeDate, 2)));
+            app.Touch("tap 2");
             Assert.True(changeDate.IsAmOptionAvailable);
             Assert.False(changeDate.IsPmOptionAvailable);
             Assert.Equal("The afternoon is fully booked", changeDate.PmOptionUnavailableMessage);
-            app.OnPhone(() => changeDate.PmOptionSelected.Execute(null));
+            app.Touch("do PmOptionSelected");
             Assert.False(changeDate.IsPmOptionSelected);
         }
 
@@ -160,18 +144,18 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true);
             var changeDate = OpenChangeDate(app);
 
-            app.OnPhone(() => changeDate.AmOptionSelected.Execute(null));
+            app.Touch("do AmOptionSelected");
             Assert.False(changeDate.IsAmOptionSelected);
-            app.OnPhone(() => changeDate.CalendarDaySelectedCommand.Execute(Day(changeDate, 1)));
+            app.Touch("tap 1");
             Assert.Equal(2, changeDate.SelectedStep);
-            app.OnPhone(() => changeDate.AmOptionSelected.Execute(null));
+            app.Touch("do AmOptionSelected");
             Assert.Equal(3, changeDate.SelectedStep);
             Assert.False(changeDate.IsSubmitButtonEnabled);
-            app.OnPhone(() => changeDate.IsConfirmationTicked = true);
+            app.Touch("flip IsConfirmationTicked");
             Assert.True(changeDate.IsSubmitButtonEnabled);
 
             // Another day drops the chosen time until one is chosen again.
-            app.OnPhone(() => changeDate.CalendarDaySelectedCommand.Execute(Day(changeDate, 3)));
+            app.Touch("tap 3");
             Assert.False(changeDate.IsAmOptionSelected);
             Assert.False(changeDate.IsSubmitButtonEnabled);
         }
@@ -180,17 +164,12 @@ namespace CustomerMobile.Tests
         public async Task ChangeDateToATimeJustTakenShowsTheServersMessage()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var changeDate = OpenChangeDate(app);
-            app.OnPhone(() =>
-            {
-                changeDate.CalendarDaySelectedCommand.Execute(Day(changeDate, 1));
-                changeDate.AmOptionSelected.Execute(null);
-                changeDate.IsConfirmationTicked = true;
-            });
+            OpenChangeDate(app);
+            app.Touch("tap 1", "do AmOptionSelected", "flip IsConfirmationTicked");
             // Meanwhile someone else books that morning.
             Order(app, "ORD530002")["availability"][0]["am"] = false;
 
-            app.OnPhone(() => changeDate.SubmitCommand.Execute(null));
+            app.Touch("do SubmitCommand");
 
             Assert.Equal("Sorry, that time has just been booked. Please choose another time.", app.Alert().Message);
             Assert.Equal("2027-02-09", (string)Order(app, "ORD530002")["installation"]["date"]);
@@ -202,19 +181,16 @@ namespace CustomerMobile.Tests
         public async Task ConfirmingAnOrderConfirmedMeanwhileShowsTheServersMessage()
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var tracking = OpenTracking(app, PowerCard(app));
-            app.OnPhone(() => Steps(tracking, "ORD530001")[1].ActionItems.Single().ActionButtonCommand.Execute(null));
+            app.LogIn(Olive, "Password1");
+            OpenTracking(app);
+            app.Touch("tap Confirm details");
             var confirmation = app.Shows<OnboardingConfirmationViewModel>();
             app.Phone.WaitFor(() => confirmation.Items);
             Order(app, "ORD530001")["confirmed"] = true;
 
-            app.OnPhone(() => confirmation.SubmitButtonTappedCommand.Execute(null));
+            app.Touch("do SubmitButtonTappedCommand");
             Assert.Empty(app.Phone.Dialogs);
-            app.OnPhone(() =>
-            {
-                confirmation.IsConfirmationBoxTicked = true;
-                confirmation.SubmitButtonTappedCommand.Execute(null);
-            });
+            app.Touch("flip IsConfirmationBoxTicked", "do SubmitButtonTappedCommand");
 
             Assert.Equal("Your order details have already been confirmed.", app.Alert().Message);
             app.Tap("OK");
@@ -228,14 +204,15 @@ namespace CustomerMobile.Tests
             var meterReads = OpenMeterReads(app);
             var meters = meterReads.MeterReadItems;
 
-            Assert.False(meterReads.IsSubmitButtonEnabled);
-            TakePhoto(app, meters[0], Photo4x3);
+            Assert.Equal("SubmitCommand is disabled", app.TouchOnce("do SubmitCommand"));
+            TakePhoto(app, Photo4x3);
             app.Phone.WaitFor(() => meters[0].UploadedImage);
-            Assert.False(meterReads.IsSubmitButtonEnabled);
-            TakePhoto(app, meters[1], Photo3x4);
+            Assert.Equal("SubmitCommand is disabled", app.TouchOnce("do SubmitCommand"));
+            TakePhoto(app, Photo3x4);
             app.Phone.WaitFor(() => meterReads.IsSubmitButtonEnabled);
-            app.OnPhone(() => meters[0].CancelUploadCommand.Execute(null));
-            Assert.False(meterReads.IsSubmitButtonEnabled);
+            app.Touch("do CancelUploadCommand #1");
+            Assert.Null(meters[0].UploadedImage);
+            Assert.Equal("SubmitCommand is disabled", app.TouchOnce("do SubmitCommand"));
         }
 
         [Fact]
@@ -246,15 +223,15 @@ namespace CustomerMobile.Tests
             // Meanwhile the reads come in another way: the upload URLs no longer take photos.
             Order(app, "ORD530001")["meterReads"] = new JsonArray();
 
-            TakePhoto(app, meterReads.MeterReadItems[0], Photo4x3);
+            TakePhoto(app, Photo4x3);
 
             Assert.Equal("Something went wrong. Please try again later.", app.Alert().Message);
             Assert.Null(meterReads.MeterReadItems[0].UploadedImage);
             Assert.Null(app.Api.Store.Data["uploads"]);
             app.Tap("OK");
-            app.OnPhone(() => meterReads.CloseSelf.Execute(null));
-            var tracking = app.Shows<TrackAddressServicesViewModel>();
-            app.OnPhone(() => Steps(tracking, "ORD530001")[2].ActionItems.Single().ActionButtonCommand.Execute(null));
+            app.Touch("tap toolbar_back_button");
+            app.Shows<TrackAddressServicesViewModel>();
+            app.Touch("tap Send meter photos");
             Assert.Equal("We already have your meter reads for this order. Thanks!", app.Alert().Message);
         }
 
@@ -266,9 +243,10 @@ namespace CustomerMobile.Tests
             return page.TrackYourOrderAddresses.Single().TrackYourOrderItems.Single();
         }
 
-        static TrackAddressServicesViewModel OpenTracking(TestApp app, TrackYourOrderCardViewModel card)
+        // Taps the dashboard's card of the address.
+        static TrackAddressServicesViewModel OpenTracking(TestApp app)
         {
-            app.OnPhone(() => card.HeaderTappedCommand.Execute(null));
+            app.Touch("do HeaderTappedCommand");
             var tracking = app.Shows<TrackAddressServicesViewModel>();
             app.Phone.WaitFor(() => tracking.OrderViewModels.Count > 0);
             return tracking;
@@ -281,11 +259,12 @@ namespace CustomerMobile.Tests
         static TrackYourOrderItemViewModel[] Steps(TestApp app, string orderId) =>
             Steps(app.Phone.Activities.Select(TestApp.ViewModelOf).OfType<TrackAddressServicesViewModel>().Single(), orderId);
 
-        // From the dashboard through the tracking screen to the broadband installation's "Change date".
+        // From the dashboard through the tracking screen's first tab (broadband) to the installation's "Change date".
         static ChangeDateViewModel OpenChangeDate(TestApp app)
         {
-            var tracking = OpenTracking(app, PowerCard(app));
-            app.OnPhone(() => Steps(tracking, "ORD530002")[1].ActionItems.Single().ActionButtonCommand.Execute(null));
+            app.LogIn(Olive, "Password1");
+            OpenTracking(app);
+            app.Touch("tap tabIcon #1", "tap Change date");
             var changeDate = app.Shows<ChangeDateViewModel>();
             app.Phone.WaitFor(() => changeDate.IsDatePickerVisible);
             return changeDate;
@@ -294,8 +273,9 @@ namespace CustomerMobile.Tests
         // From the dashboard through the tracking screen to the power order's "Send meter photos".
         static MeterReadsViewModel OpenMeterReads(TestApp app)
         {
-            var tracking = OpenTracking(app, PowerCard(app));
-            app.OnPhone(() => Steps(tracking, "ORD530001")[2].ActionItems.Single().ActionButtonCommand.Execute(null));
+            app.LogIn(Olive, "Password1");
+            OpenTracking(app);
+            app.Touch("tap Send meter photos");
             var meterReads = app.Shows<MeterReadsViewModel>();
             app.Phone.WaitFor(() => meterReads.MeterReadItems.Length > 0);
             return meterReads;
@@ -304,21 +284,23 @@ namespace CustomerMobile.Tests
         static readonly byte[] Photo4x3 = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAADklEQVR4nGNoQAIMODkAXzYSAY5zHKsAAAAASUVORK5CYII=");
         static readonly byte[] Photo3x4 = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAMAAAAECAIAAADETxJQAAAADklEQVR4nGNogAEGvCwAaDcSAR39xeEAAAAASUVORK5CYII=");
 
-        // The user taps "take a photo" on a meter's card; the phone's camera app saves the photo where the app asked (the
-        // intent's output URI) and the app gets the result of its request (MeterReadsView's REQUEST_CAPTURE_IMAGE = 1).
-        static void TakePhoto(TestApp app, MeterReadItemViewModel meter, byte[] photo)
+        // The user taps the camera on the first meter card still without a photo; the phone's camera app saves the photo
+        // where the app asked (the intent's output URI) and the app gets the result of its request (MeterReadsView's
+        // REQUEST_CAPTURE_IMAGE = 1).
+        static void TakePhoto(TestApp app, byte[] photo)
         {
-            var capture = OtherApp(app, () => meter.SelectCameraCommand.Execute(null));
+            var capture = OtherApp(app, () => app.Touch("do SelectCameraCommand #1"));
             Assert.Equal(MediaStore.ActionImageCapture, capture.Action);
             using (var file = app.Phone.Application.ContentResolver.OpenOutputStream((Android.Net.Uri)capture.GetParcelableExtra(MediaStore.ExtraOutput)))
                 file.Write(photo);
             ActivityResult(app, 1, null);
         }
 
-        // The user taps "browse for a photo" and picks one saved on the phone (MeterReadsView's REQUEST_PICK_IMAGE = 2).
+        // The user taps "browse for a photo" and picks one saved on the phone (MeterReadsView's REQUEST_PICK_IMAGE = 2). That
+        // is a link in the card's text (the text here has none, and no runner line taps a link): the tap stays as it was.
         static void PickPhoto(TestApp app, MeterReadItemViewModel meter, byte[] photo)
         {
-            Assert.Equal(Intent.ActionChooser, OtherApp(app, () => meter.SelectPhotoCommand.Execute(null)).Action);
+            Assert.Equal(Intent.ActionChooser, OtherApp(app, () => app.OnPhone(() => meter.SelectPhotoCommand.Execute(null))).Action);
             var saved = Path.Combine(app.DataDirectory, "meter.png");
             File.WriteAllBytes(saved, photo);
             ActivityResult(app, 2, new Intent { Data = Android.Net.Uri.FromFile(new Java.IO.File(saved)) });
@@ -328,7 +310,7 @@ namespace CustomerMobile.Tests
         {
             int before;
             lock (app.Phone.OtherAppIntents) before = app.Phone.OtherAppIntents.Count;
-            app.OnPhone(tap);
+            tap();
             return app.Phone.WaitFor(() => { lock (app.Phone.OtherAppIntents) return app.Phone.OtherAppIntents.Skip(before).FirstOrDefault(); });
         }
 
