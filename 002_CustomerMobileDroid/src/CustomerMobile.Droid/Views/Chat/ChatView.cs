@@ -1,4 +1,9 @@
+using Android.OS;
 using Android.Runtime;
+using Android.Views;
+using CustomerMobile.Core.ViewModels.Chat;
+using CustomerMobile.Droid.Converters;
+using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Views.Fragments;
 
 namespace CustomerMobile.Droid.Views.Chat
@@ -11,5 +16,24 @@ namespace CustomerMobile.Droid.Views.Chat
     [Register("ChatView")]
     public class ChatView : MvxDialogFragment
     {
+        private ChatViewHolder ChatViewHolder;
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            this.EnsureBindingContextIsSet(inflater);
+            ChatViewHolder = new ChatViewHolder(inflater, container, savedInstanceState);
+
+            var set = this.CreateBindingSet<ChatView, ChatViewModel>();
+            set.Bind(ChatViewHolder.ProgressBar).For(v => v.Visibility).To(vm => vm.IsLoading).WithConversion(new VisibleOrGoneBooleanValueConverter());
+            set.Bind(ChatViewHolder.WebViewContainer).For(v => v.Visibility).To(vm => vm.IsChatConnected).WithConversion(new VisibleOrGoneBooleanValueConverter());
+            set.Bind(ChatViewHolder.MessageContainer).For(v => v.Visibility).To(vm => vm.IsChatAvailable).WithConversion(new InvertVisibleOrGoneBooleanValueConverter());
+            set.Bind(ChatViewHolder.MessageText).For(v => v.Text).To(vm => vm.MessageText);
+            set.Bind(ChatViewHolder.MessageBtn).For(v => v.Text).To(vm => vm.MessageBtnText);
+            set.Bind(ChatViewHolder.MessageBtn).For("Click").To(vm => vm.LeaveUsCommand);
+            set.Bind(ChatViewHolder.CloseBtn).For("Click").To(vm => vm.MessageViewCloseCommand);
+            set.Apply();
+
+            return ChatViewHolder.MainView;
+        }
     }
 }
