@@ -5,6 +5,7 @@
 using System.Text.Json.Nodes;
 using Android.App;
 using Android.Content;
+using Android.Widget;
 using AndroidX.Fragment.App;
 using CustomerMobile.Core.Services.Interfaces;
 using CustomerMobile.Core.ViewModels;
@@ -18,9 +19,7 @@ using CustomerMobile.Core.ViewModels.WhatsNew;
 using CustomerMobile.Droid.Services;
 using CustomerMobile.Droid.Views;
 using CustomerMobile.Droid.Views.Chat;
-using CustomerMobile.Droid.Views.Menu;
 using MvvmCross;
-using MvvmCross.Commands;
 using selvavan.ci;
 using Xunit;
 
@@ -38,9 +37,9 @@ namespace CustomerMobile.Tests
             Assert.Equal(new[] { "Notifications", "Payments" }, settings.Sections.Select(s => s.HeaderText));
             Assert.Equal(new[] { "Bill reminders: on", "SMS notifications: off", "Push notifications: on", "Manage cards", "Manage bank accounts", "Set up direct debit", "Set up SmoothPay" }, Rows(settings));
 
-            Toggle(app, settings, "SMS notifications", true);
+            Toggle(app, settings, "SMS notifications");
             Assert.True((bool)Reminder(app, Sol)["sendSMS"]);
-            Toggle(app, settings, "Bill reminders", false);
+            Toggle(app, settings, "Bill reminders");
             Assert.False((bool)Reminder(app, Sol)["notify"]);
             Assert.Equal(new[] { "Bill reminders: off", "Manage cards" }, Rows(settings).Take(2));
 
@@ -49,7 +48,7 @@ namespace CustomerMobile.Tests
             settings = app.Shows<SettingsViewModel>();
             app.Phone.WaitFor(() => settings.Sections);
             Assert.Equal("Bill reminders: off", Rows(settings)[0]);
-            Toggle(app, settings, "Bill reminders", true);
+            Toggle(app, settings, "Bill reminders");
             Assert.Equal(new[] { "Bill reminders: on", "SMS notifications: on" }, Rows(settings).Take(2));
         }
 
@@ -61,10 +60,9 @@ namespace CustomerMobile.Tests
             {
                 await using var app = await TestApp.StartAsync(registered: true);
                 var settings = OpenSettings(app, Sol);
-                var push = Item<FormSwitchLineItemViewModel>(settings, "Push notifications");
-                Assert.False(push.IsSwitchedOn);
+                Assert.Contains("Push notifications: off", Rows(settings));
 
-                app.OnPhone(() => push.IsSwitchedOn = true);
+                app.Touch("flip IsSwitchedOn \"Push notifications\"");
                 var alert = app.Alert();
                 Assert.Equal("Notifications are turned off for this app. Turn them on in your phone settings.", alert.Message);
                 app.Tap("Go to settings");
@@ -85,7 +83,7 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true);
             var settings = OpenSettings(app, Pat);
 
-            Toggle(app, settings, "SMS notifications", true);
+            Toggle(app, settings, "SMS notifications");
 
             Assert.Contains("SMS notifications: off", Rows(settings));
             Assert.False((bool)Reminder(app, Pat)["sendSMS"]);
@@ -98,10 +96,10 @@ namespace CustomerMobile.Tests
             var settings = OpenSettings(app, Pat);
             Assert.Equal(new[] { "Manage cards", "Set up direct debit", "Set up SmoothPay" }, Rows(settings).Skip(3));
 
-            TapRow(app, settings, "Set up direct debit");
+            app.Touch("do ItemSelectedCommand Set up direct debit");
             Assert.Equal("This cannot be done in the app. Please call us.", app.Alert().Message);
             app.Tap("OK");
-            TapRow(app, settings, "Set up SmoothPay");
+            app.Touch("do ItemSelectedCommand Set up SmoothPay");
             Assert.Equal("SmoothPay for this account is set up over the phone.", app.Alert().Message);
             app.Tap("Call us");
 
@@ -114,7 +112,7 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(registered: true);
 
-            var success = SendFeedback(app, Sol, stars => stars.Star4Clicked, "Paying is quick now.");
+            var success = SendFeedback(app, Sol, "Star4Clicked", "Paying is quick now.");
 
             Assert.Equal("Thank you for your feedback.", success.SuccessMessage.Message);
             var sent = Assert.Single(app.Api.Store.Customer(Sol)["feedback"].AsArray());
@@ -126,15 +124,14 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(registered: true);
             var feedback = OpenFeedback(app, Sol);
-            var stars = Item<FormFeedbackTextViewModel>(feedback);
-            Assert.False(feedback.IsSubmitButtonEnabled);
+            Assert.Equal("Submit is disabled", app.TouchOnce("do Submit"));
 
-            app.OnPhone(() => stars.Star2Clicked.Execute());
+            app.Touch("do Star2Clicked");
             Assert.True(feedback.IsSubmitButtonEnabled);
-            app.OnPhone(() => stars.Star2Clicked.Execute());
-            Assert.Equal(0, stars.Rating);
-            Assert.False(feedback.IsSubmitButtonEnabled);
-            app.OnPhone(() => Item<FormFeedbackInputViewModel>(feedback).FeedbackText = "Hello");
+            app.Touch("do Star2Clicked");
+            Assert.Equal(0, Item<FormFeedbackTextViewModel>(feedback).Rating);
+            Assert.Equal("Submit is disabled", app.TouchOnce("do Submit"));
+            app.Touch("set FeedbackText Hello");
             Assert.True(feedback.IsSubmitButtonEnabled);
 
             app.Phone.Back();
@@ -151,16 +148,15 @@ namespace CustomerMobile.Tests
         public async Task SurveyComingWithAResponseIsAnsweredAndStored() // J45
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            SendFeedback(app, Sue, stars => stars.Star5Clicked, null);
+            SendFeedback(app, Sue, "Star5Clicked", null);
 
             var survey = SurveyShown(app);
             Assert.Equal(new[] { "How easy was it to send us your feedback?", "How likely are you to recommend us to a friend?" }, survey.SurveyItemsViewModel.Select(i => i.Title));
             Assert.Equal(("Submit", "No thanks", "Maybe later"), (survey.SubmitButtonText, survey.NoThanksButtonText, survey.MaybeLaterButtonText));
-            app.OnPhone(() => survey.SurveyItemsViewModel[0].SelectRatingCommand.Execute("4"));
-            Assert.False(survey.IsSubmitButtonEnabled);
-            app.OnPhone(() => survey.SurveyItemsViewModel[1].SelectRatingCommand.Execute("5"));
-            Assert.True(survey.IsSubmitButtonEnabled);
-            app.OnPhone(() => survey.SubmitCommand.Execute());
+            // Each question shows its ratings 1 to 5: the first question's 4, then the second's 5.
+            app.Touch("tap 4 #1");
+            Assert.Equal("SubmitCommand is disabled", app.TouchOnce("do SubmitCommand"));
+            app.Touch("tap 5 #2", "do SubmitCommand");
 
             var stored = app.Phone.WaitFor(() => Survey(app)["answers"]);
             Assert.Equal("[{\"Id\":1,\"Value\":\"4\"},{\"Id\":2,\"Value\":\"5\"}]", stored.ToJsonString());
@@ -180,11 +176,10 @@ namespace CustomerMobile.Tests
                 TapMenu(app, "Chat to us");
                 var chat = ChatShown(app);
                 Assert.True(chat.IsChatAvailable && chat.IsChatConnected);
+                // The chat panel goes with back; the chat goes on.
+                app.Touch("back");
 
-                TapMenu(app, "Feedback");
-                var feedback = app.Shows<FeedbackViewModel>();
-                app.OnPhone(() => { Item<FormFeedbackTextViewModel>(feedback).Star3Clicked.Execute(); feedback.Submit.Execute(); });
-                app.Shows<SuccessMessageViewModel>();
+                SendFeedback(app, null, "Star3Clicked", null);
                 app.Phone.WaitUntilQuiet(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(5));
 
                 Assert.Equal("offered", (string)Survey(app)["status"]);
@@ -206,7 +201,7 @@ namespace CustomerMobile.Tests
             var whatsNew = app.Shows<WhatsNewViewModel>();
             Assert.Equal(new[] { "Pay with a saved card", "Chat to us" }, whatsNew.Features.Select(f => f.Title));
             app.Phone.WaitFor(() => app.Api.Store.Customer(Sol)["whatsNew"].AsArray().All(f => (bool)f["seen"]));
-            app.OnPhone(() => whatsNew.DoneButtonCommand.Execute());
+            app.Touch("swipe Chat to us", "do DoneButtonCommand");
             app.Shows<DashboardViewModel>();
 
             app.Restart();
@@ -219,12 +214,12 @@ namespace CustomerMobile.Tests
         public async Task TutorialShowsOnFirstLoginAndSkipRecordsIt() // J47
         {
             await using var app = await TestApp.StartAsync(registered: true);
-            var login = app.Shows<LoginViewModel>();
-            app.OnPhone(() => { login.UsernameTextField.Text = Pat; login.PasswordTextField.Text = Password; login.LogIn.Execute(); });
+            app.Shows<LoginViewModel>();
+            app.Touch("set UsernameTextField.Text " + Pat, "set PasswordTextField.Text " + Password, "do LogIn");
 
             var tutorial = app.Shows<TutorialViewModel>();
             Assert.Equal("Skip", tutorial.SkipButtonTitle);
-            app.OnPhone(() => tutorial.SkipTutorialButtonCommand.Execute());
+            app.Touch("do SkipTutorialButtonCommand");
 
             app.Shows<DashboardViewModel>();
             Assert.Equal("1", Mvx.IoCProvider.Resolve<ISecureStorageService>().GetValue("Storage.LastDisplayedTutorialBuildNumber"));
@@ -252,16 +247,14 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(registered: true);
             app.LogIn(Sol, Password);
-            app.Phone.WaitFor(() => Menu(app).MenuItems.Any(i => i.Title == "Leave us a message"));
             TapMenu(app, "Help and support");
-            var help = app.Shows<HelpAndSupportViewModel>();
-            app.Phone.WaitFor(() => help.IsContentVisible);
-            Assert.Equal("Leave us a message", help.ChatToUsTitle);
+            // Help and support offers a message once it knows that chat is not available; the chat panel then says so.
+            app.Touch("tap Leave us a message");
 
-            app.OnPhone(() => help.ChatToUsTappedCommandAndroid.Execute());
-            var chat = ChatShown(app);
-            Assert.Equal(("Chat is not available right now.", "LEAVE US A MESSAGE"), (chat.MessageText, chat.MessageBtnText));
-            app.OnPhone(() => chat.LeaveUsCommand.Execute());
+            var message = app.Phone.WaitFor(() => ChatView(app)?.View).FindViewById<TextView>(CustomerMobile.Droid.Resource.Id.buttomMessageText);
+            Assert.True(message.IsShown);
+            Assert.Equal("Chat is not available right now.", message.Text);
+            app.Touch("do LeaveUsCommand \"LEAVE US A MESSAGE\"");
 
             var form = app.Shows<AuthenticatedWebViewModel>();
             Assert.Equal("Leave us a message", form.Title);
@@ -274,36 +267,30 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true);
             app.LogIn(Sol, Password);
             TapMenu(app, "Help and support");
-            var help = app.Shows<HelpAndSupportViewModel>();
 
-            app.OnPhone(() => help.FaqsTappedCommand.Execute());
+            app.Touch("do FaqsTappedCommand");
             var faqs = app.Shows<AuthenticatedWebViewModel>();
             Assert.Equal("FAQs", faqs.Title);
             Assert.EndsWith("faq", faqs.UrlString);
             app.Phone.Back();
             app.Shows<HelpAndSupportViewModel>();
-            app.OnPhone(() => help.EnquiryTappedCommand.Execute());
+            app.Touch("do EnquiryTappedCommand");
             var enquiry = app.Shows<AuthenticatedWebViewModel>();
             Assert.Equal("Contact us", enquiry.Title);
             Assert.EndsWith("contact-us", enquiry.UrlString);
             app.Phone.Back();
             app.Shows<HelpAndSupportViewModel>();
-            app.OnPhone(() => help.CallUsTappedCommand.Execute());
+            app.Touch("do CallUsTappedCommand");
 
             var dial = app.Phone.WaitFor(() => app.Phone.OtherAppIntents.LastOrDefault());
             Assert.Equal((Intent.ActionDial, "tel:0800000000"), (dial.Action, dial.Data.ToString()));
         }
 
-        static MenuViewModel Menu(TestApp app) =>
-            ((MenuView)app.Phone.WaitFor(() => app.Phone.Showing as FragmentActivity).SupportFragmentManager
-                .FindFragmentById(CustomerMobile.Droid.Resource.Id.navigation_menu_fragment)).ViewModel;
-
-        // Taps an item of the dashboard's menu drawer.
+        // Opens the dashboard's menu drawer and taps an item.
         static void TapMenu(TestApp app, string title)
         {
             app.Shows<DashboardViewModel>();
-            var item = app.Phone.WaitFor(() => Menu(app).MenuItems.FirstOrDefault(i => i.Title == title));
-            app.OnPhone(() => item.Action.Execute());
+            app.Touch("tap hamburger_menu_icon", "do Action " + title);
         }
 
         static SettingsViewModel OpenSettings(TestApp app, string email)
@@ -320,42 +307,31 @@ namespace CustomerMobile.Tests
             .Select(i => i is FormSwitchLineItemViewModel s ? $"{s.TitleText}: {(s.IsSwitchedOn ? "on" : "off")}" : ((FormButtonLineItemViewModel)i).TitleText).ToArray();
 
         // The user flips a switch; the screen reloads its rows once the server has answered.
-        static void Toggle(TestApp app, SettingsViewModel settings, string title, bool on)
+        static void Toggle(TestApp app, SettingsViewModel settings, string title)
         {
             var before = settings.Sections;
-            var item = Item<FormSwitchLineItemViewModel>(settings, title);
-            app.OnPhone(() => item.IsSwitchedOn = on);
+            app.Touch($"flip IsSwitchedOn \"{title}\"");
             app.Phone.WaitFor(() => settings.Sections != before);
         }
 
-        static void TapRow(TestApp app, SettingsViewModel settings, string title)
-        {
-            var row = Item<FormButtonLineItemViewModel>(settings, title);
-            app.OnPhone(() => settings.ItemSelectedCommand.Execute(row));
-        }
-
-        static T Item<T>(BaseModalFormViewModel form, string title = null) where T : FormSectionItemViewModel =>
-            form.Sections.SelectMany(s => s.Items).OfType<T>()
-                .Single(i => title == null || ((i as FormSwitchLineItemViewModel)?.TitleText ?? (i as FormButtonLineItemViewModel)?.TitleText) == title);
+        static T Item<T>(BaseModalFormViewModel form) where T : FormSectionItemViewModel => form.Sections.SelectMany(s => s.Items).OfType<T>().Single();
 
         static JsonNode Reminder(TestApp app, string email) => app.Api.Store.Customer(email)["notificationSettings"][0];
 
+        // Logs in (unless email is null) and opens Feedback from the menu.
         static FeedbackViewModel OpenFeedback(TestApp app, string email)
         {
-            app.LogIn(email, Password);
+            if (email != null) app.LogIn(email, Password);
             TapMenu(app, "Feedback");
             return app.Shows<FeedbackViewModel>();
         }
 
-        static SuccessMessageViewModel SendFeedback(TestApp app, string email, Func<FormFeedbackTextViewModel, IMvxCommand> star, string text)
+        static SuccessMessageViewModel SendFeedback(TestApp app, string email, string star, string text)
         {
-            var feedback = OpenFeedback(app, email);
-            app.OnPhone(() =>
-            {
-                star(Item<FormFeedbackTextViewModel>(feedback)).Execute();
-                if (text != null) Item<FormFeedbackInputViewModel>(feedback).FeedbackText = text;
-            });
-            app.OnPhone(() => feedback.Submit.Execute());
+            OpenFeedback(app, email);
+            app.Touch("do " + star);
+            if (text != null) app.Touch("set FeedbackText " + text);
+            app.Touch("do Submit");
             return app.Shows<SuccessMessageViewModel>();
         }
 
@@ -366,7 +342,9 @@ namespace CustomerMobile.Tests
 
         static SurveyViewModel SurveyShown(TestApp app) => app.Phone.WaitFor(() => SurveyView(app)?.DataContext as SurveyViewModel);
 
-        static ChatViewModel ChatShown(TestApp app) => app.Phone.WaitFor(() =>
-            ((app.Phone.Showing as FragmentActivity)?.SupportFragmentManager.FindFragmentByTag(ChatNavigatorService.CHAT_DIALOG_FRAGMENT_KEY) as ChatView)?.DataContext as ChatViewModel);
+        static ChatView ChatView(TestApp app) =>
+            (app.Phone.Showing as FragmentActivity)?.SupportFragmentManager.FindFragmentByTag(ChatNavigatorService.CHAT_DIALOG_FRAGMENT_KEY) as ChatView;
+
+        static ChatViewModel ChatShown(TestApp app) => app.Phone.WaitFor(() => ChatView(app)?.DataContext as ChatViewModel);
     }
 }
