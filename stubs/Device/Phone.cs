@@ -192,11 +192,11 @@ namespace Device
                 else return $"the dialog has no \"{text}\"";
                 return null;
             }
-            List<Android.Views.View> Showing(string t) => screen.Views.Select(v => v.View).Where(v => (v as TextView)?.Text == t || (v.Id > 0 && IdName(v) == t)).ToList();
-            var views = Showing(text);
+            List<Android.Views.View> Shown(string t) => screen.Views.Select(v => v.View).Where(v => (v as TextView)?.Text == t || (v.Id > 0 && IdName(v) == t)).ToList();
+            var views = Shown(text);
             // "tap <text> #<n>": the n-th of the views that show it (else the last one).
             if (views.Count == 0 && text.LastIndexOf(" #") is var at && at > 0 && int.TryParse(text.Substring(at + 2), out var n))
-                views = Showing(text = text.Substring(0, at)).Skip(n - 1).Take(1).ToList();
+                views = Shown(text = text.Substring(0, at)).Skip(n - 1).Take(1).ToList();
             var view = views.LastOrDefault();
             if (view == null) return $"nothing on the screen shows \"{text}\"";
             if (!view.Enabled) return text + " is disabled";
