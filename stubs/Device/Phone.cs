@@ -190,9 +190,9 @@ namespace Device
             return null;
         }
 
-        // tap <text>: taps the open dialog's button or list item that shows the text; with no dialog open, the view on
-        // the screen that shows the text, has that id name or shows that drawable (a view whose click the code handles,
-        // such as an icon), the last one, or the nth of them with "tap <text> #<n>".
+        // tap <text>: taps the open dialog's button or list item that shows the text; with no dialog open (or a dialog
+        // with a view of its own), the view on the screen that shows the text, has that id name or shows that drawable (a
+        // view whose click the code handles, such as an icon), the last one, or the n-th of them with "tap <text> #<n>".
         static string Tap(Screen screen, string text)
         {
             if (screen.Dialog is AlertDialog alert)
@@ -204,14 +204,16 @@ namespace Device
                 else return $"the dialog has no \"{text}\"";
                 return null;
             }
-            var position = text.LastIndexOf(" #") is var hash && hash > 0 && int.TryParse(text.Substring(hash + 2), out var n) ? n : 0;
-            if (position > 0) text = text.Substring(0, hash);
-            var views = screen.Views.Select(v => v.View).Where(v => (v as TextView)?.Text == text || (v.Id > 0 && IdName(v) == text)
-                || (v is ImageView image && image.ImageResourceId != 0 && image.ImageResourceId == image.Resources.GetIdentifier(text, "drawable", null))).ToList();
-            var view = position > 0 ? views.ElementAtOrDefault(position - 1) : views.LastOrDefault();
+            List<Android.Views.View> Shown(string t) => screen.Views.Select(v => v.View).Where(v => (v as TextView)?.Text == t || (v.Id > 0 && IdName(v) == t)
+                || (v is ImageView image && image.ImageResourceId != 0 && image.ImageResourceId == image.Resources.GetIdentifier(t, "drawable", null))).ToList();
+            var views = Shown(text);
+            if (views.Count == 0 && text.LastIndexOf(" #") is var at && at > 0 && int.TryParse(text.Substring(at + 2), out var n))
+                views = Shown(text = text.Substring(0, at)).Skip(n - 1).Take(1).ToList();
+            var view = views.LastOrDefault();
             if (view == null) return $"nothing on the screen shows \"{text}\"";
             if (!view.Enabled) return text + " is disabled";
-            view.PerformClick();
+            // As a touch does, a view that takes no click passes it to the view around it.
+            for (var target = view; target != null && !target.PerformClick(); target = target.Parent as Android.Views.View) { }
             return null;
         }
 
