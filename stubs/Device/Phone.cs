@@ -192,7 +192,8 @@ namespace Device
 
         // tap <text>: taps the open dialog's button or list item that shows the text; with no dialog open (or a dialog
         // with a view of its own), the view on the screen that shows the text, has that id name or shows that drawable (a
-        // view whose click the code handles, such as an icon), the last one, or the n-th of them with "tap <text> #<n>".
+        // view whose click the code handles, such as an icon), the last one, or the n-th of them with "tap <text> #<n>";
+        // else a link in a text on the screen that shows the text.
         static string Tap(Screen screen, string text)
         {
             if (screen.Dialog is AlertDialog alert)
@@ -207,15 +208,29 @@ namespace Device
             List<Android.Views.View> Shown(string t) => screen.Views.Select(v => v.View).Where(v => (v as TextView)?.Text == t || (v.Id > 0 && IdName(v) == t)
                 || (v is ImageView image && image.ImageResourceId != 0 && image.ImageResourceId == image.Resources.GetIdentifier(t, "drawable", null))).ToList();
             var views = Shown(text);
-            if (views.Count == 0 && text.LastIndexOf(" #") is var at && at > 0 && int.TryParse(text.Substring(at + 2), out var n))
+            var n = 0;
+            if (views.Count == 0 && text.LastIndexOf(" #") is var at && at > 0 && int.TryParse(text.Substring(at + 2), out n))
                 views = Shown(text = text.Substring(0, at)).Skip(n - 1).Take(1).ToList();
             var view = views.LastOrDefault();
+            var links = screen.Views.Select(v => v.View).OfType<TextView>().Select(v => (View: v, Span: LinkIn(v, text))).Where(l => l.Span != null).ToList();
+            if (view == null && (n > 0 ? links.ElementAtOrDefault(n - 1) : links.LastOrDefault()) is var (inText, link) && link != null)
+            {
+                link.OnClick(inText);
+                return null;
+            }
             if (view == null) return $"nothing on the screen shows \"{text}\"";
             if (!view.Enabled) return text + " is disabled";
             // As a touch does, a view that takes no click passes it to the view around it.
             for (var target = view; target != null && !target.PerformClick(); target = target.Parent as Android.Views.View) { }
             return null;
         }
+
+        // A link in a text (a clickable span) over exactly that text.
+        static Android.Text.Style.ClickableSpan LinkIn(TextView view, string text)
+            => view.TextFormatted is Android.Text.SpannableString spanned
+                ? spanned.GetSpans(0, spanned.Length(), Java.Lang.Class.FromType(typeof(Android.Text.Style.ClickableSpan))).Cast<Android.Text.Style.ClickableSpan>()
+                    .FirstOrDefault(span => spanned.ToString()[spanned.GetSpanStart(span)..spanned.GetSpanEnd(span)] == text)
+                : null;
 
         static string IdName(Android.Views.View view)
         {

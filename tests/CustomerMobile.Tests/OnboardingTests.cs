@@ -96,7 +96,7 @@ namespace CustomerMobile.Tests
             TakePhoto(app, Photo4x3);
             // The app uploads one photo at a time (a new upload cancels the one under way): the user waits for the first.
             app.Phone.WaitFor(() => meters[0].CardType == CustomerMobile.Core.Models.Onboarding.MeterReadCardType.Completed);
-            PickPhoto(app, meters[1], Photo3x4);
+            PickPhoto(app, Photo3x4);
             app.Touch("do SubmitCommand");
 
             app.Phone.WaitFor(() => meterReads.MeterReadScreenType == CustomerMobile.Core.Models.Onboarding.MeterReadScreenType.Completed);
@@ -296,11 +296,11 @@ namespace CustomerMobile.Tests
             ActivityResult(app, 1, null);
         }
 
-        // The user taps "browse for a photo" and picks one saved on the phone (MeterReadsView's REQUEST_PICK_IMAGE = 2). That
-        // is a link in the card's text (the text here has none, and no runner line taps a link): the tap stays as it was.
-        static void PickPhoto(TestApp app, MeterReadItemViewModel meter, byte[] photo)
+        // The user taps "browse for a photo" (a link in the card's text) and picks one saved on the phone (MeterReadsView's
+        // REQUEST_PICK_IMAGE = 2).
+        static void PickPhoto(TestApp app, byte[] photo)
         {
-            Assert.Equal(Intent.ActionChooser, OtherApp(app, () => app.OnPhone(() => meter.SelectPhotoCommand.Execute(null))).Action);
+            Assert.Equal(Intent.ActionChooser, OtherApp(app, () => app.Touch("tap browse for a photo")).Action);
             var saved = Path.Combine(app.DataDirectory, "meter.png");
             File.WriteAllBytes(saved, photo);
             ActivityResult(app, 2, new Intent { Data = Android.Net.Uri.FromFile(new Java.IO.File(saved)) });
