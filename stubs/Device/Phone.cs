@@ -1,8 +1,9 @@
 // Stand-in for the phone (Android's system part, which cannot run here). It creates the app's Application and its
 // MainLauncher activity and drives the activities' lifecycle as Android would: one main thread, a back stack, the
 // intent flags NewTask/ClearTask/ClearTop/SingleTop, and the activity's NoHistory attribute. It prints each screen the
-// app opens (activity and view model), each dialog it shows (title, message, buttons), each toast and each intent for
-// another app (browser, dialler).
+// app opens (activity and view model), each dialog it shows (title, message, buttons), each toast, each notification,
+// each page a web view loads and each intent for another app (browser, dialler). PhoneParts.cs has the phone's parts
+// that the user plays besides touches (links, web forms, photos, notifications, map pins, network).
 using System.Collections.Concurrent;
 using System.Reflection;
 using Android.App;
@@ -11,7 +12,7 @@ using Android.Widget;
 
 namespace Device
 {
-    public sealed class Phone
+    public sealed partial class Phone
     {
         enum State { Resumed, Paused, Stopped }
 
@@ -67,6 +68,13 @@ namespace Device
             ActivityThread.ShowDialog = dialog => { lock (_dialogs) _dialogs.Add(dialog); Print("dialog: " + Describe(dialog)); };
             ActivityThread.DismissDialog = dialog => { lock (_dialogs) _dialogs.Remove(dialog); };
             ActivityThread.ShowToast = text => { lock (Toasts) Toasts.Add(text); Print("toast: " + text); };
+            ActivityThread.ShowNotification = n => Print($"notification: \"{n.Extras.GetString(Notification.ExtraTitle)}\" \"{n.Extras.GetString(Notification.ExtraText)}\"");
+            ActivityThread.LoadPage = url => Print("page: " + url);
+            ActivityThread.StartActivityForResult = (activity, intent, requestCode) => Post(() =>
+            {
+                if (intent.Component == null) lock (_resultRequests) _resultRequests.Add((activity, intent, requestCode));
+                Start(intent);
+            });
 
             var applicationType = App.GetTypes().FirstOrDefault(t => t.IsSubclassOf(typeof(Application)) && t.GetCustomAttribute<ApplicationAttribute>() != null)
                                   ?? typeof(Application);
@@ -113,6 +121,7 @@ namespace Device
                 "type" => Type(screen, rest),
                 "tap" => Tap(screen, rest),
                 "back" => Back(screen),
+                "open" or "submit" or "photo" or "token" or "push" or "notification" or "pin" or "network" => Play(screen, parts[0], rest),
                 _ => "unknown touch: " + line,
             };
             return problem;
@@ -283,7 +292,7 @@ namespace Device
             if (type == null)
             {
                 lock (OtherAppIntents) OtherAppIntents.Add(intent);
-                Print($"intent: {intent.Action} {intent.Data}");
+                Print($"intent: {intent.Action} {intent.Data}" + (intent.GetParcelableExtra(Intent.ExtraIntent) is Intent target ? $" ({target.Action} {target.Data} {target.Type})" : ""));
                 return;
             }
 

@@ -45,7 +45,7 @@ namespace AndroidX.Core.App
             public Builder SetLargeIcon(Bitmap icon) => this;
             public Builder SetContentTitle(string title) { _notification.Extras.PutString(Notification.ExtraTitle, title); return this; }
             public Builder SetContentText(string text) { _notification.Extras.PutString(Notification.ExtraText, text); return this; }
-            public Builder SetAutoCancel(bool autoCancel) => this;
+            public Builder SetAutoCancel(bool autoCancel) { _notification.Flags = autoCancel ? _notification.Flags | NotificationFlags.AutoCancel : _notification.Flags & ~NotificationFlags.AutoCancel; return this; }
             public Builder SetStyle(Style style) => this;
             public Builder SetContentIntent(PendingIntent intent) { _notification.ContentIntent = intent; return this; }
             public Builder SetDefaults(int defaults) => this;

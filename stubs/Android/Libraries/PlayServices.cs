@@ -1,5 +1,6 @@
-// Stand-in for Google Play services (Xamarin.GooglePlayServices.Base / Maps / Tasks): Play services report available;
-// the map keeps its markers; GetMapAsync does not call back (there is no map to show here).
+// Stand-in for Google Play services (Xamarin.GooglePlayServices.Base / Maps / Tasks): Play services report available.
+// A MapFragment shows its map in a MapView (nothing is drawn) and hands it to GetMapAsync's callback on the main thread;
+// the map keeps its markers and listeners, so that the phone can tap a marker (GoogleMap.ClickMarker).
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -56,8 +57,22 @@ namespace Android.Gms.Maps
 
     public class MapFragment : Android.App.Fragment
     {
+        readonly GoogleMap _map = new GoogleMap();
+
         public static MapFragment NewInstance(GoogleMapOptions options) => new MapFragment();
-        public void GetMapAsync(IOnMapReadyCallback callback) { }
+
+        public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Bundle savedInstanceState)
+            => new MapView(inflater.Context) { Map = _map };
+
+        public void GetMapAsync(IOnMapReadyCallback callback) => Android.App.ActivityThread.Post(() => callback.OnMapReady(_map));
+    }
+
+    public class MapView : Android.Widget.FrameLayout
+    {
+        public MapView(Context context) : base(context) { }
+
+        /// <summary>Not in Google Maps: the map this view shows.</summary>
+        public GoogleMap Map { get; internal set; }
     }
 
     public sealed class CameraUpdate : Java.Lang.Object
@@ -81,12 +96,15 @@ namespace Android.Gms.Maps
     {
         readonly List<Marker> _markers = new List<Marker>();
         CameraPosition _camera = new CameraPosition(new LatLng(0, 0), 0);
+        IOnMarkerClickListener _markerClickListener;
+        int _markersAdded;
 
         public Projection Projection => new Projection(_camera.Target);
 
         public Marker AddMarker(MarkerOptions options)
         {
-            var marker = new Marker("m" + _markers.Count);
+            // As in Google Maps, a marker's id is never given again on that map, even after Clear.
+            var marker = new Marker("m" + _markersAdded++, options.Position);
             _markers.Add(marker);
             return marker;
         }
@@ -96,7 +114,13 @@ namespace Android.Gms.Maps
         public void AnimateCamera(CameraUpdate update, ICancelableCallback callback) { _camera = update.Position; callback?.OnFinish(); }
         public void SetMinZoomPreference(float minZoomPreference) { }
         public void SetMaxZoomPreference(float maxZoomPreference) { }
-        public void SetOnMarkerClickListener(IOnMarkerClickListener listener) { }
+        public void SetOnMarkerClickListener(IOnMarkerClickListener listener) => _markerClickListener = listener;
+
+        /// <summary>Not in Google Maps: the markers on the map, in the order added.</summary>
+        public IReadOnlyList<Marker> Markers => _markers.ToArray();
+
+        /// <summary>Not in Google Maps: the user taps a marker; the app's marker-click listener gets it.</summary>
+        public void ClickMarker(Marker marker) => _markerClickListener?.OnMarkerClick(marker);
         public void SetOnCameraMoveListener(IOnCameraMoveListener listener) { }
 
         public interface IOnMarkerClickListener
@@ -167,13 +191,15 @@ namespace Android.Gms.Maps.Model
 
     public sealed class MarkerOptions : Java.Lang.Object
     {
-        public MarkerOptions SetPosition(LatLng latlng) => this;
+        internal LatLng Position { get; private set; }
+        public MarkerOptions SetPosition(LatLng latlng) { Position = latlng; return this; }
         public MarkerOptions SetIcon(BitmapDescriptor iconDescriptor) => this;
     }
 
     public sealed class Marker : Java.Lang.Object
     {
-        internal Marker(string id) { Id = id; }
+        internal Marker(string id, LatLng position) { Id = id; Position = position; }
         public string Id { get; }
+        public LatLng Position { get; }
     }
 }

@@ -40,7 +40,7 @@ namespace Android.App
         public Window Window => _window ??= new Window(this);
         public IWindowManager WindowManager => (IWindowManager)GetSystemService(WindowService);
         public LayoutInflater LayoutInflater => LayoutInflater.From(this);
-        public FragmentManager FragmentManager => _fragmentManager ??= new FragmentManager();
+        public FragmentManager FragmentManager => _fragmentManager ??= new FragmentManager(this);
         public override Context ApplicationContext => Application ?? base.ApplicationContext;
 
         internal void PerformCreate(Bundle icicle) => OnCreate(icicle);
@@ -51,6 +51,7 @@ namespace Android.App
         internal void PerformStop() => OnStop();
         internal void PerformDestroy() => OnDestroy();
         internal void PerformNewIntent(Intent intent) => OnNewIntent(intent);
+        internal void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
@@ -103,7 +104,11 @@ namespace Android.App
 
         public void RunOnUiThread(Action action) => action();
 
-        public virtual void StartActivityForResult(Intent intent, int requestCode) => StartActivity(intent);
+        public virtual void StartActivityForResult(Intent intent, int requestCode)
+        {
+            if (ActivityThread.StartActivityForResult != null) ActivityThread.StartActivityForResult(this, intent, requestCode);
+            else StartActivity(intent);
+        }
 
         /// <summary>The permissions are granted at once, as on a device where the user already allowed them.</summary>
         public void RequestPermissions(string[] permissions, int requestCode)

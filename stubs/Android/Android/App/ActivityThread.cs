@@ -14,8 +14,17 @@ namespace Android.App
     {
         static string _dataDirectory;
 
-        /// <summary>Every Context.StartActivity / StartActivityForResult goes here; with no handler the request is recorded in StartedIntents.</summary>
+        /// <summary>Every Context.StartActivity (and StartActivityForResult, while no handler of its own is set) goes here; with no
+        /// handler the request is recorded in StartedIntents.</summary>
         public static Action<Context, Intent, Bundle> StartActivity { get; set; }
+
+        /// <summary>Every Activity.StartActivityForResult goes here (the activity, the intent, the request code); with no
+        /// handler it is started as by StartActivity. DeliverResult gives the activity its result.</summary>
+        public static Action<Activity, Intent, int> StartActivityForResult { get; set; }
+
+        /// <summary>Gives an activity the result of what it started for a result (Activity.OnActivityResult).</summary>
+        public static void DeliverResult(Activity activity, int requestCode, Result resultCode, Intent data)
+            => activity.PerformActivityResult(requestCode, resultCode, data);
 
         /// <summary>Called by Activity.Finish (after IsFinishing is set).</summary>
         public static Action<Activity> FinishActivity { get; set; }
@@ -28,6 +37,12 @@ namespace Android.App
 
         /// <summary>Called by Toast.Show with the toast's text.</summary>
         public static Action<string> ShowToast { get; set; }
+
+        /// <summary>Called by NotificationManager.Notify with the notification posted.</summary>
+        public static Action<Notification> ShowNotification { get; set; }
+
+        /// <summary>Called by a WebView with each address that it starts loading.</summary>
+        public static Action<string> LoadPage { get; set; }
 
         /// <summary>Runs work on the main thread after what it is doing (Android's Looper); with no handler set it runs at once.</summary>
         public static Action<Action> PostToMainThread { get; set; }

@@ -30,6 +30,12 @@ namespace Android.App
         Mutable = 0x02000000,
     }
 
+    [Flags]
+    public enum NotificationFlags
+    {
+        AutoCancel = 16,
+    }
+
     public class NotificationChannel : Java.Lang.Object
     {
         public NotificationChannel(string id, string name, NotificationImportance importance) { Id = id; }
@@ -46,24 +52,31 @@ namespace Android.App
 
         public PendingIntent ContentIntent { get; set; }
         public Bundle Extras { get; set; } = new Bundle();
+        public NotificationFlags Flags { get; set; }
     }
 
     public class NotificationManager : Java.Lang.Object
     {
         readonly Dictionary<string, NotificationChannel> _channels = new Dictionary<string, NotificationChannel>();
-        // The notification shade is the phone's, one for every context of the app.
-        static readonly Dictionary<int, Notification> _posted = new Dictionary<int, Notification>();
+        // The notification shade is the phone's, one for every context of the app; the newest last.
+        static readonly List<(int Id, Notification Notification)> _posted = new List<(int, Notification)>();
 
         public static NotificationManager FromContext(Context context)
             => (NotificationManager)context.GetSystemService(Context.NotificationService);
 
         public void CreateNotificationChannel(NotificationChannel channel) { lock (_channels) _channels[channel.Id] = channel; }
-        public void Notify(int id, Notification notification) { lock (_posted) _posted[id] = notification; }
+        public void Notify(int id, Notification notification)
+        {
+            lock (_posted) { _posted.RemoveAll(p => p.Id == id); _posted.Add((id, notification)); }
+            ActivityThread.ShowNotification?.Invoke(notification);
+        }
+
+        public void Cancel(int id) { lock (_posted) _posted.RemoveAll(p => p.Id == id); }
         public bool AreNotificationsEnabled() => ActivityThread.NotificationsEnabled;
 
         public Android.Service.Notification.StatusBarNotification[] GetActiveNotifications()
         {
-            lock (_posted) return _posted.Select(p => new Android.Service.Notification.StatusBarNotification(p.Key, p.Value)).ToArray();
+            lock (_posted) return _posted.Select(p => new Android.Service.Notification.StatusBarNotification(p.Id, p.Notification)).ToArray();
         }
     }
 
