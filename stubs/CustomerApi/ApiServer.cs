@@ -3,6 +3,11 @@
 // the calls change that copy. Login checks the Basic credentials and issues tokens; every other call checks the Bearer
 // token (401 when bad) and answers for its customer. While data.json's "maintenance.offline" is true, every call gets
 // 503 with the maintenance body. The e-mails it "sends" are printed on its console, one line each.
+// Besides the addresses that --urls gives, it listens on an https address of 127.0.0.1 with a port of its own choosing
+// (unless --urls gives an https address too), with a self-signed certificate made at start: the card payment page
+// returns to https addresses there, as a provider's page does (see PaymentEndpoints).
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -18,6 +23,9 @@ namespace CustomerApi
         {
             var builder = WebApplication.CreateBuilder(args);
             builder.Logging.ClearProviders();
+            var urls = builder.Configuration["urls"] ?? "http://localhost:5000";
+            if (!urls.Contains("https://")) builder.WebHost.UseUrls(urls + ";https://127.0.0.1:0");
+            builder.WebHost.ConfigureKestrel(kestrel => kestrel.ConfigureHttpsDefaults(https => https.ServerCertificate = Certificate.Value));
             var server = new ApiServer
             {
                 App = builder.Build(),
@@ -29,6 +37,13 @@ namespace CustomerApi
         }
 
         public Task StopAsync() => App.StopAsync();
+
+        /// <summary>The https address it listens on (scheme, host and port).</summary>
+        public string HttpsAddress => App.Urls.First(u => u.StartsWith("https://"));
+
+        static readonly Lazy<X509Certificate2> Certificate = new Lazy<X509Certificate2>(() =>
+            new CertificateRequest("CN=127.0.0.1", ECDsa.Create(ECCurve.NamedCurves.nistP256), HashAlgorithmName.SHA256)
+                .CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1)));
 
         readonly SemaphoreSlim _oneAtATime = new SemaphoreSlim(1, 1);
 

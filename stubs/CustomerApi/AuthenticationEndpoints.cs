@@ -107,7 +107,7 @@ namespace CustomerApi
                 var owner = accountNumber == null ? customer
                     : customer["accounts"].AsArray().FirstOrDefault(a => a["accountNumber"].ToString() == accountNumber);
                 if (owner?["dashboard"] == null) return Results.NotFound();
-                var dashboard = owner["dashboard"].DeepClone();
+                var dashboard = WebPageEndpoints.OwnAddresses(owner["dashboard"].DeepClone(), context.Request);
                 dashboard["messageSummary"] = MessagesEndpoints.Summary(customer);
                 return Json(dashboard);
             });

@@ -7,10 +7,10 @@
 //
 // The card payment page belongs to the payment provider and is only a stand-in here: POST api/payments answers with a
 // page address under this server (payment-page/{paymentId}) and the success/failure addresses the PaymentWebView watches
-// for (https://<this host>/payment-page/{paymentId}/success or /failure). Submitting a card on that page (POST
-// payment-page/{paymentId}, form fields cardNumber, expiry "MM/YY", cardHolderName) completes the payment (a Luhn-valid,
-// unexpired card) or declines it, and redirects to the success or failure address; GET api/payments/{id}/status then
-// reports success "1" or "0".
+// for (payment-page/{paymentId}/success or /failure under its https address, see ApiServer). Submitting a card on that
+// page (POST payment-page/{paymentId}, form fields cardNumber, expiry "MM/YY", cardHolderName) completes the payment (a
+// Luhn-valid, unexpired card) or declines it, and redirects to the success or failure address; GET
+// api/payments/{id}/status then reports success "1" or "0".
 using System.Globalization;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -73,8 +73,8 @@ namespace CustomerApi
                 {
                     ["paymentId"] = payment["paymentId"].DeepClone(),
                     ["paymentUrl"] = page,
-                    ["successUrl"] = ReturnAddress(context.Request, (int)payment["paymentId"], true),
-                    ["failureUrl"] = ReturnAddress(context.Request, (int)payment["paymentId"], false)
+                    ["successUrl"] = ReturnAddress(server, (int)payment["paymentId"], true),
+                    ["failureUrl"] = ReturnAddress(server, (int)payment["paymentId"], false)
                 });
             });
 
@@ -147,7 +147,7 @@ namespace CustomerApi
                 }
                 else
                     payment["status"] = "Failed";
-                return Results.Redirect(ReturnAddress(request, paymentId, accepted));
+                return Results.Redirect(ReturnAddress(server, paymentId, accepted));
             });
 
             open.MapGet("payment-page/{paymentId:int}/success", () => Results.Content("<html><body>Thank you.</body></html>", "text/html"));
@@ -332,9 +332,9 @@ namespace CustomerApi
         }
 
         // The success and failure addresses: https, as a real provider's are (the PaymentWebViewClient sends an address
-        // without "https" to the external browser and watches for these); this server's host, so no address is fixed.
-        static string ReturnAddress(HttpRequest request, int paymentId, bool success) =>
-            $"https://{request.Host}/payment-page/{paymentId}/{(success ? "success" : "failure")}";
+        // without "https" to the external browser and watches for these); this server's https address, so no address is fixed.
+        static string ReturnAddress(ApiServer server, int paymentId, bool success) =>
+            $"{server.HttpsAddress}/payment-page/{paymentId}/{(success ? "success" : "failure")}";
 
         static bool IsLuhnValid(string number)
         {

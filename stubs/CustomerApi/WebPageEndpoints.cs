@@ -1,9 +1,12 @@
 // Part of the customer web API stand-in: the provider's web pages that the app opens in its web views, as plain HTML.
 // The paths are those of StringConstants.Web (forgot-password, contact-us, faq/maintenance-and-faults) and those of the
-// page addresses in the dashboard data (help/faq, help/contact-us, privacy, terms, my-account/...). A page opened with
-// the app's headers (AuthToken: the web token) says who is signed in. The forgot-password form (POST, field email)
+// page addresses in the dashboard data (help/faq, help/contact-us, privacy, terms, my-account/...). data.json gives those
+// on the provider's site (https://www.pelbedor.example/<path>); the API gives them on its own address (OwnAddresses), so
+// the app's web views reach these pages. A page opened with the app's headers (AuthToken: the web token) says who is
+// signed in. The forgot-password form (POST, field email)
 // "sends" a known address the reset e-mail (AuthenticationEndpoints.SendPasswordReset); every address gets the same answer.
 using System.Net;
+using System.Text.Json.Nodes;
 
 namespace CustomerApi
 {
@@ -17,6 +20,11 @@ namespace CustomerApi
             ["help/faq"] = "FAQs",
             ["privacy"] = "Privacy policy",
             ["terms"] = "Terms and conditions",
+            ["terms/banking"] = "Banking terms and conditions",
+            ["terms/direct-debit"] = "Direct debit terms and conditions",
+            ["terms/credit-card-direct-debit"] = "Credit card direct debit terms and conditions",
+            ["terms/smooth-pay"] = "Smooth Pay terms and conditions",
+            ["help/understanding-your-bill"] = "Understanding your bill",
             ["my-account/transactions"] = "Transaction history",
             ["my-account/settings"] = "My settings",
             ["my-account/accounts"] = "Manage accounts"
@@ -36,6 +44,17 @@ namespace CustomerApi
                 if (email.Length > 0 && server.Store.Customer(email) != null) AuthenticationEndpoints.SendPasswordReset(server.Store, email);
                 return Page("Forgot password", "<p>If this address is registered, we have sent it an e-mail to reset your password.</p>");
             });
+        }
+
+        const string ProviderSite = "https://www.pelbedor.example/";
+
+        /// <summary>The addresses on the provider's site of the pages served here, changed to this server's address (in place).</summary>
+        public static JsonNode OwnAddresses(JsonNode node, HttpRequest request)
+        {
+            foreach (var value in node.AsObject().ToList())
+                if (value.Value is JsonValue text && text.TryGetValue(out string url) && url.StartsWith(ProviderSite) && Pages.ContainsKey(url.Substring(ProviderSite.Length)))
+                    node[value.Key] = $"{request.Scheme}://{request.Host}/{url.Substring(ProviderSite.Length)}";
+            return node;
         }
 
         static string SignedIn(ApiServer server, HttpRequest request)

@@ -153,7 +153,7 @@ namespace CustomerMobile.Tests
 
             app.OnPhone(() => Card<BalanceSummaryCardViewModel>(dashboard).ViewTransactionHistoryButtonCommand.Execute());
             var history = app.Shows<AuthenticatedWebViewModel>();
-            Assert.Equal("https://www.pelbedor.example/my-account/transactions", history.UrlString);
+            Assert.Equal(StringConstants.Web.BaseApiUrl + "my-account/transactions", history.UrlString);
             Assert.Equal(TestApp.Jane, app.Api.Tokens.CustomerFor("Web " + history.HeadersForWebRequest["AuthToken"], "Web", TokenKind.Web));
             Assert.Equal("500001", history.HeadersForWebRequest["CustomerNo"]);
             app.Phone.Back();
@@ -227,14 +227,14 @@ namespace CustomerMobile.Tests
             foreach (var (item, url) in new[] { ("Privacy policy", "privacy"), ("Terms and conditions", "terms"), ("Manage accounts", "my-account/accounts") })
             {
                 app.OnPhone(() => menu.MenuItems.Single(i => i.Title == item).Action.Execute());
-                Assert.Equal("https://www.pelbedor.example/" + url, app.Shows<AuthenticatedWebViewModel>().UrlString);
+                Assert.Equal(StringConstants.Web.BaseApiUrl + url, app.Shows<AuthenticatedWebViewModel>().UrlString);
                 app.Phone.Back();
                 app.Shows<DashboardViewModel>();
             }
 
             app.OnPhone(() => menu.MenuItems.Single(i => i.Title == "My settings").Action.Execute());
             var settings = app.Shows<AuthenticatedWebViewModel>();
-            Assert.Equal(("My settings", "https://www.pelbedor.example/my-account/settings"), (settings.Title, settings.UrlString));
+            Assert.Equal(("My settings", StringConstants.Web.BaseApiUrl + "my-account/settings"), (settings.Title, settings.UrlString));
             Assert.Equal(TestApp.Jane, app.Api.Tokens.CustomerFor("Web " + settings.HeadersForWebRequest["AuthToken"], "Web", TokenKind.Web));
 
             // What the customer changed there shows on the dashboard when the web view closes.
@@ -278,7 +278,7 @@ namespace CustomerMobile.Tests
                 Assert.False(menu.MenuItems.OfType<Core.Models.MenuItem>().Single(i => i.Title == title).IsEnabled));
             app.OnPhone(() => menu.MenuItems.Single(i => i.Title == "My settings").Action.Execute());
             app.OnPhone(() => menu.MenuItems.Single(i => i.Title == "Privacy policy").Action.Execute());
-            Assert.Equal("https://www.pelbedor.example/privacy", app.Shows<AuthenticatedWebViewModel>().UrlString);
+            Assert.Equal(StringConstants.Web.BaseApiUrl + "privacy", app.Shows<AuthenticatedWebViewModel>().UrlString);
             Assert.Single(app.Phone.Activities, a => TestApp.ViewModelOf(a) is AuthenticatedWebViewModel);
         }
 
