@@ -319,5 +319,25 @@ namespace CustomerMobile.Tests
             var view = app.Phone.WaitFor(() => app.Phone.Showing as DashboardView);
             return (MenuViewModel)((MvxFragment)view.SupportFragmentManager.FindFragmentById(Droid.Resource.Id.navigation_menu_fragment)).ViewModel;
         }
+
+        [Fact]
+        public async Task TransactionHistoryPageLoadsWithTheHeadersAndABillGoesToThePdfViewer()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.LogIn();
+
+            app.Touch("do ViewTransactionHistoryButtonCommand");
+            var page = app.Phone.WaitFor(() => app.Phone.Showing?.FindViewById<Android.Webkit.WebView>(Droid.Resource.Id.webview));
+            Assert.Contains("Signed in as Jane Doe (500001)", app.Phone.WaitFor(() => page.Html));
+            Assert.Contains("page: " + StringConstants.Web.BaseApiUrl + "my-account/transactions", app.Phone.Transcript);
+            app.Phone.Back();
+
+            app.Touch("do ViewBillButtonCommand");
+            var chooser = app.Phone.WaitFor(() => app.Phone.OtherAppIntents.LastOrDefault());
+            var viewer = (Android.Content.Intent)chooser.GetParcelableExtra(Android.Content.Intent.ExtraIntent);
+            Assert.Equal((Android.Content.Intent.ActionView, "application/pdf"), (viewer.Action, viewer.Type));
+            using var pdf = new StreamReader(app.Phone.Application.ContentResolver.OpenInputStream(viewer.Data));
+            Assert.Contains("Bill 5f0c2a4e-8d1b-4c7e-9a55-1a2b3c4d5e6f for account 1000001", pdf.ReadToEnd());
+        }
     }
 }

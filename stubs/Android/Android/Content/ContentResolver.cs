@@ -37,7 +37,8 @@ namespace Android.Content
             return path != null && File.Exists(path) ? File.OpenRead(path) : new MemoryStream();
         }
 
-        public Stream OpenOutputStream(Android.Net.Uri uri) => File.Create(PathOf(uri));
+        // Mode "w", which "may or may not truncate" (Android's documentation); the media store's does not.
+        public Stream OpenOutputStream(Android.Net.Uri uri) => new FileStream(PathOf(uri), FileMode.OpenOrCreate, FileAccess.Write);
 
         public ParcelFileDescriptor OpenFileDescriptor(Android.Net.Uri uri, string mode) => new ParcelFileDescriptor(PathOf(uri));
 

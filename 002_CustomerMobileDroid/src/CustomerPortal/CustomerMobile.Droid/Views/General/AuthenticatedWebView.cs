@@ -60,10 +60,13 @@ namespace CustomerMobile.Droid.Views.General
                 switch (WebViewType)
                 {
                     case WebViewType.WebView:
+                    case WebViewType.PDF:
                         DownloadPDFDocument();
                         break;
 
                     case WebViewType.PDFViewerJS:
+                    case WebViewType.Website:
+                    case WebViewType.UnauthenticatedWebSite:
                         LoadUrl();
                         break;
 
@@ -193,7 +196,7 @@ namespace CustomerMobile.Droid.Views.General
 
         public override void OnBackPressed()
         {
-            if (WebViewType == WebViewType.WebView)
+            if (WebViewType == WebViewType.WebView || WebViewType == WebViewType.PDF)
             {
                 base.OnBackPressed();
                 if (System.IO.File.Exists(_pdfFilePath))
@@ -309,7 +312,7 @@ namespace CustomerMobile.Droid.Views.General
 
         public override void OnPageStarted(WebView view, string url, Android.Graphics.Bitmap favicon)
         {
-            _viewModel.ShowLoadingAnimation(_viewModel.WebViewType == WebViewType.WebView);
+            _viewModel.ShowLoadingAnimation(_viewModel.WebViewType == WebViewType.WebView || _viewModel.WebViewType == WebViewType.PDF);
             if (url.Contains(PDF_LINK_IDENTIFICATION))
             {
                 _activity.DownloadPDFDocument(url);
