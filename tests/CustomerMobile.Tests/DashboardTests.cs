@@ -55,11 +55,11 @@ namespace CustomerMobile.Tests
             // Offline, it says so instead.
             try
             {
-                ActivityThread.NetworkConnected = false;
+                app.Touch("network off");
                 ReturnToApp(app);
                 Assert.Equal(("No internet connection", "Please check your connection and try again."), (app.Alert().Title, app.Alert().Message));
             }
-            finally { ActivityThread.NetworkConnected = true; }
+            finally { app.Touch("network on"); }
         }
 
         [Fact]

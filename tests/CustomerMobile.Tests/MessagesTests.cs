@@ -49,7 +49,7 @@ namespace CustomerMobile.Tests
             var map = faults.CurrentFaultsMapViewModel;
             var pin = Assert.Single(map.CurrentFaultsDisplayList);
             Assert.Equal((-41.2865, 174.7762), (pin.MapDetails.Latitude, pin.MapDetails.Longitute));
-            app.OnPhone(() => map.FaultPinSelected(pin));
+            app.Touch("pin -41.2865,174.7762");
             var details = app.Shows<FaultDetailsListViewModel>();
             var fault = (FaultDetailViewModel)app.Phone.WaitFor(() => details.Sections?[0].Items[0]);
             Assert.Equal(("OUT-WLG-201", "Crew on site", "Thorndon", "02/07/2025 05:00 PM"), (fault.OutageIdValue, fault.StatusValue, fault.AreasValue, fault.ExpectedRestoreValue));
@@ -74,7 +74,9 @@ namespace CustomerMobile.Tests
             }
 
             // A fault cleared since the map was loaded has no details any more.
-            app.OnPhone(() => map.FaultPinSelected(new CurrentFaultsResponse { LocationReference = "CLEARED-1" }));
+            var current = app.Api.Store.Data["faults"].AsArray();
+            current.Remove(current.Single(f => (string)f["locationReference"] == "CHC-203"));
+            app.Touch("pin -43.5321,172.6362");
             Assert.Equal("Something went wrong. Please try again later.", app.Alert().Message);
             app.Tap("OK");
             app.Shows<DashboardViewModel>();
@@ -158,7 +160,7 @@ namespace CustomerMobile.Tests
 
             // A message comes, and Firebase brings its notification: the badge counts it.
             app.Api.Store.Customer(TestApp.Jane)["messages"].AsArray().Add(new JsonObject { ["id"] = 106, ["subject"] = "Bill ready", ["priority"] = "High", ["read"] = false, ["actions"] = new JsonArray() });
-            var notification = Push(app, "PushNotificationNavigationMessageCentre", "5000101");
+            Push(app, "PushNotificationNavigationMessageCentre", "5000101");
             app.Phone.WaitFor(() => dashboard.UnreadMessageCount == "4");
 
             app.OnPhone(() => DashboardTests.Menu(app).LogOut.Execute());
@@ -167,7 +169,7 @@ namespace CustomerMobile.Tests
             app.Phone.WaitFor(() => tokens.Count == 0);
 
             // Tapped later, the notification asks for the login, then opens the message centre on the account it is about.
-            app.OnPhone(() => notification.ContentIntent.Send());
+            app.Touch("notification");
             LogInAgain(app);
             app.Shows<NotificationsViewModel>();
             app.Phone.Back();
@@ -184,13 +186,15 @@ namespace CustomerMobile.Tests
             var posted = app.Phone.WaitFor(() => tokens.SingleOrDefault());
             try
             {
-                app.OnPhone(() => Push(app, "PushNotificationNavigationDashboard", null).ContentIntent.Send());
+                Push(app, "PushNotificationNavigationDashboard", null);
+                app.Touch("notification");
                 LogInAgain(app);
                 app.Shows<DashboardViewModel>();
                 Assert.Same(posted, tokens.Single());
 
-                FirebaseMessaging.IssueNewToken("renewed-firebase-token");
-                app.OnPhone(() => Push(app, "PushNotificationNavigationDashboard", null).ContentIntent.Send());
+                app.Touch("token renewed-firebase-token");
+                Push(app, "PushNotificationNavigationDashboard", null);
+                app.Touch("notification");
                 LogInAgain(app);
                 Assert.Equal("renewed-firebase-token", (string)app.Phone.WaitFor(() => tokens.SingleOrDefault(t => t != posted))["token"]);
             }
@@ -214,13 +218,11 @@ namespace CustomerMobile.Tests
             return list;
         }
 
-        // Firebase hands the app a message, as its server would; the app posts a notification for it.
-        static Notification Push(TestApp app, string screenName, string accountNumber)
+        // Firebase hands the app a message, as its server would; the app shows a notification for it.
+        static void Push(TestApp app, string screenName, string accountNumber)
         {
-            FirebaseMessaging.Deliver(new Dictionary<string, string> { ["title"] = "Pelbedor", ["message"] = "You have a new message", ["screenName"] = screenName, ["accountNo"] = accountNumber });
-            var notification = NotificationManager.FromContext(Application.Context).GetActiveNotifications().Single().Notification;
-            Assert.Equal("You have a new message", notification.Extras.GetString(Notification.ExtraText));
-            return notification;
+            app.Touch($"push title=Pelbedor message=\"You have a new message\" screenName={screenName}" + (accountNumber == null ? "" : " accountNo=" + accountNumber));
+            Assert.Contains("notification: \"Pelbedor\" \"You have a new message\"", app.Phone.Transcript);
         }
 
         static void LogInAgain(TestApp app)

@@ -1,6 +1,5 @@
 // J37 track your order, J38 change installation date, J39 confirm order details, J40 meter reads with photos,
 // as Olive (530001), an onboarding customer with no account yet and two orders in progress at one address.
-using System.Reflection;
 using System.Text.Json.Nodes;
 using Android.App;
 using Android.Content;
@@ -304,24 +303,26 @@ namespace CustomerMobile.Tests
         static readonly byte[] Photo4x3 = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAQAAAADCAIAAAA7ljmRAAAADklEQVR4nGNoQAIMODkAXzYSAY5zHKsAAAAASUVORK5CYII=");
         static readonly byte[] Photo3x4 = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAMAAAAECAIAAADETxJQAAAADklEQVR4nGNogAEGvCwAaDcSAR39xeEAAAAASUVORK5CYII=");
 
-        // The user taps "take a photo" on a meter's card; the phone's camera app saves the photo where the app asked (the
-        // intent's output URI) and the app gets the result of its request (MeterReadsView's REQUEST_CAPTURE_IMAGE = 1).
+        // The user taps "take a photo" on a meter's card; the phone's camera takes this photo (it saves it where the app asked).
         static void TakePhoto(TestApp app, MeterReadItemViewModel meter, byte[] photo)
         {
             var capture = OtherApp(app, () => meter.SelectCameraCommand.Execute(null));
             Assert.Equal(MediaStore.ActionImageCapture, capture.Action);
-            using (var file = app.Phone.Application.ContentResolver.OpenOutputStream((Android.Net.Uri)capture.GetParcelableExtra(MediaStore.ExtraOutput)))
-                file.Write(photo);
-            ActivityResult(app, 1, null);
+            app.Touch("photo " + Saved(app, photo));
         }
 
-        // The user taps "browse for a photo" and picks one saved on the phone (MeterReadsView's REQUEST_PICK_IMAGE = 2).
+        // The user taps "browse for a photo" and picks one saved on the phone.
         static void PickPhoto(TestApp app, MeterReadItemViewModel meter, byte[] photo)
         {
             Assert.Equal(Intent.ActionChooser, OtherApp(app, () => meter.SelectPhotoCommand.Execute(null)).Action);
+            app.Touch("photo " + Saved(app, photo));
+        }
+
+        static string Saved(TestApp app, byte[] photo)
+        {
             var saved = Path.Combine(app.DataDirectory, "meter.png");
             File.WriteAllBytes(saved, photo);
-            ActivityResult(app, 2, new Intent { Data = Android.Net.Uri.FromFile(new Java.IO.File(saved)) });
+            return saved;
         }
 
         static Intent OtherApp(TestApp app, Action tap)
@@ -330,13 +331,6 @@ namespace CustomerMobile.Tests
             lock (app.Phone.OtherAppIntents) before = app.Phone.OtherAppIntents.Count;
             app.OnPhone(tap);
             return app.Phone.WaitFor(() => { lock (app.Phone.OtherAppIntents) return app.Phone.OtherAppIntents.Skip(before).FirstOrDefault(); });
-        }
-
-        static void ActivityResult(TestApp app, int requestCode, Intent data)
-        {
-            var view = app.Phone.Showing;
-            app.OnPhone(() => view.GetType().GetMethod("OnActivityResult", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(view, new object[] { requestCode, Result.Ok, data }));
         }
 
         static string Text(JsonNode upload) => System.Text.Encoding.ASCII.GetString(Convert.FromBase64String((string)upload["content"]));

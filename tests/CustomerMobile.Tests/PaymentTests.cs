@@ -428,18 +428,13 @@ namespace CustomerMobile.Tests
         }
 
         // The provider's page in the PaymentWebView: the user submits a card, the page redirects to the success or failure
-        // address (https, else the PaymentWebViewClient would send it to the browser), and the client hands that to the view
-        // model (PaymentWebView.HideWebView, then Redirected once the page has loaded), as here. Gives the Payment success
-        // screen if one is expected.
-        static async Task<PaymentSuccessViewModel> PayOnCardPage(TestApp app, string cardNumber, string expiry = "08/35", bool successScreen = true)
+        // address (https, else the PaymentWebViewClient would send it to the browser), and the app's client hands that to
+        // the view model once the page has loaded. Gives the Payment success screen if one is expected.
+        static Task<PaymentSuccessViewModel> PayOnCardPage(TestApp app, string cardNumber, string expiry = "08/35", bool successScreen = true)
         {
-            var web = app.Shows<PaymentWebViewModel>();
-            using var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
-            var card = new Dictionary<string, string> { ["cardNumber"] = cardNumber, ["expiry"] = expiry, ["cardHolderName"] = "Card Holder" };
-            var redirect = (await http.PostAsync(web.UrlString, new FormUrlEncodedContent(card))).Headers.Location.ToString();
-            Assert.True(redirect.StartsWith("https://") && (redirect.Contains(web.SuccessUrl) || redirect.Contains(web.FailureUrl)));
-            app.OnPhone(() => { web.ShowProcessingAnimation(); web.Redirected(); });
-            return successScreen ? app.Shows<PaymentSuccessViewModel>() : null;
+            app.Shows<PaymentWebViewModel>();
+            app.Touch($"submit cardNumber=\"{cardNumber}\" expiry={expiry} cardHolderName=\"Card Holder\"");
+            return Task.FromResult(successScreen ? app.Shows<PaymentSuccessViewModel>() : null);
         }
 
         // Types into a field a character at a time, as the keyboard does.

@@ -258,24 +258,24 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(registered: true);
             app.Shows<LoginViewModel>();
+            app.Touch("do OpenForgotPasswordLink");
+            var page = app.Phone.WaitFor(() => app.Phone.Showing?.FindViewById<Android.Webkit.WebView>(CustomerMobile.Droid.Resource.Id.webview));
             var console = Console.Out;
             var outbox = new StringWriter();
             Console.SetOut(outbox);
             try
             {
-                using var http = new HttpClient();
-                foreach (var email in new[] { "nobody@example.com", TestApp.Jane })
-                {
-                    var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["email"] = email });
-                    Assert.Contains("we have sent it an e-mail", await (await http.PostAsync(StringConstants.Web.ForgotPasswordUrl, form)).Content.ReadAsStringAsync());
-                }
+                // Every address gets the same answer; only a known one gets the e-mail.
+                app.Touch("submit email=nobody@example.com");
+                app.Phone.WaitFor(() => page.Html?.Contains("we have sent it an e-mail"));
+                app.Touch("back", "submit email=" + TestApp.Jane);
+                app.Phone.WaitFor(() => outbox.ToString().Contains("email to "));
             }
             finally { Console.SetOut(console); }
             var sent = Assert.Single(outbox.ToString().Split('\n'), l => l.StartsWith("email to "));
             Assert.StartsWith($"email to {TestApp.Jane}: Reset your password: https://www.pelbedor.example/signup?uid=", sent);
 
-            var link = Android.Net.Uri.Parse(sent.Substring(sent.LastIndexOf(": ") + 2).Trim());
-            app.OnPhone(() => app.Phone.Application.StartActivity(new Intent(app.Phone.Application, typeof(LinkingActivity)) { Data = link }));
+            app.Touch("open " + sent.Substring(sent.LastIndexOf(": ") + 2).Trim());
             app.Shows<EnterPasswordViewModel>();
             app.Touch("set PasswordTextField.Text NewPassword7", "do ResetPasswordCommand");
             app.Phone.WaitFor(() => app.Phone.Activities.OfType<DashboardView>().Any());
