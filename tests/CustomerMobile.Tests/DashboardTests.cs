@@ -55,11 +55,11 @@ namespace CustomerMobile.Tests
             // Offline, it says so instead.
             try
             {
-                ActivityThread.NetworkConnected = false;
+                app.Touch("network off");
                 ReturnToApp(app);
                 Assert.Equal(("No internet connection", "Please check your connection and try again."), (app.Alert().Title, app.Alert().Message));
             }
-            finally { ActivityThread.NetworkConnected = true; }
+            finally { app.Touch("network on"); }
         }
 
         [Fact]
@@ -153,7 +153,7 @@ namespace CustomerMobile.Tests
 
             app.Touch("do ViewTransactionHistoryButtonCommand");
             var history = app.Shows<AuthenticatedWebViewModel>();
-            Assert.Equal("https://www.pelbedor.example/my-account/transactions", history.UrlString);
+            Assert.Equal(StringConstants.Web.BaseApiUrl + "my-account/transactions", history.UrlString);
             Assert.Equal(TestApp.Jane, app.Api.Tokens.CustomerFor("Web " + history.HeadersForWebRequest["AuthToken"], "Web", TokenKind.Web));
             Assert.Equal("500001", history.HeadersForWebRequest["CustomerNo"]);
             app.Phone.Back();
@@ -228,14 +228,14 @@ namespace CustomerMobile.Tests
             foreach (var (item, url) in new[] { ("Privacy policy", "privacy"), ("Terms and conditions", "terms"), ("Manage accounts", "my-account/accounts") })
             {
                 app.Touch($"do Action \"{item}\"");
-                Assert.Equal("https://www.pelbedor.example/" + url, app.Shows<AuthenticatedWebViewModel>().UrlString);
+                Assert.Equal(StringConstants.Web.BaseApiUrl + url, app.Shows<AuthenticatedWebViewModel>().UrlString);
                 app.Phone.Back();
                 app.Shows<DashboardViewModel>();
             }
 
             app.Touch("do Action \"My settings\"");
             var settings = app.Shows<AuthenticatedWebViewModel>();
-            Assert.Equal(("My settings", "https://www.pelbedor.example/my-account/settings"), (settings.Title, settings.UrlString));
+            Assert.Equal(("My settings", StringConstants.Web.BaseApiUrl + "my-account/settings"), (settings.Title, settings.UrlString));
             Assert.Equal(TestApp.Jane, app.Api.Tokens.CustomerFor("Web " + settings.HeadersForWebRequest["AuthToken"], "Web", TokenKind.Web));
 
             // What the customer changed there shows on the dashboard when the web view closes (its toolbar's back arrow).
@@ -278,7 +278,7 @@ namespace CustomerMobile.Tests
             Assert.All(new[] { "Settings", "My settings", "Manage accounts" }, title =>
                 Assert.False(menu.MenuItems.OfType<Core.Models.MenuItem>().Single(i => i.Title == title).IsEnabled));
             app.Touch("tap hamburger_menu_icon", "do Action \"My settings\"", "do Action \"Privacy policy\"");
-            Assert.Equal("https://www.pelbedor.example/privacy", app.Shows<AuthenticatedWebViewModel>().UrlString);
+            Assert.Equal(StringConstants.Web.BaseApiUrl + "privacy", app.Shows<AuthenticatedWebViewModel>().UrlString);
             Assert.Single(app.Phone.Activities, a => TestApp.ViewModelOf(a) is AuthenticatedWebViewModel);
         }
 
@@ -316,6 +316,26 @@ namespace CustomerMobile.Tests
         {
             var view = app.Phone.WaitFor(() => app.Phone.Showing as DashboardView);
             return (MenuViewModel)((MvxFragment)view.SupportFragmentManager.FindFragmentById(Droid.Resource.Id.navigation_menu_fragment)).ViewModel;
+        }
+
+        [Fact]
+        public async Task TransactionHistoryPageLoadsWithTheHeadersAndABillGoesToThePdfViewer()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.LogIn();
+
+            app.Touch("do ViewTransactionHistoryButtonCommand");
+            var page = app.Phone.WaitFor(() => app.Phone.Showing?.FindViewById<Android.Webkit.WebView>(Droid.Resource.Id.webview));
+            Assert.Contains("Signed in as Jane Doe (500001)", app.Phone.WaitFor(() => page.Html));
+            Assert.Contains("page: " + StringConstants.Web.BaseApiUrl + "my-account/transactions", app.Phone.Transcript);
+            app.Phone.Back();
+
+            app.Touch("do ViewBillButtonCommand");
+            var chooser = app.Phone.WaitFor(() => app.Phone.OtherAppIntents.LastOrDefault());
+            var viewer = (Android.Content.Intent)chooser.GetParcelableExtra(Android.Content.Intent.ExtraIntent);
+            Assert.Equal((Android.Content.Intent.ActionView, "application/pdf"), (viewer.Action, viewer.Type));
+            using var pdf = new StreamReader(app.Phone.Application.ContentResolver.OpenInputStream(viewer.Data));
+            Assert.Contains("Bill 5f0c2a4e-8d1b-4c7e-9a55-1a2b3c4d5e6f for account 1000001", pdf.ReadToEnd());
         }
     }
 }
