@@ -1,7 +1,14 @@
 // Starts the app as a phone would and prints what its screen shows. Lines on standard input stand in for the user's
-// touches on the screen on display: "set <property path> <text>" types into what the screen binds to that view-model
-// property, "do <command>" taps what is bound to that command, "tap <button text>" answers the open dialog and "back"
-// is the back button (Phone.Touch has them all). Other lines play the phone's parts (PhoneParts.cs):
+// touches on the views of the screen on display, through what they bind (Phone.Touch has them all):
+//   do <command> [<which>]   taps the view (or list item) whose click runs that command
+//   set <property> [#<n> | "<which>"] <text>   types into the text field bound to that property
+//   flip <property> [<which>]   flips the switch or check box bound to that property
+//   swipe <page>             swipes the pager on display to a page; swipe left|right [<which>] swipes a list item
+//   tap <text> [#<n>]        the open dialog's button or item; else the view that shows that text, id name or image
+//   type <text>              types into the open dialog's text field
+//   back                     the back button (it closes the open dialog first)
+// Where several views are bound to a name, <which> is a position (#2) or a text shown with the view. Other lines play
+// the phone's parts (PhoneParts.cs):
 //   open <link>              a link tapped in another app (an e-mail): the app's activity whose intent filter takes it
 //                            gets it (ACTION_VIEW), else the browser does ("intent: ...")
 //   submit [name=value ...]  fills in the form of the web page on display and submits it ("values with spaces")
