@@ -1,7 +1,7 @@
 // Stand-in for the phone (Android's system part, which cannot run here). It creates the app's Application and its
 // MainLauncher activity and drives the activities' lifecycle as Android would: one main thread, a back stack, the
 // intent flags NewTask/ClearTask/ClearTop/SingleTop, and the activity's NoHistory attribute. It prints each screen the
-// app opens (activity and view model), each dialog it shows (title, message, buttons), each toast, each notification,
+// app opens (activity and view model), each dialog it shows (title, message, buttons, items), each toast, each notification,
 // each page a web view loads and each intent for another app (browser, dialler). PhoneParts.cs has the phone's parts
 // that the user plays besides touches (links, web forms, photos, notifications, map pins, network).
 using System.Collections.Concurrent;
@@ -427,10 +427,11 @@ namespace Device
 
         static string Describe(Dialog dialog)
         {
-            if (dialog is not AlertDialog alert) return dialog.GetType().Name;
+            if (dialog is not AlertDialog alert)
+                return dialog.ContentView == null ? dialog.GetType().Name : string.Join(" ", Screen.TextsIn(dialog.ContentView).Select(t => $"\"{t}\""));
             var buttons = new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }
                 .Select(b => alert.GetButtonText((int)b)).Where(t => t != null).Select(t => $"[{t}]");
-            return $"\"{alert.Title}\" \"{alert.Message}\" {string.Join(" ", buttons)}";
+            return $"\"{alert.Title}\" \"{alert.Message}\" {string.Join(" ", buttons.Concat((alert.Items ?? new string[0]).Select(i => $"<{i}>")))}";
         }
 
         void Fail(Exception e)
