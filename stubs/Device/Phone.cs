@@ -132,10 +132,8 @@ namespace Device
         {
             var parts = rest.Split(' ', 2);
             var found = Find(screen, screen.Tappable(parts[0]), parts[0], parts.Length > 1 ? parts[1].Trim('"') : null, out var problem);
-            if (found == null) return problem;
-            if (!found.Enabled) return parts[0] + " is disabled";
-            found.PerformClick();
-            return null;
+            found?.PerformClick();
+            return problem;
         }
 
         // set <property> [#<n> | "<which>"] <text>: types the text into the text field bound to the property.
@@ -144,7 +142,6 @@ namespace Device
             var parts = rest.Split(' ', 2);
             var (which, text) = Which(parts.Length > 1 ? parts[1] : "");
             if (Find(screen, screen.Editable<EditText>(parts[0], "Text"), parts[0], which, out var problem) is not EditText field) return problem;
-            if (!field.Enabled) return parts[0] + " is disabled";
             Focused?.ClearFocus();
             field.RequestFocus();
             Focused = field;
@@ -157,10 +154,8 @@ namespace Device
         {
             var parts = rest.Split(' ', 2);
             var found = Find(screen, screen.Editable<CompoundButton>(parts[0], "Checked"), parts[0], parts.Length > 1 ? parts[1].Trim('"') : null, out var problem);
-            if (found == null) return problem;
-            if (!found.Enabled) return parts[0] + " is disabled";
-            found.PerformClick();
-            return null;
+            found?.PerformClick();
+            return problem;
         }
 
         // swipe <page>: swipes the pager on display to a page, by position or by a text the page shows.
@@ -268,6 +263,7 @@ namespace Device
             return (null, rest);
         }
 
+        // The one view of the candidates that the user means, if it is there and enabled; else why not (problem).
         static Android.Views.View Find(Screen screen, List<(Android.Views.View View, string[] Texts)> candidates, string name, string which, out string problem)
         {
             problem = null;
@@ -278,7 +274,8 @@ namespace Device
             }
             var picked = Screen.Pick(candidates, which, out problem);
             if (picked == null) problem = name + ": " + problem;
-            return picked?.View;
+            else if (!picked.Value.View.Enabled) problem = name + " is disabled";
+            return problem == null ? picked.Value.View : null;
         }
 
         /// <summary>The system back button.</summary>
