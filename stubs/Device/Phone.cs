@@ -121,7 +121,8 @@ namespace Device
                 "type" => Type(screen, rest),
                 "tap" => Tap(screen, rest),
                 "back" => Back(screen),
-                "open" or "submit" or "photo" or "token" or "push" or "notification" or "pin" or "network" => Play(screen, parts[0], rest),
+                "look" => Look(screen),
+                "open" or "submit" or "photo" or "token" or "push" or "notification" or "pin" or "network" or "notifications" => Play(screen, parts[0], rest),
                 _ => "unknown touch: " + line,
             };
             return problem;
@@ -240,6 +241,22 @@ namespace Device
         {
             try { return view.Resources.GetResourceEntryName(view.Id); }
             catch (Android.Content.Res.Resources.NotFoundException) { return null; }
+        }
+
+        // look: prints what the screen on display shows, on one line.
+        string Look(Screen screen)
+        {
+            Print("look: " + string.Join(" | ", screen.Look()));
+            return null;
+        }
+
+        /// <summary>What the screen on display shows, as look prints it (on the phone's main thread, after what is queued).</summary>
+        public string Look()
+        {
+            string shown = null;
+            Post(() => shown = string.Join(" | ", new Screen(Showing, Dialogs.LastOrDefault(d => d.IsShowing)).Look()));
+            Drain();
+            return shown;
         }
 
         // back: closes the open dialog if it can be closed, else the activity's back.

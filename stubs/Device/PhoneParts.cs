@@ -1,6 +1,7 @@
 // Part of the phone stand-in: the phone's parts that the user plays besides touching the app's screen (see Program.cs):
 // a link opened from another app, the form of the web page on display, a photo from the camera or the gallery, Firebase's
-// token and notifications, a pin on the map on display, the network. Each then runs the app's own code as Android would.
+// token and notifications, a pin on the map on display, the network, the phone's setting that lets the app notify. Each
+// then runs the app's own code as Android would.
 using System.Globalization;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -25,6 +26,7 @@ namespace Device
             "notification" => TapNotification(),
             "pin" => Pin(screen, rest.Trim()),
             "network" => Network(rest.Trim()),
+            "notifications" => Notifications(rest.Trim()),
             _ => "unknown touch: " + part,
         };
 
@@ -128,6 +130,14 @@ namespace Device
         {
             if (state != "off" && state != "on") return "network off or network on?";
             ActivityThread.NetworkConnected = state == "on";
+            return null;
+        }
+
+        // notifications off|on: the phone's setting that lets the app show notifications.
+        static string Notifications(string state)
+        {
+            if (state != "off" && state != "on") return "notifications off or notifications on?";
+            ActivityThread.NotificationsEnabled = state == "on";
             return null;
         }
     }

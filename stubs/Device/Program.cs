@@ -7,6 +7,7 @@
 //   tap <text> [#<n>]        the open dialog's button or item; else the view that shows that text, id name or image
 //   type <text>              types into the open dialog's text field
 //   back                     the back button (it closes the open dialog first)
+//   look                     prints what the screen on display shows ("look: ..."): texts, switches' states, disabled views
 // Where several views are bound to a name, <which> is a position (#2) or a text shown with the view. Other lines play
 // the phone's parts (PhoneParts.cs):
 //   open <link>              a link tapped in another app (an e-mail): the app's activity whose intent filter takes it
@@ -18,6 +19,7 @@
 //   notification             taps the newest notification
 //   pin <#n | lat,lng>       taps a pin on the map on display
 //   network off|on           the phone loses or gets back its connection
+//   notifications off|on     the phone's setting that lets the app show notifications
 // Each page a web view loads is printed ("page: <url>"). After each line, and at the end, it waits until the app has
 // been quiet for a few seconds.
 var phone = new Device.Phone(typeof(CustomerMobile.Droid.Setup).Assembly, Console.Out);

@@ -3,6 +3,7 @@
 // no view that is gone or invisible. A touch acts on a view through what is bound to it (see Phone.Touch).
 using System.Windows.Input;
 using Android.App;
+using Android.Content;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
@@ -53,6 +54,28 @@ namespace Device
             }
             Collect(view);
             return texts.ToArray();
+        }
+
+        /// <summary>What the screen shows, in order, as the user reads it (the runner's look): the open dialog's title and
+        /// message, the texts of the views on display (an empty text field its hint), a switch or check box with its state
+        /// ([on] or [off]), a disabled view marked (disabled), then the dialog's items and buttons.</summary>
+        public IEnumerable<string> Look()
+        {
+            var alert = Dialog as AlertDialog;
+            var shown = new[] { alert?.Title, alert?.Message }
+                .Concat(Views.Select(v => v.View).Distinct().Select(Shows))
+                .Concat(alert?.Items ?? new string[0])
+                .Concat(new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }.Select(b => alert?.GetButtonText((int)b)).Where(t => t != null).Select(t => $"[{t}]"));
+            return shown.Where(t => !string.IsNullOrWhiteSpace(t));
+        }
+
+        static string Shows(View view)
+        {
+            if (view is not TextView text) return null;
+            var shown = text.Text.Trim();
+            if (shown.Length == 0 && text is EditText) shown = text.Hint?.Trim() ?? "";
+            if (view is CompoundButton button) shown = (shown + (button.Checked ? " [on]" : " [off]")).Trim();
+            return shown.Length == 0 || view.Enabled ? shown : shown + " (disabled)";
         }
 
         /// <summary>The bindings on a view, and on the adapter of a list.</summary>

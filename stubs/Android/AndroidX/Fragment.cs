@@ -227,12 +227,13 @@ namespace AndroidX.Fragment.App
     }
 
     // Keeps the fragments added (by container and tag). A commit applies to the list at once; the fragments then move to
-    // the state of their host (the activity, or the parent fragment) on the main thread, as a committed transaction does,
-    // and follow the host's lifecycle from then on. A removed fragment goes down to destroyed and leaves its container.
+    // the state of their host (the activity, or the parent fragment) on the main thread, in the order the transactions were
+    // committed, as Android executes them, and follow the host's lifecycle from then on. A removed fragment goes down to
+    // destroyed and leaves its container.
     public class FragmentManager : Java.Lang.Object
     {
         readonly List<Fragment> _fragments = new List<Fragment>();
-        readonly List<Fragment> _removed = new List<Fragment>();
+        readonly List<(Fragment Fragment, bool Removed)> _changes = new List<(Fragment, bool)>();
         readonly FragmentActivity _host;
         readonly Fragment _parent;
         bool _syncPosted;
@@ -263,8 +264,8 @@ namespace AndroidX.Fragment.App
 
         internal void Add(int containerViewId, Fragment fragment, string tag)
         {
-            _removed.Remove(fragment);
             if (!_fragments.Contains(fragment)) _fragments.Add(fragment);
+            _changes.Add((fragment, false));
             fragment.ParentFragmentManager = this;
             fragment.ContainerId = containerViewId;
             if (tag != null) fragment.Tag = tag;
@@ -278,7 +279,7 @@ namespace AndroidX.Fragment.App
 
         internal void Remove(Fragment fragment)
         {
-            if (fragment != null && _fragments.Remove(fragment)) _removed.Add(fragment);
+            if (fragment != null && _fragments.Remove(fragment)) _changes.Add((fragment, true));
         }
 
         internal void SetHidden(Fragment fragment, bool hidden)
@@ -294,19 +295,25 @@ namespace AndroidX.Fragment.App
             ActivityThread.Post(Sync);
         }
 
-        /// <summary>Brings the fragments to their host's state and the removed ones down to destroyed.</summary>
+        /// <summary>Brings the fragments added and removed since the last time up to their host's state or down to destroyed,
+        /// one after the other in the order committed (those that they commit in turn after them), then all the fragments
+        /// to their host's state.</summary>
         internal void Sync()
         {
             _syncPosted = false;
-            foreach (var removed in _removed.ToList())
+            while (_changes.Count > 0)
             {
-                _removed.Remove(removed);
-                removed.MoveTo(FragmentState.Initial);
-                removed.ParentFragmentManager = null;
+                var (fragment, removed) = _changes[0];
+                _changes.RemoveAt(0);
+                if (!removed && _fragments.Contains(fragment)) fragment.MoveTo(HostState);
+                else if (removed && !_fragments.Contains(fragment))
+                {
+                    fragment.MoveTo(FragmentState.Initial);
+                    fragment.ParentFragmentManager = null;
+                }
             }
-            var state = HostState;
             foreach (var fragment in _fragments.ToList())
-                if (_fragments.Contains(fragment)) fragment.MoveTo(state);
+                if (_fragments.Contains(fragment)) fragment.MoveTo(HostState);
         }
     }
 

@@ -210,8 +210,19 @@ namespace Android.Views
         /// <summary>Whether this view keeps the child that its layout nests in it (element) off the screen.</summary>
         internal virtual bool HidesChild(System.Xml.Linq.XElement element) => false;
 
-        /// <summary>Not in Android: the views inside this one (its children and the views found in it by id), for the runner.</summary>
-        public IEnumerable<View> ViewsInside => (this is ViewGroup group ? group.Children : Enumerable.Empty<View>()).Concat(_found.Values).Distinct().ToList();
+        /// <summary>Not in Android: the views inside this one (its children and the views found in it by id), for the runner,
+        /// in the order that its layout places them (views added by code after them, in the order they were added).</summary>
+        public IEnumerable<View> ViewsInside
+        {
+            get
+            {
+                var inside = (this is ViewGroup group ? group.Children : Enumerable.Empty<View>()).Concat(_found.Values).Distinct().ToList();
+                var layout = LayoutElement?.AncestorsAndSelf().Last();
+                if (layout == null) return inside;
+                var order = layout.DescendantsAndSelf().Select((element, i) => (element, i)).ToDictionary(p => p.element, p => p.i);
+                return inside.OrderBy(v => v.LayoutElement != null && order.TryGetValue(v.LayoutElement, out var i) ? i : int.MaxValue).ToList();
+            }
+        }
 
         /// <summary>The layout this view was inflated from (its root element), used to type the children found by id.</summary>
         internal System.Xml.Linq.XElement LayoutElement { get; set; }

@@ -40,14 +40,14 @@ namespace MvvmCross.Binding.BindingContext
 
         public void Apply()
         {
-            foreach (var description in _descriptions.ToArray()) description.Apply();
+            foreach (var description in _descriptions.ToArray()) description.ApplyOne();
             _descriptions.Clear();
         }
     }
 
     internal interface IMvxApplicable
     {
-        void Apply();
+        void ApplyOne();
     }
 
     public class MvxFluentBindingDescription<TTarget, TSource> : IMvxApplicable where TTarget : class
@@ -96,7 +96,14 @@ namespace MvvmCross.Binding.BindingContext
         public MvxFluentBindingDescription<TChildTarget, TSource> Bind<TChildTarget>(TChildTarget childTarget) where TChildTarget : class
             => new MvxFluentBindingDescription<TChildTarget, TSource>(_owner, childTarget, _set);
 
+        /// <summary>Applies every description of its set (the end of a chained set), as the set's Apply does.</summary>
         public void Apply()
+        {
+            foreach (var description in _set.ToArray()) description.ApplyOne();
+            _set.Clear();
+        }
+
+        void IMvxApplicable.ApplyOne()
         {
             if (_applied) return;
             _applied = true;
