@@ -245,6 +245,30 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
+        public async Task DueLinesAndBillsShowOnceAfterAReloadFailedOffline()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.LogIn();
+            app.Touch("tap hamburger_menu_icon", "do Action \"My settings\"");
+            app.Phone.WaitFor(() => app.Phone.Transcript.Contains("page: " + StringConstants.Web.BaseApiUrl + "my-account/settings"));
+            try
+            {
+                app.Touch("network off", "do CloseSelf #2");
+                app.Tap("OK");
+            }
+            finally { app.Touch("network on"); }
+            app.Touch("do NotificationsButtonPressed");
+            app.Shows<CustomerMobile.Core.ViewModels.Notifications.NotificationsViewModel>();
+            app.Phone.Back();
+            app.Shows<DashboardViewModel>();
+            app.Phone.WaitUntilQuiet(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(20));
+
+            // The reload left over from offline runs as the bell is tapped: the cards are made again before their items.
+            var shown = app.Phone.Look().Split(" | ");
+            Assert.Equal((1, 1, 1), (shown.Count(t => t == "Due 20/07/2025"), shown.Count(t => t == "Due 20/06/2025"), shown.Count(t => t == "Bill issued 01/07/2025")));
+        }
+
+        [Fact]
         public async Task PastBillsChartTheBillsAgainstTheLargest()
         {
             await using var app = await TestApp.StartAsync(registered: true);

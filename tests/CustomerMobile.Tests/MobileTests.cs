@@ -263,7 +263,7 @@ namespace CustomerMobile.Tests
 
             app.Touch("do ChangePlanButtonCommand");
             var change = Loaded(app, app.Shows<ChangePlanViewModel>());
-            Assert.Equal("Everyday 10GB", Item<ChangePlanSummaryViewModel>(change).PlanName);
+            Assert.StartsWith("Current plan | Everyday 10GB | $39 per month | ", app.Phone.Look());
             var options = Items<ChangePlanViewOptionViewModel>(change).ToList();
             Assert.Equal(new[] { "Endless", "Starter 2GB" }, options.Select(o => o.PlanName));
             app.Touch("do ExpandCellButtonCommand Endless");

@@ -55,10 +55,10 @@ namespace CustomerMobile.Tests
         [Fact]
         public async Task PushWithoutOsPermissionOffersTheOsSettings()
         {
-            ActivityThread.NotificationsEnabled = false;
+            await using var app = await TestApp.StartAsync(registered: true);
             try
             {
-                await using var app = await TestApp.StartAsync(registered: true);
+                app.Touch("notifications off");
                 var settings = OpenSettings(app, Sol);
                 Assert.Contains("Push notifications: off", Rows(settings));
 
@@ -71,10 +71,7 @@ namespace CustomerMobile.Tests
                 Assert.Contains("Push notifications: off", Rows(settings));
                 Assert.True((bool)Reminder(app, Sol)["sendPushNotification"]);
             }
-            finally
-            {
-                ActivityThread.NotificationsEnabled = true;
-            }
+            finally { app.Touch("notifications on"); }
         }
 
         [Fact]
