@@ -22,6 +22,8 @@ namespace CustomerApi
 
             authorised.MapPut("api/mobile/{consumer}/nickname/{nickname}", (HttpContext context, string consumer, string nickname) =>
             {
+                // The route value keeps "%2F" escaped but not "%25": the nickname is read whole from the address as sent.
+                nickname = Uri.UnescapeDataString(context.Features.Get<Microsoft.AspNetCore.Http.Features.IHttpRequestFeature>().RawTarget.Split('/').Last());
                 var service = Services(context).FirstOrDefault(s => s["managePlan"]["consumerNumber"].ToString() == consumer);
                 if (service == null) return Results.NotFound();
                 if (string.IsNullOrWhiteSpace(nickname)) return Results.BadRequest();

@@ -176,6 +176,23 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
+        public async Task EachNotificationTappedWhileLoggedInOpensItsScreenOnce()
+        {
+            await using var app = await TestApp.StartAsync(registered: true);
+            app.LogIn();
+            for (var i = 0; i < 2; i++)
+            {
+                Push(app, "PushNotificationNavigationMessageCentre", "5000101");
+                app.Touch("notification");
+                LogInAgain(app);
+                app.Shows<NotificationsViewModel>();
+                app.Touch("back");
+                app.Shows<DashboardViewModel>();
+            }
+            Assert.Equal(2, app.Phone.Transcript.Split('\n').Count(l => l.Trim() == "screen: NotificationsView (NotificationsViewModel)"));
+        }
+
+        [Fact]
         public async Task TheTokenIsPostedAgainOnlyWhenFirebaseChangedIt()
         {
             await using var app = await TestApp.StartAsync(registered: true);

@@ -102,12 +102,12 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true);
             var header = Item<ManagePlanHeaderViewModel>(OpenManagePlan(app));
 
-            EditNickname(app, "Mum & Dad");
-            app.Phone.WaitFor(() => header.Nickname == "Mum & Dad");
-            Assert.Equal("Mum & Dad", (string)Service(app.Api.Store)["managePlan"]["nickName"]);
+            EditNickname(app, "Mum & Dad #1/2");
+            app.Phone.WaitFor(() => header.Nickname == "Mum & Dad #1/2");
+            Assert.Equal("Mum & Dad #1/2", (string)Service(app.Api.Store)["managePlan"]["nickName"]);
 
             app.Touch("tap toolbar_back_button");
-            app.Phone.WaitFor(() => MobilePage(app.Shows<DashboardViewModel>()).MobileNickName == "Mum & Dad");
+            app.Phone.WaitFor(() => MobilePage(app.Shows<DashboardViewModel>()).MobileNickName == "Mum & Dad #1/2");
         }
 
         [Fact]

@@ -60,6 +60,17 @@ namespace CustomerMobile.Tests
             Assert.Equal("PM", (string)order["installation"]["slot"]);
             Assert.False((bool)order["availability"].AsArray().Single(d => (string)d["date"] == "2027-03-03")["pm"]);
             app.Phone.WaitFor(() => Steps(app, "ORD530002")[1].SubTitle == "Wednesday 3 March 2027, afternoon");
+
+            // Back on the tracking screen: its two tabs, broadband still on display; each tab shows its own order alone.
+            app.Touch("back");
+            app.Shows<TrackAddressServicesViewModel>();
+            Assert.StartsWith("BROADBAND | POWER | Fibre broadband", app.Phone.Look());
+            foreach (var (tab, shown, other) in new[] { ("#2", "POWER | Power | Order ORD530001", "ORD530002"), ("#1", "BROADBAND | Fibre broadband | Order ORD530002", "ORD530001") })
+            {
+                app.Touch("tap tabIcon " + tab);
+                Assert.StartsWith(shown, app.Phone.Look());
+                Assert.DoesNotContain(other, app.Phone.Look());
+            }
         }
 
         [Fact]

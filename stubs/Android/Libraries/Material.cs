@@ -37,6 +37,14 @@ namespace Google.Android.Material.Tabs
             if (_selected == null) SelectTab(tab);
         }
 
+        // As on Android, the tabs and their views go, and none is selected; the listeners are not told.
+        public void RemoveAllTabs()
+        {
+            _tabs.Clear();
+            RemoveAllViews();
+            _selected = null;
+        }
+
         public Tab GetTabAt(int index) => index >= 0 && index < _tabs.Count ? _tabs[index] : null;
 
         public void AddOnTabSelectedListener(IOnTabSelectedListener listener) => _listeners.Add(listener);

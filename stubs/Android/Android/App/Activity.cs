@@ -49,7 +49,8 @@ namespace Android.App
         internal void PerformResume() { OnResume(); OnPostResume(); }
         internal void PerformPause() => OnPause();
         internal void PerformStop() => OnStop();
-        internal void PerformDestroy() => OnDestroy();
+        // The phone destroys an activity only for good (it re-creates none), so, as ActivityThread does then, it is finishing.
+        internal void PerformDestroy() { IsFinishing = true; OnDestroy(); }
         internal void PerformNewIntent(Intent intent) => OnNewIntent(intent);
         internal void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
 

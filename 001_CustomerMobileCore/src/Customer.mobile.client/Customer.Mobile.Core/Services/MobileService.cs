@@ -63,7 +63,7 @@ namespace CustomerMobile.Core.Services
             try
             {
 
-                var serviceUrl = string.Format(StringConstants.Web.EditNickNameURL, consumerID, nickname);
+                var serviceUrl = string.Format(StringConstants.Web.EditNickNameURL, consumerID, Uri.EscapeDataString(nickname));
 
                 var response = await PerformPutAsync(serviceUrl);
                 var data = await response.Content.ReadAsStringAsync();

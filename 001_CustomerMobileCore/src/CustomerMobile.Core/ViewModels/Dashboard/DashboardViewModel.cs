@@ -369,6 +369,20 @@ namespace CustomerMobile.Core.ViewModels.Dashboard
             return DisplayLoginScreen();
         }
 
+        public override void ViewDestroy(bool viewFinishing = true)
+        {
+            if (viewFinishing)
+            {
+                _messenger.Unsubscribe<UnauthenticatedMessage>(_unauthenticatedToken);
+                _messenger.Unsubscribe<RefreshDashboardFromCacheMessage>(_refreshDashboardFromCacheToken);
+                _messenger.Unsubscribe<RefreshDashboardFromAPIMessage>(_refreshDashboardFromAPIToken);
+                _messenger.Unsubscribe<RefreshMessageCentreSummaryFromAPIMessage>(_refreshMessageCentreSummaryAPIToken);
+                _messenger.Unsubscribe<MessageCentreActionMessage>(_messageCentreActionToken);
+                _messenger.Unsubscribe<NavigateFromPushNotificationMessage>(_pushNotificationNavigationToken);
+            }
+            base.ViewDestroy(viewFinishing);
+        }
+
         Task DisplayLoginScreen()
         {
                 return _navigationService.Navigate<LoginViewModel>(MvxBundleCreator.GetNavigationBundle(NavigationType.Root));

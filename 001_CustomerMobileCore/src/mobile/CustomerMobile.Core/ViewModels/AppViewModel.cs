@@ -151,7 +151,7 @@ namespace CustomerMobile.Core.ViewModels
         {
             _preferencesService.Set("Storage.HasUserRegisteredKey", "true");
 
-            var hasConnection = ((IBaseWebService)_registrationService).CheckConnection();
+            var hasConnection = Mvx.IoCProvider.Resolve<IReachabilityService>().IsInternetReachable();
 
             if (!hasConnection)
             {

@@ -130,6 +130,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
             }
 
             FragmentContainers = new List<FragmentContainer>();
+            CurrentFragment = null;
 
             // Build a fragment container and add the fragment for every view model in the 
             // collection
@@ -166,6 +167,8 @@ namespace CustomerMobile.Droid.Views.Onboarding
         private void SetupTabIcons()
         {
             TabLayout.RemoveOnTabSelectedListener(this);
+            int selected = TabLayout.SelectedTabPosition;
+            TabLayout.RemoveAllTabs();
 
             int numItems = ViewModels.Count;
 
@@ -197,6 +200,16 @@ namespace CustomerMobile.Droid.Views.Onboarding
             }
 
             TabLayout.AddOnTabSelectedListener(this);
+
+            // Keep the tab that was on display selected, as SelectTab does
+            if (selected > 0)
+            {
+                TabLayout.GetTabAt(selected).Select();
+            }
+            else if (selected == 0)
+            {
+                OnTabSelected(TabLayout.GetTabAt(0));
+            }
         }
 
         private void ToogleTabBar(bool show)
