@@ -357,12 +357,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard
 
         Task CloseDashboard()
         {
-            _messenger.Unsubscribe<UnauthenticatedMessage>(_unauthenticatedToken);
-            _messenger.Unsubscribe<RefreshDashboardFromCacheMessage>(_refreshDashboardFromCacheToken);
-            _messenger.Unsubscribe<RefreshDashboardFromAPIMessage>(_refreshDashboardFromAPIToken);
-            _messenger.Unsubscribe<RefreshMessageCentreSummaryFromAPIMessage>(_refreshMessageCentreSummaryAPIToken);
-            _messenger.Unsubscribe<MessageCentreActionMessage>(_messageCentreActionToken);
-            _messenger.Unsubscribe<NavigateFromPushNotificationMessage>(_pushNotificationNavigationToken);
+            UnsubscribeMessages();
             _chatService.CloseSession();
             _chatService.Callbacks.Clear();
             _chatNavigatorService.Close();
@@ -373,14 +368,19 @@ namespace CustomerMobile.Core.ViewModels.Dashboard
         {
             if (viewFinishing)
             {
-                _messenger.Unsubscribe<UnauthenticatedMessage>(_unauthenticatedToken);
-                _messenger.Unsubscribe<RefreshDashboardFromCacheMessage>(_refreshDashboardFromCacheToken);
-                _messenger.Unsubscribe<RefreshDashboardFromAPIMessage>(_refreshDashboardFromAPIToken);
-                _messenger.Unsubscribe<RefreshMessageCentreSummaryFromAPIMessage>(_refreshMessageCentreSummaryAPIToken);
-                _messenger.Unsubscribe<MessageCentreActionMessage>(_messageCentreActionToken);
-                _messenger.Unsubscribe<NavigateFromPushNotificationMessage>(_pushNotificationNavigationToken);
+                UnsubscribeMessages();
             }
             base.ViewDestroy(viewFinishing);
+        }
+
+        void UnsubscribeMessages()
+        {
+            _messenger.Unsubscribe<UnauthenticatedMessage>(_unauthenticatedToken);
+            _messenger.Unsubscribe<RefreshDashboardFromCacheMessage>(_refreshDashboardFromCacheToken);
+            _messenger.Unsubscribe<RefreshDashboardFromAPIMessage>(_refreshDashboardFromAPIToken);
+            _messenger.Unsubscribe<RefreshMessageCentreSummaryFromAPIMessage>(_refreshMessageCentreSummaryAPIToken);
+            _messenger.Unsubscribe<MessageCentreActionMessage>(_messageCentreActionToken);
+            _messenger.Unsubscribe<NavigateFromPushNotificationMessage>(_pushNotificationNavigationToken);
         }
 
         Task DisplayLoginScreen()

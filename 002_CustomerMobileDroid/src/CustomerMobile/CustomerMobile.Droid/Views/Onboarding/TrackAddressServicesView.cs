@@ -201,15 +201,8 @@ namespace CustomerMobile.Droid.Views.Onboarding
 
             TabLayout.AddOnTabSelectedListener(this);
 
-            // Keep the tab that was on display selected, as SelectTab does
-            if (selected > 0)
-            {
-                TabLayout.GetTabAt(selected).Select();
-            }
-            else if (selected == 0)
-            {
-                OnTabSelected(TabLayout.GetTabAt(0));
-            }
+            // Keep the tab that was on display selected
+            if (selected >= 0) DefaultSelectedTab = selected;
         }
 
         private void ToogleTabBar(bool show)
