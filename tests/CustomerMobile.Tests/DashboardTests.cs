@@ -41,6 +41,7 @@ namespace CustomerMobile.Tests
             Assert.Equal("245.30", balance.CurrentBalance);
             Assert.Equal(new[] { "Due 20/07/2025 $180.30", "Due 20/06/2025 $65.00" }, balance.Items.Select(i => $"{i.AccountDueTitle} {i.AccountDueAmount}"));
             Assert.Equal(new[] { false, true }, balance.Items.Select(i => i.IsOverDue));
+            Assert.Contains("Pay now | $180.30 | $18.03 | Includes prompt payment savings of | Due 20/07/2025 | $65.00 | overdue | Due 20/06/2025 | Bill", app.Phone.Look());
             var bill = Card<BillBreakdownsCardViewModel>(dashboard).Items[0];
             Assert.Equal(new[] { "Power $120.10", "Gas $60.20" }, bill.Items.Select(p => $"{p.Title} {p.Amount}"));
             Assert.Equal(("$162.27", "$180.30"), (bill.AmountDueBeforeDueDate, bill.AmountDueAfterDueDate));

@@ -232,7 +232,7 @@ namespace CustomerMobile.Tests
             var plan = OpenManagePlan(app);
             var hotspot = Item<ManagePlanAddonHotspotPackViewModel>(plan);
 
-            app.Touch("do CancelRecurringHotspotCommand");
+            app.Touch("do ExpandViewCommand Recurring hotspot", "do CancelRecurringHotspotCommand");
             Assert.Equal("Cancel your recurring hotspot? It stays until your plan renews.", app.Alert().Message);
             app.Tap("Confirm");
 
@@ -247,7 +247,7 @@ namespace CustomerMobile.Tests
             var hotspot = Item<ManagePlanAddonHotspotPackViewModel>(OpenManagePlan(app));
             Service(app.Api.Store)["managePlan"]["addOn"]["hotspot"]["packCode"] = "HOTSPOT-OTHER"; // changed meanwhile
 
-            app.Touch("do CancelRecurringHotspotCommand");
+            app.Touch("do ExpandViewCommand Recurring hotspot", "do CancelRecurringHotspotCommand");
             Assert.False(hotspot.IsAutoRenewOn);
             app.Tap("Confirm");
 
@@ -261,11 +261,12 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true);
             var plan = OpenManagePlan(app);
 
-            app.Touch("do ChangePlanButtonCommand");
+            app.Touch("do ExpandCellButtonCommand Plan details", "do ChangePlanButtonCommand");
             var change = Loaded(app, app.Shows<ChangePlanViewModel>());
             Assert.Equal("Everyday 10GB", Item<ChangePlanSummaryViewModel>(change).PlanName);
             var options = Items<ChangePlanViewOptionViewModel>(change).ToList();
             Assert.Equal(new[] { "Endless", "Starter 2GB" }, options.Select(o => o.PlanName));
+            Assert.DoesNotContain("Purchase", app.Phone.Look());
             app.Touch("do ExpandCellButtonCommand Endless");
             Assert.False(options[0].IsCellClosed);
 

@@ -274,7 +274,8 @@ namespace CustomerMobile.Tests
         {
             app.LogIn(Olive, "Password1");
             OpenTracking(app);
-            app.Touch("tap Send meter photos");
+            app.Phone.WaitUntilQuiet(TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(5)); // the current step has opened
+            app.Touch("do ToggleCellExpansionCommand Send your meter reads", "tap Send meter photos");
             var meterReads = app.Shows<MeterReadsViewModel>();
             app.Phone.WaitFor(() => meterReads.MeterReadItems.Length > 0);
             return meterReads;

@@ -239,6 +239,8 @@ namespace CustomerMobile.Tests
             app.Touch("do ResendEmailLinkCommand");
 
             Assert.Equal("We have sent you another email.", app.Alert().Message);
+            app.Tap("OK");
+            Assert.DoesNotContain("Resend", app.Phone.Look());
             Assert.Equal(2, app.Api.Store.Data["registrationTokens"].AsArray().Count(t => (string)t["email"] == NewCustomer && !(bool)t["expired"]));
         }
 
