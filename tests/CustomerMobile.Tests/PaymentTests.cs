@@ -233,7 +233,7 @@ namespace CustomerMobile.Tests
             await using var app = await TestApp.StartAsync(registered: true);
             OpenPaymentSummary(app, Paula);
             app.Touch("set EntryValue 50", "do ItemSelectedCommand One-off bank transfer");
-            Assert.Equal("You have a direct debit set up, so your bill will be paid automatically. Do you still want to make a payment now?", app.Alert().Message);
+            Assert.Equal("This is a one-off bank transfer, not a direct debit. The bank account you enter will be saved for your next payments. Do you want to continue?", app.Alert().Message);
             app.Tap("Confirm");
             var form = app.Shows<BankAccountDetailsViewModel>();
             app.Touch("set Text #1 Kiwibank", "set Text #2 Paula Card", "flip IsChecked");
@@ -311,7 +311,7 @@ namespace CustomerMobile.Tests
             app.Touch("do ItemSelectedCommand Manage bank accounts");
             app.Shows<ManageBankDetailsViewModel>();
             app.Touch("do ItemSelectedCommand Add a bank account");
-            Assert.Equal("This bank account is used for your direct debit. Changing it will change where your direct debit is taken from. Do you want to continue?", app.Alert().Message);
+            Assert.Equal("This bank account will be saved for your payments. It will not be used for a direct debit unless you set one up. Do you want to continue?", app.Alert().Message);
             app.Tap("Confirm");
 
             app.Shows<BankAccountDetailsViewModel>();
@@ -387,7 +387,7 @@ namespace CustomerMobile.Tests
         {
             OpenSettings(app, email);
             app.Touch("do ItemSelectedCommand Set up direct debit");
-            Assert.Equal("You already have a direct debit set up. Setting up a new one will replace it. Do you want to continue?", app.Alert().Message);
+            Assert.Equal("If you already have a direct debit set up, a new one will replace it. Do you want to continue?", app.Alert().Message);
             app.Tap("Continue");
             var options = app.Shows<DirectDebitOptionsViewModel>();
             app.Phone.WaitFor(() => options.Title == "Set up direct debit");

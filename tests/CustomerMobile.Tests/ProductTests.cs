@@ -26,7 +26,7 @@ namespace CustomerMobile.Tests
             Assert.Equal(("40.00", "used of 100.00GB", true, true), (internet.DataUsedText, internet.DataCapText, internet.IsTopUpAvailable, internet.IsChangePlanAvailable));
 
             var success = TopUp(app, "10GB top-up");
-            Assert.Equal("Buy a 10 top-up for $10.00?", success.Confirmation);
+            Assert.Equal("Buy a 10GB top-up for $10.00?", success.Confirmation);
             Assert.Equal("Your top-up has been added.", success.Screen.SuccessMessage.Message);
             Assert.Equal(70, Internet(app.Api.Store)["totalAvailable"].GetValue<decimal>());
 
