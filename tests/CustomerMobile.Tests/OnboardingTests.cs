@@ -263,7 +263,7 @@ namespace CustomerMobile.Tests
         {
             app.LogIn(Olive, "Password1");
             OpenTracking(app);
-            app.Touch("tap tabIcon #1", "tap Change date");
+            app.Touch("tap accordion_broadband", "tap Change date");
             var changeDate = app.Shows<ChangeDateViewModel>();
             app.Phone.WaitFor(() => changeDate.IsDatePickerVisible);
             return changeDate;
