@@ -111,7 +111,7 @@ namespace Device
         {
             var parts = line.Trim().Split(' ', 2);
             var rest = parts.Length > 1 ? parts[1] : "";
-            var screen = new Screen(Showing, Dialogs.LastOrDefault(d => d.IsShowing));
+            var screen = OnDisplay;
             var problem = parts[0] switch
             {
                 "do" => Do(screen, rest),
@@ -243,10 +243,13 @@ namespace Device
             catch (Android.Content.Res.Resources.NotFoundException) { return null; }
         }
 
+        // The screen on display: the newest open dialog, else the activity on display.
+        Screen OnDisplay => new Screen(Showing, Dialogs.LastOrDefault(d => d.IsShowing));
+
         // look: prints what the screen on display shows, on one line.
         string Look(Screen screen)
         {
-            Print("look: " + string.Join(" | ", screen.Look()));
+            Print("look: " + screen.Look());
             return null;
         }
 
@@ -254,7 +257,7 @@ namespace Device
         public string Look()
         {
             string shown = null;
-            Post(() => shown = string.Join(" | ", new Screen(Showing, Dialogs.LastOrDefault(d => d.IsShowing)).Look()));
+            Post(() => shown = OnDisplay.Look());
             Drain();
             return shown;
         }
@@ -443,8 +446,7 @@ namespace Device
         {
             if (dialog is not AlertDialog alert)
                 return dialog.ContentView == null ? dialog.GetType().Name : string.Join(" ", Screen.TextsIn(dialog.ContentView).Select(t => $"\"{t}\""));
-            var buttons = new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }
-                .Select(b => alert.GetButtonText((int)b)).Where(t => t != null).Select(t => $"[{t}]");
+            var buttons = Screen.ButtonTexts(alert).Select(t => $"[{t}]");
             return $"\"{alert.Title}\" \"{alert.Message}\" {string.Join(" ", buttons.Concat((alert.Items ?? new string[0]).Select(i => $"<{i}>")))}";
         }
 

@@ -25,8 +25,8 @@ namespace Device
             "push" => Push(rest),
             "notification" => TapNotification(),
             "pin" => Pin(screen, rest.Trim()),
-            "network" => Network(rest.Trim()),
-            "notifications" => Notifications(rest.Trim()),
+            "network" => OnOff(part, rest.Trim(), on => ActivityThread.NetworkConnected = on),
+            "notifications" => OnOff(part, rest.Trim(), on => ActivityThread.NotificationsEnabled = on),
             _ => "unknown touch: " + part,
         };
 
@@ -126,18 +126,11 @@ namespace Device
         }
 
         // network off|on: the phone loses or gets back its connection.
-        static string Network(string state)
-        {
-            if (state != "off" && state != "on") return "network off or network on?";
-            ActivityThread.NetworkConnected = state == "on";
-            return null;
-        }
-
         // notifications off|on: the phone's setting that lets the app show notifications.
-        static string Notifications(string state)
+        static string OnOff(string part, string state, Action<bool> set)
         {
-            if (state != "off" && state != "on") return "notifications off or notifications on?";
-            ActivityThread.NotificationsEnabled = state == "on";
+            if (state != "off" && state != "on") return $"{part} off or {part} on?";
+            set(state == "on");
             return null;
         }
     }

@@ -58,16 +58,20 @@ namespace Device
 
         /// <summary>What the screen shows, in order, as the user reads it (the runner's look): the open dialog's title and
         /// message, the texts of the views on display (an empty text field its hint), a switch or check box with its state
-        /// ([on] or [off]), a disabled view marked (disabled), then the dialog's items and buttons.</summary>
-        public IEnumerable<string> Look()
+        /// ([on] or [off]), a disabled view marked (disabled), then the dialog's items and buttons; one line, " | " between.</summary>
+        public string Look()
         {
             var alert = Dialog as AlertDialog;
             var shown = new[] { alert?.Title, alert?.Message }
                 .Concat(Views.Select(v => v.View).Distinct().Select(Shows))
                 .Concat(alert?.Items ?? new string[0])
-                .Concat(new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }.Select(b => alert?.GetButtonText((int)b)).Where(t => t != null).Select(t => $"[{t}]"));
-            return shown.Where(t => !string.IsNullOrWhiteSpace(t));
+                .Concat(alert == null ? new string[0] : ButtonTexts(alert).Select(t => $"[{t}]"));
+            return string.Join(" | ", shown.Where(t => !string.IsNullOrWhiteSpace(t)));
         }
+
+        /// <summary>The texts of an alert's buttons: positive, negative, neutral.</summary>
+        public static IEnumerable<string> ButtonTexts(AlertDialog alert)
+            => new[] { DialogButtonType.Positive, DialogButtonType.Negative, DialogButtonType.Neutral }.Select(b => alert.GetButtonText((int)b)).Where(t => t != null);
 
         static string Shows(View view)
         {

@@ -68,8 +68,9 @@ namespace CustomerMobile.Tests
             foreach (var (tab, shown, other) in new[] { ("#2", "POWER | Power | Order ORD530001", "ORD530002"), ("#1", "BROADBAND | Fibre broadband | Order ORD530002", "ORD530001") })
             {
                 app.Touch("tap tabIcon " + tab);
-                Assert.StartsWith(shown, app.Phone.Look());
-                Assert.DoesNotContain(other, app.Phone.Look());
+                var look = app.Phone.Look();
+                Assert.StartsWith(shown, look);
+                Assert.DoesNotContain(other, look);
             }
         }
 
