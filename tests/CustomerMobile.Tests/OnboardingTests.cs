@@ -55,6 +55,9 @@ namespace CustomerMobile.Tests
             Assert.Equal("Date changed", done.Title);
             Assert.Equal("<p>Your installation is now booked for Wednesday 3 March 2027, afternoon.</p>", done.HtmlDescription);
             Assert.Equal(new[] { "Wednesday 3 March 2027", "12pm - 5pm" }, app.Phone.WaitFor(() => done.Items).Select(i => i.Value));
+            var confirmation = app.Phone.Look(); // nothing left to confirm: no tick box, no Submit
+            Assert.DoesNotContain("[off]", confirmation);
+            Assert.DoesNotContain("Submit", confirmation);
             var order = Order(app, "ORD530002");
             Assert.Equal("2027-03-03", (string)order["installation"]["date"]);
             Assert.Equal("PM", (string)order["installation"]["slot"]);
@@ -64,7 +67,7 @@ namespace CustomerMobile.Tests
             // Back on the tracking screen: its two tabs, broadband still on display; each tab shows its own order alone.
             app.Touch("back");
             app.Shows<TrackAddressServicesViewModel>();
-            Assert.StartsWith("BROADBAND | POWER | Fibre broadband", app.Phone.Look());
+            Assert.StartsWith("BROADBAND | Fibre broadband", app.Phone.Look()); // the other tab shows its icon alone
             foreach (var (tab, shown, other) in new[] { ("#2", "POWER | Power | Order ORD530001", "ORD530002"), ("#1", "BROADBAND | Fibre broadband | Order ORD530002", "ORD530001") })
             {
                 app.Touch("tap tabIcon " + tab);
@@ -104,6 +107,7 @@ namespace CustomerMobile.Tests
             var meters = meterReads.MeterReadItems;
 
             Assert.Equal(new[] { "Power meter", "Hot water meter" }, meters.Select(m => m.Title));
+            Assert.DoesNotContain("We'll read your meters", app.Phone.Look());
             TakePhoto(app, Photo4x3);
             // The app uploads one photo at a time (a new upload cancels the one under way): the user waits for the first.
             app.Phone.WaitFor(() => meters[0].CardType == CustomerMobile.Core.Models.Onboarding.MeterReadCardType.Completed);
@@ -112,6 +116,7 @@ namespace CustomerMobile.Tests
 
             app.Phone.WaitFor(() => meterReads.MeterReadScreenType == CustomerMobile.Core.Models.Onboarding.MeterReadScreenType.Completed);
             Assert.Equal("Thanks for your photos", meterReads.Title);
+            Assert.Equal("We'll read your meters from them and let you know if we need anything else. | Thanks for your photos", app.Phone.Look());
             var uploads = app.Api.Store.Data["uploads"];
             Assert.StartsWith("image/jpeg", (string)uploads["ORD530001-M5300011.jpg"]["contentType"]);
             // The stand-in bitmap compresses to its format and size: each meter's upload is its own photo.

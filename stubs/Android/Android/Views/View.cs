@@ -190,6 +190,20 @@ namespace Android.Views
             return null;
         }
 
+        /// <summary>Takes a view found in this one by id off it, with the views found here that its layout nests in it: they
+        /// go with it, as on Android (ViewGroup.RemoveView).</summary>
+        internal bool RemoveFound(View view)
+        {
+            if (!_found.ContainsValue(view)) return false;
+            foreach (var (id, found) in _found.ToList())
+            {
+                if (found != view && (view.LayoutElement == null || found.LayoutElement?.Ancestors().Contains(view.LayoutElement) != true)) continue;
+                _found.Remove(id);
+                if (found != view) { view._found[id] = found; found.Parent = view as IViewParent; }
+            }
+            return true;
+        }
+
         /// <summary>Whether the view is on display: it is visible, and so are the views around it, those that its layout
         /// nests it in included (a view found by id hangs on the view it was found in).</summary>
         public bool IsShown => Visibility == ViewStates.Visible && (Parent as View)?.IsShown != false && !HiddenByLayout();

@@ -1,5 +1,5 @@
 // Stand-in for Android.Views.ViewGroup and its LayoutParams / MarginLayoutParams (Mono.Android): keeps the children
-// added to it and generates the layout parameters of its kind.
+// added to it, takes a removed view off the screen (added or found by id) and generates the layout parameters of its kind.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -44,7 +44,7 @@ namespace Android.Views
 
         public virtual void RemoveView(View view)
         {
-            if (view != null && _children.Remove(view)) view.Parent = null;
+            if (view != null && (_children.Remove(view) || RemoveFound(view))) view.Parent = null;
         }
 
         public virtual void RemoveAllViews()
