@@ -197,9 +197,13 @@ namespace Android.Views
             if (!_found.ContainsValue(view)) return false;
             foreach (var (id, found) in _found.ToList())
             {
-                if (found != view && (view.LayoutElement == null || found.LayoutElement?.Ancestors().Contains(view.LayoutElement) != true)) continue;
-                _found.Remove(id);
-                if (found != view) { view._found[id] = found; found.Parent = view as IViewParent; }
+                if (found == view) _found.Remove(id);
+                else if (view.LayoutElement != null && found.LayoutElement?.Ancestors().Contains(view.LayoutElement) == true)
+                {
+                    _found.Remove(id);
+                    view._found[id] = found;
+                    found.Parent = view as IViewParent;
+                }
             }
             return true;
         }
