@@ -38,16 +38,19 @@ namespace MvvmCross.Binding.BindingContext
         public MvxFluentBindingDescription<TChildTarget, TSource> Bind<TChildTarget>(TChildTarget childTarget) where TChildTarget : class
             => new MvxFluentBindingDescription<TChildTarget, TSource>(Owner, childTarget, _descriptions);
 
-        public void Apply()
-        {
-            foreach (var description in _descriptions.ToArray()) description.ApplyOne();
-            _descriptions.Clear();
-        }
+        public void Apply() => IMvxApplicable.ApplyAll(_descriptions);
     }
 
     internal interface IMvxApplicable
     {
         void ApplyOne();
+
+        /// <summary>Applies every description of a set, then empties it.</summary>
+        static void ApplyAll(List<IMvxApplicable> set)
+        {
+            foreach (var description in set.ToArray()) description.ApplyOne();
+            set.Clear();
+        }
     }
 
     public class MvxFluentBindingDescription<TTarget, TSource> : IMvxApplicable where TTarget : class
@@ -97,11 +100,7 @@ namespace MvvmCross.Binding.BindingContext
             => new MvxFluentBindingDescription<TChildTarget, TSource>(_owner, childTarget, _set);
 
         /// <summary>Applies every description of its set (the end of a chained set), as the set's Apply does.</summary>
-        public void Apply()
-        {
-            foreach (var description in _set.ToArray()) description.ApplyOne();
-            _set.Clear();
-        }
+        public void Apply() => IMvxApplicable.ApplyAll(_set);
 
         void IMvxApplicable.ApplyOne()
         {
