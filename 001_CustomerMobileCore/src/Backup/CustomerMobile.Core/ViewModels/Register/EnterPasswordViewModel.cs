@@ -251,6 +251,7 @@ namespace CustomerMobile.Core.ViewModels.Register
                                 if (!logInResult)
                                 {
                                     await ShowAPIErrorAndNavigateToLoginScreen();
+                                    IsLoading = false;
                                     return;
                                 }
                                 _loadingAnimationService.SetLoadingMessage(_localizableStringsService.GetStringForKey(LanguageStringConstants.LoadingDashoardTitle));
