@@ -224,7 +224,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                var trackYourAddressUrl = string.Format(StringConstants.Web.TrackYourAddressUrl, Uri.EscapeUriString(address));
+                var trackYourAddressUrl = string.Format(StringConstants.Web.TrackYourAddressUrl, Uri.EscapeDataString(address));
 
                 var response = await PerformGetAsync(trackYourAddressUrl);
                 var data = await response.Content.ReadAsStringAsync();
