@@ -48,7 +48,7 @@ namespace CustomerMobile.Core.Utilities
                 }
             }
 
-            if (products.SystemMessages != null && products.SystemMessages.Length > 0)
+            if (products != null && products.SystemMessages != null && products.SystemMessages.Length > 0)
             {
                 var viewModel = Mvx.IoCProvider.IoCConstruct<PendingCustomerPagedViewModel>();
                 viewModel.SystemMessages = products.SystemMessages.First();
