@@ -185,8 +185,8 @@ namespace CustomerMobile.Core.ViewModels.Controls
                 return x;
             })
                 .ToArray();
-            var start = _nzTimeDateResponses.First()?.Date;
-            var end = _nzTimeDateResponses.Last()?.Date;
+            var start = _nzTimeDateResponses.FirstOrDefault()?.Date;
+            var end = _nzTimeDateResponses.LastOrDefault()?.Date;
 
             if (start.HasValue && end.HasValue)
             {
