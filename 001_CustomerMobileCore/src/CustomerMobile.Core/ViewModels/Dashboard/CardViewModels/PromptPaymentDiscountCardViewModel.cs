@@ -132,8 +132,8 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.CardViewModels
 
         private void PayNowAndSaveCommandTapped()
         {
-            var totalReinstateAmount = _productService.ReinstatePromptPaymentDiscountBalance.MinimumPaymentForPPDReinstate.Value;
-            var totalReinstatedPromptPaymentDiscounts = _productService.ReinstatedPromptPaymentDiscountsTotal.Value;
+            var totalReinstateAmount = _productService.ReinstatePromptPaymentDiscountBalance.MinimumPaymentForPPDReinstate.GetValueOrDefault();
+            var totalReinstatedPromptPaymentDiscounts = _productService.ReinstatedPromptPaymentDiscountsTotal.GetValueOrDefault();
             _alertService.DisplayConfirmationWithCompletionBlock(
                 null,
                 string.Format(_localizableStringService.GetStringForKey(@"PromptPaymentDiscountConfirmationMessage"), totalReinstateAmount.ToCurrencyString(), PromptPaymentDiscountAmount, (totalReinstateAmount - totalReinstatedPromptPaymentDiscounts).ToCurrencyString()),
