@@ -630,8 +630,8 @@ namespace CustomerMobile.Core.ViewModels.Dashboard
                 }
                 else if (action.Action.Equals("TrackYourOrder") && action.ActionPayload?.Length > 0)
                 {
-                    ActionPayload orderIdActionPayload = action.ActionPayload.First(x => x.Key.Equals("OrderId"));
-                    if (!string.IsNullOrEmpty(orderIdActionPayload.Value))
+                    ActionPayload orderIdActionPayload = action.ActionPayload.FirstOrDefault(x => x.Key.Equals("OrderId"));
+                    if (!string.IsNullOrEmpty(orderIdActionPayload?.Value))
                     {
                         string trackingItemLocationId = FindAddressForOrderId(orderIdActionPayload.Value);
                         if (!string.IsNullOrEmpty(trackingItemLocationId))
