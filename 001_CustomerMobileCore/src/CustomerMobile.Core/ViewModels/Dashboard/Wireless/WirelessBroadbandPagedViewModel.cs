@@ -440,7 +440,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Wireless
 
                 TopUpUsedDataText = string.Format(
                     _localizableStringsService.GetStringForKey(LocalizableStrings.TopUpUsed),
-                    $"{activeTopUpItem.DataUsed.Value.ToString("0.00", new CultureInfo("en-NZ")) + activeTopUpItem.DataUsedUnit}");
+                    $"{activeTopUpItem.DataUsed?.ToString("0.00", new CultureInfo("en-NZ")) + activeTopUpItem.DataUsedUnit}");
 
                 var expiryDate = activeTopUpItem.ExpiryDate != null
                     ? $"{activeTopUpItem.ExpiryDate.Value.ToNewZealandStandardTime().ToString("dd/MM/yyyy")}"
@@ -450,7 +450,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Wireless
                     _localizableStringsService.GetStringForKey(LocalizableStrings.TopUpExpiryDate),
                     $"{expiryDate}");
 
-                TopUpDataPercentageAvailable = activeTopUpItem.DataUsed > 0 ? (float)(activeTopUpItem.DataUsed.Value / activeTopUpItem.DataCap.Value) : 0;
+                TopUpDataPercentageAvailable = activeTopUpItem.DataUsed > 0 && activeTopUpItem.DataCap != null ? (float)(activeTopUpItem.DataUsed.Value / activeTopUpItem.DataCap.Value) : 0;
             }
         }
 
@@ -464,7 +464,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Wireless
                 _localizableStringsService.GetStringForKey(LocalizableStrings.DataResetDate),
                 $"{dataResetDate}");
 
-            if (_selectedWirelessBroadband.RemainingTopUps.Value > 0)
+            if (_selectedWirelessBroadband.RemainingTopUps > 0)
             {
                 SetRemainingTopUpsText(_selectedWirelessBroadband.RemainingTopUpsDisplayText);
             }
