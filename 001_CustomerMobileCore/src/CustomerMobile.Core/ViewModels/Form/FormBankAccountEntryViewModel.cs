@@ -386,8 +386,7 @@ namespace CustomerMobile.Core.ViewModels.Form
             if (oldValue == null)
                 oldValue = string.Empty;
 
-            if (System.Math.Abs(newValue.Count() - oldValue.Count()) > 1 && newValue.Count() > 0 ||
-                (oldValue.Count() == newValue.Count() && !oldValue.Equals(newValue)))
+            if (newValue.Count() >= 15 && !oldValue.Equals(newValue))
             {
                 hasPasted = true;
                 if (newValue.Count() > 16)
