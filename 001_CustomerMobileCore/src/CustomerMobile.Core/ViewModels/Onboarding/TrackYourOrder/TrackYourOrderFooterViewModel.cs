@@ -51,7 +51,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding.TrackYourOrder
                 };
                 _navigationService.Navigate<AuthenticatedWebViewModel, AuthenticatedWebViewModelParameter>(param, MvxBundleCreator.GetNavigationBundle(NavigationType.Modal, true));
             }
-            else if (url.ToLower().Contains("tel"))
+            else if (url.ToLower().StartsWith("tel:"))
             {
                 _phoneService.Call(url);
             }
