@@ -145,6 +145,8 @@ namespace CustomerMobile.Core.ViewModels.Settings.SetupDirectDebit
             {
                 return new MvxCommand(() =>
                 {
+                    if (_directDebitWebResponse == null)
+                        return;
                     switch (_paymentOptionType)
                     {
                         case DirectDebitPaymentOptionsType.BankAccount:
