@@ -344,7 +344,7 @@ namespace CustomerMobile.Core.ViewModels.DirectDebit
             return (_overrideFuturePaymentsPending ||
                     (_accountViewType != BankAccountViewType.OneOffPaymentNewAccount &&
                      _accountViewType != BankAccountViewType.OneOffPaymentSavedAccount) ||
-                    (response.FuturePaymentsPending.HasValue && !response.FuturePaymentsPending.Value));
+                    (response != null && response.FuturePaymentsPending.HasValue && !response.FuturePaymentsPending.Value));
         }
 
         private async Task<bool> ValidateBankAccount(string accountNumber)
