@@ -406,7 +406,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
         {
             get => _currentlyDisplayedMonth
                             .AddMonths(-1)
-                            .CompareTo(_earliestDateAvailable) >= 0;
+                            .CompareTo(new DateTime(_earliestDateAvailable.Year, _earliestDateAvailable.Month, 1)) >= 0;
         }
 
         int _selectedStep;
@@ -735,9 +735,9 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
                         calendarDayModel.IsTail = dayCounter == (monthlyDaysCount - 1) || dayOfWeek == 6;
                         calendarDayModel.HasValue = true;
                         calendarDayModel.Day = $"{dayCounter + 1}";
-                        if (dayCounter < monthlyDates.Count())
+                        if (monthlyDates.Any())
                         {
-                            var dateListItem = monthlyDates.ElementAt(dayCounter);
+                            var dateListItem = monthlyDates.FirstOrDefault(x => x.Date.Value.Day == dayCounter + 1);
                             if (dateListItem != null)
                             {
                                 var morningSlot = dateListItem.Slots.Where(x => x.Type.Equals("Morning")).First();
