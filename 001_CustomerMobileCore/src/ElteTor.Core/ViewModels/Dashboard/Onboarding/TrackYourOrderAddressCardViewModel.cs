@@ -47,7 +47,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Onboarding
 
             MvxObservableCollection<TrackYourOrderCardViewModel> trackYourOrderItems = new MvxObservableCollection<TrackYourOrderCardViewModel>();
 
-            var activeStepItem = trackingAddress.TrackingItems.Where(x => x.Step.Header.SubTexts != null && x.Step.Header.SubTexts.Any(y => y.Type.Equals("Action"))).FirstOrDefault();
+            var activeStepItem = trackingAddress.TrackingItems?.Where(x => x.Step.Header.SubTexts != null && x.Step.Header.SubTexts.Any(y => y.Type.Equals("Action"))).FirstOrDefault();
 
             if (activeStepItem != null)
             {
@@ -56,7 +56,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Onboarding
 
                 trackYourOrderItems.Add(trackYourOrderItemCardViewModel);
             }
-            else
+            else if (trackingAddress.TrackingItems != null)
             {
                 foreach (var item in trackingAddress.TrackingItems)
                 {
