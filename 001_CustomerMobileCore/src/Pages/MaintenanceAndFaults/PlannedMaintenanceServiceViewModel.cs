@@ -62,7 +62,7 @@ namespace CustomerMobile.Core.ViewModels.Form.MaintenanceAndFaults
 
             var serviceItemViewModels = new List<PlannedMaintenanceServiceItemViewModel>();
 
-            foreach (MaintenanceService item in services)
+            foreach (MaintenanceService item in services ?? new MaintenanceService[0])
             {
                 var serviceItemViewModel = Mvx.IoCProvider.IoCConstruct<PlannedMaintenanceServiceItemViewModel>();
                 serviceItemViewModel.SetData(item);
