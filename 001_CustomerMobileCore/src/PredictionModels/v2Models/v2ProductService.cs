@@ -112,8 +112,8 @@ namespace CustomerMobile.Core.Services
                             {
                                 Products = dashboard.ProductSummary;
                                 BalanceSummary = dashboard.BalanceSummary;
-                                Surcharge = dashboard.Surcharge.Value;
-                                LPGDeliveryCancelFee = dashboard.LPGDeliveryCancelFee.Value;
+                                Surcharge = dashboard.Surcharge.GetValueOrDefault();
+                                LPGDeliveryCancelFee = dashboard.LPGDeliveryCancelFee;
                                 MessageSummary = dashboard.MessageSummary;
                                 BankingTermsAndConditionsUrl = dashboard.BankingTermsAndConditionsUrl;
                                 SmoothPayTermsAndConditionsUrl = dashboard.SmoothPayTermsAndConditionsUrl;
