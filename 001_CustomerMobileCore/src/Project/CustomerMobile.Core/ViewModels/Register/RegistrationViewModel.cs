@@ -282,7 +282,7 @@ namespace CustomerMobile.Core.ViewModels.Register
 
             _maintenanceModeService = maintenanceModeService;
             _analyticsService = analyticsService;
-            _emailRegex = new Regex("^([\\w\\.\\-]+)@([\\w\\-]+)((\\.(\\w){2,3})+)$");
+            _emailRegex = new Regex("^([\\w\\.\\-]+)@([\\w\\-]+)((\\.(\\w){2,})+)$");
             _navigationService = navigationService ?? throw new ArgumentNullException(nameof(navigationService));
 
             VerifyButtonTitle = _localizableStringsService.GetStringForKey("Verify");
