@@ -151,7 +151,7 @@ namespace CustomerMobile.Core.Services
 				//the selected account we might have hnow exists in the token.
 				foreach (var account in accounts)
 				{
-					if (currentSelectedAccountNumberIfAny == account.AccountNumber.Value.ToString())
+					if (account.AccountNumber.HasValue && currentSelectedAccountNumberIfAny == account.AccountNumber.Value.ToString())
 					{
 						doesCurrentSelectedAccountExistInLoginCallResult = true;
 						break;
