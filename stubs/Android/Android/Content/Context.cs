@@ -36,6 +36,7 @@ namespace Android.Content
         public virtual Resources Resources => Resources.Instance;
         public virtual AssetManager Assets => AssetManager.Instance;
         public virtual Context ApplicationContext => Application.Context;
+        public virtual Java.Lang.ClassLoader ClassLoader => Java.Lang.ClassLoader.App;
         public virtual string PackageName => Application.PackageNameOf();
         public virtual PackageManager PackageManager { get; } = new PackageManager();
         public virtual ContentResolver ContentResolver { get; } = new ContentResolver();

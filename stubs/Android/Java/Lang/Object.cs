@@ -84,6 +84,7 @@ namespace Java.Lang
     public class ClassLoader : Object
     {
         public static ClassLoader SystemClassLoader { get; } = new ClassLoader();
+        internal static ClassLoader App { get; } = new ClassLoader();
     }
 
     // Stand-in for java.lang.System (JavaSystem in Mono.Android).

@@ -139,7 +139,7 @@ namespace CustomerMobile.Droid.Views.MaintenanceAndFaults
             if (PlannedMaintenanceViewModel != null)
             {
                 var viewName = ViewModelToViewNameConverter.GetName(PlannedMaintenanceViewModel);
-                _plannedMaintenanceViewFragment = (PlannedMaintenanceView)SupportFragmentManager.FragmentFactory.Instantiate(Java.Lang.ClassLoader.SystemClassLoader, viewName);
+                _plannedMaintenanceViewFragment = (PlannedMaintenanceView)SupportFragmentManager.FragmentFactory.Instantiate(ClassLoader, viewName);
                 _plannedMaintenanceViewFragment.DataContext = PlannedMaintenanceViewModel;
 
                 var transaction = SupportFragmentManager.BeginTransaction();
@@ -153,7 +153,7 @@ namespace CustomerMobile.Droid.Views.MaintenanceAndFaults
             if (CurrentFaultsMapViewModel != null)
             {
                 var viewName = ViewModelToViewNameConverter.GetName(CurrentFaultsMapViewModel);
-                _currentFaultsMapViewFragment = (CurrentFaultsMapView)SupportFragmentManager.FragmentFactory.Instantiate(Java.Lang.ClassLoader.SystemClassLoader, viewName);
+                _currentFaultsMapViewFragment = (CurrentFaultsMapView)SupportFragmentManager.FragmentFactory.Instantiate(ClassLoader, viewName);
                 _currentFaultsMapViewFragment.DataContext = CurrentFaultsMapViewModel;
 
                 var transaction = SupportFragmentManager.BeginTransaction();
