@@ -443,8 +443,8 @@ namespace CustomerMobile.Droid.Adapters
                 result = _sectionTextSubTextLineItemLayout;
             else if (item is FormSwitchLineItemViewModel)
             {
-                FormSwitchLineItemViewModel nextItem = GetItem(position + 1) as FormSwitchLineItemViewModel;
-                if (position - 1 >= ItemCount + 1)
+                FormSwitchLineItemViewModel nextItem = position + 1 < ItemCount ? GetItem(position + 1) as FormSwitchLineItemViewModel : null;
+                if (position + 1 >= ItemCount)
                 {
                     result = _sectionFinalSwitchLineItemLayout;
                 }
