@@ -31,7 +31,7 @@ namespace CustomerMobile.Droid.Views.Controls
             foreach (var entry in productList)
             {
                 if (!entry.IsUsed)
-                    return;
+                    continue;
 
                 var section = new CustomProgressBarSection(context, entry.Name, true);
                 section.LayoutParameters = new LinearLayout.LayoutParams(0, LayoutParams.MatchParent);
