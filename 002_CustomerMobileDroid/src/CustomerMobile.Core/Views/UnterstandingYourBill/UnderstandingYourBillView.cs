@@ -127,7 +127,7 @@ namespace CustomerMobile.Droid.Views.UnderstandingYourBill
         {
             if (FirstBillInspectorViewModel != null) {
                 var className = ViewModelToViewNameConverter.GetName (FirstBillInspectorViewModel);
-                _firstBillInspectorViewFragment = (BillInspectorView)SupportFragmentManager.FragmentFactory.Instantiate (ClassLoader.SystemClassLoader, className);
+                _firstBillInspectorViewFragment = (BillInspectorView)SupportFragmentManager.FragmentFactory.Instantiate (this.ClassLoader, className);
                 _firstBillInspectorViewFragment.DataContext = FirstBillInspectorViewModel;
 
                 var fragmentTransaction = SupportFragmentManager.BeginTransaction ();
@@ -140,7 +140,7 @@ namespace CustomerMobile.Droid.Views.UnderstandingYourBill
         {
             if (RegularBillInspectorViewModel != null) {
                 var className = ViewModelToViewNameConverter.GetName (RegularBillInspectorViewModel);
-                _regularBillInspectorViewFragment = (BillInspectorView)SupportFragmentManager.FragmentFactory.Instantiate (ClassLoader.SystemClassLoader, className);
+                _regularBillInspectorViewFragment = (BillInspectorView)SupportFragmentManager.FragmentFactory.Instantiate (this.ClassLoader, className);
                 _regularBillInspectorViewFragment.DataContext = RegularBillInspectorViewModel;
 
                 var fragmentTransaction = SupportFragmentManager.BeginTransaction ();
