@@ -42,7 +42,7 @@ namespace CustomerMobile.Droid.Helpers
                 var spanClickableSpan = new CustomClickableSpan()
                 {
                     Action = new MvxCommand(() => {
-                        linkAction.Execute(span.URL);
+                        linkAction?.Execute(span.URL);
                     })
                 };
                 spannable.SetSpan(spanClickableSpan, start, end, SpanTypes.ExclusiveExclusive);
