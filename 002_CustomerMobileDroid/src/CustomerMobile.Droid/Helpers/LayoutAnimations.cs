@@ -1,4 +1,5 @@
 using Android.Content;
+using Android.Runtime;
 using Android.Views;
 using Android.Views.Animations;
 using CustomerMobile.Droid.Animations;
@@ -9,7 +10,8 @@ namespace CustomerMobile.Droid.Helpers
     {
         public static void ExpandView(View view)
         {
-            view.Measure(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+            var parentWidth = view.Parent.JavaCast<View>().Width;
+            view.Measure(View.MeasureSpec.MakeMeasureSpec(parentWidth, MeasureSpecMode.Exactly), View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified));
             var targetHeight = view.MeasuredHeight;
             var expandAnimation = new PlanDetailsExpandableAnimation(view, true, targetHeight);
             expandAnimation.Duration = (long)(targetHeight / view.Context.Resources.DisplayMetrics.Density);

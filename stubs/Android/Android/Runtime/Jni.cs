@@ -36,6 +36,11 @@ namespace Android.Runtime
         public static IntPtr ToLocalJniHandle(IJavaObject value) => value?.Handle ?? IntPtr.Zero;
     }
 
+    public static class Extensions
+    {
+        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject => (TResult)instance;
+    }
+
     public static class JNINativeWrapper
     {
         public static Delegate CreateDelegate(Delegate dlg) => dlg;

@@ -22,7 +22,7 @@ namespace Android.Views
         Gone = 8,
     }
 
-    public interface IViewParent
+    public interface IViewParent : IJavaObject
     {
         IViewParent Parent { get; }
     }
@@ -274,6 +274,7 @@ namespace Android.Views
             const int ModeMask = unchecked((int)0xC0000000);
             public static MeasureSpecMode GetMode(int measureSpec) => (MeasureSpecMode)(measureSpec & ModeMask);
             public static int GetSize(int measureSpec) => measureSpec & ~ModeMask;
+            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & ~ModeMask) | (int)mode;
         }
     }
 
