@@ -30,7 +30,7 @@ namespace CustomerMobile.Droid.Helpers
 
                     if ("primary".Equals(type, StringComparison.OrdinalIgnoreCase))
                     {
-                        return Android.OS.Environment.GetExternalStoragePublicDirectory(null) + "/" + split[1];
+                        return Android.OS.Environment.ExternalStorageDirectory + "/" + split[1];
                     }
                 }
                 else if (IsMediaDocument(uri))

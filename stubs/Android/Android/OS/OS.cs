@@ -49,8 +49,7 @@ namespace Android.OS
         public const string DirectoryDownloads = "Download";
         public const string DirectoryPictures = "Pictures";
 
-        public static Java.IO.File GetExternalStoragePublicDirectory(string type)
-            => new Java.IO.File(ActivityThread.DataPath(System.IO.Path.Combine("external", type ?? string.Empty)));
+        public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(ActivityThread.DataPath("external"));
     }
 
     public sealed class StrictMode : Java.Lang.Object
