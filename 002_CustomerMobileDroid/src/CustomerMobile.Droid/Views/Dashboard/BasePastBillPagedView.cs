@@ -77,6 +77,7 @@ namespace CustomerMobile.Droid.Views.Dashboard
             set
             {
                 _pastBillViewModels = value;
+                _hasViewDidAppearedOnce = false;
                 if (DidBecomeVisible)
                     SetUpPastBillsGraphAndAnimate();
                 else
