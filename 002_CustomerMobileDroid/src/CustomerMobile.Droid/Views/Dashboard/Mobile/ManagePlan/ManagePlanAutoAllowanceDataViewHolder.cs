@@ -184,7 +184,7 @@ namespace CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan
 
         void UpdateSwitchRow(bool isSwitchActive)
         {
-            _enableSwitch = false;
+            _enableSwitch = _dataToggleButton.Checked == isSwitchActive;
             if (isSwitchActive)
             {
                 _dataToggleText.Typeface = _typefaceRegular;
