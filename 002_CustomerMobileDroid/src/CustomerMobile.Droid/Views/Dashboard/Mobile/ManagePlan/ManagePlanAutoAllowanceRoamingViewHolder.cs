@@ -199,6 +199,7 @@ namespace CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan
 				_toggleTextView.Typeface = _typefaceRegular;
 				_toggleTextView.SetTextColor(_onSwitchColor);
 				_toggleSwitch.Checked = true;
+				_enableSwitch = true;
 			}
 			else
 			{
