@@ -277,12 +277,12 @@ namespace CustomerMobile.Droid.Views.Dashboard
                 imageContainer.RequestLayout();
 
 
-                var item = singleAddress.TrackYourOrderItems[0];
+                var item = singleAddress.TrackYourOrderItems.FirstOrDefault();
                 addressView.Clickable = true;
 
                 addressView.Click += (object sender, System.EventArgs e) =>
                 {
-                    item.HeaderTappedCommand.Execute();
+                    item?.HeaderTappedCommand.Execute();
                 };
 
                 _oneProductMultipleServicesCardLayout.AddView(addressView);
