@@ -32,6 +32,10 @@ namespace CustomerMobile.Droid.Views.Form
 				{
 					ClickableSpanHelper.SetClickableSpan(_textView, value, LinkText, LinkAction);
 				}
+				else
+				{
+					_textView.Text = value;
+				}
 			}
 		}
 
