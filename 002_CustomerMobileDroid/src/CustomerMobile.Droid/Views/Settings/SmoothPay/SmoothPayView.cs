@@ -133,6 +133,8 @@ namespace CustomerMobile.Droid.Views.Settings.SmoothPay
         private void UpdateCalenderViewPosition()
         {
            
+            if (FrequencyFragment?.View == null)
+                return;
             SmoothPayViewHolder.ContainerScrollView.SmoothScrollTo(0, (int)((View)SmoothPayViewHolder.ContainerLayout).GetY() + FrequencyFragment.View.Height - 10);
 
         }
@@ -178,7 +180,7 @@ namespace CustomerMobile.Droid.Views.Settings.SmoothPay
         {
             var viewName = ViewModelToViewNameConverter.GetName(viewModel);
 
-            var fragment = SupportFragmentManager.FragmentFactory.Instantiate(Java.Lang.ClassLoader.SystemClassLoader, viewName);
+            var fragment = SupportFragmentManager.FragmentFactory.Instantiate(ClassLoader, viewName);
             var mvxFragment = (MvxFragment)fragment;
             mvxFragment.DataContext = viewModel;
 
