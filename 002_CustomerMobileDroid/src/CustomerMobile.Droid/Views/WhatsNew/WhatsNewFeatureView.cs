@@ -49,8 +49,24 @@ namespace CustomerMobile.Droid.Views.WhatsNew
 
         void UpdateImage()
         {
-            var bitmap = GetImageBitmapFromUrl(PictureUri);
-            _viewHolder.ImageView.SetImageBitmap(bitmap);
+            var url = PictureUri;
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                Bitmap bitmap;
+                try
+                {
+                    bitmap = GetImageBitmapFromUrl(url);
+                }
+                catch (System.Exception)
+                {
+                    return;
+                }
+                Activity?.RunOnUiThread(() =>
+                {
+                    if (url == _pictureUri && _viewHolder != null)
+                        _viewHolder.ImageView.SetImageBitmap(bitmap);
+                });
+            });
         }
 
         private Bitmap GetImageBitmapFromUrl(string url)
