@@ -153,6 +153,7 @@ namespace Android.Views
         protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight; }
 
         protected virtual void OnDraw(Canvas canvas) { }
+        protected virtual void OnAttachedToWindow() { }
         protected virtual void OnDetachedFromWindow() { }
 
         /// <summary>Runs the animation to its end at once (there is no frame clock here) and keeps it as Animation.</summary>

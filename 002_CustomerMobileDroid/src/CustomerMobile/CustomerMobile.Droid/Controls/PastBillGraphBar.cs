@@ -88,6 +88,18 @@ namespace CustomerMobile.Droid.Views.Controls
             }
         }
 
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+
+            if (_bitmap == null)
+            {
+                _bitmap = BitmapFactory.DecodeResource(Resources, Resource.Drawable.striped_fill_horz_repeatable_tile);
+                _shader = new BitmapShader(_bitmap, Shader.TileMode.Clamp, Shader.TileMode.Repeat);
+                _stripedBarPaint.SetShader(_shader);
+            }
+        }
+
         protected override void OnDetachedFromWindow()
         {
         
