@@ -22,6 +22,7 @@ namespace CustomerMobile.Droid.Services
         private View _overlayView;
         private TextView _messageTextView;
         private int _startCount;
+        private readonly object _overlayLock = new object();
 
         public bool IsRunning { get; private set; }
         public bool IsShowing => _overlayView != null;
@@ -76,10 +77,14 @@ namespace CustomerMobile.Droid.Services
 
         public void Stop()
         {
-            IsRunning = false;
-            var overlayView = _overlayView;
-            _overlayView = null;
-            _messageTextView = null;
+            View overlayView;
+            lock (_overlayLock)
+            {
+                IsRunning = false;
+                overlayView = _overlayView;
+                _overlayView = null;
+                _messageTextView = null;
+            }
             overlayView?.Post(() => overlayView.RemoveFromParent());
         }
 
@@ -119,10 +124,18 @@ namespace CustomerMobile.Droid.Services
                 overlay.AddView(content, new FrameLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent, gravity));
 
                 var contentView = activity.FindViewById<ViewGroup>(Android.Resource.Id.Content);
-                contentView.AddView(overlay, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
+                lock (_overlayLock)
+                {
+                    if (!IsRunning || startId != _startCount)
+                    {
+                        return;
+                    }
 
-                _overlayView = overlay;
-                _messageTextView = messageTextView;
+                    contentView.AddView(overlay, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
+
+                    _overlayView = overlay;
+                    _messageTextView = messageTextView;
+                }
             });
         }
     }
