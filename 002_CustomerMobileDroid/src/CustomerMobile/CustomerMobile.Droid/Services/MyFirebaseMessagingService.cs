@@ -80,7 +80,7 @@ namespace CustomerMobile.Droid.Services
 			intent.PutExtra(PushNotificationNavigateToScreenKey, screenName);
 			intent.PutExtra(PushNotificationNavigateToScreenAccountNumberKey, accountNumber);
 			intent.AddFlags(ActivityFlags.ClearTop);
-			PendingIntent pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.Mutable);
+			PendingIntent pendingIntent = PendingIntent.GetActivity(this, 0, intent, PendingIntentFlags.Mutable | PendingIntentFlags.UpdateCurrent);
 
 			var notificationBuilder = new NotificationCompat.Builder(this, PushNotificationDefaultChannelId)
 					 .SetSmallIcon(Resource.Mipmap.mbhc_launchicon_small)
