@@ -1,6 +1,7 @@
 // Stand-in for Google Play services (Xamarin.GooglePlayServices.Base / Maps / Tasks): Play services report available.
 // A MapFragment shows its map in a MapView (nothing is drawn) and hands it to GetMapAsync's callback on the main thread;
-// the map keeps its markers and listeners, so that the phone can tap a marker (GoogleMap.ClickMarker).
+// the map keeps its markers and listeners, so that the phone can tap a marker (GoogleMap.ClickMarker). A task is
+// complete when it is made; AsAsync gives its result.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -35,7 +36,15 @@ namespace Android.Gms.Tasks
         public CompletedTask(Java.Lang.Object result) { _result = result; }
         public override bool IsComplete => true;
         public override Java.Lang.Object Result => _result;
-        public override string ToString() => _result?.ToString();
+    }
+}
+
+namespace Android.Gms.Extensions
+{
+    public static class TasksExtensions
+    {
+        public static System.Threading.Tasks.Task<TResult> AsAsync<TResult>(this Android.Gms.Tasks.Task task) where TResult : Java.Lang.Object
+            => System.Threading.Tasks.Task.FromResult((TResult)task.Result);
     }
 }
 

@@ -50,7 +50,7 @@ namespace Firebase.Messaging
 
         public static FirebaseMessaging Instance { get; } = new FirebaseMessaging();
 
-        /// <summary>This device's token (there is no Firebase here); its ToString is the token.</summary>
+        /// <summary>This device's token (there is no Firebase here), as the task's result.</summary>
         public Android.Gms.Tasks.Task GetToken() => new Android.Gms.Tasks.CompletedTask(new Java.Lang.StringCharSequence(_token));
 
         /// <summary>Not in Firebase: what Firebase does when it gives this device a new token. GetToken gives it from

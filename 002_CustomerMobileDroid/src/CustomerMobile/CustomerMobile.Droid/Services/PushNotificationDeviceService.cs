@@ -1,5 +1,6 @@
 using System;
 using Android.App;
+using Android.Gms.Extensions;
 using Android.Content;
 using Android.OS;
 using Android.Provider;
@@ -53,7 +54,7 @@ namespace CustomerMobile.Droid.Services
 		{
 			ResolveServicesIfNeeded();
 
-			var fireBaseToken = FirebaseMessaging.Instance.GetToken().ToString();
+			var fireBaseToken = (await FirebaseMessaging.Instance.GetToken().AsAsync<Java.Lang.Object>()).ToString();
 
 			//double check we don't have a token stored for current user before proceeding
 			var storedFirebaseToken = this._secureStorageService.GetValue("Storage.AndroidFirebaseToken");
