@@ -322,7 +322,7 @@ namespace CustomerMobile.Droid.Views.Dashboard
             switch (MobileControl)
             {
                 case MobileControlType.Data:
-                    _dataButton.SetImageResource(Resource.Drawable.ic_usage_type_data_white);
+                    _dataButton.SetImageResource(Resource.Drawable.ic_usage_type_data_red);
                     _minutesButton.SetImageResource(Resource.Drawable.ic_usage_type_minutes_white);
                     _textButton.SetImageResource(Resource.Drawable.ic_usage_type_texting_white);
                     _mobilePlanUnitTextView.Visibility = ViewStates.Visible;
@@ -366,9 +366,9 @@ namespace CustomerMobile.Droid.Views.Dashboard
             _dataButton.Visibility = IsRoaming ? ViewStates.Gone : ViewStates.Visible;
             _minutesButton.Visibility = IsRoaming ? ViewStates.Gone : ViewStates.Visible;
             _textButton.Visibility = IsRoaming ? ViewStates.Gone : ViewStates.Visible;
-            _mobileDashSeparatorTextView.Visibility = IsRoaming ? ViewStates.Gone : ViewStates.Visible;
-            _mobileEndlessPlanTypeTextView.Visibility = IsRoaming ? ViewStates.Gone : ViewStates.Visible;
-            _mobileEndlessUsageTextView.Visibility = IsRoaming ? ViewStates.Gone : ViewStates.Visible;
+            _mobileDashSeparatorTextView.Visibility = IsRoaming || !_shouldShowDashSeparator ? ViewStates.Gone : ViewStates.Visible;
+            _mobileEndlessPlanTypeTextView.Visibility = IsRoaming || !_shouldShowEndlessPlanTypeText ? ViewStates.Gone : ViewStates.Visible;
+            _mobileEndlessUsageTextView.Visibility = IsRoaming || !_shouldShowEndlessUsageText ? ViewStates.Gone : ViewStates.Visible;
 
             if (IsRoaming)
             {
