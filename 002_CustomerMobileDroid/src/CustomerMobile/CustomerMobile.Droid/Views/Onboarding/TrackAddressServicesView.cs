@@ -109,7 +109,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
             int selected = this.DefaultSelectedTab;
             var tab = TabLayout.GetTabAt(selected);
 
-            if (selected == 0)
+            if (selected == 0 || tab == null)
             {
                 // If the default index is zero we can't use the select method to trigger a fragment load, just do it this way
                 OnTabSelected(TabLayout.GetTabAt(0));
