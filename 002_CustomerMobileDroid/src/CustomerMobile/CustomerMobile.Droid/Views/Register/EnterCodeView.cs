@@ -106,7 +106,7 @@ namespace CustomerMobile.Droid.Views.Register
             bindingSet.Bind(_enterCodeBottomLinkText).For("Click").To(vm => vm.RegisterWithEmailCommand);
             bindingSet.Bind(_enterCodeEditText).To(vm => vm.EnterCodeTextFieldText);
             bindingSet.Bind(_enterCodeTextInputLayout).For(v => v.Hint).To(vm => vm.EnterCodeTextFieldPlaceholder);
-            bindingSet.Bind(_submitButton).To(vm => vm.SubmitButtonText);
+            bindingSet.Bind(_submitButton).For(v => v.Text).To(vm => vm.SubmitButtonText);
             bindingSet.Bind(_submitButton).To(vm => vm.SubmitButtonCommand);
             bindingSet.Bind(this).For(v => v.IsFormHidden).To(vm => vm.IsFormHidden);
             bindingSet.Bind(this).For(v => v.CodeText).To(vm => vm.EnterCodeTextFieldText);
