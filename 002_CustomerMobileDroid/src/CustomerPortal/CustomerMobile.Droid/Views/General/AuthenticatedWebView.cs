@@ -107,6 +107,9 @@ namespace CustomerMobile.Droid.Views.General
 
         public void DownloadPDFDocument(string pdfLinkInsideWebView = "")
         {
+            if (_webClient.IsBusy)
+                return;
+
             AuthenticatedWebViewModel.ShowLoadingAnimation(true);
 
             _pdfFilePath = System.IO.Path.Combine(_pdfPath, _pdfFileName);
@@ -139,6 +142,8 @@ namespace CustomerMobile.Droid.Views.General
             }
 
 
+            _webClient.DownloadDataCompleted -= OnPDFDownloadCompleted;
+            _webClient.DownloadProgressChanged -= DownloadProgressDidChange;
             _webClient.DownloadDataCompleted += OnPDFDownloadCompleted;
             _webClient.DownloadProgressChanged += DownloadProgressDidChange;
             _webClient.DownloadDataAsync(uri);
