@@ -29,7 +29,7 @@ namespace CustomerMobile.Droid.Adapters
         {      
             var viewModel = _viewModels.ElementAt(position);
             var viewId = ViewModelToViewNameConverter.GetName(viewModel);
-            var item = _fragmentManager.FragmentFactory.Instantiate(Java.Lang.ClassLoader.SystemClassLoader, viewId);
+            var item = _fragmentManager.FragmentFactory.Instantiate(_context.ClassLoader, viewId);
             
             ((MvvmCross.Platforms.Android.Views.Fragments.MvxFragment)item).DataContext = viewModel;
             return item; 
