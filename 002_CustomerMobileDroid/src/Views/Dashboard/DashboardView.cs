@@ -480,7 +480,7 @@ namespace CustomerMobile.Droid.Views.Dashboard
 
 		private void SetupMenuFragment()
 		{
-			var fragment = (MenuView)SupportFragmentManager.FragmentFactory.Instantiate(ClassLoader.SystemClassLoader, nameof(MenuView));
+			var fragment = (MenuView)SupportFragmentManager.FragmentFactory.Instantiate(ClassLoader, nameof(MenuView));
 			fragment.ViewModel = Mvx.IoCProvider.IoCConstruct<MenuViewModel>();
 			SupportFragmentManager.BeginTransaction().Replace(Resource.Id.navigation_menu_fragment, fragment).CommitAllowingStateLoss();
 
