@@ -160,8 +160,10 @@ namespace Android.Webkit
             WebViewClient.OnPageFinished(this, url);
         }
 
+        // Only pages are loaded here (nothing a page refers to), so each request is for the main frame.
         sealed class Request : Java.Lang.Object, IWebResourceRequest
         {
+            public bool IsForMainFrame => true;
         }
 
         sealed class Error : WebResourceError
@@ -191,6 +193,7 @@ namespace Android.Webkit
 
     public interface IWebResourceRequest
     {
+        bool IsForMainFrame { get; }
     }
 
     public abstract class WebResourceError : Java.Lang.Object

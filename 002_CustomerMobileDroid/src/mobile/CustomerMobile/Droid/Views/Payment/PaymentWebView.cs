@@ -120,7 +120,7 @@ namespace CustomerMobile.Droid.Views.Payment
 
     public override bool ShouldOverrideUrlLoading(WebView view, string url)
     {
-      if (!url.Contains("https"))
+      if (!url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
       {
         (_activity.ViewModel as PaymentWebViewModel).OpenExternalBrowser(url);
         return true;
@@ -153,6 +153,10 @@ namespace CustomerMobile.Droid.Views.Payment
     public override void OnReceivedError(WebView view, IWebResourceRequest request, WebResourceError error)
     {
       base.OnReceivedError(view, request, error);
+      if (!request.IsForMainFrame)
+      {
+        return;
+      }
       _activity.StopLoading();
       _activity.OnError(error.Description);
     }
