@@ -204,10 +204,12 @@ namespace AndroidX.Fragment.App
 
     public class FragmentFactory : Java.Lang.Object
     {
-        /// <summary>Creates the fragment class named (simple or full .NET name, or the name its [Register] gives).</summary>
+        /// <summary>Creates the fragment class of that Java name (its Class's Name) through the app's class loader (the system
+        /// class loader finds none of the app's classes).</summary>
         public virtual Fragment Instantiate(Java.Lang.ClassLoader classLoader, string className)
         {
-            var type = FindType(className) ?? throw new InvalidOperationException($"Unable to instantiate fragment {className}: no such fragment class");
+            var type = (classLoader == Java.Lang.ClassLoader.SystemClassLoader ? null : FindType(className))
+                ?? throw new InvalidOperationException($"Unable to instantiate fragment {className}: make sure class name exists");
             return (Fragment)Activator.CreateInstance(type);
         }
 
@@ -219,7 +221,7 @@ namespace AndroidX.Fragment.App
                 Type[] types;
                 try { types = assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
                 var match = types.FirstOrDefault(t => typeof(Fragment).IsAssignableFrom(t) && !t.IsAbstract
-                    && (t.FullName == className || t.Name == className || t.GetCustomAttribute<RegisterAttribute>(false)?.Name?.Replace('/', '.') == className));
+                    && Java.Lang.Class.FromType(t).Name == className);
                 if (match != null) return match;
             }
             return null;

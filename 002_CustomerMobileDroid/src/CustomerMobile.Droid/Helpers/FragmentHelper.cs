@@ -34,7 +34,7 @@ namespace CustomerMobile.Droid.Helpers
             foreach (var viewModel in viewModelsToAdd)
             {
                 var className = ViewModelToViewNameConverter.GetName(viewModel);
-                var fragment = (MvxFragment)fragmentManager.FragmentFactory.Instantiate(Java.Lang.ClassLoader.SystemClassLoader, className);
+                var fragment = (MvxFragment)fragmentManager.FragmentFactory.Instantiate(context.ClassLoader, className);
                 fragment.DataContext = viewModel;
                 if (fragment is ITrackingFragmentParent) //Add the parent for the tracking as a separate view control
                 {

@@ -60,7 +60,7 @@ namespace CustomerMobile.Droid.Views
             foreach (var surveyItemViewModel in SurveyItemViewModels)
             {
                 var typeName = ViewModelToViewNameConverter.GetName(surveyItemViewModel);
-                var fragmentInStore = ParentFragmentManager.FragmentFactory.Instantiate(Java.Lang.ClassLoader.SystemClassLoader, typeName);
+                var fragmentInStore = ParentFragmentManager.FragmentFactory.Instantiate(Context.ClassLoader, typeName);
                 var itemView = (SurveyItemView)fragmentInStore;
                 itemView.DataContext = surveyItemViewModel;
                 var childFragmentTransaction = ChildFragmentManager.BeginTransaction();

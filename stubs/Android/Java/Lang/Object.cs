@@ -68,19 +68,21 @@ namespace Java.Lang
         public Object[] Items { get; }
     }
 
-    // Stand-in for java.lang.Class: a wrapper of the .NET type.
+    // Stand-in for java.lang.Class: a wrapper of the .NET type. Its Name is the Java name that the type's [Register] gives,
+    // else the .NET name.
     public sealed class Class : Object
     {
         Class(Type type) { Type = type; }
 
         internal Type Type { get; }
 
-        public string Name => Type.FullName;
+        public string Name => ((RegisterAttribute)Attribute.GetCustomAttribute(Type, typeof(RegisterAttribute), false))?.Name?.Replace('/', '.') ?? Type.FullName;
 
         public static Class FromType(Type type) => new Class(type);
     }
 
-    // Stand-in for java.lang.ClassLoader.
+    // Stand-in for java.lang.ClassLoader. As on Android, the system class loader does not see the app's classes; the app's
+    // class loader (a Context's) does.
     public class ClassLoader : Object
     {
         public static ClassLoader SystemClassLoader { get; } = new ClassLoader();

@@ -106,7 +106,7 @@ namespace CustomerMobile.Droid.Views.SmoothPay
         private MvxFragment AddFragment(MvxViewModel viewModel)
         {
             var fragmentName = ViewModelToViewNameConverter.GetName(viewModel);
-            var newFragment = ParentFragmentManager.FragmentFactory.Instantiate(ClassLoader.SystemClassLoader, fragmentName);
+            var newFragment = ParentFragmentManager.FragmentFactory.Instantiate(Context.ClassLoader, fragmentName);
             var mvxFragment = (MvxFragment)newFragment;
             mvxFragment.DataContext = viewModel;
             var transaction = ChildFragmentManager.BeginTransaction();

@@ -184,7 +184,7 @@ namespace CustomerMobile.Droid.Views.WhatsNew
         public override AndroidX.Fragment.App.Fragment GetItem(int position, AndroidX.Fragment.App.Fragment.SavedState fragmentSavedState = null)
         {
             var viewModel = _viewModels.ElementAt(position);
-            var fragment = _fragmentManager.FragmentFactory.Instantiate(Java.Lang.ClassLoader.SystemClassLoader, "WhatsNewFeatureView");
+            var fragment = _fragmentManager.FragmentFactory.Instantiate(_context.ClassLoader, "WhatsNewFeatureView");
             (fragment as MvxFragment).DataContext = viewModel;
             return fragment;
         }

@@ -150,7 +150,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
             {
                 string viewName = CustomerMobile.Core.Utilities.ViewModelToViewNameConverter.GetName(item);
                 var view = (MeterReadItemView)SupportFragmentManager.FragmentFactory.Instantiate(
-                        ClassLoader.SystemClassLoader,
+                        ClassLoader,
                         viewName);
                 view.DataContext = item;
                 Fragments.Add(view);

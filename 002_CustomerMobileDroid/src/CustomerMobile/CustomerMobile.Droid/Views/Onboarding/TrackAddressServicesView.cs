@@ -138,7 +138,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
             foreach(TrackYourOrderViewModel vm in ViewModels)
             {
                 var className = ViewModelToViewNameConverter.GetName(vm);
-                var fragment = SupportFragmentManager.FragmentFactory.Instantiate(Java.Lang.ClassLoader.SystemClassLoader, className);
+                var fragment = SupportFragmentManager.FragmentFactory.Instantiate(ClassLoader, className);
 
                 TrackYourOrderView customFragment = (TrackYourOrderView)fragment;
                 customFragment.DataContext = vm;
