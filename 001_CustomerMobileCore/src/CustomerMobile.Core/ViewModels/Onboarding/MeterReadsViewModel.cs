@@ -319,7 +319,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
 
         public Task PerformHtmlAction(string link)
         {
-            if (link.Contains("https"))
+            if (link.StartsWith("https://"))
             {
                 var parameter = new AuthenticatedWebViewModelParameter
                 {
@@ -330,7 +330,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
                 };
                 return _navigationService.Navigate<AuthenticatedWebViewModel, AuthenticatedWebViewModelParameter>(parameter, MvxBundleCreator.GetNavigationBundle(NavigationType.Modal, addToBackStack: true));
             }
-            else if (link.Contains("tel"))
+            else if (link.StartsWith("tel:"))
             {
                 _phoneService.Call(link);
                 return Task.CompletedTask;

@@ -289,7 +289,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
 
         public void PerformAction(string link)
         {
-            if (link.Contains("https"))
+            if (link.StartsWith("https://"))
             {
                 var param = new AuthenticatedWebViewModelParameter
                 {
@@ -300,7 +300,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
                 };
                 _navigationService.Navigate<AuthenticatedWebViewModel, AuthenticatedWebViewModelParameter>(param);
             }
-            else if (link.Contains("tel"))
+            else if (link.StartsWith("tel:"))
             {
                 _phoneService.Call(link);
             }

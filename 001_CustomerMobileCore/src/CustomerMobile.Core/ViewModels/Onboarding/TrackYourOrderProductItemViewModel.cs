@@ -56,7 +56,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
 
         public void OpenInternalBrowser(string url)
         {
-            if (url.ToLower().Contains("https"))
+            if (url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
                 var param = new AuthenticatedWebViewModelParameter
                 {

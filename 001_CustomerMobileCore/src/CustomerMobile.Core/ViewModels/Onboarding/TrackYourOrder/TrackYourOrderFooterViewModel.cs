@@ -41,7 +41,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding.TrackYourOrder
 
         public void OpenInternalBrowser(string url)
         {
-            if (url.ToLower().Contains("https"))
+            if (url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
                 var param = new AuthenticatedWebViewModelParameter
                 {

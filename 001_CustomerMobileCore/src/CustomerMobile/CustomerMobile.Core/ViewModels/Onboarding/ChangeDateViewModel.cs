@@ -811,7 +811,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
 
         public async Task PerformHtmlAction(string link)
         {
-            if (link.Contains("https"))
+            if (link.StartsWith("https://"))
             {
                 var navigateParam = new AuthenticatedWebViewModelParameter()
                 {
@@ -823,7 +823,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
                 await _navigationService
                     .Navigate<AuthenticatedWebViewModel, AuthenticatedWebViewModelParameter>(navigateParam);
             }
-            else if (link.Contains("tel"))
+            else if (link.StartsWith("tel:"))
             {
                 _phoneService.Call(link);
             }

@@ -133,7 +133,7 @@ namespace CustomerMobile.Core.ViewModels.UnderstandingYourBill
 
         public void PerformHtmlAction(string link)
         {
-            if (link.Contains("https"))
+            if (link.StartsWith("https://"))
             {
                 var parameter = new AuthenticatedWebViewModelParameter()
                 {

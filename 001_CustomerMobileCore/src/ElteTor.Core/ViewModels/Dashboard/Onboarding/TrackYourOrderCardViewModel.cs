@@ -106,7 +106,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Onboarding
 
         public void OpenInternalBrowser(string url)
         {
-            if (url.ToLower().Contains("https"))
+            if (url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
             {
                 var parameter = new AuthenticatedWebViewModelParameter { UrlString = url, Title = _localizableStringsService.GetStringForKey("TrackYourOrderTitle"), WebViewType = WebViewType.Website };
                 _navigationService.Navigate<AuthenticatedWebViewModel, AuthenticatedWebViewModelParameter>(parameter, MvxBundleCreator.GetNavigationBundle(NavigationType.Modal));

@@ -108,7 +108,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan
 
         public void PerformHtmlAction(string link)
         {
-            if (link.Contains("https"))
+            if (link.StartsWith("https://"))
             {
                 var viewModelParam = new AuthenticatedWebViewModelParameter()
                 {
