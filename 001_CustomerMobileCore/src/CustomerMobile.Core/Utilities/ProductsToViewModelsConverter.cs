@@ -40,7 +40,7 @@ namespace CustomerMobile.Core.Utilities
             {
                 foreach (TrackingAddress trackingAddress in trackingAddresses)
                 {
-                    TrackingItem[] trackingItems = trackingAddress.TrackingItems.Where(x => x.DisplayBeforeServices.HasValue && x.DisplayBeforeServices.Value).ToArray();
+                    TrackingItem[] trackingItems = trackingAddress.TrackingItems?.Where(x => x.DisplayBeforeServices.HasValue && x.DisplayBeforeServices.Value).ToArray();
                     if (trackingItems != null && trackingItems.Length > 0)
                     {
                         beforeTrackingAddresses.Add(trackingAddress);
@@ -135,7 +135,7 @@ namespace CustomerMobile.Core.Utilities
             {
                 foreach (TrackingAddress trackingAddress in productService.TrackingAddresses)
                 {
-                    TrackingItem[] trackingItems = trackingAddress.TrackingItems.Where(x => x.DisplayBeforeServices.HasValue && !x.DisplayBeforeServices.Value).ToArray();
+                    TrackingItem[] trackingItems = trackingAddress.TrackingItems?.Where(x => x.DisplayBeforeServices.HasValue && !x.DisplayBeforeServices.Value).ToArray();
                     if (trackingItems != null && trackingItems.Length > 0 && trackingAddress.TrackingItems.Length == trackingItems.Length)
                     {
                         afterTrackingAddresses.Add(trackingAddress);

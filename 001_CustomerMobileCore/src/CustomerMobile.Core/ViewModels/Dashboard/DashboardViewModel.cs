@@ -659,7 +659,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard
         {
             foreach (var address in _trackingAddresses)
             {
-                var trackingItem = address.TrackingItems.FirstOrDefault(m => m.OrderId == OrderId);
+                var trackingItem = address.TrackingItems?.FirstOrDefault(m => m.OrderId == OrderId);
                 if (trackingItem != null)
                 {
                     return address.LocationId;
