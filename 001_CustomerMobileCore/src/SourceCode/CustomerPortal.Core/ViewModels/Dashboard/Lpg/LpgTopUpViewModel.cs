@@ -82,7 +82,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Lpg
             var packs = Mvx.IoCProvider.IoCConstruct<FormSectionViewModel>();
             packs.Items = viewModels.ToArray();
             packs.HeaderText = _localizableStringsService.GetStringForKey("LpgTopUpDataPackSizeLabelText");
-            packs.FooterText = string.Format(_localizableStringsService.GetStringForKey("LpgTopUpDisclaimerFooter"), _productService.LPGDeliveryCancelFee.Value.ToCurrencyString(false));
+            packs.FooterText = string.Format(_localizableStringsService.GetStringForKey("LpgTopUpDisclaimerFooter"), _productService.LPGDeliveryCancelFee.GetValueOrDefault().ToCurrencyString(false));
             return new[] { packs };
         }
 
