@@ -253,6 +253,7 @@ namespace CustomerMobile.Tests
             app.Touch("flip IsChecked", "do Submit");
             Assert.Equal("Please enter a valid bank account number.", app.Alert().Message);
             app.Tap("OK");
+            app.Touch("set SuffixValueText 01", "set SuffixValueText 00"); // a digit typed over keeps the other fields
             Type(app, "BankValueText", "38");
             app.Touch("do Submit");
 

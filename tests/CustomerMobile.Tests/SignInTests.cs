@@ -180,7 +180,7 @@ namespace CustomerMobile.Tests
             app.Touch("do RegisterCommand");
             app.Shows<RegistrationViewModel>();
 
-            foreach (var (text, valid) in new[] { ("jane@example", false), ("jane doe@example.com", false), ("jane@example.co.nz", true), ("", false) })
+            foreach (var (text, valid) in new[] { ("jane@example", false), ("jane doe@example.com", false), ("jane@example.co.nz", true), ("jane@example.email", true), ("", false) })
             {
                 app.Touch("set EmailTextField.Text " + text);
                 Assert.Equal(valid, app.Phone.Showing.FindViewById<Android.Widget.Button>(CustomerMobile.Droid.Resource.Id.registerButton).Enabled);
@@ -222,6 +222,7 @@ namespace CustomerMobile.Tests
             app.Shows<EnterCodeViewModel>();
 
             app.Touch("set EnterCodeTextFieldText ABC12");
+            Assert.Contains("| Submit (disabled) |", app.Phone.Look());
             Assert.Equal("SubmitButtonCommand is disabled", app.TouchOnce("do SubmitButtonCommand"));
             Assert.False(EnterCodeViewModel.IsEnteredCodeValid("AB-123"));
 
