@@ -40,7 +40,7 @@ namespace CustomerMobile.Core.Utilities
             {
                 foreach (TrackingAddress trackingAddress in trackingAddresses)
                 {
-                    TrackingItem[] trackingItems = trackingAddress.TrackingItems.Where(x => x.DisplayBeforeServices.HasValue && x.DisplayBeforeServices.Value).ToArray();
+                    TrackingItem[] trackingItems = trackingAddress.TrackingItems?.Where(x => x.DisplayBeforeServices.HasValue && x.DisplayBeforeServices.Value).ToArray();
                     if (trackingItems != null && trackingItems.Length > 0)
                     {
                         beforeTrackingAddresses.Add(trackingAddress);
@@ -48,7 +48,7 @@ namespace CustomerMobile.Core.Utilities
                 }
             }
 
-            if (products.SystemMessages != null && products.SystemMessages.Length > 0)
+            if (products != null && products.SystemMessages != null && products.SystemMessages.Length > 0)
             {
                 var viewModel = Mvx.IoCProvider.IoCConstruct<PendingCustomerPagedViewModel>();
                 viewModel.SystemMessages = products.SystemMessages.First();
@@ -135,7 +135,7 @@ namespace CustomerMobile.Core.Utilities
             {
                 foreach (TrackingAddress trackingAddress in productService.TrackingAddresses)
                 {
-                    TrackingItem[] trackingItems = trackingAddress.TrackingItems.Where(x => x.DisplayBeforeServices.HasValue && !x.DisplayBeforeServices.Value).ToArray();
+                    TrackingItem[] trackingItems = trackingAddress.TrackingItems?.Where(x => x.DisplayBeforeServices.HasValue && !x.DisplayBeforeServices.Value).ToArray();
                     if (trackingItems != null && trackingItems.Length > 0 && trackingAddress.TrackingItems.Length == trackingItems.Length)
                     {
                         afterTrackingAddresses.Add(trackingAddress);

@@ -22,7 +22,7 @@ namespace Android.Views
         Gone = 8,
     }
 
-    public interface IViewParent
+    public interface IViewParent : IJavaObject
     {
         IViewParent Parent { get; }
     }
@@ -153,6 +153,7 @@ namespace Android.Views
         protected void SetMeasuredDimension(int measuredWidth, int measuredHeight) { MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight; }
 
         protected virtual void OnDraw(Canvas canvas) { }
+        protected virtual void OnAttachedToWindow() { }
         protected virtual void OnDetachedFromWindow() { }
 
         /// <summary>Runs the animation to its end at once (there is no frame clock here) and keeps it as Animation.</summary>
@@ -274,6 +275,7 @@ namespace Android.Views
             const int ModeMask = unchecked((int)0xC0000000);
             public static MeasureSpecMode GetMode(int measureSpec) => (MeasureSpecMode)(measureSpec & ModeMask);
             public static int GetSize(int measureSpec) => measureSpec & ~ModeMask;
+            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & ~ModeMask) | (int)mode;
         }
     }
 

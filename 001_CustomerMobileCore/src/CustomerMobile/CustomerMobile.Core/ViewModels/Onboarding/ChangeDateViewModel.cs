@@ -406,7 +406,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
         {
             get => _currentlyDisplayedMonth
                             .AddMonths(-1)
-                            .CompareTo(_earliestDateAvailable) >= 0;
+                            .CompareTo(new DateTime(_earliestDateAvailable.Year, _earliestDateAvailable.Month, 1)) >= 0;
         }
 
         int _selectedStep;
@@ -735,9 +735,9 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
                         calendarDayModel.IsTail = dayCounter == (monthlyDaysCount - 1) || dayOfWeek == 6;
                         calendarDayModel.HasValue = true;
                         calendarDayModel.Day = $"{dayCounter + 1}";
-                        if (dayCounter < monthlyDates.Count())
+                        if (monthlyDates.Any())
                         {
-                            var dateListItem = monthlyDates.ElementAt(dayCounter);
+                            var dateListItem = monthlyDates.FirstOrDefault(x => x.Date.Value.Day == dayCounter + 1);
                             if (dateListItem != null)
                             {
                                 var morningSlot = dateListItem.Slots.Where(x => x.Type.Equals("Morning")).First();
@@ -811,7 +811,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
 
         public async Task PerformHtmlAction(string link)
         {
-            if (link.Contains("https"))
+            if (link.StartsWith("https://"))
             {
                 var navigateParam = new AuthenticatedWebViewModelParameter()
                 {
@@ -823,7 +823,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
                 await _navigationService
                     .Navigate<AuthenticatedWebViewModel, AuthenticatedWebViewModelParameter>(navigateParam);
             }
-            else if (link.Contains("tel"))
+            else if (link.StartsWith("tel:"))
             {
                 _phoneService.Call(link);
             }

@@ -109,7 +109,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
             int selected = this.DefaultSelectedTab;
             var tab = TabLayout.GetTabAt(selected);
 
-            if (selected == 0)
+            if (selected == 0 || tab == null)
             {
                 // If the default index is zero we can't use the select method to trigger a fragment load, just do it this way
                 OnTabSelected(TabLayout.GetTabAt(0));
@@ -138,7 +138,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
             foreach(TrackYourOrderViewModel vm in ViewModels)
             {
                 var className = ViewModelToViewNameConverter.GetName(vm);
-                var fragment = SupportFragmentManager.FragmentFactory.Instantiate(Java.Lang.ClassLoader.SystemClassLoader, className);
+                var fragment = SupportFragmentManager.FragmentFactory.Instantiate(ClassLoader, className);
 
                 TrackYourOrderView customFragment = (TrackYourOrderView)fragment;
                 customFragment.DataContext = vm;
