@@ -27,7 +27,7 @@ namespace CustomerMobile.Tests
             var activityTypes = typeof(CustomerMobile.Droid.Setup).Assembly.GetTypes()
                 .Where(t => typeof(Activity).IsAssignableFrom(t) && !t.IsAbstract).ToList();
 
-            var navigatedTo = Directory.EnumerateFiles(Path.Combine(RepoRoot(), "001_CustomerMobileCore", "src"), "*.cs", SearchOption.AllDirectories)
+            var navigatedTo = Directory.EnumerateFiles(Path.Combine(RepoRoot(), "CustomerMobile.Core"), "*.cs", SearchOption.AllDirectories)
                 .SelectMany(file => Regex.Matches(File.ReadAllText(file), @"Navigate<\s*([\w.]*ViewModel)\s*[,>]").Select(m => m.Groups[1].Value))
                 .Distinct().ToList();
             Assert.NotEmpty(navigatedTo);
@@ -75,10 +75,10 @@ namespace CustomerMobile.Tests
             foreach (var start in new[] { AppContext.BaseDirectory, Path.GetDirectoryName(sourceFile) })
             {
                 for (var directory = new DirectoryInfo(start); directory != null; directory = directory.Parent)
-                    if (Directory.Exists(Path.Combine(directory.FullName, "001_CustomerMobileCore")))
+                    if (Directory.Exists(Path.Combine(directory.FullName, "CustomerMobile.Core")))
                         return directory.FullName;
             }
-            throw new DirectoryNotFoundException("001_CustomerMobileCore");
+            throw new DirectoryNotFoundException("CustomerMobile.Core");
         }
     }
 }
