@@ -1,5 +1,5 @@
-// J11 dashboard, J12 switch account, J16 prompt-payment discount, J18 transaction history, bill PDF and breakdown,
-// J19 understanding your bill, J35 wireless-broadband top-up summary, J51 menu, J52 past bills, J53 pending customer.
+// The dashboard, switching account, the prompt-payment discount, transaction history, bill PDF and breakdown,
+// understanding your bill, the wireless-broadband top-up summary, the menu, past bills and a pending customer.
 // Jane (customer 500001) has the accounts Home (1000001: mobile, internet, power, gas; a prompt-payment discount to get
 // back) and Bach (5000101: wireless broadband, LPG); Pat (pending@example.com) is a pending customer with no accounts.
 using System.Text.Json.Nodes;

@@ -1,4 +1,4 @@
-// J41 planned maintenance and current faults, J42 message centre, J43 push notifications.
+// Planned maintenance and current faults, the message centre and push notifications.
 // Jane has planned maintenance at her Home account and five messages (high and low priority, each with an action);
 // the faults are in Wellington (power), Auckland (phone and internet), Christchurch (gas) and Raglan (LPG).
 using System.Text.Json.Nodes;

@@ -1,4 +1,4 @@
-// J25-J30, the mobile plan: usage on the dashboard and in Manage plan, the nickname, add-ons, auto allowances, the
+// The mobile plan: usage on the dashboard and in Manage plan, the nickname, add-ons, auto allowances, the
 // recurring hotspot and changing plan, as Mo Mobile (customer 520001, account 1200001), whose mobile service is seeded in
 // data.json ("mobileServices" on the account: the plan, the add-ons on offer and the plans to change to).
 using System.Text.Json.Nodes;

@@ -1,4 +1,4 @@
-// J37 track your order, J38 change installation date, J39 confirm order details, J40 meter reads with photos,
+// Track your order, change installation date, confirm order details and meter reads with photos,
 // as Olive (530001), an onboarding customer with no account yet and two orders in progress at one address.
 using System.Text.Json.Nodes;
 using Android.App;

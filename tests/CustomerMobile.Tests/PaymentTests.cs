@@ -1,4 +1,4 @@
-// J13-J15, J17, J21-J24: paying a bill (new card, saved card, one-off bank transfer), saving the card, managing cards
+// Paying a bill (new card, saved card, one-off bank transfer), saving the card, managing cards
 // and bank accounts, direct debit and Smooth Pay. Paula Card (510001, account 1100001) has a Visa and an expired
 // Mastercard saved and no bank account; Bruce Bank (510002, account 1100002) has a saved bank account and cards.
 using System.Text.Json.Nodes;
@@ -23,7 +23,7 @@ namespace CustomerMobile.Tests
         const string Paula = "paula.card@example.com", Bruce = "bruce.bank@example.com";
 
         [Fact]
-        public async Task PayBillByNewCard() // J13
+        public async Task PayBillByNewCard()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             OpenPaymentSummary(app, Paula);
@@ -40,7 +40,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task PayBillWithSavedCard() // J14
+        public async Task PayBillWithSavedCard()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             OpenPaymentSummary(app, Paula);
@@ -56,7 +56,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task OneOffBankTransferWhileAPaymentIsPending() // J15
+        public async Task OneOffBankTransferWhileAPaymentIsPending()
         {
             await using var app = await TestApp.StartAsync(s => s.Customer(Bruce)["paymentSettings"]["futurePaymentsPending"] = true, registered: true);
             OpenPaymentSummary(app, Bruce);
@@ -75,7 +75,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task SaveCardAfterPayment() // J17
+        public async Task SaveCardAfterPayment()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             OpenPaymentSummary(app, Paula);
@@ -91,7 +91,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task ManageSavedCards() // J21
+        public async Task ManageSavedCards()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             OpenSettings(app, Paula);
@@ -117,7 +117,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task ReplaceThenDeleteBankAccount() // J22
+        public async Task ReplaceThenDeleteBankAccount()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             OpenSettings(app, Bruce);
@@ -143,7 +143,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task SetUpDirectDebitFromSavedBankAccount() // J23
+        public async Task SetUpDirectDebitFromSavedBankAccount()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             OpenDirectDebitOptions(app, Bruce);
@@ -161,7 +161,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task SetUpSmoothPay() // J24
+        public async Task SetUpSmoothPay()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             OpenSettings(app, Bruce);

@@ -1,4 +1,4 @@
-// J31-J34 and J36: internet top-up and change of plan, wireless broadband top-up and change of plan, and ordering LPG
+// Internet top-up and change of plan, wireless broadband top-up and change of plan, and ordering LPG
 // bottles, as Ivy Internet (customer 520002, account 1200002), whose products are seeded in data.json (the account's
 // "dashboard", with "internetOptions", "wirelessPlans" and "lpgOptions" beside it).
 using System.Text.Json.Nodes;

@@ -1,4 +1,4 @@
-// J20 settings, J44 feedback, J45 survey, J46 what's new, J47 tutorial, J48 chat and leave a message, J49 help and
+// Settings, feedback, survey, what's new, tutorial, chat and leave a message, help and
 // support. Sol Settings (540001) has reminders with push on, a mobile number, full payment settings and two new
 // features; Pat Plain (540002) has no mobile number and no banking or SmoothPay in the app; Sue Survey (540003) is
 // offered a survey with the response to her feedback.
@@ -30,7 +30,7 @@ namespace CustomerMobile.Tests
         const string Sol = "sol.settings@example.com", Pat = "pat.plain@example.com", Sue = "sue.survey@example.com", Password = "Password1";
 
         [Fact]
-        public async Task SettingsSwitchesAreSavedAndReadBack() // J20
+        public async Task SettingsSwitchesAreSavedAndReadBack()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             var settings = OpenSettings(app, Sol);
@@ -105,7 +105,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task FeedbackIsSentAndThanked() // J44
+        public async Task FeedbackIsSentAndThanked()
         {
             await using var app = await TestApp.StartAsync(registered: true);
 
@@ -142,7 +142,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task SurveyComingWithAResponseIsAnsweredAndStored() // J45
+        public async Task SurveyComingWithAResponseIsAnsweredAndStored()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             SendFeedback(app, Sue, "Star5Clicked", null);
@@ -189,7 +189,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task WhatsNewShowsNewFeaturesOnceAndSendsThemSeen() // J46
+        public async Task WhatsNewShowsNewFeaturesOnceAndSendsThemSeen()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             app.LogIn(Sol, Password);
@@ -208,7 +208,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task TutorialShowsOnFirstLoginAndSkipRecordsIt() // J47
+        public async Task TutorialShowsOnFirstLoginAndSkipRecordsIt()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             app.Shows<LoginViewModel>();
@@ -240,7 +240,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task UnavailableChatOffersToLeaveAMessage() // J48
+        public async Task UnavailableChatOffersToLeaveAMessage()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             app.LogIn(Sol, Password);
@@ -259,7 +259,7 @@ namespace CustomerMobile.Tests
         }
 
         [Fact]
-        public async Task HelpAndSupportOpensFaqsAndEnquiryAndCallsUs() // J49
+        public async Task HelpAndSupportOpensFaqsAndEnquiryAndCallsUs()
         {
             await using var app = await TestApp.StartAsync(registered: true);
             app.LogIn(Sol, Password);

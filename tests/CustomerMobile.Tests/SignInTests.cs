@@ -1,5 +1,5 @@
-// J01 session restore, J02 log in, J03 log out, J04 the Welcome screen, J05-J10 registration, codes, passwords and
-// their web pages, J50 maintenance mode; then the rules they rest on.
+// Session restore, log in, log out, the Welcome screen, registration, codes, passwords and their web pages,
+// maintenance mode; then the rules they rest on.
 using System.Text.Json.Nodes;
 using Android.App;
 using Android.Content;

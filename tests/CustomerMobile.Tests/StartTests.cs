@@ -1,4 +1,4 @@
-// J01: the app's start, as the phone starts it: the launcher runs Setup and the Core App, then AppViewModel decides.
+// The app's start, as the phone starts it: the launcher runs Setup and the Core App, then AppViewModel decides.
 using CustomerMobile.Core.ViewModels;
 using CustomerMobile.Core.ViewModels.Dashboard;
 using Xunit;
