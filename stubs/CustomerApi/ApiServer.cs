@@ -72,10 +72,10 @@ namespace CustomerApi
             var open = App.MapGroup("");
             var authorised = App.MapGroup("").AddEndpointFilter(async (context, next) =>
             {
-                var customer = Tokens.CustomerFor(context.HttpContext.Request.Headers.Authorization, "Bearer", TokenKind.Access);
-                var found = customer == null ? null : Store.Customer(customer);
-                if (found == null) return Results.Unauthorized();
-                context.HttpContext.Items["customer"] = found;
+                var email = Tokens.EmailFor(context.HttpContext.Request.Headers.Authorization, "Bearer", TokenKind.Access);
+                var customer = email == null ? null : Store.Customer(email);
+                if (customer == null) return Results.Unauthorized();
+                context.HttpContext.Items["customer"] = customer;
                 return await next(context);
             });
 

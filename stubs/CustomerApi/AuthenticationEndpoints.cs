@@ -25,7 +25,7 @@ namespace CustomerApi
 
             open.MapPost("api/auth/refresh", (HttpRequest request) =>
             {
-                var email = tokens.CustomerFor(request.Headers.Authorization, "Basic", TokenKind.Refresh, TokenKind.Access);
+                var email = tokens.EmailFor(request.Headers.Authorization, "Basic", TokenKind.Refresh, TokenKind.Access);
                 var customer = email == null ? null : store.Customer(email);
                 return customer == null ? Results.StatusCode(401) : Json(tokens.Issue(customer));
             });

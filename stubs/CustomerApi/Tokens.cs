@@ -57,7 +57,7 @@ namespace CustomerApi
             return response;
         }
 
-        public string CustomerFor(StringValues authorization, string scheme, params TokenKind[] kinds)
+        public string EmailFor(StringValues authorization, string scheme, params TokenKind[] kinds)
         {
             var header = authorization.ToString();
             if (!header.StartsWith(scheme + " ", StringComparison.OrdinalIgnoreCase)) return null;

@@ -59,7 +59,7 @@ namespace CustomerApi
 
         static string SignedIn(ApiServer server, HttpRequest request)
         {
-            var email = server.Tokens.CustomerFor("Web " + request.Headers["AuthToken"], "Web", TokenKind.Web);
+            var email = server.Tokens.EmailFor("Web " + request.Headers["AuthToken"], "Web", TokenKind.Web);
             var customer = email == null ? null : server.Store.Customer(email);
             return customer == null ? "" : $"<p>Signed in as {WebUtility.HtmlEncode((string)customer["name"])} ({customer["customerNumber"]})</p>";
         }

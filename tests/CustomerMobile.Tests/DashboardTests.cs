@@ -155,7 +155,7 @@ namespace CustomerMobile.Tests
             app.Touch("do ViewTransactionHistoryButtonCommand");
             var history = app.Shows<AuthenticatedWebViewModel>();
             Assert.Equal(StringConstants.Web.BaseApiUrl + "my-account/transactions", history.UrlString);
-            Assert.Equal(TestApp.Jane, app.Api.Tokens.CustomerFor("Web " + history.HeadersForWebRequest["AuthToken"], "Web", TokenKind.Web));
+            Assert.Equal(TestApp.Jane, app.Api.Tokens.EmailFor("Web " + history.HeadersForWebRequest["AuthToken"], "Web", TokenKind.Web));
             Assert.Equal("500001", history.HeadersForWebRequest["CustomerNo"]);
             app.Phone.Back();
 
@@ -237,7 +237,7 @@ namespace CustomerMobile.Tests
             app.Touch("do Action \"My settings\"");
             var settings = app.Shows<AuthenticatedWebViewModel>();
             Assert.Equal(("My settings", StringConstants.Web.BaseApiUrl + "my-account/settings"), (settings.Title, settings.UrlString));
-            Assert.Equal(TestApp.Jane, app.Api.Tokens.CustomerFor("Web " + settings.HeadersForWebRequest["AuthToken"], "Web", TokenKind.Web));
+            Assert.Equal(TestApp.Jane, app.Api.Tokens.EmailFor("Web " + settings.HeadersForWebRequest["AuthToken"], "Web", TokenKind.Web));
 
             // What the customer changed there shows on the dashboard when the web view closes (its toolbar's back arrow).
             Dashboard(app, 1000001)["billSummary"]["currentBalance"] = 12;

@@ -53,13 +53,12 @@ namespace CustomerMobile.Tests
         {
             await using var app = await TestApp.StartAsync(registered: true);
             app.LogIn();
-            var stored = app.Api.Tokens;
             app.Api.Tokens.Revoke(Secure(app, "Storage.AuthenticationToken"));
 
             app.Restart();
 
             app.Shows<DashboardViewModel>();
-            Assert.NotNull(stored.CustomerFor("Bearer " + Secure(app, "Storage.AuthenticationToken"), "Bearer", CustomerApi.TokenKind.Access));
+            Assert.NotNull(app.Api.Tokens.EmailFor("Bearer " + Secure(app, "Storage.AuthenticationToken"), "Bearer", CustomerApi.TokenKind.Access));
         }
 
         [Fact]
