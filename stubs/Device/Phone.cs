@@ -112,7 +112,7 @@ namespace Device
             var parts = line.Trim().Split(' ', 2);
             var rest = parts.Length > 1 ? parts[1] : "";
             var screen = OnDisplay;
-            var problem = parts[0] switch
+            return parts[0] switch
             {
                 "do" => Do(screen, rest),
                 "set" => Set(screen, rest),
@@ -125,7 +125,6 @@ namespace Device
                 "open" or "submit" or "photo" or "token" or "push" or "notification" or "pin" or "network" or "notifications" => Play(screen, parts[0], rest),
                 _ => "unknown touch: " + line,
             };
-            return problem;
         }
 
         // do <command> [<which>]: taps the view (or list item) whose click runs that command.

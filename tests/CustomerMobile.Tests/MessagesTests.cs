@@ -5,6 +5,7 @@ using System.Text.Json.Nodes;
 using Android.App;
 using CustomerMobile.Core.Models.MaintenanceAndFaults;
 using CustomerMobile.Core.Models.WebResponses.MaintenanceAndFaults;
+using CustomerMobile.Core.Models.WebResponses.NotificationToken;
 using CustomerMobile.Core.ViewModels;
 using CustomerMobile.Core.ViewModels.Dashboard;
 using CustomerMobile.Core.ViewModels.Form;
@@ -131,8 +132,8 @@ namespace CustomerMobile.Tests
             Assert.Equal("https://www.pelbedor.example/news", app.Phone.WaitFor(() => app.Phone.OtherAppIntents.LastOrDefault())?.Data?.ToString());
 
             app.Touch("do LinkTapped \"Pay now and save\"");
-            var ppd = app.Shows<PaymentSummaryViewModel>();
-            Assert.Equal("$58.50", app.Phone.WaitFor(() => ppd.Sections?.SelectMany(s => s.Items).OfType<FormAmountEntryViewModel>().SingleOrDefault()).EntryValue);
+            var summary = app.Shows<PaymentSummaryViewModel>();
+            Assert.Equal("$58.50", app.Phone.WaitFor(() => summary.Sections?.SelectMany(s => s.Items).OfType<FormAmountEntryViewModel>().SingleOrDefault()).EntryValue);
             app.Phone.Back();
 
             app.Shows<NotificationsViewModel>();
@@ -154,7 +155,7 @@ namespace CustomerMobile.Tests
             var dashboard = app.LogIn();
             var tokens = app.Api.Store.Customer(TestApp.Jane)["notificationTokens"].AsArray();
             var token = app.Phone.WaitFor(() => tokens.SingleOrDefault());
-            Assert.Equal((FirebaseMessaging.DefaultToken, 1), ((string)token["token"], (int)token["platform"]));
+            Assert.Equal((FirebaseMessaging.DefaultToken, (int)NotificationTokenPlatfrom.Android), ((string)token["token"], (int)token["platform"]));
 
             // A message comes, and Firebase brings its notification: the badge counts it.
             app.Api.Store.Customer(TestApp.Jane)["messages"].AsArray().Add(new JsonObject { ["id"] = 106, ["subject"] = "Bill ready", ["priority"] = "High", ["read"] = false, ["actions"] = new JsonArray() });

@@ -138,7 +138,7 @@ namespace CustomerMobile.Tests
         public async Task RegisteringAKnownEmailSendsTheLinkAndThanks()
         {
             await using var app = await TestApp.StartAsync();
-            var registration = Register(app, NewCustomer);
+            Register(app, NewCustomer);
 
             var thanks = app.Shows<ThanksForRegisteringViewModel>();
             Assert.NotNull(thanks);

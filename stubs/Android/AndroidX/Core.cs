@@ -97,7 +97,7 @@ namespace AndroidX.Core.View
 {
     public static class GravityCompat
     {
-        public const int Start = 8388611;
+        public const int Start = (int)Android.Views.GravityFlags.Start;
     }
 }
 

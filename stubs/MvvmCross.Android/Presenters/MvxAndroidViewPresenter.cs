@@ -48,7 +48,7 @@ namespace MvvmCross.Platforms.Android.Presenters
 
         protected virtual void ShowIntent(Intent intent, Bundle bundle)
         {
-            var context = (Context)CurrentActivity ?? Application.Context;
+            var context = CurrentActivity ?? Application.Context;
             context.StartActivity(intent, bundle);
         }
 
