@@ -29,7 +29,7 @@ namespace CustomerMobile.Core.Services
 				_currentAccount = value;
 				if (CurrentAccount != null)
 				{
-					_diagnosticsService.SetUser(bfl.GetValue("Storage.CustomerName"),
+					_diagnosticsService.SetUser(_secureStorageService.GetValue("Storage.CustomerName"),
 						CustomerName, CurrentCustomerNumber);
 				}
 			}
@@ -53,7 +53,7 @@ namespace CustomerMobile.Core.Services
 					//Default to first account
 					CurrentAccount = Accounts.FirstOrDefault();
 					// update to the last selected account if any
-					var storedSelectedAccount = bfl.GetValue("Storage.SelectedAccountNumber");
+					var storedSelectedAccount = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
 					if (storedSelectedAccount != null)
 					{
 						var selectedDashboardAccount =
@@ -65,7 +65,7 @@ namespace CustomerMobile.Core.Services
 						else
 						{
 							//reset to base
-							bfl.Store("Storage.SelectedAccountNumber", CurrentAccount.AccountNumber.Value.ToString());
+							_secureStorageService.Store("Storage.SelectedAccountNumber", CurrentAccount.AccountNumber.Value.ToString());
 						}
 						
 					}
@@ -76,7 +76,7 @@ namespace CustomerMobile.Core.Services
 		public void SetCurrentAccount(AccountV2 account)
 		{
 			CurrentAccount = account;
-			bfl.Store("Storage.SelectedAccountNumber",
+			_secureStorageService.Store("Storage.SelectedAccountNumber",
 				CurrentAccount.AccountNumber.Value.ToString());
 		}
 		
@@ -96,7 +96,7 @@ namespace CustomerMobile.Core.Services
 			{
 				//Try get the user number from the token
 				var customerNumber =
-					bfl.GetValue("Storage.AuthenticationToken").ExtractCustomerNumber();
+					_secureStorageService.GetValue("Storage.AuthenticationToken").ExtractCustomerNumber();
 				if (!string.IsNullOrWhiteSpace(customerNumber))
 					return customerNumber;
 
@@ -109,7 +109,7 @@ namespace CustomerMobile.Core.Services
 			if (!_authenticationService.IsLoggedIn())
 				return false;
 
-			_diagnosticsService.SetUser(bfl.GetValue("Storage.CustomerName"), null, CurrentCustomerNumber);
+			_diagnosticsService.SetUser(_secureStorageService.GetValue("Storage.CustomerName"), null, CurrentCustomerNumber);
 
 			return true;
 		}
@@ -144,7 +144,7 @@ namespace CustomerMobile.Core.Services
 
 			bool doesCurrentSelectedAccountExistInLoginCallResult = false;
 			var currentSelectedAccountNumberIfAny =
-				bfl.GetValue("Storage.SelectedAccountNumber");
+				_secureStorageService.GetValue("Storage.SelectedAccountNumber");
 			if (!string.IsNullOrEmpty(currentSelectedAccountNumberIfAny)
 			    && accounts != null && accounts.Count > 0)
 			{
@@ -159,12 +159,12 @@ namespace CustomerMobile.Core.Services
 				}
 			}
 
-			bfl.Store("Storage.IsUserLoggedInKey", "true");
-			bfl.Store("Storage.AuthenticationToken", accessToken);
-			bfl.Store("Storage.RefreshToken", refreshToken);
-			bfl.Store("Storage.ClientToken", webToken ?? string.Empty);
-			bfl.Store("Storage.ChatToken", chatToken ?? string.Empty);
-			bfl.Store("Storage.CustomerName", subject);
+			_secureStorageService.Store("Storage.IsUserLoggedInKey", "true");
+			_secureStorageService.Store("Storage.AuthenticationToken", accessToken);
+			_secureStorageService.Store("Storage.RefreshToken", refreshToken);
+			_secureStorageService.Store("Storage.ClientToken", webToken ?? string.Empty);
+			_secureStorageService.Store("Storage.ChatToken", chatToken ?? string.Empty);
+			_secureStorageService.Store("Storage.CustomerName", subject);
 
 			if (!doesCurrentSelectedAccountExistInLoginCallResult)
 			{
@@ -173,7 +173,7 @@ namespace CustomerMobile.Core.Services
 					//reset since the selected account number we have was not found within login result.
 					if (accounts.FirstOrDefault().AccountNumber.HasValue)
 					{
-						bfl.Store("Storage.SelectedAccountNumber",
+						_secureStorageService.Store("Storage.SelectedAccountNumber",
 							accounts.FirstOrDefault().AccountNumber.Value.ToString());
 					}
 				}
@@ -181,7 +181,7 @@ namespace CustomerMobile.Core.Services
 
 			if (!string.IsNullOrEmpty(username))
 			{
-				bfl.Store("LastLoggedInUser", username ?? string.Empty);
+				_secureStorageService.Store("LastLoggedInUser", username ?? string.Empty);
 			}
 
 			if (accounts != null) {

@@ -30,7 +30,7 @@ namespace CustomerMobile.Core.Services
 
         public bool IsLoggedIn()
         {
-            string isLoggedInString = bfl.GetValue("Storage.IsUserLoggedInKey");
+            string isLoggedInString = _secureStorageService.GetValue("Storage.IsUserLoggedInKey");
             return !string.IsNullOrWhiteSpace(isLoggedInString) && isLoggedInString == "true";
         }
 
@@ -150,10 +150,10 @@ namespace CustomerMobile.Core.Services
                 {
                     success = true;
                     /* Store Stuff Out */
-                    bfl.Store("Storage.AuthenticationToken", responseObject.AccessToken);
-                    bfl.Store("Storage.ClientToken", responseObject.WebToken);
-                    bfl.Store("Storage.RefreshToken", responseObject.RefreshToken);
-                    bfl.Store("Storage.ChatToken", responseObject.ChatToken);
+                    _secureStorageService.Store("Storage.AuthenticationToken", responseObject.AccessToken);
+                    _secureStorageService.Store("Storage.ClientToken", responseObject.WebToken);
+                    _secureStorageService.Store("Storage.RefreshToken", responseObject.RefreshToken);
+                    _secureStorageService.Store("Storage.ChatToken", responseObject.ChatToken);
 
                 }
                 return success;
@@ -189,17 +189,17 @@ namespace CustomerMobile.Core.Services
         {
             _pushNotificationService.DeleteNotificationToken();
 
-            bfl.Delete("Storage.IsUserLoggedInKey");
-            bfl.Delete("Storage.AuthenticationToken");
-            bfl.Delete("Storage.RefreshToken");
-            bfl.Delete("Storage.ClientToken");
-            bfl.Delete("Storage.ChatToken");
-            bfl.Delete("Storage.SelectedAccountNumber");
-            bfl.Delete("Storage.CustomerName");
-            bfl.Delete("Storage.AndroidFirebaseToken");
-            bfl.Delete("Storage.IOSInstallationID");
-            bfl.Delete("true");
-            bfl.Delete("LoadingAnimationDelayTimeKey");
+            _secureStorageService.Delete("Storage.IsUserLoggedInKey");
+            _secureStorageService.Delete("Storage.AuthenticationToken");
+            _secureStorageService.Delete("Storage.RefreshToken");
+            _secureStorageService.Delete("Storage.ClientToken");
+            _secureStorageService.Delete("Storage.ChatToken");
+            _secureStorageService.Delete("Storage.SelectedAccountNumber");
+            _secureStorageService.Delete("Storage.CustomerName");
+            _secureStorageService.Delete("Storage.AndroidFirebaseToken");
+            _secureStorageService.Delete("Storage.IOSInstallationID");
+            _secureStorageService.Delete("true");
+            _secureStorageService.Delete("LoadingAnimationDelayTimeKey");
         }
 
         public void DestroyTokenAndForceLogOut(bool displayMessage = false)

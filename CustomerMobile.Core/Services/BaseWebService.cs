@@ -23,7 +23,7 @@ namespace CustomerMobile.Core.Services
         protected IAlertService _alertService;
         protected ILocalizableStringsService _localizableStringsService;
         protected IMvxMessenger _messenger;
-        protected ISecureStorageService bfl;
+        protected ISecureStorageService _secureStorageService;
         protected IDeviceService _deviceService;
         protected IDiagnosticsService _diagnosticsService;
         protected IMaintenanceModeService _maintenanceModeService;
@@ -36,7 +36,7 @@ namespace CustomerMobile.Core.Services
             _alertService = Mvx.IoCProvider.Resolve<IAlertService>();
             _localizableStringsService = Mvx.IoCProvider.Resolve<ILocalizableStringsService>();
             _messenger = Mvx.IoCProvider.Resolve<IMvxMessenger>();
-            bfl = Mvx.IoCProvider.Resolve<ISecureStorageService>();
+            _secureStorageService = Mvx.IoCProvider.Resolve<ISecureStorageService>();
             _deviceService = Mvx.IoCProvider.Resolve<IDeviceService>();
             _diagnosticsService = Mvx.IoCProvider.Resolve<IDiagnosticsService>();
             _maintenanceModeService = Mvx.IoCProvider.Resolve<IMaintenanceModeService>();
@@ -65,7 +65,7 @@ namespace CustomerMobile.Core.Services
 
         protected HttpClient CreateAuthenticatedHttpClient()
         {
-            string authenticationToken = bfl.GetValue("Storage.AuthenticationToken");
+            string authenticationToken = _secureStorageService.GetValue("Storage.AuthenticationToken");
 
             var httpInterceptor = new HttpInterceptor(Mvx.IoCProvider.Resolve<ISurveyManagerService>(), Mvx.IoCProvider.Resolve<ITokenManagerService>(), Mvx.IoCProvider.Resolve<IDiagnosticsService>());
 

@@ -25,7 +25,7 @@ namespace CustomerMobile.Core.Services
 		{
 			try
 			{
-                var accountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
+                var accountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
                 var url = StringConstants.Web.PostFeedback;
                 var data = new PostFeedbackRequest
                 {

@@ -17,7 +17,7 @@ namespace CustomerMobile.Core.Services
 		{
 			try
 			{
-				var accountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
+				var accountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
 				var url = string.Format(StringConstants.Web.PlannedMaintenanceUrl, accountNumber);
 
 				var response = await PerformGetAsync(url);

@@ -43,7 +43,7 @@ namespace CustomerMobile.Core.Services
 		{
 			try
 			{
-				var accountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
+				var accountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
 				var url = StringConstants.Web.MessageCentreGetMessageList;
                 var response = await PerformGetAsync(url);
 				var responseString = await response.Content.ReadAsStringAsync();
@@ -67,7 +67,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                var accountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
+                var accountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
                 var url = string.Format(StringConstants.Web.MessageCentreDeleteMessage, messageId);
 
                 var requestMessage = new HttpRequestMessage(HttpMethod.Delete, url);
@@ -87,7 +87,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                var accountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
+                var accountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
                 var url = string.Format(StringConstants.Web.MessageCentreReadMessage, messageId);
 
                 var requestMessage = new HttpRequestMessage(new HttpMethod("PATCH"), url);
@@ -107,7 +107,7 @@ namespace CustomerMobile.Core.Services
 		{
 			try
 			{
-				var accountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
+				var accountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
 				var url = string.Format(StringConstants.Web.MessageCentreMessagesReceived, messageId);
 
 				var requestMessage = new HttpRequestMessage(new HttpMethod("PATCH"), url);

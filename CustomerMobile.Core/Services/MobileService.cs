@@ -14,13 +14,6 @@ namespace CustomerMobile.Core.Services
 {
     public class MobileService : BaseWebService, IMobileService
     {
-        protected ISecureStorageService _secureStorageService;
-
-        public MobileService()
-        {
-            _secureStorageService = Mvx.IoCProvider.Resolve<ISecureStorageService>();
-        }
-
         public async Task<ManagePlanResponse> GetMobileService()
         {
             var serviceId = _secureStorageService.GetValue("Storage.MobilePlanConsumer");

@@ -135,7 +135,7 @@ namespace CustomerMobile.Core.Services
                 SurchargePercentage = surchargePercentage,
                 PaymentMethod = paymentMethod,
                 IsAuth = isAuthorization,
-                EmailAddress = bfl.GetValue("Storage.CustomerName"),
+                EmailAddress = _secureStorageService.GetValue("Storage.CustomerName"),
                 Discounts = discounts,
                 SavedCreditCardId = savedCreditCardId,
             };

@@ -51,7 +51,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                if (string.IsNullOrWhiteSpace(bfl.GetValue("Storage.AuthenticationToken")))
+                if (string.IsNullOrWhiteSpace(_secureStorageService.GetValue("Storage.AuthenticationToken")))
                     return false;
 
                 var url = string.Format(StringConstants.Web.DeleteNotificationToken, _deviceService.GetDeviceId());
@@ -59,7 +59,7 @@ namespace CustomerMobile.Core.Services
                 var response = await PerformSendAsync(httpRequest);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
-                    bfl.Delete("Storage.AuthenticationToken");
+                    _secureStorageService.Delete("Storage.AuthenticationToken");
                     return true;
                 }
                 else

@@ -15,7 +15,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                if (string.IsNullOrWhiteSpace(bfl.GetValue("Storage.AuthenticationToken")))
+                if (string.IsNullOrWhiteSpace(_secureStorageService.GetValue("Storage.AuthenticationToken")))
 					return false;
 
                 CreateAuthenticatedHttpClient();

@@ -178,7 +178,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                string selectedAccountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
+                string selectedAccountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
 
                 string url = string.Format(StringConstants.Web.GetTopUpPacks, selectedAccountNumber, selectedInternet.InternetNameId);
                 var response = await PerformGetAsync(url);
@@ -202,7 +202,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                bfl.GetValue("Storage.SelectedAccountNumber");
+                _secureStorageService.GetValue("Storage.SelectedAccountNumber");
                 string url = string.Format(StringConstants.Web.PostWirelessBroadbandTopUpPack, dataPack.TopUpURL);
 
                 var dataPackRequest = new WirelessBroadbandTopUpRequest();
@@ -236,7 +236,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                bfl.GetValue("Storage.SelectedAccountNumber");
+                _secureStorageService.GetValue("Storage.SelectedAccountNumber");
                 string url = string.Format(StringConstants.Web.PostWirelessBroadbandChangePlan, changePlanRequestURL);
 
                 var changePlanRequest = new WirelessBroadbandChangePlanRequest();
@@ -270,7 +270,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                string selectedAccountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
+                string selectedAccountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
 
                 string url = string.Format(StringConstants.Web.PostTopUpPack, selectedAccountNumber);
 
@@ -336,7 +336,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                string selectedAccountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
+                string selectedAccountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
 
                 string customerNumber = Mvx.IoCProvider.Resolve<IAccountInfoService>().CurrentCustomerNumber;
 
@@ -387,7 +387,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                string selectedAccountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
+                string selectedAccountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
                 string url = string.Format(StringConstants.Web.GetAvailablePlans, selectedAccountNumber, selectedInternet.Consumer.Value);
 
                 var response = await PerformGetAsync(url);
@@ -412,7 +412,7 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                string selectedAccountNumber = bfl.GetValue("Storage.SelectedAccountNumber");
+                string selectedAccountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
 
                 string url = string.Format(StringConstants.Web.InternetChangePlan, selectedAccountNumber, consumerNumber, newPlanId);
 
