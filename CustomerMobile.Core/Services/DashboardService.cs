@@ -42,11 +42,11 @@ namespace CustomerMobile.Core.Services
                 return new PrepareDataResponse { WhatsNew = null };
             }
 
-            string cTmp = _secureStorageService.GetValue("Storage.AuthenticationToken").ExtractCustomerName();
+            string customerName = _secureStorageService.GetValue("Storage.AuthenticationToken").ExtractCustomerName();
 
-            if (!string.IsNullOrWhiteSpace(cTmp))
+            if (!string.IsNullOrWhiteSpace(customerName))
             {
-                _accountInfoService.CustomerName = cTmp;
+                _accountInfoService.CustomerName = customerName;
             }
 
             try

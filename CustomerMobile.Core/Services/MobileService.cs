@@ -16,9 +16,9 @@ namespace CustomerMobile.Core.Services
     {
         public async Task<ManagePlanResponse> GetMobileService()
         {
-            var serviceId = _secureStorageService.GetValue("Storage.MobilePlanConsumer");
-            var consumerId = _secureStorageService.GetValue("Storage.MobilePlanSortOrder");
-            return await GetMobileService(serviceId, consumerId);
+            var consumerId = _secureStorageService.GetValue("Storage.MobilePlanConsumer");
+            var sortOrder = _secureStorageService.GetValue("Storage.MobilePlanSortOrder");
+            return await GetMobileService(consumerId, sortOrder);
         }
 
         public async Task<ManagePlanResponse> GetMobileService(string consumerID, string sortOrder)

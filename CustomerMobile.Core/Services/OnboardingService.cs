@@ -23,19 +23,19 @@ namespace CustomerMobile.Core.Services
 
         public ConfirmationItem[] ConfirmationItems { get; set; }
 
-        public async Task<AvailableDatesWebResponse> GetAvailableDatesAsync(string orderId, CancellationToken cancellationToken)
+        public async Task<AvailableDatesWebResponse> GetAvailableDatesAsync(string urlEndPoint, CancellationToken cancellationToken)
         {
             try
             {
                 cancellationToken.ThrowIfCancellationRequested();
 
-                var getAvailableDatesUrl = $"{StringConstants.Web.BaseApiUrl}{orderId}";
+                var getAvailableDatesUrl = $"{StringConstants.Web.BaseApiUrl}{urlEndPoint}";
                 var response = await PerformGetAsync(getAvailableDatesUrl);
-                var strF = await response.Content.ReadAsStringAsync();
+                var responseString = await response.Content.ReadAsStringAsync();
 
                 cancellationToken.ThrowIfCancellationRequested();
 
-                AvailableDatesWebResponse availableDates = JsonConvert.DeserializeObject<AvailableDatesWebResponse>(strF);
+                AvailableDatesWebResponse availableDates = JsonConvert.DeserializeObject<AvailableDatesWebResponse>(responseString);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     return availableDates;
@@ -43,7 +43,7 @@ namespace CustomerMobile.Core.Services
 
                 if (response.StatusCode == HttpStatusCode.BadGateway)
                 {
-                    Dictionary<string, string> errorResponse = JsonConvert.DeserializeObject<Dictionary<string, string>>(strF);
+                    Dictionary<string, string> errorResponse = JsonConvert.DeserializeObject<Dictionary<string, string>>(responseString);
                     string message = string.Empty;
                     errorResponse.TryGetValue("message", out message);
 
@@ -107,10 +107,10 @@ namespace CustomerMobile.Core.Services
                 var str = await response.Content.ReadAsStringAsync();
                 cancellationToken.ThrowIfCancellationRequested();
 
-                MeterReadsWebResponse availableDates = JsonConvert.DeserializeObject<MeterReadsWebResponse>(str);
+                MeterReadsWebResponse meterReads = JsonConvert.DeserializeObject<MeterReadsWebResponse>(str);
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
-                    return availableDates;
+                    return meterReads;
                 }
 
                 if (response.StatusCode == HttpStatusCode.BadGateway)

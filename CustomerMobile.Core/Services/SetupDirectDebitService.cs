@@ -20,15 +20,15 @@ namespace CustomerMobile.Core.Services
             try
             {
                 cancellationToken.ThrowIfCancellationRequested();
-                var relativeUrl = StringConstants.Web.DirectDebitUrl;
-                var response = await PerformGetAsync(relativeUrl);
+                var url = StringConstants.Web.DirectDebitUrl;
+                var response = await PerformGetAsync(url);
                 var jsonResponse = await response.Content.ReadAsStringAsync();
                 cancellationToken.ThrowIfCancellationRequested();
-                var bankAccount = JsonConvert.DeserializeObject<DirectDebitWebResponse>(jsonResponse);
+                var directDebitResponse = JsonConvert.DeserializeObject<DirectDebitWebResponse>(jsonResponse);
 
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
-                    return bankAccount;
+                    return directDebitResponse;
                 }
                 else if (response.StatusCode == HttpStatusCode.BadGateway)
                 {
@@ -63,15 +63,15 @@ namespace CustomerMobile.Core.Services
 
         public async Task<DirectDebitSubmitWebResponse> SubmitNewSetupDirectDebitAsync(int paymentId)
         {
-            var relativeUrl = string.Format(StringConstants.Web.SubmitNewDirectDebitUrl, paymentId);
-            var response = await SubmitSetupDirectDebitAsync(relativeUrl);
+            var url = string.Format(StringConstants.Web.SubmitNewDirectDebitUrl, paymentId);
+            var response = await SubmitSetupDirectDebitAsync(url);
             return response;
         }
 
         public async Task<DirectDebitSubmitWebResponse> SubmitExistingSetupDirectDebitAsync(int creditCardId)
         {
-            var relativeUrl = string.Format(StringConstants.Web.SubmitExistingDirectDebitUrl, creditCardId);
-            var response = await SubmitSetupDirectDebitAsync(relativeUrl);
+            var url = string.Format(StringConstants.Web.SubmitExistingDirectDebitUrl, creditCardId);
+            var response = await SubmitSetupDirectDebitAsync(url);
             return response;
         }
 
@@ -81,11 +81,11 @@ namespace CustomerMobile.Core.Services
             {
                 var response = await PerformPostAsync(url);
                 var jsonResponse = await response.Content.ReadAsStringAsync();
-                var bankAccount = JsonConvert.DeserializeObject<DirectDebitSubmitWebResponse>(jsonResponse);
+                var submitResponse = JsonConvert.DeserializeObject<DirectDebitSubmitWebResponse>(jsonResponse);
 
-                if (response.StatusCode == HttpStatusCode.OK && bankAccount != null)
+                if (response.StatusCode == HttpStatusCode.OK && submitResponse != null)
                 {
-                    return bankAccount;
+                    return submitResponse;
                 }
 
                 return new DirectDebitSubmitWebResponse { Success = false };

@@ -19,8 +19,8 @@ namespace CustomerMobile.Core.Services
             try
             {
                 cancellationToken.ThrowIfCancellationRequested();
-                var relativeUrl = StringConstants.Web.SmoothPaytUrl;
-                var response = await PerformGetAsync(relativeUrl);
+                var url = StringConstants.Web.SmoothPaytUrl;
+                var response = await PerformGetAsync(url);
                 var jsonResponse = await response.Content.ReadAsStringAsync();
                 cancellationToken.ThrowIfCancellationRequested();
                 var smoothPayResponse = JsonConvert.DeserializeObject<SmoothPayWebResponse>(jsonResponse);

@@ -24,14 +24,14 @@ namespace CustomerMobile.Core.Services
             ILocalizableStringsService localizableStringsService,
             ILoadingAnimationService loadingAnimationService,
             ISurveyService surveyService,
-            ISurveyNavigatorService surveyPresenterService, 
+            ISurveyNavigatorService surveyNavigatorService, 
             IChatService chatService,
             IDiagnosticsService diagnosticsService)
         {
             _localizableStringsService = localizableStringsService;
             _loadingAnimationService = loadingAnimationService;
             _surveyService = surveyService;
-            _surveyNavigatorService = surveyPresenterService;
+            _surveyNavigatorService = surveyNavigatorService;
             _chatService = chatService;
             _diagnosticsService = diagnosticsService;
 

@@ -245,12 +245,12 @@ namespace CustomerMobile.Core.Services
                 var request = new HttpRequestMessage(HttpMethod.Post, url);
                 request.Content = new StringContent(JsonConvert.SerializeObject(changePlanRequest), Encoding.UTF8, "application/json");
                 var response = await PerformSendAsync(request);
-                var topUpRequestResponse = JsonConvert.DeserializeObject<TopUpRequestResponse>(await response.Content.ReadAsStringAsync());
+                var changePlanResponse = JsonConvert.DeserializeObject<TopUpRequestResponse>(await response.Content.ReadAsStringAsync());
 
-                if (topUpRequestResponse == null)
-                    topUpRequestResponse = new TopUpRequestResponse();
+                if (changePlanResponse == null)
+                    changePlanResponse = new TopUpRequestResponse();
 
-                topUpRequestResponse.StatusCode = response.StatusCode;
+                changePlanResponse.StatusCode = response.StatusCode;
 
                 if (response.StatusCode == HttpStatusCode.OK)
                 {

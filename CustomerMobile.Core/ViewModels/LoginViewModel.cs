@@ -214,7 +214,7 @@ namespace CustomerMobile.Core.ViewModels
                               IAnalyticsService analyticsService,
                               IChatNavigatorService chatNavigatorService,
                               IMvxNavigationService navigationService,
-                              IDashboardService loginService,
+                              IDashboardService dashboardService,
                               IAlertService alertService
                               )
         {
@@ -228,7 +228,7 @@ namespace CustomerMobile.Core.ViewModels
             _chatNavigatorService = chatNavigatorService;
 
             _navigationService = navigationService ?? throw new ArgumentNullException(nameof(navigationService));
-            _dashboardService = loginService ?? throw new ArgumentNullException(nameof(loginService));
+            _dashboardService = dashboardService ?? throw new ArgumentNullException(nameof(dashboardService));
             _alertService = alertService ?? throw new ArgumentNullException(nameof(alertService));
 
             UsernameTextField = new TextFieldViewModel(this, null, _localizableStringService.GetStringForKey("Username"));

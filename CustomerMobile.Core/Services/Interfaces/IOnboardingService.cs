@@ -9,7 +9,7 @@ namespace CustomerMobile.Core.Services.Interfaces
     {
         Task<MeterReadsWebResponse> GetMeterReadsAsync(string urlEndPoint, CancellationToken cancellationToken);
         Task<bool> SubmitMeterReadAsync(string urlEndPoint, string orderId, Dictionary<string, string> serialNumberAndFileNames);
-        Task<AvailableDatesWebResponse> GetAvailableDatesAsync(string orderId, CancellationToken cancellationToken);
+        Task<AvailableDatesWebResponse> GetAvailableDatesAsync(string urlEndPoint, CancellationToken cancellationToken);
         Task<TrackYourOrder> GetOrderTrackingDetailsAsync(string orderId);
         Task<List<TrackYourOrder>> GetAddressServicesTrackingDetailAsync(string address);
         Task<ConfirmationDetailsWebResponse> GetConfirmationDetailsAsync(string urlEndPoint);

@@ -118,10 +118,10 @@ namespace CustomerMobile.Core.ViewModels.Controls
         {
             get
             {
-                var nextMonth = _currentlyDisplayedMonth.AddMonths(-1);
+                var previousMonth = _currentlyDisplayedMonth.AddMonths(-1);
                 var earlyMonth = _earliestDateAvailable;
 
-                return nextMonth.Year * 12 + nextMonth.Month >= earlyMonth.Year * 12 + earlyMonth.Month;
+                return previousMonth.Year * 12 + previousMonth.Month >= earlyMonth.Year * 12 + earlyMonth.Month;
             }
         }
 

@@ -268,12 +268,12 @@ namespace CustomerMobile.Core.ViewModels.Dashboard
                 }
                 else
                 {
-                    bool retrieveAccountSummaryTask = _accountInfoService.GetAccountsSummary(false, _networkCancelTokenSource.Token);
+                    bool isAccountSummaryRetrieved = _accountInfoService.GetAccountsSummary(false, _networkCancelTokenSource.Token);
                     Task<bool> retrieveGetProductsTask = _productService.GetProducts(_selectedAccount, false, _networkCancelTokenSource.Token);
 
                     await Task.WhenAll(retrieveGetProductsTask);
 
-                    if (!_networkCancelTokenSource.IsCancellationRequested && retrieveAccountSummaryTask && retrieveGetProductsTask.Result)
+                    if (!_networkCancelTokenSource.IsCancellationRequested && isAccountSummaryRetrieved && retrieveGetProductsTask.Result)
                     {
                         await ReloadView(showLoading);
                     }

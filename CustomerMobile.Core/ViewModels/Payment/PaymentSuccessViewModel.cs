@@ -82,11 +82,11 @@ namespace CustomerMobile.Core.ViewModels.Payment
              new MvxCommand(async () =>
              {
                  _loadingAnimationService.Start(_localizableStringsService.GetStringForKey("GenericLoadingTitle"), false, false);
-                 string success = await _creditCardService.SaveCreditCard(_creditCardPaymentId);
+                 string saveCardResult = await _creditCardService.SaveCreditCard(_creditCardPaymentId);
                  _loadingAnimationService.Stop();
-                 if (!String.IsNullOrWhiteSpace(success))
+                 if (!String.IsNullOrWhiteSpace(saveCardResult))
                  {
-                     if (success.Equals("success"))
+                     if (saveCardResult.Equals("success"))
                      {
                          _analyticsService.TrackEvent("add_cc");
                          IsSavedCreditCardButtonEnabled = false;
@@ -113,7 +113,7 @@ namespace CustomerMobile.Core.ViewModels.Payment
                      else
                      {
                          if (!await CheckAndHandleDownForMaintenance())
-                             _alertService.DisplayAlert(null, success, _localizableStringsService.GetStringForKey("AlertOkText"));
+                             _alertService.DisplayAlert(null, saveCardResult, _localizableStringsService.GetStringForKey("AlertOkText"));
                      }
                  }
                  else

@@ -160,17 +160,17 @@ namespace CustomerMobile.Core.ViewModels.Payment
 		private FormSectionItemViewModel[] CreatePaymentSectionItems()
 		{
 			bool useMinimumReinstateAmount = _isOriginPromptPaymentDiscountButton && _minimumReinstatePpdAmount.HasValue;
-			decimal num = (useMinimumReinstateAmount ? _minimumReinstatePpdAmount.Value : ((!_productService.BalanceSummary.CurrentBalance.HasValue) ? decimal.Zero : _productService.BalanceSummary.CurrentBalance.Value));
+			decimal amountToPay = (useMinimumReinstateAmount ? _minimumReinstatePpdAmount.Value : ((!_productService.BalanceSummary.CurrentBalance.HasValue) ? decimal.Zero : _productService.BalanceSummary.CurrentBalance.Value));
 			if (!useMinimumReinstateAmount && _productService.ReinstatedPromptPaymentDiscountsTotal.HasValue)
 			{
-				num -= _productService.ReinstatedPromptPaymentDiscountsTotal.Value;
+				amountToPay -= _productService.ReinstatedPromptPaymentDiscountsTotal.Value;
 			}
 			return new FormSectionItemViewModel[1]
 			{
 				(_amountEntryViewModel = new FormAmountEntryViewModel
 				{
 					HeadingText = _localizableStringsService.GetStringForKey("PaymentEnterAmountToPay"),
-					EntryValue = ((num > decimal.Zero) ? num.ToString("0.00", new CultureInfo("en-NZ")) : string.Empty)
+					EntryValue = ((amountToPay > decimal.Zero) ? amountToPay.ToString("0.00", new CultureInfo("en-NZ")) : string.Empty)
 				})
 			};
 		}
@@ -244,12 +244,12 @@ namespace CustomerMobile.Core.ViewModels.Payment
 				return;
 			}
 			_loadingAnimationService.Start(_localizableStringsService.GetStringForKey("GenericLoadingTitle"));
-			CreditCard[] array = await _creditCardService.GetAllCreditCards();
+			CreditCard[] creditCards = await _creditCardService.GetAllCreditCards();
 			_loadingAnimationService.Stop();
-			if (array != null && array.Count() > 0)
+			if (creditCards != null && creditCards.Count() > 0)
 			{
 				CreditCardPickerItem enterNewCardPickerItem = new CreditCardPickerItem();
-				List<CreditCardPickerItem> list = array.Select((CreditCard x) => new CreditCardPickerItem(x)).ToList();
+				List<CreditCardPickerItem> list = creditCards.Select((CreditCard x) => new CreditCardPickerItem(x)).ToList();
 				list.Add(enterNewCardPickerItem);
 				_pickerDialogService.ShowPickerDialog(list.ToArray(), new MvxCommand<IPickerItem>(delegate(IPickerItem pickerItem)
 				{
@@ -268,7 +268,7 @@ namespace CustomerMobile.Core.ViewModels.Payment
 					}));
 				}));
 			}
-			else if (array == null)
+			else if (creditCards == null)
 			{
 				if (!(await CheckAndHandleDownForMaintenance()))
 				{
@@ -286,20 +286,20 @@ namespace CustomerMobile.Core.ViewModels.Payment
 
 		private void ShowSurchargeDialog(MvxCommand paymentCommand)
 		{
-			decimal num = Math.Round(GetPaymentAmount() * _productService.Surcharge / 100m, 2);
-			_alertService.DisplayConfirmationWithCompletionBlock(null, string.Format(_localizableStringsService.GetStringForKey("PaymentConfirmationDialog"), num.ToCurrencyString(true), _productService.Surcharge.ToString("N1", new CultureInfo("en-NZ"))), _localizableStringsService.GetStringForKey("AlertContinueButtonText"), _localizableStringsService.GetStringForKey("AlertCancelButtonText"), paymentCommand);
+			decimal surchargeAmount = Math.Round(GetPaymentAmount() * _productService.Surcharge / 100m, 2);
+			_alertService.DisplayConfirmationWithCompletionBlock(null, string.Format(_localizableStringsService.GetStringForKey("PaymentConfirmationDialog"), surchargeAmount.ToCurrencyString(true), _productService.Surcharge.ToString("N1", new CultureInfo("en-NZ"))), _localizableStringsService.GetStringForKey("AlertContinueButtonText"), _localizableStringsService.GetStringForKey("AlertCancelButtonText"), paymentCommand);
 		}
 
 		private async Task PayWithCreditCardAsync()
 		{
 			_loadingAnimationService.Start(_localizableStringsService.GetStringForKey("GenericLoadingTitle"));
-			string paymentUrlAsync = await _paymentService.GetPaymentUrlAsync(GetPaymentAmount());
+			string paymentUrl = await _paymentService.GetPaymentUrlAsync(GetPaymentAmount());
 			_loadingAnimationService.Stop();
-			if (!string.IsNullOrWhiteSpace(paymentUrlAsync))
+			if (!string.IsNullOrWhiteSpace(paymentUrl))
 			{
 				PaymentWebViewModelParameter param = new PaymentWebViewModelParameter
 				{
-					UrlString = paymentUrlAsync,
+					UrlString = paymentUrl,
 					Title = _localizableStringsService.GetStringForKey("PaymentWebViewTitle")
 				};
 				await _navigationService.Navigate<PaymentWebViewModel, PaymentWebViewModelParameter>(param, MvxBundleCreator.GetNavigationBundle(NavigationType.Push, true));
@@ -313,9 +313,9 @@ namespace CustomerMobile.Core.ViewModels.Payment
 		private async Task PayWithSavedCreditCardAsync(int savedCreditCardId)
 		{
 			_loadingAnimationService.Start(_localizableStringsService.GetStringForKey("PaymentProcessing"));
-			bool flag = await _paymentService.PayWithSavedCreditCardAsync(GetPaymentAmount(), savedCreditCardId);
+			bool isPaymentSuccessful = await _paymentService.PayWithSavedCreditCardAsync(GetPaymentAmount(), savedCreditCardId);
 			_loadingAnimationService.Stop();
-			if (flag)
+			if (isPaymentSuccessful)
 			{
 				PaymentSuccessViewModelParameter param = new PaymentSuccessViewModelParameter
 				{
@@ -375,12 +375,12 @@ namespace CustomerMobile.Core.ViewModels.Payment
 
 		private bool ValidateAmount(decimal amount)
 		{
-			bool flag = amount > decimal.Zero && amount < 1000000m;
-			if (!flag)
+			bool isValidAmount = amount > decimal.Zero && amount < 1000000m;
+			if (!isValidAmount)
 			{
 				_alertService.DisplayAlert(null, _localizableStringsService.GetStringForKey("PaymentPleaseEnterValidAmount"), _localizableStringsService.GetStringForKey("AlertOkText"));
 			}
-			return flag;
+			return isValidAmount;
 		}
 
 		private void ValidateReinstatePromptPaymentDiscount(MvxCommand action)

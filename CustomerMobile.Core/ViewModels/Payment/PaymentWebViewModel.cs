@@ -110,19 +110,19 @@ namespace CustomerMobile.Core.ViewModels.Payment
 
         async Task ProcessPaymentAuthorisation()
         {
-            var successful = await _paymentService.GetPaymentStatusAsyncAndSaveCreditCardAuthorization(_paymentService.CachedPaymentResponse.PaymentId.Value);
+            var authorisationResult = await _paymentService.GetPaymentStatusAsyncAndSaveCreditCardAuthorization(_paymentService.CachedPaymentResponse.PaymentId.Value);
             _loadingAnimationService.Stop();
 
-            if (successful != null)
+            if (authorisationResult != null)
             {
-                if (successful.Equals("success"))
+                if (authorisationResult.Equals("success"))
                 {
                     _analyticsService.TrackEvent("setup_cc");
                     _alertService.DisplayAlertWithCompletionBlock(null, _localizableStringsService.GetStringForKey("CreditCardAddSuccessfulMessage"), _localizableStringsService.GetStringForKey("AlertOkText"), CloseSelf);
                     _messenger.Publish(new RefreshCreditCardListMessage(this));
                 }
                 else if (!await CheckAndHandleDownForMaintenance(false))
-                    _alertService.DisplayAlertWithCompletionBlock(null, successful, _localizableStringsService.GetStringForKey("AlertOkText"), CloseSelf);
+                    _alertService.DisplayAlertWithCompletionBlock(null, authorisationResult, _localizableStringsService.GetStringForKey("AlertOkText"), CloseSelf);
             }
             else
                 OnError(_paymentErrorReportString);

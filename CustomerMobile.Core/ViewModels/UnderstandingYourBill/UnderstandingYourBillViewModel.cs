@@ -16,30 +16,30 @@ namespace CustomerMobile.Core.ViewModels.UnderstandingYourBill
         UnderstandingYourBillType _billType;
 
         #region View Binding
-        BillInspectorViewModel _firstBillInspectorViewModel;
+        BillInspectorViewModel _firstTabBillInspectorViewModel;
         public BillInspectorViewModel FirstTabBillInspectorViewModel
         {
             get
             {
-                return _firstBillInspectorViewModel;
+                return _firstTabBillInspectorViewModel;
             }
             set
             {
-                _firstBillInspectorViewModel = value;
+                _firstTabBillInspectorViewModel = value;
                 RaisePropertyChanged(() => FirstTabBillInspectorViewModel);
             }
         }
 
-        BillInspectorViewModel _regularBillInspectorViewModel;
+        BillInspectorViewModel _secondTabBillInspectorViewModel;
         public BillInspectorViewModel SecondTabBillInspectorViewModel
         {
             get
             {
-                return _regularBillInspectorViewModel;
+                return _secondTabBillInspectorViewModel;
             }
             set
             {
-                _regularBillInspectorViewModel = value;
+                _secondTabBillInspectorViewModel = value;
                 RaisePropertyChanged(() => SecondTabBillInspectorViewModel);
             }
         }

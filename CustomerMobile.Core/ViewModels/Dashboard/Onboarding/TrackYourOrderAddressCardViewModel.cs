@@ -75,8 +75,8 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Onboarding
 
         public void AdjustItemCardTitle()
         {
-            var itemListProductIcons = TrackYourOrderItems.GroupBy(i => i.ServiceType).Where(x => x.ToList().Count > 1).SelectMany(x => x).Distinct();
-            foreach (var item in itemListProductIcons)
+            var itemsWithDuplicateServiceType = TrackYourOrderItems.GroupBy(i => i.ServiceType).Where(x => x.ToList().Count > 1).SelectMany(x => x).Distinct();
+            foreach (var item in itemsWithDuplicateServiceType)
             {
                 item.CardTitle = item.ServiceType;
             }

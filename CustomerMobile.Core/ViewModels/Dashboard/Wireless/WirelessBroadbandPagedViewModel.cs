@@ -313,10 +313,10 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Wireless
                 if (_productService.CheckConnection())
                 {
                     _loadingAnimationService.Start(_localizableStringsService.GetStringForKey("GenericLoadingTitle"), true, true);
-                    var responseStatusCode = await _productService.PostWirelessBroadbandTopUp(_selectedWirelessBroadband.AvailableDataPackForTopUp);
+                    var topUpResponse = await _productService.PostWirelessBroadbandTopUp(_selectedWirelessBroadband.AvailableDataPackForTopUp);
                     _loadingAnimationService.Stop();
-                    if (responseStatusCode.StatusCode == HttpStatusCode.Accepted ||
-                        responseStatusCode.StatusCode == HttpStatusCode.OK)
+                    if (topUpResponse.StatusCode == HttpStatusCode.Accepted ||
+                        topUpResponse.StatusCode == HttpStatusCode.OK)
                     {
                         var successMessage = _selectedWirelessBroadband.TopUpSuccessDisplayMessage != null
                             ? _selectedWirelessBroadband.TopUpSuccessDisplayMessage
@@ -331,7 +331,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Wireless
                                 Type = _isIOSPlatform ? SuccessMessageType.TextOnly : SuccessMessageType.TopUpStandard
                             },
                             MvxBundleCreator.GetNavigationBundle(NavigationType.Modal, true));
-                        UpdateTopUpSucess(responseStatusCode.RemainingTopUps != null ? responseStatusCode.RemainingTopUps.Value : -1, responseStatusCode.RemainingTopUpsDisplayText);
+                        UpdateTopUpSucess(topUpResponse.RemainingTopUps != null ? topUpResponse.RemainingTopUps.Value : -1, topUpResponse.RemainingTopUpsDisplayText);
                     }
                     else
                     {

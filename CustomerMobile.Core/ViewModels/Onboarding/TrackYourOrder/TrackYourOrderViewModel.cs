@@ -226,24 +226,24 @@ namespace CustomerMobile.Core.ViewModels.Onboarding.TrackYourOrder
 
                     var gradientR1 = gradientStartColour.Red + ((gradientEndColour.Red - gradientStartColour.Red) * numerator);
                     var gradientR2 = gradientStartColour.Red + ((gradientEndColour.Red - gradientStartColour.Red) * numeratorPlus);
-                    var gradientG1 = gradientStartColour.Blue + ((gradientEndColour.Blue - gradientStartColour.Blue) * numerator);
-                    var gradientG2 = gradientStartColour.Blue + ((gradientEndColour.Blue - gradientStartColour.Blue) * numeratorPlus);
-                    var gradientB1 = gradientStartColour.Green + ((gradientEndColour.Green - gradientStartColour.Green) * numerator);
-                    var gradientB2 = gradientStartColour.Green + ((gradientEndColour.Green - gradientStartColour.Green) * numeratorPlus);
+                    var gradientB1 = gradientStartColour.Blue + ((gradientEndColour.Blue - gradientStartColour.Blue) * numerator);
+                    var gradientB2 = gradientStartColour.Blue + ((gradientEndColour.Blue - gradientStartColour.Blue) * numeratorPlus);
+                    var gradientG1 = gradientStartColour.Green + ((gradientEndColour.Green - gradientStartColour.Green) * numerator);
+                    var gradientG2 = gradientStartColour.Green + ((gradientEndColour.Green - gradientStartColour.Green) * numeratorPlus);
 
                     var colour1 = new CoreColor()
                     {
                         Red = gradientR1,
-                        Blue = gradientG1,
-                        Green = gradientB1,
+                        Blue = gradientB1,
+                        Green = gradientG1,
                         Alpha = (float)255.0
                     };
 
                     var colour2 = new CoreColor()
                     {
                         Red = gradientR2,
-                        Blue = gradientG2,
-                        Green = gradientB2,
+                        Blue = gradientB2,
+                        Green = gradientG2,
                         Alpha = (float)255.0
                     };
 

@@ -62,27 +62,27 @@ namespace CustomerMobile.Core.ViewModels.Settings.ManageCreditCards
             var section = Mvx.IoCProvider.IoCConstruct<FormSectionViewModel>();
             section.HeaderText = _localizableStringsService.GetStringForKey("CCDetailsCardTitle");
             var sections = new List<FormSectionViewModel>();
-            var paymentOptions = new List<FormSectionItemViewModel>();
+            var cardDetailItems = new List<FormSectionItemViewModel>();
 
-            paymentOptions.Add(new FormTextSubTextLineItemViewModel
+            cardDetailItems.Add(new FormTextSubTextLineItemViewModel
             {
                 TitleText = _localizableStringsService.GetStringForKey("CCDetailsCardNumber"),
                 ValueText = creditCard.CardNumber
             });
 
-            paymentOptions.Add(new FormTextSubTextLineItemViewModel
+            cardDetailItems.Add(new FormTextSubTextLineItemViewModel
             {
                 TitleText = _localizableStringsService.GetStringForKey("CCDetailsExpiryDate"),
                 ValueText = creditCard.DateExpiry
             });
 
-            paymentOptions.Add(new FormButtonLineItemViewModel
+            cardDetailItems.Add(new FormButtonLineItemViewModel
             {
                 TitleText = _localizableStringsService.GetStringForKey("CreditCardDeleteButton"),
                 Action = Delete
             });
 
-            section.Items = paymentOptions.ToArray();
+            section.Items = cardDetailItems.ToArray();
 
             sections.Add(section);
             Sections = sections.ToArray();

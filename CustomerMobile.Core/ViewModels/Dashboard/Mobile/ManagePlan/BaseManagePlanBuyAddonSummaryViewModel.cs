@@ -72,10 +72,10 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan
 
                 if (!string.IsNullOrWhiteSpace(_addonItem.ModalSwitchTextOn))
                 {
-                    var planName = _mobilePlanAddonsOptionItemViewModel.PackOption.PackTitle;
+                    var packName = _mobilePlanAddonsOptionItemViewModel.PackOption.PackTitle;
                     var price = _mobilePlanAddonsOptionItemViewModel.PackOption.Price;
 
-                    message = _addonItem.ModalSwitchTextOn.Replace("{packname}", planName)
+                    message = _addonItem.ModalSwitchTextOn.Replace("{packname}", packName)
                                            .Replace("{price}", price);
                 }
 

@@ -246,12 +246,12 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan
         {
             _loadingAnimationService.Start(string.Empty);
 
-            var (isSucess, errorMessage) = await _mobileService.EnableAutoAllowance(_roamingAutoAllowance.PackCode, _serviceID, _consumerNumber, _phoneNumber, _isActive);
+            var (isSucess, errorResult) = await _mobileService.EnableAutoAllowance(_roamingAutoAllowance.PackCode, _serviceID, _consumerNumber, _phoneNumber, _isActive);
             
             _loadingAnimationService.Stop();
 
-            if (errorMessage != null){
-                _alertService.DisplayAlert(null, errorMessage.ErrorMessage,
+            if (errorResult != null){
+                _alertService.DisplayAlert(null, errorResult.ErrorMessage,
                                             _localizableStringsService.GetStringForKey("Ok"));
             }
             

@@ -55,64 +55,64 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan
 
             if (_mobileService.CheckConnection(CloseSelf))
             {
-                var (mobileAddonResponseResponse, errorMessage) = await _mobileService.GetAddonsService(_selectedMobile.ServiceID.ToString(), _selectedMobile.ConsumerNumber.ToString());
+                var (addonsResponse, errorResult) = await _mobileService.GetAddonsService(_selectedMobile.ServiceID.ToString(), _selectedMobile.ConsumerNumber.ToString());
 
                 List<MobilePlanAddonsItemViewModel> items = new List<MobilePlanAddonsItemViewModel>();
 
-                if (mobileAddonResponseResponse != null)
+                if (addonsResponse != null)
                 {
-                    if (!mobileAddonResponseResponse.HasAddonOptions)
+                    if (!addonsResponse.HasAddonOptions)
                     {
-                        DisplayNoAvailableOptionsErrorDialog(mobileAddonResponseResponse.NoAddonsAvailableErrorMessage);
+                        DisplayNoAvailableOptionsErrorDialog(addonsResponse.NoAddonsAvailableErrorMessage);
                     }
                     else
                     {
-                        if (mobileAddonResponseResponse.AddonData != null)
+                        if (addonsResponse.AddonData != null)
                         {
                             MobilePlanAddonsItemViewModel buyAddonItem = Mvx.IoCProvider.IoCConstruct<MobilePlanAddonsItemViewModel>();
-                            var buyAddOnSummaryDataCommand = ResolveBuyAddOnSummaryViewModelCommand<ManagePlanBuyAddonDataSummaryViewModel, MobilePlanAddonsDataOptionItemViewModel>(mobileAddonResponseResponse.AddonData, _selectedMobile, mobileAddonResponseResponse.ModalFailedMessage, mobileAddonResponseResponse.ModalSuccessMessage);
-                            buyAddonItem.SetData(buyAddOnSummaryDataCommand, mobileAddonResponseResponse.AddonData, _selectedMobile);
+                            var buyAddOnSummaryDataCommand = ResolveBuyAddOnSummaryViewModelCommand<ManagePlanBuyAddonDataSummaryViewModel, MobilePlanAddonsDataOptionItemViewModel>(addonsResponse.AddonData, _selectedMobile, addonsResponse.ModalFailedMessage, addonsResponse.ModalSuccessMessage);
+                            buyAddonItem.SetData(buyAddOnSummaryDataCommand, addonsResponse.AddonData, _selectedMobile);
                             items.Add(buyAddonItem);
                         }
 
-                        if (mobileAddonResponseResponse.AddonVoice != null)
+                        if (addonsResponse.AddonVoice != null)
                         {
                             MobilePlanAddonsItemViewModel buyAddonItemVoice = Mvx.IoCProvider.IoCConstruct<MobilePlanAddonsItemViewModel>();
-                            var buyAddOnSummaryVoiceCommand = ResolveBuyAddOnSummaryViewModelCommand<ManagePlanBuyAddonVoiceSummaryViewModel, MobilePlanAddonsVoiceOptionItemViewModel>(mobileAddonResponseResponse.AddonVoice, _selectedMobile, mobileAddonResponseResponse.ModalFailedMessage, mobileAddonResponseResponse.ModalSuccessMessage);
-                            buyAddonItemVoice.SetData(buyAddOnSummaryVoiceCommand, mobileAddonResponseResponse.AddonVoice, _selectedMobile);
+                            var buyAddOnSummaryVoiceCommand = ResolveBuyAddOnSummaryViewModelCommand<ManagePlanBuyAddonVoiceSummaryViewModel, MobilePlanAddonsVoiceOptionItemViewModel>(addonsResponse.AddonVoice, _selectedMobile, addonsResponse.ModalFailedMessage, addonsResponse.ModalSuccessMessage);
+                            buyAddonItemVoice.SetData(buyAddOnSummaryVoiceCommand, addonsResponse.AddonVoice, _selectedMobile);
                             items.Add(buyAddonItemVoice);
                         }
 
-                        if (mobileAddonResponseResponse.AddonRoaming != null)
+                        if (addonsResponse.AddonRoaming != null)
                         {
                             MobilePlanAddonsItemViewModel buyAddonItemRoaming = Mvx.IoCProvider.IoCConstruct<MobilePlanAddonsItemViewModel>();
-                            var buyAddOnSummaryRoamingCommand = ResolveBuyAddOnSummaryViewModelCommand<ManagePlanBuyAddonRoamingSummaryViewModel, MobilePlanAddonsRoamingOptionItemViewModel>(mobileAddonResponseResponse.AddonRoaming, _selectedMobile, mobileAddonResponseResponse.ModalFailedMessage, mobileAddonResponseResponse.ModalSuccessMessage);
-                            buyAddonItemRoaming.SetData(buyAddOnSummaryRoamingCommand, mobileAddonResponseResponse.AddonRoaming, _selectedMobile);
+                            var buyAddOnSummaryRoamingCommand = ResolveBuyAddOnSummaryViewModelCommand<ManagePlanBuyAddonRoamingSummaryViewModel, MobilePlanAddonsRoamingOptionItemViewModel>(addonsResponse.AddonRoaming, _selectedMobile, addonsResponse.ModalFailedMessage, addonsResponse.ModalSuccessMessage);
+                            buyAddonItemRoaming.SetData(buyAddOnSummaryRoamingCommand, addonsResponse.AddonRoaming, _selectedMobile);
                             items.Add(buyAddonItemRoaming);
                         }
 
-                        if (mobileAddonResponseResponse.AddonHotspot != null)
+                        if (addonsResponse.AddonHotspot != null)
                         {
                             MobilePlanAddonsItemViewModel buyAddonHotspot = Mvx.IoCProvider.IoCConstruct<MobilePlanAddonsItemViewModel>();
-                            var buyAddOnSummaryHotspotCommand = ResolveBuyAddOnSummaryViewModelCommand<ManagePlanBuyAddonHotspotSummaryViewModel, MobilePlanAddonsHotspotOptionItemViewModel>(mobileAddonResponseResponse.AddonHotspot, _selectedMobile, mobileAddonResponseResponse.ModalFailedMessage, mobileAddonResponseResponse.ModalSuccessMessage);
-                            buyAddonHotspot.SetData(buyAddOnSummaryHotspotCommand, mobileAddonResponseResponse.AddonHotspot, _selectedMobile);
+                            var buyAddOnSummaryHotspotCommand = ResolveBuyAddOnSummaryViewModelCommand<ManagePlanBuyAddonHotspotSummaryViewModel, MobilePlanAddonsHotspotOptionItemViewModel>(addonsResponse.AddonHotspot, _selectedMobile, addonsResponse.ModalFailedMessage, addonsResponse.ModalSuccessMessage);
+                            buyAddonHotspot.SetData(buyAddOnSummaryHotspotCommand, addonsResponse.AddonHotspot, _selectedMobile);
                             items.Add(buyAddonHotspot);
                         }
 
-                        if (mobileAddonResponseResponse.AddonSpeedBoost != null)
+                        if (addonsResponse.AddonSpeedBoost != null)
                         {
                             MobilePlanAddonsItemViewModel buyAddonSpeedBoost = Mvx.IoCProvider.IoCConstruct<MobilePlanAddonsItemViewModel>();
-                            var buyAddOnSummarySpeedBoostCommand = ResolveBuyAddOnSummaryViewModelCommand<ManagePlanBuyAddonSpeedBoostSummaryViewModel, MobilePlanAddonsSpeedBoostOptionItemViewModel>(mobileAddonResponseResponse.AddonSpeedBoost, _selectedMobile, mobileAddonResponseResponse.ModalFailedMessage, mobileAddonResponseResponse.ModalSuccessMessage);
-                            buyAddonSpeedBoost.SetData(buyAddOnSummarySpeedBoostCommand, mobileAddonResponseResponse.AddonSpeedBoost, _selectedMobile);
+                            var buyAddOnSummarySpeedBoostCommand = ResolveBuyAddOnSummaryViewModelCommand<ManagePlanBuyAddonSpeedBoostSummaryViewModel, MobilePlanAddonsSpeedBoostOptionItemViewModel>(addonsResponse.AddonSpeedBoost, _selectedMobile, addonsResponse.ModalFailedMessage, addonsResponse.ModalSuccessMessage);
+                            buyAddonSpeedBoost.SetData(buyAddOnSummarySpeedBoostCommand, addonsResponse.AddonSpeedBoost, _selectedMobile);
                             items.Add(buyAddonSpeedBoost);
                         }
 
                         Sections = CreateSections(items);
                     }
                 }
-                else if (errorMessage != null)
+                else if (errorResult != null)
                 {
-                    _alertService.DisplayAlertWithCompletionBlock(null, errorMessage.ErrorMessage, _localizableStringsService.GetStringForKey("Ok"), CloseSelf);
+                    _alertService.DisplayAlertWithCompletionBlock(null, errorResult.ErrorMessage, _localizableStringsService.GetStringForKey("Ok"), CloseSelf);
                 }
             }
 

@@ -333,9 +333,9 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan
 
         void AddFooter()
         {
-            var managePlanHeaderViewModel = IoCProvider.IoCConstruct<ManagePlanFooterViewModel>();
-            managePlanHeaderViewModel.SetData(_managePlanResponse);
-            _footerItemList.Add(managePlanHeaderViewModel);
+            var managePlanFooterViewModel = IoCProvider.IoCConstruct<ManagePlanFooterViewModel>();
+            managePlanFooterViewModel.SetData(_managePlanResponse);
+            _footerItemList.Add(managePlanFooterViewModel);
         }
         #endregion
 

@@ -55,28 +55,28 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Wireless.Summary
             if (_wirelessBroadband.ActiveTopUps != null &&
                _wirelessBroadband.ActiveTopUps.Length > 0)
             {
-                var activeTopUpCalendarItems = new List<WirelessBroadbandActiveTopUpItemViewModel>();
+                var activeTopUpItems = new List<WirelessBroadbandActiveTopUpItemViewModel>();
 
                 foreach (var activeTopUpItem in _wirelessBroadband.ActiveTopUps)
                 {
                     var activeTopUpItemViewModel = Mvx.IoCProvider.IoCConstruct<WirelessBroadbandActiveTopUpItemViewModel>();
                     activeTopUpItemViewModel.SetData(activeTopUpItem);
-                    activeTopUpCalendarItems.Add(activeTopUpItemViewModel);
+                    activeTopUpItems.Add(activeTopUpItemViewModel);
                 }
-                _activeTopUpItems = activeTopUpCalendarItems;
+                _activeTopUpItems = activeTopUpItems;
             }
 
             if (_wirelessBroadband.UsedTopUps != null &&
                _wirelessBroadband.UsedTopUps.Length > 0)
             {
-                var usedTopUpCalendarItems = new List<WirelessBroadbandUsedTopUpItemViewModel>();
+                var usedTopUpItems = new List<WirelessBroadbandUsedTopUpItemViewModel>();
                 foreach(var usedTopUpItem in _wirelessBroadband.UsedTopUps)
                 {
                     var usedTopUpItemViewModel = Mvx.IoCProvider.IoCConstruct<WirelessBroadbandUsedTopUpItemViewModel>();
                     usedTopUpItemViewModel.SetData(usedTopUpItem);
-                    usedTopUpCalendarItems.Add(usedTopUpItemViewModel);
+                    usedTopUpItems.Add(usedTopUpItemViewModel);
                 }
-                _usedTopUpItems = usedTopUpCalendarItems;
+                _usedTopUpItems = usedTopUpItems;
             }
         }
 
@@ -121,17 +121,17 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Wireless.Summary
         private List<WirelessBroadbandEmptyTopUpViewModel> GetEmptyListFor(string emptyListTitle)
         {
             var emptyList = new List<WirelessBroadbandEmptyTopUpViewModel>();
-            WirelessBroadbandEmptyTopUpViewModel wirelessBroadbandEmptyCalendarItemViewModel = Mvx.IoCProvider.IoCConstruct<WirelessBroadbandEmptyTopUpViewModel>();
-            wirelessBroadbandEmptyCalendarItemViewModel.SetData(emptyListTitle);
-            emptyList.Add(wirelessBroadbandEmptyCalendarItemViewModel);
+            WirelessBroadbandEmptyTopUpViewModel emptyTopUpViewModel = Mvx.IoCProvider.IoCConstruct<WirelessBroadbandEmptyTopUpViewModel>();
+            emptyTopUpViewModel.SetData(emptyListTitle);
+            emptyList.Add(emptyTopUpViewModel);
             return emptyList;
         }
 
         void StartProgressAnimation()
         {
-            foreach (WirelessBroadbandActiveTopUpItemViewModel activeCalendarItem in _activeTopUpItems)
+            foreach (WirelessBroadbandActiveTopUpItemViewModel activeTopUpItem in _activeTopUpItems)
             {
-                activeCalendarItem.StartProgressAnimation();
+                activeTopUpItem.StartProgressAnimation();
             }
         }
     }
