@@ -43,7 +43,6 @@ namespace CustomerMobile.Core.Services
 		{
 			try
 			{
-				var accountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
 				var url = StringConstants.Web.MessageCentreGetMessageList;
                 var response = await PerformGetAsync(url);
 				var responseString = await response.Content.ReadAsStringAsync();
@@ -67,7 +66,6 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                var accountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
                 var url = string.Format(StringConstants.Web.MessageCentreDeleteMessage, messageId);
 
                 var requestMessage = new HttpRequestMessage(HttpMethod.Delete, url);
@@ -87,7 +85,6 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                var accountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
                 var url = string.Format(StringConstants.Web.MessageCentreReadMessage, messageId);
 
                 var requestMessage = new HttpRequestMessage(new HttpMethod("PATCH"), url);
@@ -107,7 +104,6 @@ namespace CustomerMobile.Core.Services
 		{
 			try
 			{
-				var accountNumber = _secureStorageService.GetValue("Storage.SelectedAccountNumber");
 				var url = string.Format(StringConstants.Web.MessageCentreMessagesReceived, messageId);
 
 				var requestMessage = new HttpRequestMessage(new HttpMethod("PATCH"), url);

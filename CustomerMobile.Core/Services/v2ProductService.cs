@@ -202,7 +202,6 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                _secureStorageService.GetValue("Storage.SelectedAccountNumber");
                 string url = string.Format(StringConstants.Web.PostWirelessBroadbandTopUpPack, dataPack.TopUpURL);
 
                 var dataPackRequest = new WirelessBroadbandTopUpRequest();
@@ -236,7 +235,6 @@ namespace CustomerMobile.Core.Services
         {
             try
             {
-                _secureStorageService.GetValue("Storage.SelectedAccountNumber");
                 string url = string.Format(StringConstants.Web.PostWirelessBroadbandChangePlan, changePlanRequestURL);
 
                 var changePlanRequest = new WirelessBroadbandChangePlanRequest();
