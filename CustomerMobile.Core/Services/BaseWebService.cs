@@ -94,8 +94,7 @@ namespace CustomerMobile.Core.Services
             using (var jtr = new JsonTextReader(sr))
             {
                 var jr = new JsonSerializer();
-                var searchResult = jr.Deserialize<T>(jtr);
-                return searchResult;
+                return jr.Deserialize<T>(jtr);
             }
         }
         protected static async Task<string> StreamToStringAsync(Stream stream)
@@ -122,9 +121,7 @@ namespace CustomerMobile.Core.Services
             else if (response.StatusCode == HttpStatusCode.Conflict) // Stale
             {
                 string responseString = await response.Content.ReadAsStringAsync();
-                var responseObject = JsonConvert.DeserializeObject<ConflictApiResponse>(responseString);
-
-                return responseObject;
+                return JsonConvert.DeserializeObject<ConflictApiResponse>(responseString);
             }
             else
             {

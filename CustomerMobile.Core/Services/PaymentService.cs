@@ -126,7 +126,7 @@ namespace CustomerMobile.Core.Services
 
             var surchargePercentage = addSurcharge ? _productService.Surcharge : 0;
 
-            var paymentRequest = new PostPaymentUrlRequest
+            return new PostPaymentUrlRequest
             {
                 CustomerNumber = int.Parse(_accountInfoService.CurrentCustomerNumber),
                 Accounts = new[] { paymentAccounts },
@@ -139,8 +139,6 @@ namespace CustomerMobile.Core.Services
                 Discounts = discounts,
                 SavedCreditCardId = savedCreditCardId,
             };
-
-            return paymentRequest;
         }
 
         public async Task<PaymentServiceGetPaymentStatusAsyncResult> GetPaymentStatusWithReviewAsync(int paymentId)
@@ -199,8 +197,7 @@ namespace CustomerMobile.Core.Services
 
             if (result.IsSuccessful)
             {
-                var parkCodeId = await _creditCardService.SaveCreditCard(result.PaymentStatusResponse.PaymentId);
-                return parkCodeId;
+                return await _creditCardService.SaveCreditCard(result.PaymentStatusResponse.PaymentId);
             }
 
             return null;
@@ -212,8 +209,7 @@ namespace CustomerMobile.Core.Services
 
             if (result.IsSuccessful)
             {
-                var paymentResult = await _directDebitService.SubmitNewSetupDirectDebitAsync(result.PaymentStatusResponse.PaymentId);
-                return paymentResult;
+                return await _directDebitService.SubmitNewSetupDirectDebitAsync(result.PaymentStatusResponse.PaymentId);
             }
 
             return new DirectDebitSubmitWebResponse
@@ -249,14 +245,12 @@ namespace CustomerMobile.Core.Services
 
         private BankAccount CreateBankAccount(string bankAccountNumber, string accountHolder, string bank)
         {
-            var bankAccount = new BankAccount
+            return new BankAccount
             {
                 AccountNumber = bankAccountNumber,
                 AccountHolder = accountHolder,
                 BankName = bank
             };
-
-            return bankAccount;
         }
 
         public async Task<bool> BankTransfer(decimal amount, string bankAccountNumber, string accountHolder, string bank)

@@ -64,15 +64,13 @@ namespace CustomerMobile.Core.Services
         public async Task<DirectDebitSubmitWebResponse> SubmitNewSetupDirectDebitAsync(int paymentId)
         {
             var url = string.Format(StringConstants.Web.SubmitNewDirectDebitUrl, paymentId);
-            var response = await SubmitSetupDirectDebitAsync(url);
-            return response;
+            return await SubmitSetupDirectDebitAsync(url);
         }
 
         public async Task<DirectDebitSubmitWebResponse> SubmitExistingSetupDirectDebitAsync(int creditCardId)
         {
             var url = string.Format(StringConstants.Web.SubmitExistingDirectDebitUrl, creditCardId);
-            var response = await SubmitSetupDirectDebitAsync(url);
-            return response;
+            return await SubmitSetupDirectDebitAsync(url);
         }
 
         private async Task<DirectDebitSubmitWebResponse> SubmitSetupDirectDebitAsync(string url)
@@ -110,8 +108,7 @@ namespace CustomerMobile.Core.Services
 
         public async Task<DirectDebitSubmitWebResponse> MockSubmitExistingSetupDirectDebitAsync(int creditCardId)
         {
-            var response = await MockSubmitNewSetupDirectDebitAsync(creditCardId);
-            return response;
+            return await MockSubmitNewSetupDirectDebitAsync(creditCardId);
         }
 
         public async Task<DirectDebitWebResponse> GetMockDirectDebit()

@@ -62,8 +62,7 @@ namespace CustomerMobile.Core.Services
             {
                 using (StreamReader reader = new StreamReader(stream))
                 {
-                    var jsonString = reader.ReadToEnd();
-                    return jsonString;
+                    return reader.ReadToEnd();
                 }
             }
         }

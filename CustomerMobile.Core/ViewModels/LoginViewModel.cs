@@ -71,7 +71,7 @@ namespace CustomerMobile.Core.ViewModels
 
         public IMvxCommand LogIn => new MvxCommand(async () =>
         {
-            if (IsLoginEnabled && ((IBaseWebService)_authenticationService).CheckConnection())
+            if (IsLoginEnabled && _authenticationService.CheckConnection())
             {
                 _settingsService.ClearPaymentSettings();
 

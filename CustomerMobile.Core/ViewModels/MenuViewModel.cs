@@ -217,7 +217,7 @@ namespace CustomerMobile.Core.ViewModels
 
         void OpenWebView(string url, string title, bool refreshOnExit = false)
         {
-            if (((IBaseWebService)_productService).CheckConnection())
+            if (_productService.CheckConnection())
             {
                 var info = new AuthenticatedWebViewModelParameter
                 {

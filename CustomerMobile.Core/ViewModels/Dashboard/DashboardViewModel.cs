@@ -535,8 +535,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard
                     if (accountNumber != null && accountNumber > 0 && _accountInfoService.CurrentAccount?.AccountNumber != null
                         && accountNumber != _accountInfoService.CurrentAccount.AccountNumber)
                     {
-                        var accountNumberValue = accountNumber;
-                        var account = _accountInfoService.Accounts.Where(x => x.AccountNumber == accountNumberValue)?.FirstOrDefault();
+                        var account = _accountInfoService.Accounts.Where(x => x.AccountNumber == accountNumber)?.FirstOrDefault();
                         if (account != null)
                         {
                             var switchAccountSuccessful = await TrySwitchAccount(account);
@@ -572,8 +571,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard
             {
                 if (!_accountInfoService.CurrentAccount.AccountNumber.ToString().Equals(message.AccountNumber))
                 {
-                    var accountNumber = message.AccountNumber;
-                    var account = _accountInfoService.Accounts.Where(x => x.AccountNumber.ToString().Equals(accountNumber))?.FirstOrDefault();
+                    var account = _accountInfoService.Accounts.Where(x => x.AccountNumber.ToString().Equals(message.AccountNumber))?.FirstOrDefault();
                     if (account != null)
                     {
                         await TrySwitchAccount(account);

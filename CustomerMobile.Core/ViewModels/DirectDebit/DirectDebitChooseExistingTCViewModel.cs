@@ -151,7 +151,7 @@ namespace CustomerMobile.Core.ViewModels.DirectDebit
                             _selectedCreditCard.IsSelected = false;
                         }
 
-                        _selectedCreditCard = viewmodel as ChooseCreditCardRadioViewModel;
+                        _selectedCreditCard = chooseCredit;
                         _selectedCreditCard.IsSelected = true;
 
                         ValidateFields();
@@ -162,8 +162,7 @@ namespace CustomerMobile.Core.ViewModels.DirectDebit
 
         public async void AddCreditCard()
         {
-            var result = _directDebitService.CheckConnection();
-            if (result)
+            if (_directDebitService.CheckConnection())
             {
                 _loadingAnimationService.Start(_localizableStringsService.GetStringForKey("GenericLoadingTitle"));
                 var addCreditResult = await _directDebitService.SubmitExistingSetupDirectDebitAsync(_selectedCreditCard.CreditCard.UserCreditCardId);

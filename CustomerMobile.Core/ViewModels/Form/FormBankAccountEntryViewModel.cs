@@ -391,7 +391,7 @@ namespace CustomerMobile.Core.ViewModels.Form
                 hasPasted = true;
                 if (newValue.Count() > 16)
                 {
-                    newValue = newValue.Remove(16).ToString();
+                    newValue = newValue.Remove(16);
                 }
                 else if (newValue.Count() < 15)
                 {

@@ -125,23 +125,20 @@ namespace CustomerMobile.Core.ViewModels.Payment
 				decimal? amount;
 				if (balance.Amount.HasValue)
 				{
-					List<FormSectionItemViewModel> list2 = list;
 					item = new FormLineItemViewModel
 					{
 						TitleText = _localizableStringsService.GetStringForKey("PaymentOverdueCharges"),
 						ValueText = balance.Amount.Value.ToCurrencyString(true)
 					};
-					list2.Add(item);
+					list.Add(item);
 				}
 				if (_productService.ReinstatedPromptPaymentDiscountsTotal.HasValue)
 				{
-					List<FormSectionItemViewModel> list3 = list;
 					item = new FormLineItemViewModel();
 					item.TitleText = _localizableStringsService.GetStringForKey("PaymentPromptPaymentDiscountReallowed");
-					FormLineItemViewModel formLineItemViewModel = item;
 					amount = _productService.ReinstatedPromptPaymentDiscountsTotal;
-					formLineItemViewModel.ValueText = string.Format("-{0}", amount.Value.ToCurrencyString(true));
-					list3.Add(item);
+					item.ValueText = string.Format("-{0}", amount.Value.ToCurrencyString(true));
+					list.Add(item);
 				}
 			}
 			foreach (Core.Models.WebResponses.Dashboard.Balance item2 in from x in balances

@@ -330,8 +330,7 @@ namespace CustomerMobile.Core.ViewModels.Register
                 return false;
             }
 
-            var isMatch = _emailRegex.IsMatch(email);
-            return isMatch;
+            return _emailRegex.IsMatch(email);
         }
 
         void ResetFields()

@@ -58,7 +58,7 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan
                     this._mobilePlanAddonsOptionItemViewModel.IsSelected = false;
                 }
 
-                this._mobilePlanAddonsOptionItemViewModel = mobilePlanAddonsOptionItemViewModel as T;
+                this._mobilePlanAddonsOptionItemViewModel = mobileViewModel;
                 this._mobilePlanAddonsOptionItemViewModel.IsSelected = true;
                 RaisePropertyChanged(() => IsSubmitButtonEnabled);
             }

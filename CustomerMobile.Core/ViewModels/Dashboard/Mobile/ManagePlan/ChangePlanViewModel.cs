@@ -52,16 +52,14 @@ namespace CustomerMobile.Core.ViewModels.Dashboard.Mobile.ManagePlan
                 if(_mobileService.CheckConnection())
                 { 
                 
-                    ChangePlanResponse changePlanResponse = null;
                     _loadingAnimationService.Start(_localizableStringsService.GetStringForKey("GenericLoadingTitle"), isOpaque: false, shouldAllowInteraction: false);
                     var (response, errorResult) = await _mobileService.GetChangePlan(serviceId, consumerId);
-                     changePlanResponse = response;
                      
                     _loadingAnimationService.Stop();
                     
-                    if (changePlanResponse != null) 
+                    if (response != null) 
                     {
-                        SetData(changePlanResponse);
+                        SetData(response);
                         
                         
                     }
