@@ -86,7 +86,7 @@ namespace CustomerMobile.Core.Services
             await _syncLock.WaitAsync();
             try
             {
-                if (_latestTokenRefreshed.HasValue && _latestTokenRefreshed.Value > DateTime.Now.AddSeconds(-60))
+                if (_latestTokenRefreshed.HasValue && _latestTokenRefreshed.Value > DateTime.Now.AddSeconds(NumberConstants.Storage.DefaultTokenRefreshGap))
                     return true;
 
                 var client = new HttpClient();

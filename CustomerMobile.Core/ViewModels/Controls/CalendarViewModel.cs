@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using CustomerMobile.Core.Constants;
 using CustomerMobile.Core.Models.WebResponses.Onboarding;
 using CustomerMobile.Core.Utilities;
 using MvvmCross.Commands;
@@ -254,7 +255,7 @@ namespace CustomerMobile.Core.ViewModels.Controls
             }
             //42 cells in a month at most
 
-            for (int i = 0; i < 42; i++)
+            for (int i = 0; i < NumberConstants.Calendar.NumberOfCalendarItems; i++)
             {
                 var calendarDayItem = new CalendarDayModel
                 {
@@ -302,7 +303,7 @@ namespace CustomerMobile.Core.ViewModels.Controls
 
             CalendarItems = calendarDayItems.ToArray();
 
-            if (currentRow == 6)
+            if (currentRow == NumberConstants.Calendar.NumberOfCalendarRows)
             {
                 IsSixthRowVisible = true;
                 IsFifthRowVisible = true;

@@ -4,6 +4,7 @@ using MvvmCross.Navigation;
 using System.Collections.Generic;
 using System.Linq;
 using MvvmCross.Commands;
+using CustomerMobile.Core.Constants;
 using CustomerMobile.Core.Services.Interfaces;
 using CustomerMobile.Core.ViewModels.Interfaces;
 using CustomerMobile.Core.ViewModels.Form;
@@ -374,9 +375,9 @@ namespace CustomerMobile.Core.ViewModels.DirectDebit
         public override bool IsSubmitButtonEnabled =>
             !string.IsNullOrWhiteSpace(_bankNameComponent.Text)
             && !string.IsNullOrWhiteSpace(_accountHolderComponent.Text)
-            && _accountNumberComponent.BankValueText.Count() == 2
-            && _accountNumberComponent.BranchValueText.Count() == 4
-            && _accountNumberComponent.AccountValueText.Count() == 7
+            && _accountNumberComponent.BankValueText.Count() == NumberConstants.BankAccountConstants.BankValueMaxCharacterCount
+            && _accountNumberComponent.BranchValueText.Count() == NumberConstants.BankAccountConstants.BranchValueMaxCharacterCount
+            && _accountNumberComponent.AccountValueText.Count() == NumberConstants.BankAccountConstants.AccountValueMaxCharacterCount
             && _accountNumberComponent.SuffixValueText.Count() >= 2
             && ((_termsAndConditionsCheckboxComponent != null && _termsAndConditionsCheckboxComponent.IsChecked) || _accountViewType == BankAccountViewType.OneOffPaymentSavedAccount);
 

@@ -1,3 +1,4 @@
+using CustomerMobile.Core.Constants;
 using CustomerMobile.Core.Services.Interfaces;
 using MvvmCross.Binding.Extensions;
 using System.Text.RegularExpressions;
@@ -78,12 +79,12 @@ namespace CustomerMobile.Core.ViewModels.Form
                 //Paste handling
                 if (!HandlePaste(BankValueText, val))
                 {
-                    if (BankValueText.Count() < 2 || val.Count() < 2)
+                    if (BankValueText.Count() < NumberConstants.BankAccountConstants.BankValueMaxCharacterCount || val.Count() < NumberConstants.BankAccountConstants.BankValueMaxCharacterCount)
                     {
                         _bankValueText = val;
                     }
 
-                    if (BankValueText.Count() >= 2)
+                    if (BankValueText.Count() >= NumberConstants.BankAccountConstants.BankValueMaxCharacterCount)
                     {
                         // Shift focus to the next field
                         BranchValueHasFocus = true;
@@ -127,7 +128,7 @@ namespace CustomerMobile.Core.ViewModels.Form
                 //Paste handling
                 if (!HandlePaste(BranchValueText, val))
                 {
-                    if (BranchValueText.Count() < 4 || val.Count() < 4)
+                    if (BranchValueText.Count() < NumberConstants.BankAccountConstants.BranchValueMaxCharacterCount || val.Count() < NumberConstants.BankAccountConstants.BranchValueMaxCharacterCount)
                     {
                         _branchValueText = val;
                     }
@@ -137,7 +138,7 @@ namespace CustomerMobile.Core.ViewModels.Form
                     {
                         BankValueHasFocus = true;
                     }
-                    else if (BranchValueText.Count() >= 4)
+                    else if (BranchValueText.Count() >= NumberConstants.BankAccountConstants.BranchValueMaxCharacterCount)
                     {
                         AccountValueHasFocus = true;
                     }
@@ -179,7 +180,7 @@ namespace CustomerMobile.Core.ViewModels.Form
                 //Paste handling
                 if (!HandlePaste(AccountValueText, val))
                 {
-                    if (AccountValueText.Count() < 7 || val.Count() < 7)
+                    if (AccountValueText.Count() < NumberConstants.BankAccountConstants.AccountValueMaxCharacterCount || val.Count() < NumberConstants.BankAccountConstants.AccountValueMaxCharacterCount)
                     {
                         _accountValueText = val;
                     }
@@ -189,7 +190,7 @@ namespace CustomerMobile.Core.ViewModels.Form
                     {
                         BranchValueHasFocus = true;
                     }
-                    else if (AccountValueText.Count() >= 7)
+                    else if (AccountValueText.Count() >= NumberConstants.BankAccountConstants.AccountValueMaxCharacterCount)
                     {
                         SuffixValueHasFocus = true;
                     }
@@ -231,7 +232,7 @@ namespace CustomerMobile.Core.ViewModels.Form
                 //Paste handling
                 if (!HandlePaste(SuffixValueText, val))
                 {
-                    if (SuffixValueText.Count() < 3 || value.Count() < 3)
+                    if (SuffixValueText.Count() < NumberConstants.BankAccountConstants.SuffixValueMaxCharacterCount || value.Count() < NumberConstants.BankAccountConstants.SuffixValueMaxCharacterCount)
                     {
                         _suffixValueText = val;
                     }
@@ -241,7 +242,7 @@ namespace CustomerMobile.Core.ViewModels.Form
                     {
                         AccountValueHasFocus = true;
                     }
-                    else if (SuffixValueText.Count() >= 3)
+                    else if (SuffixValueText.Count() >= NumberConstants.BankAccountConstants.SuffixValueMaxCharacterCount)
                     {
                         SuffixValueHasFocus = false;
                     }
@@ -389,7 +390,7 @@ namespace CustomerMobile.Core.ViewModels.Form
             if (newValue.Count() >= 15 && !oldValue.Equals(newValue))
             {
                 hasPasted = true;
-                if (newValue.Count() > 16)
+                if (newValue.Count() > NumberConstants.BankAccountConstants.BankAccountMaxCharacterCount)
                 {
                     newValue = newValue.Remove(16);
                 }
@@ -402,7 +403,7 @@ namespace CustomerMobile.Core.ViewModels.Form
                 _branchValueText = newValue.Remove(0, 2).Remove(4);
                 _accountValueText = newValue.Remove(0, 6).Remove(7);
                 var suffix = newValue.Remove(0, 13);
-                if (suffix.Count() < 3)
+                if (suffix.Count() < NumberConstants.BankAccountConstants.SuffixValueMaxCharacterCount)
                 {
                     suffix = suffix.PadLeft(3, '0');
                 }

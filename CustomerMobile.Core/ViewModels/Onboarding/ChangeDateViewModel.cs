@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using CustomerMobile.Core.Constants;
 using CustomerMobile.Core.Models;
 using CustomerMobile.Core.Models.Onboarding;
 using CustomerMobile.Core.Models.WebResponses.Onboarding;
@@ -719,7 +720,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
                     selectedDay = currentCalendar.GetDayOfMonth(_selectedDate);
                 }
             }
-            for (int i = 0; i < 42; i++)
+            for (int i = 0; i < NumberConstants.Calendar.NumberOfCalendarItems; i++)
             {
                 var calendarDayModel = new CalendarDayModel()
                 {
@@ -774,7 +775,7 @@ namespace CustomerMobile.Core.ViewModels.Onboarding
                 }
             }
             CalendarItems = calendarDayModels.ToArray();
-            if (rowNumber == 6)
+            if (rowNumber == NumberConstants.Calendar.NumberOfCalendarRows)
             {
                 IsSixthRowVisible = true;
                 IsFifthRowVisible = true;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using CustomerMobile.Core.Constants;
 using CustomerMobile.Core.Models;
 using CustomerMobile.Core.Models.WebResponses.DirectDebit;
 using CustomerMobile.Core.Models.WebResponses.Settings;
@@ -236,9 +237,9 @@ namespace CustomerMobile.Core.ViewModels.SmoothPay
 
         public override bool IsSubmitButtonEnabled => !string.IsNullOrWhiteSpace(_bankNameComponent.Text) &&
             !string.IsNullOrWhiteSpace(_accountHolderComponent.Text) &&
-            _accountNumberComponent.BankValueText.Count() == 2 &&
-            _accountNumberComponent.BranchValueText.Count() == 4 &&
-            _accountNumberComponent.AccountValueText.Count() == 7 &&
+            _accountNumberComponent.BankValueText.Count() == NumberConstants.BankAccountConstants.BankValueMaxCharacterCount &&
+            _accountNumberComponent.BranchValueText.Count() == NumberConstants.BankAccountConstants.BranchValueMaxCharacterCount &&
+            _accountNumberComponent.AccountValueText.Count() == NumberConstants.BankAccountConstants.AccountValueMaxCharacterCount &&
             _accountNumberComponent.SuffixValueText.Count() >= 2 &&
             _termsAndConditionsCheckboxComponent != null &&
             _termsAndConditionsCheckboxComponent.IsChecked;
