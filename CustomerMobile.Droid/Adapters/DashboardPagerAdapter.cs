@@ -28,8 +28,8 @@ namespace CustomerMobile.Droid.Adapters
         public override AndroidX.Fragment.App.Fragment GetItem(int position, AndroidX.Fragment.App.Fragment.SavedState fragmentSavedState = null)
         {      
             var viewModel = _viewModels.ElementAt(position);
-            var viewId = ViewModelToViewNameConverter.GetName(viewModel);
-            var item = _fragmentManager.FragmentFactory.Instantiate(_context.ClassLoader, viewId);
+            var viewName = ViewModelToViewNameConverter.GetName(viewModel);
+            var item = _fragmentManager.FragmentFactory.Instantiate(_context.ClassLoader, viewName);
             
             ((MvvmCross.Platforms.Android.Views.Fragments.MvxFragment)item).DataContext = viewModel;
             return item; 

@@ -76,14 +76,14 @@ namespace CustomerMobile.Droid.Services
         {
             if (!String.IsNullOrEmpty(logMessage))
             {
-                var gitBranchTag = $"{logType}";
+                var logTypeTag = $"{logType}";
 
                 //All logs are now sent as a RaygunCrash
                 var msg = $"{logType}: " + "[Logged at " + DateTime.UtcNow.ToString("dd/MM/yyyy HH:mm:ss") + " utc ] - " + logMessage.Trim();
 
                 if (RaygunClient.Current != null)
                 {
-                    RaygunClient.Current.SendInBackground(new Exception(msg), new List<string> { gitBranchTag });
+                    RaygunClient.Current.SendInBackground(new Exception(msg), new List<string> { logTypeTag });
                 }
             }
         }

@@ -45,10 +45,10 @@ namespace CustomerMobile.Droid.Views
             set.Bind(this).For(v => v.ViewModels).To(vm => vm.SurveyItemsViewModel);
             set.Bind(SurveyViewHolder.SubmitButton).For(v => v.Text).To(vm => vm.SubmitButtonText);
             set.Bind(SurveyViewHolder.NoThankYouTextView).For(v => v.Text).To(vm => vm.NoThanksButtonText);
-            set.Bind(SurveyViewHolder.MaybeLaterThankYouView).For(v => v.Text).To(vm => vm.MaybeLaterButtonText);
+            set.Bind(SurveyViewHolder.MaybeLaterTextView).For(v => v.Text).To(vm => vm.MaybeLaterButtonText);
             set.Bind(SurveyViewHolder.SubmitButton).For("Click").To(vm => vm.SubmitCommand);
             set.Bind(this).For(v => v.IsSubmitButtonEnabled).To(vm => vm.IsSubmitButtonEnabled);
-            set.Bind(SurveyViewHolder.MaybeLaterThankYouView).For("Click").To(vm => vm.MaybeLaterCommand);
+            set.Bind(SurveyViewHolder.MaybeLaterTextView).For("Click").To(vm => vm.MaybeLaterCommand);
             set.Bind(SurveyViewHolder.NoThankYouTextView).For("Click").To(vm => vm.NoThanksCommand);
             set.Apply();
             return SurveyViewHolder.MainView;

@@ -79,19 +79,19 @@ namespace CustomerMobile.Droid.Views.Base
 
         protected void SetUpBackButton(bool closeAllModals = false, bool hasAlertCondition = false)
         {
-            var  bt = FindViewById<ImageView>(Resource.Id.toolbar_back_button);
+            var  backButton = FindViewById<ImageView>(Resource.Id.toolbar_back_button);
             if (!hasAlertCondition)
             {
                 _clearsPreviousViews = closeAllModals;
                 var bindingSet = this.CreateBindingSet<BaseModalActionBarActivity, BaseModalViewModel>();
                 if (_clearsPreviousViews)
                 {
-                    bindingSet.Bind(bt).For("Click").To(vm => vm.DismissModalViews);
+                    bindingSet.Bind(backButton).For("Click").To(vm => vm.DismissModalViews);
                     bindingSet.Bind(lh).For("Click").To(vm => vm.DismissModalViews);
                 }
                 else
                 {
-                    bindingSet.Bind(bt).For("Click").To(vm => vm.CloseSelf);
+                    bindingSet.Bind(backButton).For("Click").To(vm => vm.CloseSelf);
                     bindingSet.Bind(lh).For("Click").To(vm => vm.CloseSelf);
                 }
                 bindingSet.Apply();
@@ -99,7 +99,7 @@ namespace CustomerMobile.Droid.Views.Base
             else
             {
                 var bindingSet = this.CreateBindingSet<BaseModalActionBarActivity, BaseModalViewModel>();
-                bindingSet.Bind(bt).For("Click").To(vm => vm.DisplayWarningCloseSelf);
+                bindingSet.Bind(backButton).For("Click").To(vm => vm.DisplayWarningCloseSelf);
                 bindingSet.Bind(lh).For("Click").To(vm => vm.DisplayWarningCloseSelf);
                 bindingSet.Apply();
             }

@@ -52,11 +52,11 @@ namespace CustomerMobile.Droid.Views.Controls
             float innerMargin = 12 * Resources.DisplayMetrics.Density;
 
             float halfWidth = Width / 2;
-            float circleLineDiameter = Width / 2 - _strokeWidth - innerMargin;
-            var left = halfWidth - circleLineDiameter;
-            var top = halfWidth - circleLineDiameter;
-            var right = halfWidth + circleLineDiameter;
-            var bottom = halfWidth + circleLineDiameter;
+            float arcRadius = Width / 2 - _strokeWidth - innerMargin;
+            var left = halfWidth - arcRadius;
+            var top = halfWidth - arcRadius;
+            var right = halfWidth + arcRadius;
+            var bottom = halfWidth + arcRadius;
             var rectFInner = new RectF(left, top, right, bottom);
             canvas.DrawArc(rectFInner, _startAnglePoint, Angle, false, _paint); //circle inner
 

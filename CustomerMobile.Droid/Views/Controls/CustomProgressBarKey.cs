@@ -18,9 +18,9 @@ namespace CustomerMobile.Droid.Views.Controls
 
             TextView keyTextView = FindViewById<TextView>(Resource.Id.key_text);
             Android.Views.View keyBackground = FindViewById<Android.Views.View>(Resource.Id.key_background);
-            Typeface notoRegFont = Typeface.CreateFromAsset(context.Assets, FontHelper.RegularFontFile);
+            Typeface regularFont = Typeface.CreateFromAsset(context.Assets, FontHelper.RegularFontFile);
             Color managePlanTextColor = CoreColorConverter.GetColor(ColorConstants.ManagePlanHeaderText);
-            keyTextView.Typeface = notoRegFont;
+            keyTextView.Typeface = regularFont;
             keyTextView.SetTextColor(managePlanTextColor);
             keyTextView.Text = keyText;
 

@@ -53,10 +53,10 @@ namespace CustomerMobile.Droid.Views.Dashboard
             set
             {
                 _nicknameTextView.Text = value;
-                var isEmpty = !string.IsNullOrWhiteSpace(Nickname);
-                _nicknameTextView.Visibility = isEmpty ? ViewStates.Visible : ViewStates.Gone;
-                _icpNumberTextView.Visibility = isEmpty ? ViewStates.Gone : ViewStates.Visible;
-                _addressTextView.Visibility = isEmpty ? ViewStates.Gone : ViewStates.Visible;
+                var hasNickname = !string.IsNullOrWhiteSpace(Nickname);
+                _nicknameTextView.Visibility = hasNickname ? ViewStates.Visible : ViewStates.Gone;
+                _icpNumberTextView.Visibility = hasNickname ? ViewStates.Gone : ViewStates.Visible;
+                _addressTextView.Visibility = hasNickname ? ViewStates.Gone : ViewStates.Visible;
             }
         }
 

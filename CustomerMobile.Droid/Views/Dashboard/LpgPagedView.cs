@@ -74,16 +74,16 @@ namespace CustomerMobile.Droid.Views.Dashboard
 
             _lpgBottleBackgroundView = view.FindViewById<LpgBottleBackgroundView>(Resource.Id.case_icon);
 
-            var regularFont = Typeface.CreateFromAsset(Activity.Assets, FontHelper.LightFontFile);
+            var lightFont = Typeface.CreateFromAsset(Activity.Assets, FontHelper.LightFontFile);
 
-            productNameLabel.Typeface = regularFont;
-            lastOrderLabel.Typeface = regularFont;
-            lastOrderDate.Typeface = regularFont;
-            bottlesOrderedLabel.Typeface = regularFont;
-            bottlesOrderedAmount.Typeface = regularFont;
-            orderRefillButton.Typeface = regularFont;
-            _nicknameTextView.Typeface = regularFont;
-            _addressTextView.Typeface = regularFont;
+            productNameLabel.Typeface = lightFont;
+            lastOrderLabel.Typeface = lightFont;
+            lastOrderDate.Typeface = lightFont;
+            bottlesOrderedLabel.Typeface = lightFont;
+            bottlesOrderedAmount.Typeface = lightFont;
+            orderRefillButton.Typeface = lightFont;
+            _nicknameTextView.Typeface = lightFont;
+            _addressTextView.Typeface = lightFont;
 
             productNameLabel.SetTextColor(ColorConstants.DefaultText.GetColor());
             _addressTextView.SetTextColor(ColorConstants.DefaultText.GetColor());

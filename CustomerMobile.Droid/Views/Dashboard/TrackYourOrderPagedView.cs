@@ -85,12 +85,12 @@ namespace CustomerMobile.Droid.Views.Dashboard
                 _htmlBody = value;
 
                 var singleAddressItem = TrackYourOrderAddresses[0];
-                var firstCardItem = singleAddressItem.TrackYourOrderItems;
+                var trackingItems = singleAddressItem.TrackYourOrderItems;
 
-                if (firstCardItem is not null && firstCardItem.Count > 0)
+                if (trackingItems is not null && trackingItems.Count > 0)
                 {
                     HtmlTextViewHelper.SetHtmlString(_bodyTextView, HtmlBody, new MvxCommand<string>((linkText) => {
-                        firstCardItem[0].OpenInternalBrowser(linkText);
+                        trackingItems[0].OpenInternalBrowser(linkText);
                     }));
                 }
             }

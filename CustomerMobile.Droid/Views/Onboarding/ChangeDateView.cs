@@ -405,7 +405,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
             var dateTitleLabel = FindViewById<TextView>(Resource.Id.date_title_label);
             _selectTimeTitleTextView = FindViewById<TextView>(Resource.Id.select_time_title_textview);
             var monthTitleTextView = FindViewById<TextView>(Resource.Id.month_title_tv);
-            var dayMitaTitleTextView = FindViewById<TextView>(Resource.Id.day_mita_title_tv);
+            var dayMonTitleTextView = FindViewById<TextView>(Resource.Id.day_mita_title_tv);
             var dayTueTitleTextView = FindViewById<TextView>(Resource.Id.day_tue_title_tv);
             var dayWedTitleTextView = FindViewById<TextView>(Resource.Id.day_wed_title_tv);
             var dayThuTitleTextView = FindViewById<TextView>(Resource.Id.day_thu_title_tv);
@@ -453,7 +453,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
             dateTitleLabel.SetTextColor(CoreColorConverter.GetColor(ColorConstants.FormText));
             _selectTimeTitleTextView.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
             monthTitleTextView.SetTextColor(CoreColorConverter.GetColor(ColorConstants.CalendarDayLetterTitleText));
-            dayMitaTitleTextView.SetTextColor(CoreColorConverter.GetColor(ColorConstants.CalendarDayLetterTitleText));
+            dayMonTitleTextView.SetTextColor(CoreColorConverter.GetColor(ColorConstants.CalendarDayLetterTitleText));
             dayTueTitleTextView.SetTextColor(CoreColorConverter.GetColor(ColorConstants.CalendarDayLetterTitleText));
             dayWedTitleTextView.SetTextColor(CoreColorConverter.GetColor(ColorConstants.CalendarDayLetterTitleText));
             dayThuTitleTextView.SetTextColor(CoreColorConverter.GetColor(ColorConstants.CalendarDayLetterTitleText));
@@ -482,7 +482,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
             dateTitleLabel.Typeface = _lightTypeface;
             _selectTimeTitleTextView.Typeface = _lightTypeface;
             monthTitleTextView.Typeface = _regularTypeface;
-            dayMitaTitleTextView.Typeface = _regularTypeface;
+            dayMonTitleTextView.Typeface = _regularTypeface;
             dayTueTitleTextView.Typeface = _regularTypeface;
             dayWedTitleTextView.Typeface = _regularTypeface;
             dayThuTitleTextView.Typeface = _regularTypeface;

@@ -174,28 +174,28 @@ namespace CustomerMobile.Droid.Views.Onboarding
 
             foreach (TrackYourOrderViewModel vm in ViewModels)
             {
-                var inflator = LayoutInflater.Inflate(Resource.Layout.tabcustom, null) as ViewGroup;
+                var tabView = LayoutInflater.Inflate(Resource.Layout.tabcustom, null) as ViewGroup;
 
                 if (numItems <= 2)
                 {
                     var width = (int)(Resources.DisplayMetrics.WidthPixels / 2.5 + 42);
                     LinearLayout.LayoutParams w = new LinearLayout.LayoutParams(width, ViewGroup.LayoutParams.WrapContent);
                     w.Gravity = GravityFlags.Center;
-                    inflator.LayoutParameters = w;
+                    tabView.LayoutParameters = w;
                 }
 
                 // Apply the font
-                var text = inflator.FindViewById<TextView>(Resource.Id.tabTitle);
+                var text = tabView.FindViewById<TextView>(Resource.Id.tabTitle);
                 text.SetTextColor(CoreColorConverter.GetColor(ColorConstants.FormText));
                 text.Typeface = Android.Graphics.Typeface.CreateFromAsset(this.Assets, FontHelper.RegularFontFile);
 
-                var icon = inflator.FindViewById<ImageView>(Resource.Id.tabIcon);
+                var icon = tabView.FindViewById<ImageView>(Resource.Id.tabIcon);
 
                 text.Text = vm.TabTitle == null ? "" : vm.TabTitle.ToUpper();
                 icon.SetImageResource(IconImageNameHelper.GetResourceIdForAccordion(vm.TabIcon, vm.HasAction));
 
                 TabLayout.Tab tab = TabLayout.NewTab();
-                tab.SetCustomView(inflator);
+                tab.SetCustomView(tabView);
                 TabLayout.AddTab(tab);
             }
 

@@ -523,7 +523,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
 					button.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
 					button.Typeface = _regularTypeface;
 
-					if (actionItem.ButtonType == ButtonType.isPrimary)
+					if (actionItem.ButtonType == ButtonType.Primary)
 					{
 						button.SetBackgroundColor(CoreColorConverter.GetColor(ColorConstants.DefaultHighlightColor));
 						button.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));

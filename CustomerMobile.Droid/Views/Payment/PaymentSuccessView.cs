@@ -70,8 +70,8 @@ namespace CustomerMobile.Droid.Views.Payment
             var mainLinearLayout = FindViewById<LinearLayout>(Resource.Id.MainLinearLayout);
             var headingTextView = FindViewById<TextView>(Resource.Id.HeadingText);
             _subHeadingTextView = FindViewById<TextView>(Resource.Id.SubheadingText);
-            var debitCardButton = FindViewById<LinearLayout>(Resource.Id.save_credit_card);
-            var passwordButton = FindViewById<LinearLayout>(Resource.Id.thankyou_change_password);
+            var saveCreditCardLayout = FindViewById<LinearLayout>(Resource.Id.save_credit_card);
+            var directDebitLayout = FindViewById<LinearLayout>(Resource.Id.thankyou_change_password);
             var tickImageView = FindViewById<ImageView>(Resource.Id.TickImageView);
             _saveCreditCardView = FindViewById(Resource.Id.save_credit_card);
 
@@ -80,39 +80,39 @@ namespace CustomerMobile.Droid.Views.Payment
             headingTextView.SetTextColor(CoreColorConverter.GetColor(ColorConstants.FormText));
             _subHeadingTextView.SetTextColor(CoreColorConverter.GetColor(ColorConstants.FormSemiTransparentText));
 
-            var cardIcon = debitCardButton.FindViewById<ImageView>(Resource.Id.button_icon);
+            var cardIcon = saveCreditCardLayout.FindViewById<ImageView>(Resource.Id.button_icon);
             cardIcon.SetImageResource(Resource.Drawable.baseline_credit_card_24px);
-            var cardTitle = debitCardButton.FindViewById<TextView>(Resource.Id.button_title);
+            var cardTitle = saveCreditCardLayout.FindViewById<TextView>(Resource.Id.button_title);
             cardTitle.SetTextColor(CoreColorConverter.GetColor(ColorConstants.FormText));
-            _saveCreditCardButton = debitCardButton.FindViewById<Button>(Resource.Id.button_button);
+            _saveCreditCardButton = saveCreditCardLayout.FindViewById<Button>(Resource.Id.button_button);
             _saveCreditCardButton.SetBackgroundColor(CoreColorConverter.GetColor(ColorConstants.DefaultHighlightColor));
 
-            var cloudIcon = passwordButton.FindViewById<ImageView>(Resource.Id.button_icon);
+            var cloudIcon = directDebitLayout.FindViewById<ImageView>(Resource.Id.button_icon);
             cloudIcon.SetImageResource(Resource.Drawable.baseline_cloud_24px);
-            var passwordTitle = passwordButton.FindViewById<TextView>(Resource.Id.button_title);
-            passwordTitle.SetTextColor(CoreColorConverter.GetColor(ColorConstants.FormText));
-            var passwordButtonLink = passwordButton.FindViewById<Button>(Resource.Id.button_button);
-            passwordButtonLink.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
-            passwordButtonLink.SetBackgroundColor(CoreColorConverter.GetColor(ColorConstants.DefaultHighlightColor));
+            var directDebitTitle = directDebitLayout.FindViewById<TextView>(Resource.Id.button_title);
+            directDebitTitle.SetTextColor(CoreColorConverter.GetColor(ColorConstants.FormText));
+            var directDebitButton = directDebitLayout.FindViewById<Button>(Resource.Id.button_button);
+            directDebitButton.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
+            directDebitButton.SetBackgroundColor(CoreColorConverter.GetColor(ColorConstants.DefaultHighlightColor));
 
             var typeface = Typeface.CreateFromAsset(Assets, FontHelper.LightFontFile);
             headingTextView.Typeface = typeface;
             _subHeadingTextView.Typeface = typeface;
-            passwordTitle.Typeface = typeface;
+            directDebitTitle.Typeface = typeface;
             cardTitle.Typeface = typeface;
             var buttonFont = Typeface.CreateFromAsset(Assets, FontHelper.RegularFontFile);
             _saveCreditCardButton.Typeface = buttonFont;
-            passwordButtonLink.Typeface = buttonFont;
+            directDebitButton.Typeface = buttonFont;
 
             var bindingSet = this.CreateBindingSet<PaymentSuccessView, PaymentSuccessViewModel>();
                 bindingSet.Bind(headingTextView).To(vm => vm.HeadingText);
                 bindingSet.Bind(_subHeadingTextView).To(vm => vm.SubheadingText);
                 bindingSet.Bind(cardTitle).To(vm => vm.SaveCreditCardActionText);
-                bindingSet.Bind(passwordTitle).To(vm => vm.SetupDirectDebitActionText);
+                bindingSet.Bind(directDebitTitle).To(vm => vm.SetupDirectDebitActionText);
                 bindingSet.Bind(_saveCreditCardButton).To(vm => vm.SaveCreditCardCommand);
                 bindingSet.Bind(_saveCreditCardButton).For(v => v.Text).To(vm => vm.SaveCreditCardButtonText);
-                bindingSet.Bind(passwordButtonLink).To(vm => vm.SetupDirectDebitCommand);
-                bindingSet.Bind(passwordButtonLink).For(v => v.Text).To(vm => vm.SetupDirectDebitButtonText);
+                bindingSet.Bind(directDebitButton).To(vm => vm.SetupDirectDebitCommand);
+                bindingSet.Bind(directDebitButton).For(v => v.Text).To(vm => vm.SetupDirectDebitButtonText);
                 bindingSet.Bind(this).For(v => v.IsSavedCreditCardButtonEnabled).To(vm => vm.IsSavedCreditCardButtonEnabled);
                 bindingSet.Bind(this).For(v => v.DisplaySaveCreditCard).To(vm => vm.DisplaySaveCreditCard);
                 bindingSet.Bind(this).For(v => v.LinkAction).To(vm => vm.LinkAction);

@@ -55,17 +55,17 @@ namespace CustomerMobile.Droid.Views.Register
             backbuttonText = FindViewById<TextView>(Resource.Id.back_button);
             backButtonImage = FindViewById<ImageView>(Resource.Id.button_back);
 
-            Typeface regularFont = Typeface.CreateFromAsset(Assets, FontHelper.LightFontFile);
+            Typeface lightFont = Typeface.CreateFromAsset(Assets, FontHelper.LightFontFile);
             Typeface mediumFont = Typeface.CreateFromAsset(Assets, FontHelper.MediumFontFile);
-            Typeface LightItalics = Typeface.CreateFromAsset(Assets, FontHelper.RegularFontFile);
+            Typeface regularFont = Typeface.CreateFromAsset(Assets, FontHelper.RegularFontFile);
             
             expiredCodeTitle.Typeface = mediumFont;
-            expiredCodeDescription.Typeface = regularFont;
-            resendEmailButton.Typeface = LightItalics;
-            reEnterCodeButton.Typeface = LightItalics;
+            expiredCodeDescription.Typeface = lightFont;
+            resendEmailButton.Typeface = regularFont;
+            reEnterCodeButton.Typeface = regularFont;
             bottomLinkText.Typeface = mediumFont;
             bottomLinkText.MovementMethod = LinkMovementMethod.Instance;
-            bottomDescriptionText.Typeface = regularFont;
+            bottomDescriptionText.Typeface = lightFont;
 
             var bindingSet = this.CreateBindingSet<ExpiredCodeView, ExpiredCodeViewModel>();
             bindingSet.Bind(expiredCodeTitle).For(v => v.Text).To(vm => vm.ExpiredCodeTitle);

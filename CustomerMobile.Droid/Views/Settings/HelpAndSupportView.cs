@@ -25,24 +25,24 @@ namespace CustomerMobile.Droid.Views.Settings
 			SetUpBackButton(false, false);
 
 			var bottomLayout = FindViewById<LinearLayout>(Resource.Id.BottomLayout);
-			var contactUsContainerLayout = FindViewById<LinearLayout>(Resource.Id.QuickRegisterPromotionalHeroContainerLayout);
-			var contactUsIcon = contactUsContainerLayout.FindViewById<ImageView>(Resource.Id.LoyaltyLevelDetailContainerImageView);
-			var contactUsText = contactUsContainerLayout.FindViewById<TextView>(Resource.Id.LoyaltyLevelDetailContainerTextView);
+			var faqsContainerLayout = FindViewById<LinearLayout>(Resource.Id.QuickRegisterPromotionalHeroContainerLayout);
+			var faqsIcon = faqsContainerLayout.FindViewById<ImageView>(Resource.Id.LoyaltyLevelDetailContainerImageView);
+			var faqsText = faqsContainerLayout.FindViewById<TextView>(Resource.Id.LoyaltyLevelDetailContainerTextView);
 
 			var chatToUsContainerLayout = FindViewById<LinearLayout>(Resource.Id.ChatToUsContainerLayout);
 			var chatToUsIcon = chatToUsContainerLayout.FindViewById<ImageView>(Resource.Id.LoyaltyLevelDetailContainerImageView);
 			var chatToUsText = chatToUsContainerLayout.FindViewById<TextView>(Resource.Id.LoyaltyLevelDetailContainerTextView);
 
-			var chatToEnquiryContainerLayout = FindViewById<LinearLayout>(Resource.Id.EnquiryContainerLayout);
-			var enquiryIcon = chatToEnquiryContainerLayout.FindViewById<ImageView>(Resource.Id.LoyaltyLevelDetailContainerImageView);
-			var enquiryText = chatToEnquiryContainerLayout.FindViewById<TextView>(Resource.Id.LoyaltyLevelDetailContainerTextView);
+			var enquiryContainerLayout = FindViewById<LinearLayout>(Resource.Id.EnquiryContainerLayout);
+			var enquiryIcon = enquiryContainerLayout.FindViewById<ImageView>(Resource.Id.LoyaltyLevelDetailContainerImageView);
+			var enquiryText = enquiryContainerLayout.FindViewById<TextView>(Resource.Id.LoyaltyLevelDetailContainerTextView);
 
 			var callUsContainerLayout = FindViewById<LinearLayout>(Resource.Id.CallUsContainerLayout);
 			var callUsIcon = callUsContainerLayout.FindViewById<ImageView>(Resource.Id.LoyaltyLevelDetailContainerImageView);
 			var callUsText = callUsContainerLayout.FindViewById<TextView>(Resource.Id.LoyaltyLevelDetailContainerTextView);
 
-			contactUsText.Typeface = Typeface.CreateFromAsset(Assets, FontHelper.LightFontFile);
-			contactUsText.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
+			faqsText.Typeface = Typeface.CreateFromAsset(Assets, FontHelper.LightFontFile);
+			faqsText.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
 
 			chatToUsText.Typeface = Typeface.CreateFromAsset(Assets, FontHelper.LightFontFile);
 			chatToUsText.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
@@ -53,7 +53,7 @@ namespace CustomerMobile.Droid.Views.Settings
 			callUsText.Typeface = Typeface.CreateFromAsset(Assets, FontHelper.LightFontFile);
 			callUsText.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
 
-			contactUsIcon.SetImageResource(Resource.Drawable.ic_question);
+			faqsIcon.SetImageResource(Resource.Drawable.ic_question);
 			chatToUsIcon.SetImageResource(Resource.Drawable.ic_chat_sms);
 			enquiryIcon.SetImageResource(Resource.Drawable.ic_person_inquiry_black);
 			callUsIcon.SetImageResource(Resource.Drawable.ic_dial);
@@ -62,13 +62,13 @@ namespace CustomerMobile.Droid.Views.Settings
 
 			bindingSet.Bind(bottomLayout).For(v => v.Visibility).To(vm => vm.IsContentVisible).WithConversion(new VisibleOrGoneBooleanValueConverter(), null);
 
-			bindingSet.Bind(contactUsContainerLayout).For("Click").To(vm => vm.FaqsTappedCommand);
-			bindingSet.Bind(contactUsText).To(vm => vm.FaqsTitle);
+			bindingSet.Bind(faqsContainerLayout).For("Click").To(vm => vm.FaqsTappedCommand);
+			bindingSet.Bind(faqsText).To(vm => vm.FaqsTitle);
 
 			bindingSet.Bind(chatToUsContainerLayout).For("Click").To(vm => vm.ChatToUsTappedCommandAndroid);
 			bindingSet.Bind(chatToUsText).To(vm => vm.ChatToUsTitle);
 
-			bindingSet.Bind(chatToEnquiryContainerLayout).For("Click").To(vm => vm.EnquiryTappedCommand);
+			bindingSet.Bind(enquiryContainerLayout).For("Click").To(vm => vm.EnquiryTappedCommand);
 			bindingSet.Bind(enquiryText).To(vm => vm.EnquiryTitle);
 
 			bindingSet.Bind(callUsContainerLayout).For("Click").To(vm => vm.CallUsTappedCommand);

@@ -11,7 +11,7 @@ namespace CustomerMobile.Droid.Views.Survey
 
         public Button SubmitButton { get; private set; }
         public TextView NoThankYouTextView { get; private set; }
-        public TextView MaybeLaterThankYouView { get; private set; }
+        public TextView MaybeLaterTextView { get; private set; }
         public ViewGroup SurveyItemsContainer { get; private set; }
 
         public SurveyViewHolder(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -21,8 +21,8 @@ namespace CustomerMobile.Droid.Views.Survey
             SubmitButton = MainView.FindViewById<Button>(Resource.Id.submit_button);
             NoThankYouTextView = MainView.FindViewById<TextView>(Resource.Id.no_thank_you_text_view);
             NoThankYouTextView.Clickable = true;
-            MaybeLaterThankYouView = MainView.FindViewById<TextView>(Resource.Id.maybe_later_text_view);
-            MaybeLaterThankYouView.Clickable = true;
+            MaybeLaterTextView = MainView.FindViewById<TextView>(Resource.Id.maybe_later_text_view);
+            MaybeLaterTextView.Clickable = true;
             SurveyItemsContainer = MainView.FindViewById<ViewGroup>(Resource.Id.survey_items_container);
         }
     }

@@ -53,22 +53,22 @@ namespace CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan
 
 		public ManagePlanAddonDataPackViewHolder(Activity activity, View view, IMvxAndroidBindingContext context) : base(activity, view, context)
 		{
-			var regularFont = Typeface.CreateFromAsset(activity.Assets, FontHelper.LightFontFile);
-			var boldFont = Typeface.CreateFromAsset(activity.Assets, FontHelper.RegularFontFile);
+			var lightFont = Typeface.CreateFromAsset(activity.Assets, FontHelper.LightFontFile);
+			var regularFont = Typeface.CreateFromAsset(activity.Assets, FontHelper.RegularFontFile);
 			var packTextColor = ColorConstants.ManagePlanHeaderText.GetColor();
 			var labelColor = ColorConstants.FormSectionHeaderSubText.GetColor();
 			var lastItemColor = ColorConstants.BalancesSummaryItemSeparator.GetColor();
 
 			var packTitle = view.FindViewById<Widget.TextView>(Resource.Id.packTitle);
-			packTitle.Typeface = regularFont;
+			packTitle.Typeface = lightFont;
 			packTitle.SetTextColor(packTextColor);
 
 			_packUsedTitle = view.FindViewById<Widget.TextView>(Resource.Id.packUsedTitle);
-			_packUsedTitle.Typeface = regularFont;
+			_packUsedTitle.Typeface = lightFont;
 			_packUsedTitle.SetTextColor(packTextColor);
 
 			var packExpiryText = view.FindViewById<Widget.TextView>(Resource.Id.packExpiryText);
-			packExpiryText.Typeface = boldFont;
+			packExpiryText.Typeface = regularFont;
 			packExpiryText.SetTextColor(packTextColor);
 
 			var myPlanListFooterTopTextView = view.FindViewById<View>(Resource.Id.footer_top_textview);
@@ -84,7 +84,7 @@ namespace CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan
 			_packGraphIndicator.SetImageResource(Resource.Drawable.ic_graph_indicator);
 
 			_footerHtmlTextView = view.FindViewById<Widget.TextView>(Resource.Id.footer_textview);
-			_footerHtmlTextView.Typeface = boldFont;
+			_footerHtmlTextView.Typeface = regularFont;
 			_footerHtmlTextView.SetTextColor(packTextColor);
 
 			this.DelayBind(() =>

@@ -96,7 +96,7 @@ namespace CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan
 			_onSwitchColor = CoreColorConverter.GetColor(ColorConstants.GreenOn);
 			_defaultTextColor = CoreColorConverter.GetColor(ColorConstants.ManagePlanHeaderText);
 			Android.Graphics.Color headerTextColor = CoreColorConverter.GetColor(ColorConstants.FormSectionHeaderSubText);
-            Android.Graphics.Color footerTextColor = CoreColorConverter.GetColor(ColorConstants.BalancesSummaryItemSeparator);
+            Android.Graphics.Color dividerColor = CoreColorConverter.GetColor(ColorConstants.BalancesSummaryItemSeparator);
             Android.Graphics.Color dropdownTheme = CoreColorConverter.GetColor(ColorConstants.AutoAllowanceDropdownText);
 
             TextView dropdownTitle = view.FindViewById<TextView>(Resource.Id.DropdownTitleLabel);
@@ -138,8 +138,8 @@ namespace CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan
 			textsTextView.SetTextColor(_defaultTextColor);
 			_footerTextView.Typeface = _typefaceRegular;
 			_footerTextView.SetTextColor(_defaultTextColor);
-			_roamingToggleDivider.SetBackgroundColor(footerTextColor);
-			_dropdownDivider.SetBackgroundColor(footerTextColor);
+			_roamingToggleDivider.SetBackgroundColor(dividerColor);
+			_dropdownDivider.SetBackgroundColor(dividerColor);
 
             //Switch event handler
 			_toggleSwitch.CheckedChange += (object secnder, CompoundButton.CheckedChangeEventArgs toggle) =>

@@ -85,7 +85,7 @@ namespace CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan
             typefaceLight = Android.Graphics.Typeface.CreateFromAsset(activity.Assets, FontHelper.LightFontFile);
             typefaceRegular = Android.Graphics.Typeface.CreateFromAsset(activity.Assets, FontHelper.RegularFontFile);
 
-            Android.Graphics.Color red = CoreColorConverter.GetColor(ColorConstants.DefaultText);
+            Android.Graphics.Color textColor = CoreColorConverter.GetColor(ColorConstants.DefaultText);
             Android.Graphics.Color darkPurple = CoreColorConverter.GetColor(ColorConstants.CasualUsageBackgroundColor);
             Android.Graphics.Color lightColor = CoreColorConverter.GetColor(ColorConstants.CasualUsageBackgroundLightColor);
 
@@ -94,17 +94,17 @@ namespace CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan
 
             var casualUsageTitleTextView = view.FindViewById<TextView>(Resource.Id.managePlanUsageCasualTitleTextView);
             casualUsageTitleTextView.Typeface = typefaceRegular;
-            casualUsageTitleTextView.SetTextColor(red);
+            casualUsageTitleTextView.SetTextColor(textColor);
 
             var casualUsageDescriptionTextView = view.FindViewById<TextView>(Resource.Id.managePlanUsageCasualDescriptionTextView);
             casualUsageDescriptionTextView.Typeface = typefaceLight;
-            casualUsageDescriptionTextView.SetTextColor(red);
+            casualUsageDescriptionTextView.SetTextColor(textColor);
 
             var expandCellButton = view.FindViewById<LinearLayout>(Resource.Id.managePlanUsageCasualDataExpandableButton);
 
             var viewUsageTextView = view.FindViewById<TextView>(Resource.Id.managePlanUsageCasualExpandableTitleTextView);
             viewUsageTextView.Typeface = Android.Graphics.Typeface.CreateFromAsset(activity.Assets, FontHelper.MediumFontFile);
-            viewUsageTextView.SetTextColor(red);
+            viewUsageTextView.SetTextColor(textColor);
             _viewUsageImageView = view.FindViewById<ImageView>(Resource.Id.managePlanUsageCasualExpandableImageView);
             _viewUsageImageView.SetImageResource(Resource.Drawable.button_expand_purpose);
 
