@@ -120,7 +120,7 @@ namespace CustomerMobile.Droid.Adapters
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             View view = viewType != _formPaymentOptionsLayout ? LayoutInflater.From(parent.Context).Inflate(viewType, parent, false) : null;
-            var bindingContext = new MvxAndroidBindingContext(parent.Context, BindingContext.LayoutInflaterHolder, (object)null);
+            var bindingContext = new MvxAndroidBindingContext(parent.Context, BindingContext.LayoutInflaterHolder);
             MvxRecyclerViewHolder viewHolder;
 
             if (viewType == _sectionHeaderLayout)

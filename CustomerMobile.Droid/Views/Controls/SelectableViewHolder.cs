@@ -48,7 +48,7 @@ namespace CustomerMobile.Droid.Views.Controls
             bindingSet.Bind(descriptionView).For(v => v.Text).To(vm => vm.Description);
             bindingSet.Bind(amountView).For(v => v.Text).To(vm => vm.Amount);
             
-            bindingSet.Bind(totalCostView).For(v => ((View) v).Selected).To(vm => vm.IsSelected);
+            bindingSet.Bind(totalCostView).For(v => v.Selected).To(vm => vm.IsSelected);
             
             bindingSet.Bind(totalCostView).For("Click").To(vm => vm.OnClick);
             

@@ -19,7 +19,7 @@ namespace CustomerMobile.Droid.Views.Form
             RelativeLayout containerLayout = (RelativeLayout)view.FindViewById(Resource.Id.container);
             var titleTextView = (TextView)view.FindViewById(Resource.Id.text_title);
             var subtitleTextView = (TextView)view.FindViewById(Resource.Id.text_subtitle);
-            var separatorView = (View)view.FindViewById(Resource.Id.view_separator);
+            var separatorView = view.FindViewById(Resource.Id.view_separator);
 
             var lightFont = Typeface.CreateFromAsset(activity.Assets, FontHelper.LightFontFile);
             titleTextView.Typeface = subtitleTextView.Typeface = lightFont;

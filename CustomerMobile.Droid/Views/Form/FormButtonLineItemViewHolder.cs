@@ -18,7 +18,7 @@ namespace CustomerMobile.Droid.Views.Form
         {
             RelativeLayout containerLayout = (RelativeLayout)view.FindViewById(Resource.Id.container);
             var titleTextView = (TextView)view.FindViewById(Resource.Id.text_title);
-            var separatorView = (View)view.FindViewById(Resource.Id.view_separator);
+            var separatorView = view.FindViewById(Resource.Id.view_separator);
 
             var lightFont = Typeface.CreateFromAsset(activity.Assets, FontHelper.LightFontFile);
             titleTextView.Typeface = lightFont;

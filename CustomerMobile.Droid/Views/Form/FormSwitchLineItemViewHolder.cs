@@ -35,7 +35,7 @@ namespace CustomerMobile.Droid.Views.Form
         public FormSwitchLineItemViewHolder(Activity activity, View view, IMvxAndroidBindingContext context) : base(view, context)
         {
             _titleTextView = (TextView)view.FindViewById(Resource.Id.text_title);
-            var separatorView = (View)view.FindViewById(Resource.Id.view_separator);
+            var separatorView = view.FindViewById(Resource.Id.view_separator);
             var switchControl = (Switch)view.FindViewById(Resource.Id.switch_control);
 
             var lightFont = Typeface.CreateFromAsset(activity.Assets, FontHelper.LightFontFile);

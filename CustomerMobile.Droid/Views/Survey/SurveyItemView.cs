@@ -117,7 +117,7 @@ namespace CustomerMobile.Droid.Views.Survey
 
         void LoadRatingView(SurveyNumber[] surveyNumbers)
         {
-            ViewGroup container = (ViewGroup)this.SurveyItemViewHolder.RatingContainer;
+            ViewGroup container = this.SurveyItemViewHolder.RatingContainer;
             DisplayMetrics displaymetrics = new DisplayMetrics();
             Activity.WindowManager.DefaultDisplay.GetMetrics(displaymetrics);
             int widthDp = 22;

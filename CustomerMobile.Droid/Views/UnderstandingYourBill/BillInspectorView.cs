@@ -279,7 +279,7 @@ namespace CustomerMobile.Droid.Views.UnderstandingYourBill
                 
                 _pager.OffscreenPageLimit = 3;
 
-                _pagerAdapter = new BillMarkerDescriptionPagerAdapter(((FragmentActivity)Activity), ChildFragmentManager, BillMarkers);
+                _pagerAdapter = new BillMarkerDescriptionPagerAdapter(Activity, ChildFragmentManager, BillMarkers);
                 _pager.Adapter = _pagerAdapter;
             }
         }

@@ -135,7 +135,7 @@ namespace CustomerMobile.Droid.Views.Settings.SmoothPay
            
             if (FrequencyFragment?.View == null)
                 return;
-            SmoothPayViewHolder.ContainerScrollView.SmoothScrollTo(0, (int)((View)SmoothPayViewHolder.ContainerLayout).GetY() + FrequencyFragment.View.Height - 10);
+            SmoothPayViewHolder.ContainerScrollView.SmoothScrollTo(0, (int)SmoothPayViewHolder.ContainerLayout.GetY() + FrequencyFragment.View.Height - 10);
 
         }
 
