@@ -32,8 +32,7 @@ namespace CustomerMobile.Droid.Helpers
             var timeStamp = new Java.Text.SimpleDateFormat("yyyyMMdd_HHmmss").Format(new Java.Util.Date());
             var imageFileName = "JPEG_" + timeStamp + "_";
             var storageDir = context.GetExternalFilesDir(Environment.DirectoryPictures);
-            var image = File.CreateTempFile(imageFileName, ".jpg", storageDir);
-            return image;
+            return File.CreateTempFile(imageFileName, ".jpg", storageDir);
         }
 
         public Uri Uri => _fileUri;

@@ -48,8 +48,7 @@ namespace CustomerMobile.Droid.Helpers
                     }
 
                     cursor.MoveToFirst();
-                    int orientation = cursor.GetInt(0);
-                    return orientation;
+                    return cursor.GetInt(0);
                 }
             }
             catch (System.Exception e)

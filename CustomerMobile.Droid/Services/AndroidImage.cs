@@ -31,8 +31,7 @@ namespace CustomerMobile.Droid.Services
             using (var memory = new MemoryStream())
             {
                 Bitmap.Compress(Bitmap.CompressFormat.Png, 0, memory);
-                var bitmapData = memory.ToArray();
-                return bitmapData;
+                return memory.ToArray();
             }
         }
 

@@ -79,9 +79,8 @@ namespace CustomerMobile.Droid.Services
         {
             Bitmap outbitmap = image;
 
-            double MaxSizeInMb = MAX_FILE_SIZE_MB;
             double fileSizeInMb = image.ByteCount / 1024f / 1024f; //To calculate, convert from byte to KB to MB
-            double ratio = MaxSizeInMb / fileSizeInMb;
+            double ratio = MAX_FILE_SIZE_MB / fileSizeInMb;
 
             //Compare how much space we're saving by resizing the picture by shrinking its dimentions.
             if (ratio < 1)

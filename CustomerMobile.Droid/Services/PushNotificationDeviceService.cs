@@ -78,8 +78,7 @@ namespace CustomerMobile.Droid.Services
         {
             if (CachedUserAgentString == null)
             {
-                var userAgent = Java.Lang.JavaSystem.GetProperty("http.agent");
-                CachedUserAgentString = userAgent;
+                CachedUserAgentString = Java.Lang.JavaSystem.GetProperty("http.agent");
             }
 
             return CachedUserAgentString;

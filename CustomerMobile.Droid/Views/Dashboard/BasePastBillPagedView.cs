@@ -242,7 +242,6 @@ namespace CustomerMobile.Droid.Views.Dashboard
                 creditTextView.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
                 opaqueSelectedView.SetBackgroundColor(CoreColorConverter.GetColor(ColorConstants.SemiTransparentDefaultColor));
 
-                const int animationDurationMilliseconds = animationDuration;
                 if (Double.IsNaN(viewModel.Percentage) || viewModel.Percentage <= 0)
                 {
                     var layoutParams = (LinearLayout.LayoutParams) barLayout.LayoutParameters;
@@ -253,7 +252,7 @@ namespace CustomerMobile.Droid.Views.Dashboard
 
                     var alphaAnimation = new ViewAlphaAnimation(amountTextView, true)
                     {
-                        Duration = animationDurationMilliseconds
+                        Duration = animationDuration
                     };
                     animations.Add(alphaAnimation);
                     pastBillGraphBars.Add(visiblePastBillGraphBar);
@@ -286,7 +285,7 @@ namespace CustomerMobile.Droid.Views.Dashboard
 
                     var verticalAnimation = new VerticalAnimation(visiblePastBillGraphBar, endingHeight)
                         {
-                            Duration = animationDurationMilliseconds
+                            Duration = animationDuration
                         };
                     verticalAnimation.SetAnimationListener(new AnimationListener(new MvxCommand(() =>
                         {

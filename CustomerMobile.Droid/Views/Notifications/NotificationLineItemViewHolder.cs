@@ -147,8 +147,7 @@ namespace CustomerMobile.Droid.Views.Notifications
                 _deleteButtonImageView.SetBackgroundResource(Resource.Drawable.delete);
                 _deleteButtonLayout.Visibility = ViewStates.Gone;
 
-                int translationX = 0;
-                _notificationContentLayout.TranslationX = translationX;
+                _notificationContentLayout.TranslationX = 0;
 
                 if (_loadingAnimation != null)
                 {

@@ -60,7 +60,6 @@ namespace CustomerMobile.Droid.Views.Payment
 
     private void LoadUrl()
     {
-      PaymentWebViewModel viewModel = ViewModel as PaymentWebViewModel;
       _webView.LoadUrl(Url);
     }
 

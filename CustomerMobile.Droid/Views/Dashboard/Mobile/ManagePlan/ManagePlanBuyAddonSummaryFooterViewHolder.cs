@@ -27,8 +27,7 @@ namespace CustomerMobile.Droid.Views.Dashboard.Mobile.ManagePlan
                 _htmlText = value;                
                 HtmlTextViewHelper.SetHtmlString(_footerTextView, value, new MvxCommand<string>((string linkText) =>
                 {
-                    var cardVM = (DataContext as ManagePlanBuyAddonSummaryFooterViewModel);
-                    cardVM.PerformHtmlAction(linkText);
+                    (DataContext as ManagePlanBuyAddonSummaryFooterViewModel).PerformHtmlAction(linkText);
                 }),
                                                  CoreColorConverter.GetColor(ColorConstants.FormSemiTransparentText));
             }
