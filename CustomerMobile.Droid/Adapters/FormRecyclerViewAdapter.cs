@@ -33,82 +33,82 @@ namespace CustomerMobile.Droid.Adapters
 {
     public class FormRecyclerViewAdapter : MvxRecyclerAdapter
     {
-        const int _sectionTextSubTextLineItemLayout = 2131427448;
-        const int _formButtonLayout = 2131427432;
+        const int _sectionTextSubTextLineItemLayout = Resource.Layout.FormTextSubTextLineItemLayout;
+        const int _formButtonLayout = Resource.Layout.FormButtonLayout;
 
-        const int _sectionSwitchLineItemLayout = 2131427447;
-        const int _sectionFinalSwitchLineItemLayout = 2131427438;
+        const int _sectionSwitchLineItemLayout = Resource.Layout.FormSwitchLineItemLayout;
+        const int _sectionFinalSwitchLineItemLayout = Resource.Layout.FormFinalSwitchLineItemLayout;
 
-        const int _sectionButtonLineItemLayout = 2131427433;
-        const int _radioButtonLayout = 2131427543;
-        const int _sectionHeaderLayout = 2131427446;
-        const int _sectionFooterLayout = 2131427445;
+        const int _sectionButtonLineItemLayout = Resource.Layout.FormButtonLineItemLayout;
+        const int _radioButtonLayout = Resource.Layout.RadioButtonFormItemLayout;
+        const int _sectionHeaderLayout = Resource.Layout.FormSectionHeaderLayout;
+        const int _sectionFooterLayout = Resource.Layout.FormSectionFooterLayout;
 
-        const int _sectionLineItemLayout = 2131427441;
-        const int _sectionFinalLineItemLayout = 2131427437;
-        const int _sectionActionLineItemLayout = 2131427428;
-        const int _manageCreditCardItemLayout = 2131427461;
-        const int _directDebitCreditCardLayout = 2131427418;
-        const int _sectionAmountEntryLayout = 2131427429;
+        const int _sectionLineItemLayout = Resource.Layout.FormLineItemLayout;
+        const int _sectionFinalLineItemLayout = Resource.Layout.FormFinalLineItemLayout;
+        const int _sectionActionLineItemLayout = Resource.Layout.FormActionLineItemLayout;
+        const int _manageCreditCardItemLayout = Resource.Layout.ManageCreditCardItemLayout;
+        const int _directDebitCreditCardLayout = Resource.Layout.direct_debit_choose_credit_card_item_layout;
+        const int _sectionAmountEntryLayout = Resource.Layout.FormAmountEntryLayout;
 
-        const int _internetChangePlanRadioButtonLineItemLayout = 2131427453;
-        const int _internetChangePlanCurrentPlanItemLayout = 2131427452;
+        const int _internetChangePlanRadioButtonLineItemLayout = Resource.Layout.InternetChangePlanRadioButtonLineItemLayout;
+        const int _internetChangePlanCurrentPlanItemLayout = Resource.Layout.InternetChangePlanCurrentPlanItemLayout;
 
-        const int _wirelessBroadbandChangePlanRadioButtonLineItemLayout = 2131427579;
-        const int _wirelessBroadbandChangePlanCurrentPlanItemLayout = 2131427578;
+        const int _wirelessBroadbandChangePlanRadioButtonLineItemLayout = Resource.Layout.WirelessBroadbandChangePlanRadioButtonLineItemLayout;
+        const int _wirelessBroadbandChangePlanCurrentPlanItemLayout = Resource.Layout.WirelessBroadbandChangePlanCurrentPlanItemLayout;
 
 
-        const int _feedbackTextItemLayout = 2131427436;
-        const int _feedbackInputItenLayout = 2131427435;
-        const int _bankAccountEntryLayout = 2131427430;
-        const int _floatingPlaceholderTextFieldLayout = 2131427440;
-        const int _floatingPlaceholderAmountEntryLayout = 2131427439;
-        const int _checkboxLabelLayout = 2131427434;
+        const int _feedbackTextItemLayout = Resource.Layout.FormFeedbackTextViewLayout;
+        const int _feedbackInputItenLayout = Resource.Layout.FormFeedbackInputViewLayout;
+        const int _bankAccountEntryLayout = Resource.Layout.FormBankAccountEntryLayout;
+        const int _floatingPlaceholderTextFieldLayout = Resource.Layout.FormFloatingPlaceholderTextFieldLayout;
+        const int _floatingPlaceholderAmountEntryLayout = Resource.Layout.FormFloatingPlaceholderAmountEntryLayout;
+        const int _checkboxLabelLayout = Resource.Layout.FormCheckboxLabelLayout;
         const int _formPaymentOptionsLayout = 1;
-        const int _plannedMaintenanceItemLayout = 2131427521;
-        const int _plannedMaintenanceFirstItemLayout = 2131427520;
-        const int _faultDetailLayout = 2131427427;
-        const int _faultDetailBottomMarginLayout = 2131427426;
-        const int _trackYourOrderItemLayout = 2131427567;
-        const int _trackYourOrderHeaderLayout = 2131427566;
-        const int _trackYourOrderFooterLayout = 2131427565;
-        const int _trackYourOrderProductItemLayout = 2131427570;
-        const int _maintenanceNotificationsItemLayout = 2131427460;
-        const int _wirelessBroadbandActiveTopUpLayout = 2131427577;
-        const int _wirelessBroadbandUsedTopUpLayout = 2131427582;
-        const int _wirelessBroadbandEmptyTopUpLayout = 2131427580;
-        const int _managePlanHeaderLayout = 2131427467;
-        const int _managePlanSummaryLayout = 2131427470;
-        const int _managePlanMobileDataLayout = 2131427468;
-        const int _managePlanUnlimitedLayout = 2131427471;
-        const int _managePlanMinutesLayout = 2131427469;
-        const int _roamingSummaryLayout = 2131427548;
-        const int _casualUsageLayout = 2131427387;
-        const int _roamingPackDataLayout = 2131427545;
-        const int _roamingPackMinutesLayout = 2131427546;
-        const int _roamingPackTextsLayout = 2131427547;
+        const int _plannedMaintenanceItemLayout = Resource.Layout.PlannedMaintenanceItemLayout;
+        const int _plannedMaintenanceFirstItemLayout = Resource.Layout.PlannedMaintenanceFirstItemLayout;
+        const int _faultDetailLayout = Resource.Layout.FaultDetailLayout;
+        const int _faultDetailBottomMarginLayout = Resource.Layout.FaultDetailBottomMarginLayout;
+        const int _trackYourOrderItemLayout = Resource.Layout.TrackYourOrderItemLayout;
+        const int _trackYourOrderHeaderLayout = Resource.Layout.TrackYourOrderHeaderLayout;
+        const int _trackYourOrderFooterLayout = Resource.Layout.TrackYourOrderFooterLayout;
+        const int _trackYourOrderProductItemLayout = Resource.Layout.TrackYourOrderProductItemLayout;
+        const int _maintenanceNotificationsItemLayout = Resource.Layout.MaintenanceNotificationsItemLayout;
+        const int _wirelessBroadbandActiveTopUpLayout = Resource.Layout.WirelessBroadbandActiveTopUpLayout;
+        const int _wirelessBroadbandUsedTopUpLayout = Resource.Layout.WirelessBroadbandUsedTopUpLayout;
+        const int _wirelessBroadbandEmptyTopUpLayout = Resource.Layout.WirelessBroadbandEmptyTopUpLayout;
+        const int _managePlanHeaderLayout = Resource.Layout.ManagePlanHeaderLayout;
+        const int _managePlanSummaryLayout = Resource.Layout.ManagePlanSummaryLayout;
+        const int _managePlanMobileDataLayout = Resource.Layout.ManagePlanMobileDataLayout;
+        const int _managePlanUnlimitedLayout = Resource.Layout.ManagePlanUnlimitedLayout;
+        const int _managePlanMinutesLayout = Resource.Layout.ManagePlanMobileMinutesLayout;
+        const int _roamingSummaryLayout = Resource.Layout.RoamingSummaryLayout;
+        const int _casualUsageLayout = Resource.Layout.CasualUsageLayout;
+        const int _roamingPackDataLayout = Resource.Layout.RoamingPackDataLayout;
+        const int _roamingPackMinutesLayout = Resource.Layout.RoamingPackMinutesLayout;
+        const int _roamingPackTextsLayout = Resource.Layout.RoamingPackTextsLayout;
 
-        const int _managePlanFooterLayout = 2131427466;
+        const int _managePlanFooterLayout = Resource.Layout.ManagePlanFooterLayout;
 
-        const int _autoAllowanceHeaderLayout = 2131427372;
-        const int _autoAllowanceDataLayout = 2131427371;
-        const int _autoAllowanceRoamingLayout = 2131427373;
+        const int _autoAllowanceHeaderLayout = Resource.Layout.AutoAllowanceHeaderLayout;
+        const int _autoAllowanceDataLayout = Resource.Layout.AutoAllowanceDataLayout;
+        const int _autoAllowanceRoamingLayout = Resource.Layout.AutoAllowanceRoamingLayout;
 
-        const int _mobilePlanAddonItemLayout = 2131427442;
-        const int _mobilePlanAddonsDataOptionItemLayout = 2131427483;
-        const int _mobilePlanAddonsSpeedBoostOptionItemLayout = 2131427485;
-        const int _mobilePlanAddonsVoiceItemLayout = 2131427487;
-        const int _mobilePlanAddonsRoamingOptionItemLayout = 2131427484;
-        const int _mobilePlanAddonsHotspotOptionItemLayout = 2131427484;
-        const int _mobilePlanAddonsPackItemLayout = 2131427376;
-        const int _mobilePlanAddonsPackHeaderLayout = 2131427463;
-        const int _mobilePlanAddonsRoamingPackLayout = 2131427464;
-        const int _mobilePlanAddonsHotspotPackLayout = 2131427462;
-        const int _mobilePlanAddonSummaryFooterLayout = 2131427486;
+        const int _mobilePlanAddonItemLayout = Resource.Layout.FormMobilePlanAddonsItemLayout;
+        const int _mobilePlanAddonsDataOptionItemLayout = Resource.Layout.MobilePlanAddonsDataRadioButtonLineItemLayout;
+        const int _mobilePlanAddonsSpeedBoostOptionItemLayout = Resource.Layout.MobilePlanAddonsSpeedBoostItemLayout;
+        const int _mobilePlanAddonsVoiceItemLayout = Resource.Layout.MobilePlanAddonsVoiceItemLayout;
+        const int _mobilePlanAddonsRoamingOptionItemLayout = Resource.Layout.MobilePlanAddonsRoamingOptionsItemLayout;
+        const int _mobilePlanAddonsHotspotOptionItemLayout = Resource.Layout.MobilePlanAddonsRoamingOptionsItemLayout;
+        const int _mobilePlanAddonsPackItemLayout = Resource.Layout.BaseAddonPackItemLayout;
+        const int _mobilePlanAddonsPackHeaderLayout = Resource.Layout.ManagePlanAddonPackHeaderLayout;
+        const int _mobilePlanAddonsRoamingPackLayout = Resource.Layout.ManagePlanAddonRoamingPackLayout;
+        const int _mobilePlanAddonsHotspotPackLayout = Resource.Layout.ManagePlanAddonHotspotPackLayout;
+        const int _mobilePlanAddonSummaryFooterLayout = Resource.Layout.MobilePlanAddonSummaryFooterLayout;
 
-        const int _changePlanSummaryLayout = 2131427389;
-        const int _changePlanViewOptionLayout = 2131427390;
-        const int _mobilePlanBuyAddonFooterLayout = 2131427465;
+        const int _changePlanSummaryLayout = Resource.Layout.ChangePlanSummaryLayout;
+        const int _changePlanViewOptionLayout = Resource.Layout.ChangePlanViewOptionLayout;
+        const int _mobilePlanBuyAddonFooterLayout = Resource.Layout.ManagePlanBuyAddonFooterLayout;
 
         Activity _activity;
 

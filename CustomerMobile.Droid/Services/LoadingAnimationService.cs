@@ -3,6 +3,7 @@ using Android.App;
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
+using CustomerMobile.Core.Constants;
 using CustomerMobile.Core.Services.Interfaces;
 using CustomerMobile.Droid.Helpers;
 using MvvmCross;
@@ -16,8 +17,6 @@ namespace CustomerMobile.Droid.Services
     /// </summary>
     public class LoadingAnimationService : ILoadingAnimationService
     {
-        private const int DefaultLoadDelay = 1000;
-
         private readonly ILocalizableStringsService _localizableStringsService;
         private View _overlayView;
         private TextView _messageTextView;
@@ -27,7 +26,7 @@ namespace CustomerMobile.Droid.Services
         public bool IsRunning { get; private set; }
         public bool IsShowing => _overlayView != null;
         public string LoadingMessage { get; private set; }
-        public int LoadDelay { get; private set; } = DefaultLoadDelay;
+        public int LoadDelay { get; private set; } = NumberConstants.Storage.DefaultLoadingAnimationDelay;
 
         public LoadingAnimationService(ILocalizableStringsService localizableStringsService)
         {

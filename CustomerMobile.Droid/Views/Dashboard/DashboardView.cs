@@ -355,7 +355,7 @@ namespace CustomerMobile.Droid.Views.Dashboard
 
 			var timer = new Timer();
 			_gradientAnimationTimerTask = new DashboardBackgroundGradientTimerTask(this);
-			timer.Schedule(_gradientAnimationTimerTask, 0, 15 * 1000);
+			timer.Schedule(_gradientAnimationTimerTask, 0, NumberConstants.DashboardGradientTransition.DashboardGradientTransitionLengthInMilliseconds);
 		}
 
 		private void MenuButtonTapped(object sender, EventArgs e)
@@ -719,7 +719,7 @@ namespace CustomerMobile.Droid.Views.Dashboard
 			RunOnUiThread(() =>
 			{
 				_backgroundLayout.Background = drawable;
-				drawable.StartTransition(15000);
+				drawable.StartTransition(NumberConstants.DashboardGradientTransition.DashboardGradientTransitionLengthInMilliseconds);
 			});
 		}
 	}

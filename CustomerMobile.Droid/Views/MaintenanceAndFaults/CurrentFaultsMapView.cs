@@ -113,7 +113,7 @@ namespace CustomerMobile.Droid.Views.MaintenanceAndFaults
             _map.SetOnMarkerClickListener(this);
             _map.SetOnCameraMoveListener(this);
 
-            var cameraPosition = new CameraPosition.Builder().Target(new LatLng(-41.373639, 172.5419633)).Zoom(5).Build();
+            var cameraPosition = new CameraPosition.Builder().Target(new LatLng(NumberConstants.Map.NzCenterLatitude, NumberConstants.Map.NzCenterLongitude)).Zoom(5).Build();
             _map.MoveCamera(CameraUpdateFactory.NewCameraPosition(cameraPosition));
             _map.SetMinZoomPreference(5);
             _map.SetMaxZoomPreference(10);
@@ -193,19 +193,19 @@ namespace CustomerMobile.Droid.Views.MaintenanceAndFaults
             var shouldResetCamera = false;
             var visibleRegion = _map.Projection.VisibleRegion.LatLngBounds;
 
-            if (visibleRegion.Center.Latitude > -34.143935)
+            if (visibleRegion.Center.Latitude > NumberConstants.Map.NzTopRightBoxLatitude)
             {
                 shouldResetCamera = true;
             }
-            else if (visibleRegion.Center.Latitude < -47.931514)
+            else if (visibleRegion.Center.Latitude < NumberConstants.Map.NzBottomLeftBoxLatitude)
             {
                 shouldResetCamera = true;
             }
-            if (visibleRegion.Center.Longitude > 178.649851)
+            if (visibleRegion.Center.Longitude > NumberConstants.Map.NzTopRightBoxLongitude)
             {
                 shouldResetCamera = true;
             }
-            else if (visibleRegion.Center.Longitude < 164.217269)
+            else if (visibleRegion.Center.Longitude < NumberConstants.Map.NzBottomLeftBoxLongitude)
             {
                 shouldResetCamera = true;
             }
@@ -213,7 +213,7 @@ namespace CustomerMobile.Droid.Views.MaintenanceAndFaults
             if (shouldResetCamera && !_isCurrentlyResettingCamera)
             {
                 _isCurrentlyResettingCamera = true;
-                var cameraPosition = new CameraPosition.Builder().Target(new LatLng(-41.373639, 172.5419633)).Zoom(5).Build();
+                var cameraPosition = new CameraPosition.Builder().Target(new LatLng(NumberConstants.Map.NzCenterLatitude, NumberConstants.Map.NzCenterLongitude)).Zoom(5).Build();
                 _map.AnimateCamera(CameraUpdateFactory.NewCameraPosition(cameraPosition), this);
             }
         }

@@ -184,7 +184,7 @@ namespace CustomerMobile.Droid.Views.MaintenanceAndFaults
                     transaction.Show(_currentFaultsMapViewFragment);
                 }
 
-                _tabSelectionBar.Animation = new TabBarAnimation(_tabSelectionBar, fromTabIndex, toTabIndex) { Duration = 200 };
+                _tabSelectionBar.Animation = new TabBarAnimation(_tabSelectionBar, fromTabIndex, toTabIndex) { Duration = NumberConstants.TabBar.SelectionChangedDuration };
                 _tabSelectionBar.StartAnimation(_tabSelectionBar.Animation);
 
                 transaction.Commit();

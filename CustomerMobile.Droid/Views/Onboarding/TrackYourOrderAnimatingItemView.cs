@@ -41,7 +41,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
                 if (IsVisible && !AppearanceAnimationHasStarted)
                 {
                     ViewAlphaAnimation animation = new ViewAlphaAnimation(_containerLayout, true);
-                    animation.Duration = 200;
+                    animation.Duration = CustomerMobile.Core.Constants.NumberConstants.TrackYourOrder.AppearanceAnimationDuration;
                     _containerLayout.Animation = animation;
                     _containerLayout.StartAnimation(animation);
                 }

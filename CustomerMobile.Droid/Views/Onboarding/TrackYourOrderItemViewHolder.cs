@@ -198,7 +198,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
 				{
 					var gradientAnimation = new TrackYourOrderItemGradientAnimation(_gradientView)
 					{
-						Duration = 200
+						Duration = NumberConstants.TrackYourOrder.GradientAnimationDuration
 					};
 					_gradientView.Animation = gradientAnimation;
 					_gradientView.StartAnimation(gradientAnimation);
@@ -222,7 +222,7 @@ namespace CustomerMobile.Droid.Views.Onboarding
 				{
 					var iconAlphaAnimation = new ViewAlphaAnimation(_statusIconImageView, true)
 					{
-						Duration = 200
+						Duration = NumberConstants.TrackYourOrder.IconAnimationDuration
 					};
 					_statusIconImageView.Animation = iconAlphaAnimation;
 					_statusIconImageView.StartAnimation(iconAlphaAnimation);
@@ -249,14 +249,14 @@ namespace CustomerMobile.Droid.Views.Onboarding
 					{
 						alphaAnimation = new ViewAlphaAnimation(_contentLayout, true)
 						{
-							Duration = 500
+							Duration = NumberConstants.TrackYourOrder.ItemCollapseExpandDuration
 						};
 					}
 					else
 					{
 						alphaAnimation = new ViewAlphaAnimation(_contentLayout, false)
 						{
-							Duration = 500
+							Duration = NumberConstants.TrackYourOrder.ItemCollapseExpandDuration
 						};
 					}
 

@@ -216,13 +216,13 @@ namespace CustomerMobile.Droid.Views.UnderstandingYourBill
 
             _pagerUpAnimation = new BillInspectorPagerAnimation(_pagerLayout, false)
             {
-                Duration = 500
+                Duration = NumberConstants.BillInspector.PagerDisplayAnimation
             };
             _pagerUpAnimation.SetAnimationListener(new AnimationListener(ShowPagerFinishedCommand));
 
             _pagerDownAnimation = new BillInspectorPagerAnimation(_pagerLayout, true)
             {
-                Duration = 500
+                Duration = NumberConstants.BillInspector.PagerDisplayAnimation
             };
             _pagerDownAnimation.SetAnimationListener(new AnimationListener(HidePagerFinishedCommand));
 
@@ -352,7 +352,7 @@ namespace CustomerMobile.Droid.Views.UnderstandingYourBill
                     var animationSet = new AnimationSet(shareInterpolator: true);
                     var zoomInAnimation = new BillLayoutZoomAnimation(_billLayout, 1, ZoomedInScale)
                     {
-                        Duration = 500
+                        Duration = NumberConstants.BillInspector.BillInspectorZoom
                     };
                     _billLayout.Animation = zoomInAnimation;
                     animationSet.AddAnimation(zoomInAnimation);
@@ -444,7 +444,7 @@ namespace CustomerMobile.Droid.Views.UnderstandingYourBill
                     var animationSet = new AnimationSet(shareInterpolator: true);
                     var scaleDownAnimation = new BillLayoutZoomAnimation(_billLayout, ZoomedInScale, 1)
                     {
-                        Duration = 500
+                        Duration = NumberConstants.BillInspector.BillInspectorZoom
                     };
 
                     _billLayout.Animation = scaleDownAnimation;

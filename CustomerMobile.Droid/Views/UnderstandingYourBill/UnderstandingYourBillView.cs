@@ -165,7 +165,7 @@ namespace CustomerMobile.Droid.Views.UnderstandingYourBill
                     fragmentTransaction.Show (_regularBillInspectorViewFragment);
                 }
 
-                _tabSelectionBar.Animation = new TabBarAnimation (_tabSelectionBar, fromOffset, toOffset) { Duration = 200 };
+                _tabSelectionBar.Animation = new TabBarAnimation (_tabSelectionBar, fromOffset, toOffset) { Duration = NumberConstants.TabBar.SelectionChangedDuration };
                 _tabSelectionBar.StartAnimation (_tabSelectionBar.Animation);
 
                 fragmentTransaction.Commit ();
