@@ -40,7 +40,7 @@ namespace CustomerMobile.Droid.Views.Base
 
         protected Button _selectButton;
 
-        protected TextView lh;
+        protected TextView _toolbarTitleTextView;
 
         protected LinearLayout _formLayout;
         
@@ -69,11 +69,11 @@ namespace CustomerMobile.Droid.Views.Base
         {
             var toolbar = FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar);
             SetSupportActionBar(toolbar);
-            lh = FindViewById<TextView>(Resource.Id.title);
-            lh.Typeface = Typeface.CreateFromAsset(this.Assets, FontHelper.LightFontFile);
-            lh.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
+            _toolbarTitleTextView = FindViewById<TextView>(Resource.Id.title);
+            _toolbarTitleTextView.Typeface = Typeface.CreateFromAsset(this.Assets, FontHelper.LightFontFile);
+            _toolbarTitleTextView.SetTextColor(CoreColorConverter.GetColor(ColorConstants.DefaultText));
             var bindingSet = this.CreateBindingSet<BaseModalActionBarActivity, BaseModalViewModel>();
-            bindingSet.Bind(lh).To(vm => vm.Title);
+            bindingSet.Bind(_toolbarTitleTextView).To(vm => vm.Title);
             bindingSet.Apply();
         }
 
@@ -87,12 +87,12 @@ namespace CustomerMobile.Droid.Views.Base
                 if (_clearsPreviousViews)
                 {
                     bindingSet.Bind(backButton).For("Click").To(vm => vm.DismissModalViews);
-                    bindingSet.Bind(lh).For("Click").To(vm => vm.DismissModalViews);
+                    bindingSet.Bind(_toolbarTitleTextView).For("Click").To(vm => vm.DismissModalViews);
                 }
                 else
                 {
                     bindingSet.Bind(backButton).For("Click").To(vm => vm.CloseSelf);
-                    bindingSet.Bind(lh).For("Click").To(vm => vm.CloseSelf);
+                    bindingSet.Bind(_toolbarTitleTextView).For("Click").To(vm => vm.CloseSelf);
                 }
                 bindingSet.Apply();
             }
@@ -100,7 +100,7 @@ namespace CustomerMobile.Droid.Views.Base
             {
                 var bindingSet = this.CreateBindingSet<BaseModalActionBarActivity, BaseModalViewModel>();
                 bindingSet.Bind(backButton).For("Click").To(vm => vm.DisplayWarningCloseSelf);
-                bindingSet.Bind(lh).For("Click").To(vm => vm.DisplayWarningCloseSelf);
+                bindingSet.Bind(_toolbarTitleTextView).For("Click").To(vm => vm.DisplayWarningCloseSelf);
                 bindingSet.Apply();
             }
         }
