@@ -394,10 +394,6 @@ namespace CustomerMobile.Core.ViewModels.Form
                 {
                     newValue = newValue.Remove(16);
                 }
-                else if (newValue.Count() < 15)
-                {
-                    newValue = (newValue.PadRight(16, '0'));
-                }
 
                 _bankValueText = newValue.Remove(2);
                 _branchValueText = newValue.Remove(0, 2).Remove(4);
