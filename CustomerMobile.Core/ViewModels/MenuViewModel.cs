@@ -232,13 +232,13 @@ namespace CustomerMobile.Core.ViewModels
 
         private async void UpdateChatMenuItemTitle()
         {
+            bool _isWebChatAvailable = await _chatService.isChatAvailable();
             List<BaseMenuItem> menuItems = new List<BaseMenuItem>(MenuItems);
             var index = menuItems.IndexOf(ChatMenuItem);
             if(ChatMenuItem !=null){
                 menuItems.Remove(ChatMenuItem);
             }
             string title;
-            bool _isWebChatAvailable = await _chatService.isChatAvailable();
             title = _isWebChatAvailable ? _localizableStringsService.GetStringForKey("HelpChatToUsTitle") : _localizableStringsService.GetStringForKey("HelpLeaveUsAMessageTitle");
             
             ChatMenuItem = new MenuItem

@@ -12,8 +12,8 @@ namespace CustomerMobile.Droid.Views.Controls
 
         public override void UpdateDrawState(Android.Text.TextPaint ds)
         {
-            ds.UnderlineText = false;
             base.UpdateDrawState(ds);
+            ds.UnderlineText = false;
         }
     }
 }
